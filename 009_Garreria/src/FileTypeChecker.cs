@@ -1,0 +1,12 @@
+namespace Garreria
+{
+    /// <summary>
+    /// Holds no state or behavior; constructing it has no effect.
+    /// </summary>
+    class FileTypeChecker
+    {
+        public FileTypeChecker()
+        {
+        }
+    }
+}
