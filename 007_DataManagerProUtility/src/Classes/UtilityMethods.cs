@@ -8,7 +8,7 @@ namespace DataManagerPro_Utility.Classes
 {
     public static class UtilityMethods
     {
-        public static string RemoveNullCharacters(string headerprop)
+        public static string RemoveNullCharacters(this string headerprop)
         {
             // Keeps only the text before the first '\0'. A string without one comes back
             // unchanged, e.g. "AB\0C" gives "AB".
@@ -21,7 +21,7 @@ namespace DataManagerPro_Utility.Classes
         }
 
         //Get the description of the passed enum value
-        public static string GetDescription(Enum enumvalue)
+        public static string GetDescription(this Enum enumvalue)
         {
             FieldInfo Info = enumvalue.GetType().GetField(enumvalue.ToString());
 
