@@ -16,6 +16,7 @@ namespace FileTransferProtocol
         FtpWebResponse ftpServerResponse = null;
         Stream ftpfileStream = null;
         private string m_strFTPServer;
+        private int m_intPort;
         private string m_strUserID;
         private string m_strPassword;
         private string m_strError;
@@ -35,6 +36,7 @@ namespace FileTransferProtocol
         {
             this.m_strError = "";
             this.m_strFTPServer = ftpProperties.FTPServer;
+            this.m_intPort = ftpProperties.Port;
             this.m_strUserID = ftpProperties.UserID;
             this.m_strPassword = ftpProperties.Password;
             this.m_strCurrentWorkingDir = "/";
@@ -50,7 +52,7 @@ namespace FileTransferProtocol
         {
             try
             {
-                ftpClientRequest = (FtpWebRequest)WebRequest.Create("ftp://" + m_strFTPServer + "/" + ftpServerFile);
+                ftpClientRequest = (FtpWebRequest)WebRequest.Create("ftp://" + m_strFTPServer + ":" + m_intPort + "/" + ftpServerFile);
                 ftpClientRequest.Credentials = new NetworkCredential(m_strUserID, m_strPassword);
                 ftpClientRequest.UseBinary = true;
                 ftpClientRequest.UsePassive = false;
@@ -98,7 +100,7 @@ namespace FileTransferProtocol
         {
             try
             {
-                ftpClientRequest = (FtpWebRequest)WebRequest.Create(new Uri("ftp://" + m_strFTPServer + "/" + ftppath));
+                ftpClientRequest = (FtpWebRequest)WebRequest.Create(new Uri("ftp://" + m_strFTPServer + ":" + m_intPort + "/" + ftppath));
                 ftpClientRequest.UseBinary = true;
                 ftpClientRequest.UsePassive = false;
                 // Keep-alive is turned off only for PRIDERIX schedules at software version 2 or lower.
