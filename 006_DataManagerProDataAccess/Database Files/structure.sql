@@ -1,0 +1,38 @@
+-- structure.mdb: byte layout of the binary channel data files, one row per file schema and
+-- data type (0 analog, 1 digital), read by column position. Schema 8 is the PRIDERIX recorder's:
+-- 512-byte blocks whose first four bytes mark daylight saving, the digital layout with a
+-- 272-byte header and 12-byte samples from offset 280.
+CREATE TABLE FileStructure (
+    SchemaValue INT,
+    DataType INT,
+    OffsetSerialNumber INT,
+    SizeSerialNumber INT,
+    OffsetShortChannelTag INT,
+    SizeShortChannelTag INT,
+    OffsetChannelTag INT,
+    SizeChannelTag INT,
+    OffsetProcessGroup INT,
+    SizeProcessGroup INT,
+    OffsetBlockSize INT,
+    OffsetEngRangeHigh INT,
+    OffsetEngRangeLow INT,
+    OffsetEngRangeDps INT,
+    OffsetUnits INT,
+    SizeUnits INT,
+    OffsetOffTag INT,
+    SizeOffTag INT,
+    OffsetOnTag INT,
+    SizeOnTag INT,
+    HeaderSize INT,
+    SampleSize INT,
+    OffsetFirstSampleStart INT,
+    OffsetSamplesInFirstBlock INT,
+    OffsetSampleRate INT,
+    OffsetFirstBlockStartTime INT,
+    MaxSamples INT,
+    OffsetDaylightSavingMarker INT,
+    OffsetBlockStatus INT,
+    OffsetFilterType INT
+);
+INSERT INTO FileStructure VALUES (8, 0, 126, 32, 200, 8, 208, 42, 250, 42, 512, 292, 300, 308, 312, 16, 328, 16, 344, 16, 512, 4, 512, 518, 532, 520, 120, 512, 516, 409);
+INSERT INTO FileStructure VALUES (8, 1, 126, 32, 200, 8, 208, 42, 250, 42, 512, 292, 300, 308, 312, 16, 328, 16, 344, 16, 272, 12, 280, 278, 532, 280, 19, 512, 516, 409);
