@@ -38,11 +38,11 @@ namespace LogFileParser
             {
                 switch (Utility.CheckFileType(fileName))
                 {
-                    case LogFileType.BinaryFile:   // For DigiTwin
+                    case LogFileType.Encrypted:   // For DigiTwin
                         string tempPath = Path.GetTempPath();
-                        // Takes the part after the last backslash, so a path using forward slashes
-                        // keeps its folders and the temp path would include them.
-                        string fileNameWithExt = fileName.Substring(fileName.LastIndexOf("\\", StringComparison.Ordinal) + 1);
+                        // Takes the file name alone (after the platform's last path separator), so
+                        // the decoded copy lands directly in the temp folder.
+                        string fileNameWithExt = Path.GetFileName(fileName);
                         // The decoded copy reuses the source file name in the temp folder, so
                         // parsing two files with the same name overwrites the earlier copy.
                         var tempFileName = tempPath + "\\" + fileNameWithExt;
@@ -52,11 +52,11 @@ namespace LogFileParser
                         var rawData = File.ReadAllLines(tempFileName, Encoding.Default);
                         datatable = ParseFileContent(rawData);
                         break;
-                    case LogFileType.TextFile: // For DigiToneR
+                    case LogFileType.Unencrypted: // For DigiToneR
                         var logData = File.ReadAllLines(fileName, Encoding.Default);
                         datatable = ParseFileContent(logData);
                         break;
-                    case LogFileType.PRIDERIXFile: // For PRIDERIX and T122G GPRS
+                    case LogFileType.PRIDERIXEncrypted: // For PRIDERIX and T122G GPRS
                         PRIDERIXAlarmFileRecord logFile = new PRIDERIXAlarmFileRecord(fileName);
                         datatable = logFile.ParsePRIDERIXLogFileContent(ref isCheckSumValid);
                         break;

@@ -34,9 +34,9 @@ namespace LogFileParser
             {                
                 switch (Utility.CheckFileType(fileName))
                 {
-                    case LogFileType.BinaryFile:   // For DigiTwin
+                    case LogFileType.Encrypted:   // For DigiTwin
                         string tempPath = Path.GetTempPath();
-                        string fileNameWithExt = fileName.Substring(fileName.LastIndexOf("\\", StringComparison.Ordinal) + 1);
+                        string fileNameWithExt = Path.GetFileName(fileName);
                         // The decoded copy goes to the temp folder under the source file name, so
                         // files with the same name overwrite each other's copy.
                         var tempFileName = tempPath + "\\" + fileNameWithExt;
@@ -44,11 +44,11 @@ namespace LogFileParser
                         var rawData = File.ReadAllLines(tempFileName, Encoding.Default);
                         datatable = ParseFileContent(rawData);
                         break;
-                    case LogFileType.TextFile: // For DigiToneR
+                    case LogFileType.Unencrypted: // For DigiToneR
                         var logData = File.ReadAllLines(fileName, Encoding.Default);
                         datatable = ParseFileContent(logData);
                         break;
-                    case LogFileType.PRIDERIXFile: // For PRIDERIX and T122G GPRS
+                    case LogFileType.PRIDERIXEncrypted: // For PRIDERIX and T122G GPRS
                         PRIDERIXAuditFileRecord logFile = new PRIDERIXAuditFileRecord(fileName);
                         datatable = logFile.ParsePRIDERIXLogFileContent(ref isCheckSumValid);
                         break;

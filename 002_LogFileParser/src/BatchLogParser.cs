@@ -71,15 +71,15 @@ namespace LogFileParser
 
                 switch (Utility.CheckFileType(fileName))
                 {
-                    case LogFileType.BinaryFile:   // For DigiTwin
+                    case LogFileType.Encrypted:   // For DigiTwin
                         var tempPath = Path.GetTempPath();
-                        var fileNameWithExt = fileName.Substring(fileName.LastIndexOf("\\", StringComparison.Ordinal) + 1);
+                        var fileNameWithExt = Path.GetFileName(fileName);
                         var tempFileName = tempPath + "\\" + fileNameWithExt;
                         Utility.DecryptFile(fileName, tempFileName);
                         var logData = File.ReadAllLines(tempFileName, Encoding.Default);
                         datatable = ParseFileContent(logData);
                         break;
-                    case LogFileType.PRIDERIXFile: // For PRIDERIX and T122G GPRS
+                    case LogFileType.PRIDERIXEncrypted: // For PRIDERIX and T122G GPRS
                         var logFile = new PRIDERIXBatchFileRecord(fileName);
                         datatable = logFile.ParsePRIDERIXLogFileContent(ref isCheckSumValid);
                         break;

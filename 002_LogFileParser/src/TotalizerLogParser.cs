@@ -58,19 +58,19 @@ namespace LogFileParser
             {
                 switch (Utility.CheckFileType(fileName))
                 {
-                    case LogFileType.BinaryFile:   // For DigiTwin
+                    case LogFileType.Encrypted:   // For DigiTwin
                         string tempPath = Path.GetTempPath();
-                        string fileNameWithExt = fileName.Substring(fileName.LastIndexOf("\\", StringComparison.Ordinal) + 1);
+                        string fileNameWithExt = Path.GetFileName(fileName);
                         var tempFileName = tempPath + "\\" + fileNameWithExt;
                         Utility.DecryptFile(fileName, tempFileName);
                         var rawData = File.ReadAllLines(tempFileName, Encoding.Default);
                         datatable = ParseFileContent(rawData);
                         break;
-                    case LogFileType.TextFile: // For DigiToneR
+                    case LogFileType.Unencrypted: // For DigiToneR
                         var logData = File.ReadAllLines(fileName, Encoding.Default);
                         datatable = ParseFileContent(logData);
                         break;
-                    case LogFileType.PRIDERIXFile: // For PRIDERIX
+                    case LogFileType.PRIDERIXEncrypted: // For PRIDERIX
                         PRIDERIXTotalizerFileRecord logFile = new PRIDERIXTotalizerFileRecord(fileName);
                         datatable = logFile.ParsePRIDERIXLogFileContent(ref isCheckSumValid);
                         break;

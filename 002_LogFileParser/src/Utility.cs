@@ -106,49 +106,49 @@ namespace LogFileParser
                     // characters each pattern must match all of it.
                     if (Regex.IsMatch(fileNameParts[arrayCount], @"[Xx][Ee][0-9]"))
                     {
-                        return LogFileType.BinaryFile;
+                        return LogFileType.Encrypted;
                     }
                     if (Regex.IsMatch(fileNameParts[arrayCount], @"[Aa][0-9][0-9]"))
                     {
-                        return LogFileType.TextFile;
+                        return LogFileType.Unencrypted;
                     }
                     if (Regex.IsMatch(fileNameParts[arrayCount], @"[Ee][0-9][0-9]"))
                     {
-                        return LogFileType.TextFile;
+                        return LogFileType.Unencrypted;
                     }
                     if (Regex.IsMatch(fileNameParts[arrayCount], @"[Ee][Ee][0-9]"))
                     {
-                        return LogFileType.BinaryFile;
+                        return LogFileType.Encrypted;
                     }
                     if (Regex.IsMatch(fileNameParts[arrayCount], @"[Aa][Ee][0-9]"))
                     {
-                        return LogFileType.BinaryFile;
+                        return LogFileType.Encrypted;
                     }
                     if (Regex.IsMatch(fileNameParts[arrayCount], @"[Tt][Ee][0-9]"))
                     {
-                        return LogFileType.BinaryFile;
+                        return LogFileType.Encrypted;
                     }
                     if (Regex.IsMatch(fileNameParts[arrayCount], @"[Tt][0-9][0-9]"))
                     {
-                        return LogFileType.TextFile;
+                        return LogFileType.Unencrypted;
                     }
                     
                     // For PRIDERIX and AWT GPRS
                     if (Regex.IsMatch(fileNameParts[arrayCount], @"[Ee][Xx][0-9]"))
                     {
-                        return LogFileType.PRIDERIXFile;
+                        return LogFileType.PRIDERIXEncrypted;
                     }
                     if (Regex.IsMatch(fileNameParts[arrayCount], @"[Aa][Xx][0-9]"))
                     {
-                        return LogFileType.PRIDERIXFile;
+                        return LogFileType.PRIDERIXEncrypted;
                     }
                     if (Regex.IsMatch(fileNameParts[arrayCount], @"[Tt][Xx][0-9]"))
                     {
-                        return LogFileType.PRIDERIXFile;
+                        return LogFileType.PRIDERIXEncrypted;
                     }
                     if (Regex.IsMatch(fileNameParts[arrayCount], @"[Bb][Xx][0-9]"))
                     {
-                        return LogFileType.PRIDERIXFile;
+                        return LogFileType.PRIDERIXEncrypted;
                     }
                     return LogFileType.Unknown;
                 }

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using DataManagerPro.BusinessLogic.ENUMS;
+using PRIDERIX = DataManagerPro.BusinessLogic.ENUMS.PRIDERIX;
 using DataManagerPro.DataAccess.Utility;
 using DataManagerPro.DataAccess.DTO;
 using DataManagerPro_Utility.Classes;

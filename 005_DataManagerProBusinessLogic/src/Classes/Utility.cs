@@ -386,7 +386,7 @@ namespace DataManagerPro.BusinessLogic.Classes
         /// Only the first problem found is reported. An invalid serial number uses the same message
         /// as a missing one.
         /// </summary>
-        public static bool IsPRIDERIXFileHeaderValid(PRIDERIXLogFileHeader priderixLogFileHeader, out string whyNotValid)
+        public static bool IsPRIDERIXFileHeaderValid(PRIDERIXLogFileHeader priderixLogFileHeader, ref string whyNotValid)
         {
             whyNotValid = string.Empty;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using DmPro_Utility.Class; 
 
 namespace DataManagerPro.BusinessLogic.DTO
 {
