@@ -175,7 +175,7 @@ namespace Garreria
                 dataAdapter.Fill(dataTable);
                 structureDbLocationDetails.DatabaseLocation = dataTable.Rows[0][0].ToString();
                 structureDbLocationDetails.DatabaseLocationUserName = dataTable.Rows[0][2].ToString();
-                structureDbLocationDetails.DatabaseLocationPassword = Utility.Decrypt(dataTable.Rows[0][3].ToString());
+                structureDbLocationDetails.DatabaseLocationPassword = SecurityManager.Decrypt(dataTable.Rows[0][3].ToString());
                 // Only reached on success; an exception skips the close and leaves the connection
                 // open.
                 CloseDatabaseConnection(structureDbConnection);

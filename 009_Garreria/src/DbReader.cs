@@ -63,7 +63,7 @@ namespace Garreria
                     return;
                 }
             }
-            var commonDbPath = DBLocation + "\\" + "common.mdb";
+            var commonDbPath = DBLocation + "\\" + "Common.mdb";
 
             if (!File.Exists(commonDbPath))
             {

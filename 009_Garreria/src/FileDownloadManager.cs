@@ -526,10 +526,10 @@ namespace Garreria
                 var fileType = DataManagerPro.BusinessLogic.Classes.Utility.CheckFileType(destFile);
                 // The PRIDERIX totalizer formats carry their serial number in a different header
                 // layout, so they need their own reader.
-                if (fileType == ArchivedFileTypes.PriderixWarningAlarmTotalizerFile
-                    || fileType == ArchivedFileTypes.PriderixDoseAlarmTotalizerFile
-                    || fileType == ArchivedFileTypes.PriderixOldTourAlarmTotalizerFile
-                    || fileType == ArchivedFileTypes.PriderixTourAlarmTotalizerFile)
+                if (fileType == ArchivedFileTypes.EncryptedPRIDERIXBatchLogFile
+                    || fileType == ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile
+                    || fileType == ArchivedFileTypes.EncryptedPRIDERIXAuditLogFile
+                    || fileType == ArchivedFileTypes.EncryptedPRIDERIXAlarmLogFile)
                 {
                     PRIDERIXLogFileHeader header = new PRIDERIXLogFileHeader(destFile);
                     device = header.InstrumentSerialNumber;
@@ -828,9 +828,9 @@ namespace Garreria
         private static bool IsValidInstrumentFile(string fileName)
         {
             var fileType = DataManagerPro.BusinessLogic.Classes.Utility.CheckFileType(fileName);
-            if (fileType == ArchivedFileTypes.PriderixAdministratorAuditFile
-                || fileType == ArchivedFileTypes.PriderixPerOperatorAuditFile
-                || fileType == ArchivedFileTypes.PriderixPerTourAuditFile)
+            if (fileType == ArchivedFileTypes.None
+                || fileType == ArchivedFileTypes.None
+                || fileType == ArchivedFileTypes.None)
             {
                 return false;
             }
@@ -981,14 +981,14 @@ namespace Garreria
                 // totalizers the audit-batch import, and all other types the general import.
                 switch (DataManagerPro.BusinessLogic.Classes.Utility.CheckFileType(finalFileImporter.SourceFile))
                 {
-                    case ArchivedFileTypes.PriderixTourAlarmTotalizerFile:
-                    case ArchivedFileTypes.PriderixDoseAlarmTotalizerFile:
+                    case ArchivedFileTypes.EncryptedPRIDERIXAlarmLogFile:
+                    case ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile:
                         {
                             isSuccess = finalFileImporter.CopyPRIDERIXAlarmTotalizerFileToDestination(_isRetryImport, out message, out extraStatus);
                             break;
                         }
-                    case ArchivedFileTypes.PriderixOldTourAlarmTotalizerFile:
-                    case ArchivedFileTypes.PriderixWarningAlarmTotalizerFile:
+                    case ArchivedFileTypes.EncryptedPRIDERIXAuditLogFile:
+                    case ArchivedFileTypes.EncryptedPRIDERIXBatchLogFile:
                         {
                             isSuccess = finalFileImporter.CopyPRIDERIXAuditBatchFileToDestination(_isRetryImport, out message, out extraStatus);
                             break;

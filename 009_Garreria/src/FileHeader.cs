@@ -149,8 +149,8 @@ namespace Garreria
             {
                 #region Binary File Type
 
-                case ArchivedFileTypes.BinaryFileType:
-                case ArchivedFileTypes.BinaryBatchFileType:
+                case ArchivedFileTypes.BinaryChannelDataFile:
+                case ArchivedFileTypes.BinaryBatchDataFile:
                     // Only the first 1000 bytes are buffered. Every offset and length taken from
                     // the structure table must fall inside them, or the Unicode reads and
                     // BitConverter calls throw.
@@ -168,7 +168,7 @@ namespace Garreria
 
                 #region Csv Channel Data Log File Type
 
-                case ArchivedFileTypes.CsvChannelDataLogFileTypeBatch:
+                case ArchivedFileTypes.CsvChannelDataFile:
                     // Only the first 17 lines are kept. Line 16 is the first data row, read by
                     // RecordStartDate and FilterType. If the file is shorter, the missing entries
                     // stay null because ReadLine returns null past the end.
@@ -192,7 +192,7 @@ namespace Garreria
 
                 #region Csv audit Log File Type
 
-                case ArchivedFileTypes.CsvAuditLogFileType:
+                case ArchivedFileTypes.CsvAuditLogFile:
                     CsvChanneldataHeaderLines = File.ReadAllLines(archiveFileName, Encoding.Default);
                     break;
 
@@ -200,7 +200,7 @@ namespace Garreria
 
                 #region Csv Alarm Log File Type
 
-                case ArchivedFileTypes.CsvAlarmLogFileType:
+                case ArchivedFileTypes.CsvAlarmLogFile:
                     CsvChanneldataHeaderLines = File.ReadAllLines(archiveFileName, Encoding.Default);
                     break;
 
@@ -208,7 +208,7 @@ namespace Garreria
 
                 #region Csv Totalizer Log File Type
 
-                case ArchivedFileTypes.CsvTotalizerLogFileType:
+                case ArchivedFileTypes.CsvTotalizerLogFile:
                     CsvChanneldataHeaderLines = File.ReadAllLines(archiveFileName, Encoding.Default);
                     break;
 
@@ -216,10 +216,10 @@ namespace Garreria
 
                 #region Csv audit Log File Type Encrypted
 
-                case ArchivedFileTypes.CsvEncryptedAuditLogFileType:
-                case ArchivedFileTypes.CsvEncryptedAlarmLogFileType:
-                case ArchivedFileTypes.CsvEncryptedBatchLogFileType:
-                case ArchivedFileTypes.CsvEncryptedTotalizerLogFileType:
+                case ArchivedFileTypes.EncryptedAuditLogFile:
+                case ArchivedFileTypes.EncryptedAlarmLogFile:
+                case ArchivedFileTypes.EncryptedBatchLogFile:
+                case ArchivedFileTypes.EncryptedTotalizerLogFile:
                     // Decrypted copies go into a shared folder under the user temp path. Each copy
                     // keeps the archive's plain file name, so two archives with the same name in
                     // different folders share one decrypted path, and the later copy replaces the
@@ -291,7 +291,7 @@ namespace Garreria
                 // After the schema 8 step has set a name, this first branch is skipped. The
                 // else-if branches below still run for their own file types, so for a binary batch
                 // file the name is rebuilt and gets " Batch" added.
-                if (string.IsNullOrEmpty(_channelName) && FileType == ArchivedFileTypes.BinaryFileType)
+                if (string.IsNullOrEmpty(_channelName) && FileType == ArchivedFileTypes.BinaryChannelDataFile)
                 {
                     var data = _fileName.Substring(_fileName.LastIndexOf('\\'));
                     // This takes 8 characters from the first "Ch" in the file name and keeps what
@@ -318,13 +318,13 @@ namespace Garreria
                         }
                     }
                 }
-                else if (FileType == ArchivedFileTypes.CsvChannelDataLogFileTypeBatch)
+                else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                 {
                     // A CSV channel data log holds all channels, so it gets a fixed label instead
                     // of one channel.
                     _channelName = "Ch All";
                 }
-                else if (FileType == ArchivedFileTypes.BinaryBatchFileType)
+                else if (FileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     var data = _fileName.Substring(_fileName.LastIndexOf('\\'));
                     var data1 = data.Substring(data.IndexOf("Ch", StringComparison.Ordinal), 8);
@@ -346,15 +346,15 @@ namespace Garreria
                         }
                     }
                 }
-                else if (FileType == ArchivedFileTypes.CsvAuditLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAuditLogFileType || FileType == ArchivedFileTypes.CsvEncryptedBatchLogFileType)
+                else if (FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile || FileType == ArchivedFileTypes.EncryptedBatchLogFile)
                 {
                     _channelName = string.Empty;
                 }
-                else if (FileType == ArchivedFileTypes.CsvAlarmLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAlarmLogFileType)
+                else if (FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile)
                 {
                     _channelName = "Alarm Log";
                 }
-                else if (FileType == ArchivedFileTypes.CsvEncryptedTotalizerLogFileType || FileType == ArchivedFileTypes.CsvTotalizerLogFileType)
+                else if (FileType == ArchivedFileTypes.EncryptedTotalizerLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                 {
                     _channelName = "Totalizer Log";
                 }
@@ -382,7 +382,7 @@ namespace Garreria
                 // For binary files the result is an absolute tick count, not a file offset. The
                 // analog and digital rows differ only in DataType; both read the start-time offset
                 // from column 25.
-                if (FileType == ArchivedFileTypes.BinaryFileType || FileType == ArchivedFileTypes.BinaryBatchFileType)
+                if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     var iSchemaValue = Convert.ToInt32(_byteArray[1]);
                     var bAnlgOrDigFileType = CheckBinaryFileTypeForAnalogorDigital();
@@ -409,7 +409,7 @@ namespace Garreria
                     }
 
                 }
-                else if (FileType == ArchivedFileTypes.CsvChannelDataLogFileTypeBatch)
+                else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                 {
                     try
                     {
@@ -432,7 +432,7 @@ namespace Garreria
                     {
                     }
                 }
-                else if (FileType == ArchivedFileTypes.CsvAuditLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAuditLogFileType)
+                else if (FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile)
                 {
                     try
                     {
@@ -450,7 +450,7 @@ namespace Garreria
                     {
                     }
                 }
-                else if (FileType == ArchivedFileTypes.CsvAlarmLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAlarmLogFileType)
+                else if (FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile)
                 {
                     try
                     {
@@ -465,7 +465,7 @@ namespace Garreria
                     {
                     }
                 }
-                else if (FileType == ArchivedFileTypes.CsvTotalizerLogFileType || FileType == ArchivedFileTypes.CsvEncryptedTotalizerLogFileType)
+                else if (FileType == ArchivedFileTypes.CsvTotalizerLogFile || FileType == ArchivedFileTypes.EncryptedTotalizerLogFile)
                 {
                     try
                     {
@@ -480,7 +480,7 @@ namespace Garreria
                     {
                     }
                 }
-                else if (FileType == ArchivedFileTypes.CsvEncryptedBatchLogFileType)
+                else if (FileType == ArchivedFileTypes.EncryptedBatchLogFile)
                 {
                     try
                     {
@@ -512,7 +512,7 @@ namespace Garreria
             {
                 FilterType filterType = FilterType.Unknown;
 
-                if (FileType == ArchivedFileTypes.BinaryFileType || FileType == ArchivedFileTypes.BinaryBatchFileType)
+                if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     var iSchemaValue = Convert.ToInt32(_byteArray[1]);
                     var bAnlgOrDigFileType = CheckBinaryFileTypeForAnalogorDigital();
@@ -528,13 +528,13 @@ namespace Garreria
                     filterType = (FilterType)Convert.ToInt32(_byteArray[filterValueOffset]);
 
                 }
-                else if (FileType == ArchivedFileTypes.CsvChannelDataLogFileTypeBatch || FileType == ArchivedFileTypes.CsvBatchLogFileType)
+                else if (FileType == ArchivedFileTypes.CsvChannelDataFile || FileType == ArchivedFileTypes.CsvBatchLogFile)
                 {
                     if (!string.IsNullOrEmpty(CsvChanneldataHeaderLines[16]))
                     {
                         // The filter is inferred from the first data row. If it contains "max,min"
                         // the file is min/max, otherwise it is point data.
-                        filterType = CsvChanneldataHeaderLines[16].Contains("max,min") ? FilterType.MinMax : FilterType.Point;
+                        filterType = CsvChanneldataHeaderLines[16].Contains("max,min") ? FilterType.MaxMin : FilterType.Instant;
                     }
                 }
 
@@ -560,7 +560,7 @@ namespace Garreria
                 var iNoOfRecords = new byte[4];
                 var iRecordHedLength = new byte[2];
                 //To get RecordEndDate from binary file type
-                if (FileType == ArchivedFileTypes.BinaryFileType || FileType == ArchivedFileTypes.BinaryBatchFileType)
+                if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     var iSchemaValue = Convert.ToInt32(_byteArray[1]);
                     var bAnlgOrDigFileType = CheckBinaryFileTypeForAnalogorDigital();
@@ -644,7 +644,7 @@ namespace Garreria
                         // intervals pass after the first one. Point data has recLength - 1.
                         // Example: recLength 10 and interval 1,000 give 4,000 ms for min/max and
                         // 9,000 ms for point. The integer division drops half steps.
-                        if (FilterType == FilterType.MinMax)
+                        if (FilterType == FilterType.MaxMin)
                             _recordEndDate = _recordEndDate.AddMilliseconds((double)((recLength - 2) / 2 * recordDataTimeInterval));
                         else
                             _recordEndDate = _recordEndDate.AddMilliseconds((double)((recLength - 1) * recordDataTimeInterval));
@@ -654,27 +654,27 @@ namespace Garreria
                     _recordEndDate = Convert.ToDateTime(_recordEndDate.ToString("yyyy-MM-dd HH:mm:ss.fff"));
                 }
                 //To get RecordEndDate from csv channel data log file  type
-                else if (FileType == ArchivedFileTypes.CsvChannelDataLogFileTypeBatch ||
-                         FileType == ArchivedFileTypes.CsvAuditLogFileType || FileType == ArchivedFileTypes.CsvAlarmLogFileType ||
-                         FileType == ArchivedFileTypes.CsvTotalizerLogFileType)
+                else if (FileType == ArchivedFileTypes.CsvChannelDataFile ||
+                         FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.CsvAlarmLogFile ||
+                         FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                 {
                     var tempdata = string.Empty;
 
-                    if (FileType == ArchivedFileTypes.CsvAuditLogFileType)
+                    if (FileType == ArchivedFileTypes.CsvAuditLogFile)
                     {
                         // Field 5 or 7 of line 0 names the date format, matching the fields
                         // RecordStartDate uses for the same type.
                         tempdata = CsvChanneldataHeaderLines[0].Split(',')[5];
                     }
-                    else if (FileType == ArchivedFileTypes.CsvAlarmLogFileType)
+                    else if (FileType == ArchivedFileTypes.CsvAlarmLogFile)
                     {
                         tempdata = CsvChanneldataHeaderLines[0].Split(',')[7];
                     }
-                    else if (FileType == ArchivedFileTypes.CsvChannelDataLogFileTypeBatch)
+                    else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                     {
                         tempdata = CsvChanneldataHeaderLines[0].Split(',')[5];
                     }
-                    else if (FileType == ArchivedFileTypes.CsvTotalizerLogFileType)
+                    else if (FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                     {
                         tempdata = CsvChanneldataHeaderLines[0].Split(',')[7];
                     }                 
@@ -715,19 +715,19 @@ namespace Garreria
                     _recordEndDate = recordEndDate;
                 }
                 //To get RecordEndDate from encrypted csv log file  type
-                else if (FileType == ArchivedFileTypes.CsvEncryptedAuditLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAlarmLogFileType ||
-                         FileType == ArchivedFileTypes.CsvEncryptedTotalizerLogFileType)
+                else if (FileType == ArchivedFileTypes.EncryptedAuditLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile ||
+                         FileType == ArchivedFileTypes.EncryptedTotalizerLogFile)
                 {
                     var tempdata = string.Empty;
-                    if (FileType == ArchivedFileTypes.CsvEncryptedAuditLogFileType)
+                    if (FileType == ArchivedFileTypes.EncryptedAuditLogFile)
                     {
                         tempdata = CsvChanneldataHeaderLines[0].Split(',')[5];
                     }
-                    else if (FileType == ArchivedFileTypes.CsvEncryptedAlarmLogFileType)
+                    else if (FileType == ArchivedFileTypes.EncryptedAlarmLogFile)
                     {
                         tempdata = CsvChanneldataHeaderLines[0].Split(',')[7];
                     }
-                    else if (FileType == ArchivedFileTypes.CsvEncryptedTotalizerLogFileType)
+                    else if (FileType == ArchivedFileTypes.EncryptedTotalizerLogFile)
                     {
                         tempdata = CsvChanneldataHeaderLines[0].Split(',')[7];
                     }
@@ -763,7 +763,7 @@ namespace Garreria
                     _streamReader.Close();
                     _recordEndDate = recordEndDate;
                 }
-                else if (FileType == ArchivedFileTypes.CsvEncryptedBatchLogFileType)
+                else if (FileType == ArchivedFileTypes.EncryptedBatchLogFile)
                 {
                     var tempdata = CsvChanneldataHeaderLines[0].Split(',')[5];
                     // An encrypted batch log is already fully in memory, so its last line is used
@@ -821,7 +821,7 @@ namespace Garreria
                     if (string.IsNullOrEmpty(_instrumentSerialNumber))
                     {
                         //To get instrument serial number binary file type
-                        if (FileType == ArchivedFileTypes.BinaryFileType || FileType == ArchivedFileTypes.BinaryBatchFileType)
+                        if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                         {
                             var iSchemaValue = Convert.ToInt32(_byteArray[1]);
                             var bAnlgOrDigFileType = CheckBinaryFileTypeForAnalogorDigital();
@@ -857,7 +857,7 @@ namespace Garreria
                         }
                     }
 
-                    if (FileType == ArchivedFileTypes.CsvChannelDataLogFileTypeBatch || FileType == ArchivedFileTypes.CsvAuditLogFileType || FileType == ArchivedFileTypes.CsvAlarmLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAuditLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAlarmLogFileType || FileType == ArchivedFileTypes.CsvEncryptedBatchLogFileType || FileType == ArchivedFileTypes.CsvEncryptedTotalizerLogFileType || FileType == ArchivedFileTypes.CsvTotalizerLogFileType)
+                    if (FileType == ArchivedFileTypes.CsvChannelDataFile || FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile || FileType == ArchivedFileTypes.EncryptedBatchLogFile || FileType == ArchivedFileTypes.EncryptedTotalizerLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                     {
                         var data = CsvChanneldataHeaderLines[0].Split(',');
                         // Field 3 of line 0 holds the serial number. Embedded NULs are stripped
@@ -897,7 +897,7 @@ namespace Garreria
                 if (string.IsNullOrEmpty(_processGroup))
                 {
                     //To get process group binary file type
-                    if (FileType == ArchivedFileTypes.BinaryFileType || FileType == ArchivedFileTypes.BinaryBatchFileType)
+                    if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                     {
                         var iSchemaValue = Convert.ToInt32(_byteArray[1]);
 
@@ -931,7 +931,7 @@ namespace Garreria
                         }
                     }
                     // Get Process Group Name for csv channel data log file type
-                    else if (FileType == ArchivedFileTypes.CsvChannelDataLogFileTypeBatch)
+                    else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                     {
                         var data = CsvChanneldataHeaderLines[2].Split(',');
                         // For channel data logs the group name is field 2 of header line 2. Alarm
@@ -939,22 +939,22 @@ namespace Garreria
                         _processGroup = data[2];
                     }
                     // Get Process Group Name for  csv audit log file type
-                    else if (FileType == ArchivedFileTypes.CsvAuditLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAuditLogFileType)
+                    else if (FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile)
                     {
                         _processGroup = "Audit Log";
                     }
                     //Get Process Group Name for BatchLog file type
-                    else if (FileType == ArchivedFileTypes.CsvEncryptedBatchLogFileType)
+                    else if (FileType == ArchivedFileTypes.EncryptedBatchLogFile)
                     {
                         _processGroup = "Batch Log";
                     }
                     // Get Process Group Name for Alarm and Encrypted Alarm Log file type
-                    else if (FileType == ArchivedFileTypes.CsvAlarmLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAlarmLogFileType)
+                    else if (FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile)
                     {
                         var data = CsvChanneldataHeaderLines[0].Split(',');
                         _processGroup = data[5];
                     }
-                    else if (FileType == ArchivedFileTypes.CsvEncryptedTotalizerLogFileType || FileType == ArchivedFileTypes.CsvTotalizerLogFileType)
+                    else if (FileType == ArchivedFileTypes.EncryptedTotalizerLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                     {
                         var data = CsvChanneldataHeaderLines[0].Split(',');
                         _processGroup = data[5];
@@ -1160,7 +1160,7 @@ namespace Garreria
                 if (string.IsNullOrEmpty(_channelTag))
                 {
                     //To get channel tag binary file type
-                    if (FileType == ArchivedFileTypes.BinaryFileType || FileType == ArchivedFileTypes.BinaryBatchFileType)
+                    if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                     {
                         var iSchemaValue = Convert.ToInt32(_byteArray[1]);
                         //For Analog and BinaryBatchFileType file type CheckBinaryFileTypeForAnalogorDigital function returns true
@@ -1193,7 +1193,7 @@ namespace Garreria
                         }
                     }
                     // Fetch on channel names for all channles for csv Batch log type
-                    else if (FileType == ArchivedFileTypes.CsvChannelDataLogFileTypeBatch)
+                    else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                     {
                         //find  number of channels from line 4 to 9
                         var noOfChannels = CalculateNoofChannels();
@@ -1201,7 +1201,7 @@ namespace Garreria
                         _channelTag = GetChannelTag(noOfChannels, onChannels);
                     }
                     //Get blank channel for any file type
-                    else if (FileType == ArchivedFileTypes.CsvAuditLogFileType || FileType == ArchivedFileTypes.CsvAlarmLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAuditLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAlarmLogFileType || FileType == ArchivedFileTypes.CsvTotalizerLogFileType || FileType == ArchivedFileTypes.CsvEncryptedTotalizerLogFileType)
+                    else if (FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile || FileType == ArchivedFileTypes.EncryptedTotalizerLogFile)
                     {
                         _channelTag = string.Empty;
                     }
@@ -1222,7 +1222,7 @@ namespace Garreria
                 if (string.IsNullOrEmpty(_longChannelTag))
                 {
                     //To get long channel tag binary file type
-                    if (FileType == ArchivedFileTypes.BinaryFileType || FileType == ArchivedFileTypes.BinaryBatchFileType)
+                    if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                     {
                         var iSchemaValue = Convert.ToInt32(_byteArray[1]);
                         //For Analog and BinaryBatchFileType file type CheckBinaryFileTypeForAnalogorDigital function returns true
@@ -1256,7 +1256,7 @@ namespace Garreria
                         }
                     }
                     // Fetch on channel names for all channles for csv Batch log type
-                    else if (FileType == ArchivedFileTypes.CsvChannelDataLogFileTypeBatch)
+                    else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                     {
                         //find  number of channels from line 4 to 9
                         var noOfChannels = CalculateNoofChannels();
@@ -1264,7 +1264,7 @@ namespace Garreria
                         _longChannelTag = GetChannelTag(noOfChannels, onChannels);
                     }
                     //Get blank channel for any file type
-                    else if (FileType == ArchivedFileTypes.CsvAuditLogFileType || FileType == ArchivedFileTypes.CsvAlarmLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAuditLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAlarmLogFileType || FileType == ArchivedFileTypes.CsvTotalizerLogFileType || FileType == ArchivedFileTypes.CsvEncryptedTotalizerLogFileType)
+                    else if (FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile || FileType == ArchivedFileTypes.EncryptedTotalizerLogFile)
                     {
                         _longChannelTag = string.Empty;
                     }
@@ -1349,7 +1349,7 @@ namespace Garreria
         {
             var instTag = string.Empty;
 
-            if (FileType == ArchivedFileTypes.BinaryFileType || FileType == ArchivedFileTypes.BinaryBatchFileType)
+            if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
             {
                 if (Convert.ToInt16(_byteArray[1]) == 8)
                 {
@@ -1401,7 +1401,7 @@ namespace Garreria
                     instTag = fileName.Substring(tagStartPosition, tagEndPosition);
                 }
             }
-            else if (FileType == ArchivedFileTypes.CsvChannelDataLogFileTypeBatch || FileType == ArchivedFileTypes.CsvAuditLogFileType || FileType == ArchivedFileTypes.CsvAlarmLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAuditLogFileType || FileType == ArchivedFileTypes.CsvEncryptedAlarmLogFileType || FileType == ArchivedFileTypes.CsvEncryptedBatchLogFileType || FileType == ArchivedFileTypes.CsvEncryptedTotalizerLogFileType || FileType == ArchivedFileTypes.CsvTotalizerLogFileType)
+            else if (FileType == ArchivedFileTypes.CsvChannelDataFile || FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile || FileType == ArchivedFileTypes.EncryptedBatchLogFile || FileType == ArchivedFileTypes.EncryptedTotalizerLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile)
             {
                 var data = CsvChanneldataHeaderLines[0].Split(',');
                 // For CSV logs the instrument tag is field 1 of header line 0.

@@ -61,7 +61,7 @@ namespace Garreria
         {
             whyNotValid = string.Empty;
             var fileInfo = new FileInfo(fileName);
-            var fileType = Utility.CheckFileType((object)fileName);
+            var fileType = DataManagerPro.BusinessLogic.Classes.Utility.CheckFileType((object)fileName);
             var strFilename = fileName.Substring(fileName.LastIndexOf("\\", StringComparison.Ordinal) + 1);
             if (fileInfo.Length == 0)
             {
@@ -69,14 +69,14 @@ namespace Garreria
                     whyNotValid = Utility.GetNlsString("corrupted_file_size_is_zero");
                 return false;
             }
-            if (fileType == ArchivedFileTypes.UnKnown)
+            if (fileType == ArchivedFileTypes.UnknownArchiveFileType)
             {
                 if (isRetryImport)
                     whyNotValid = Utility.GetNlsString("unknown_file_type");
                 return false;
             }
 
-            if (((fileType == ArchivedFileTypes.DateBinary) || (fileType == ArchivedFileTypes.DateText)) && (strFilename.Length < 26))
+            if (((fileType == ArchivedFileTypes.BinaryChannelDataFile) || (fileType == ArchivedFileTypes.BinaryBatchDataFile)) && (strFilename.Length < 26))
             {
                 if (isRetryImport)
                     whyNotValid = Utility.GetNlsString("corrupted_or_binary_file_not_supported");
@@ -90,7 +90,7 @@ namespace Garreria
         {
             whyNotValid = string.Empty;
             var fileType = fileHeader.FileType;
-            if (fileType == ArchivedFileTypes.CsvChanneldata)
+            if (fileType == ArchivedFileTypes.CsvChannelDataFile)
             {
                 if (fileHeader.CsvChanneldataHeaderLines[0] == null || fileHeader.CsvChanneldataHeaderLines[0].Trim() == string.Empty)
                 {
@@ -122,7 +122,7 @@ namespace Garreria
             }
 
 
-            if ((fileType == ArchivedFileTypes.DateCsvChanneldata) || (fileType == ArchivedFileTypes.DateTextDate))
+            if ((fileType == ArchivedFileTypes.CsvAuditLogFile) || (fileType == ArchivedFileTypes.EncryptedAuditLogFile))
             {
                 if (fileHeader.CsvChanneldataHeaderLines.Length < 4)
                 {
@@ -139,7 +139,7 @@ namespace Garreria
                 }
             }
 
-            if ((fileType == ArchivedFileTypes.DateChannelDataInterval) || (fileType == ArchivedFileTypes.DateInterval))
+            if ((fileType == ArchivedFileTypes.CsvAlarmLogFile) || (fileType == ArchivedFileTypes.EncryptedAlarmLogFile))
             {
                 string[] csvheaders = fileHeader.CsvChanneldataHeaderLines[0].Split(',');
                 if (csvheaders.Length < 8)
@@ -150,7 +150,7 @@ namespace Garreria
                 }
             }
 
-            if ((fileType == ArchivedFileTypes.DateChannelData) || (fileType == ArchivedFileTypes.Date))
+            if ((fileType == ArchivedFileTypes.CsvTotalizerLogFile) || (fileType == ArchivedFileTypes.EncryptedTotalizerLogFile))
             {
                 string[] csvheaders = fileHeader.CsvChanneldataHeaderLines[0].Split(',');
                 if (csvheaders.Length < 8)
@@ -161,7 +161,7 @@ namespace Garreria
                 }
             }
 
-            if (fileType == ArchivedFileTypes.CsvChanneldata)
+            if (fileType == ArchivedFileTypes.CsvChannelDataFile)
             {
                 string[] csvheaders = fileHeader.CsvChanneldataHeaderLines[0].Split(',');
                 if (csvheaders.Length < 6)
@@ -172,14 +172,14 @@ namespace Garreria
                 }
             }
 
-            if (fileType == ArchivedFileTypes.UnKnown)
+            if (fileType == ArchivedFileTypes.UnknownArchiveFileType)
             {
                 if (isRetryImport)
                     whyNotValid = Utility.GetNlsString("unknown_file_type");
                 return false;
             }
 
-            if(fileType == ArchivedFileTypes.SignatureDateBinary)
+            if(fileType == ArchivedFileTypes.SignatureFile)
             {
                 if (isRetryImport)
                     whyNotValid = Utility.GetNlsString("signature_file_cannot_import");
@@ -234,7 +234,7 @@ namespace Garreria
                 
                 destinationPath.Append("\\" + _fileHeader.InstrumentTag);
                 destinationPath.Append("(" + _fileHeader.InstrumentSerialNumber.Replace('/', '_') + ")");
-                if (_fileHeader.FileType == ArchivedFileTypes.DateCsvChanneldata)
+                if (_fileHeader.FileType == ArchivedFileTypes.CsvAuditLogFile)
                 {
                     destinationPath.Append("\\Audit Log");
                 }
@@ -252,12 +252,12 @@ namespace Garreria
 
                 destinationPath = destinationPath.Append("\\" + strFilename);
                 
-                if (_fileHeader.FileType == ArchivedFileTypes.CsvChanneldata)
+                if (_fileHeader.FileType == ArchivedFileTypes.CsvChannelDataFile)
                 {
                     _isValid = 1;
                     CopySignatureFile(destinationPath.ToString());
                 }
-                else if (_fileHeader.FileType == ArchivedFileTypes.DateBinary)
+                else if (_fileHeader.FileType == ArchivedFileTypes.BinaryChannelDataFile)
                 {
                     _isValid = 0;
                 }
@@ -273,7 +273,7 @@ namespace Garreria
                 {
                     var fileNameinDB = destinationPath.ToString().Substring(_dbLocation.Length + 1);
                     //copy bathlog records directly
-                    if (_fileHeader.FileType == ArchivedFileTypes.BatchLog)
+                    if (_fileHeader.FileType == ArchivedFileTypes.EncryptedBatchLogFile)
                     {
                         ImportBatchLogFileToDatabase();
                         _fileHeader.CloseFiles();
@@ -344,7 +344,7 @@ namespace Garreria
 
                 _priderixLogFileHeader = new PRIDERIXLogFileHeader(_sourceFileName);
                 
-                if (!Utility.IsPRIDERIXFileHeaderValid(_priderixLogFileHeader, ref errorMessage))
+                if (!DataManagerPro.BusinessLogic.Classes.Utility.IsPRIDERIXFileHeaderValid(_priderixLogFileHeader, ref errorMessage))
                 {
                     return false;
                 }
@@ -391,7 +391,7 @@ namespace Garreria
                     string errorMsg;
                     var doesFileExist = DoesPRIDERIXFileExist(destinationPath.ToString(), ref updateRecord, out errorMsg);
                     var fileNameinDB = destinationPath.ToString().Substring(_dbLocation.Length + 1);
-                    if (!(_priderixLogFileHeader.IsValidHeader && Utility.IsValidRecords(_priderixLogFileHeader.RecordCount, _sourceFileName)))
+                    if (!(_priderixLogFileHeader.IsValidHeader && DataManagerPro.BusinessLogic.Classes.Utility.IsValidRecords(_priderixLogFileHeader.RecordCount, _sourceFileName)))
                     {
                         _isValid = 3;
                         validFile = false;
@@ -583,6 +583,11 @@ namespace Garreria
                                     }
                                     oleDbCommandUpd.Parameters.Clear();
                                 }
+                                else
+                                {
+                                    // Nothing to write: the transaction still has to end before the next one begins.
+                                    trans.Commit();
+                                }
                             }
                         }
                         else
@@ -687,7 +692,7 @@ namespace Garreria
 
                 _priderixLogFileHeader = new PRIDERIXLogFileHeader(_sourceFileName);
                 var fileType = _priderixLogFileHeader.FileType;
-                if (!Utility.IsPRIDERIXFileHeaderValid(_priderixLogFileHeader, ref errorMessage))
+                if (!DataManagerPro.BusinessLogic.Classes.Utility.IsPRIDERIXFileHeaderValid(_priderixLogFileHeader, ref errorMessage))
                 {
                     return false;
                 }
@@ -721,12 +726,12 @@ namespace Garreria
                 string errorMsg;
                 var doesFileExist = DoesPRIDERIXFileExist(destinationPath.ToString(), ref updateRecord, out errorMsg);
                 var fileNameinDB = destinationPath.ToString().Substring(_dbLocation.Length + 1);
-                if (!(_priderixLogFileHeader.IsValidHeader && Utility.IsValidRecords(_priderixLogFileHeader.RecordCount, _sourceFileName)))
+                if (!(_priderixLogFileHeader.IsValidHeader && DataManagerPro.BusinessLogic.Classes.Utility.IsValidRecords(_priderixLogFileHeader.RecordCount, _sourceFileName)))
                 {
                     _isValid = 3;
                     validFile = false;
                 }
-                if (fileType == ArchivedFileTypes.PRIDERIXBatchLog)
+                if (fileType == ArchivedFileTypes.EncryptedPRIDERIXBatchLogFile)
                 {
                     ImportPRIDERIXBatchLogFileToDatabase(_sourceFileName);
                     _priderixLogFileHeader.CloseFiles();
@@ -1115,7 +1120,7 @@ namespace Garreria
                         serialnumberParameter.Value = _fileHeader.InstrumentSerialNumber;
                         instrumentTagParameter.Value = _fileHeader.InstrumentTag;
                         processGroupParameter.Value = _fileHeader.ProcessGroup;
-                        if (_fileHeader.FileType == ArchivedFileTypes.CsvChanneldata)
+                        if (_fileHeader.FileType == ArchivedFileTypes.CsvChannelDataFile)
                         {
                             var csvline = _fileHeader.CsvChanneldataHeaderLines[4 + counter].Split(',');
                             channelNameParameter.Value = csvline[0].Replace('.', '_');
@@ -1218,6 +1223,11 @@ namespace Garreria
                                         }
                                     }
                                     oleDbCommandUpdEnd.Parameters.Clear();
+                                }
+                                else
+                                {
+                                    // Nothing to write: the transaction still has to end before the next one begins.
+                                    trans.Commit();
                                 }
                                 oRead.Close();
                             }

@@ -58,10 +58,11 @@ namespace Garreria
                 }
                 string connectionString = "Provider=Microsoft.Jet.OLEDB.4.0; Data Source=" + commonDbLocation + "; Jet OLEDB:Database Password=" + DatabaseManager.CommonDbPassword + ";";
                 //Create the OleDb Connection Instance here... .. .
-                OleDbConnection timeSyncConnection = new System.Data.OleDb.OleDbConnection(connectionString);
+                OleDbConnection timeSyncConnection = new OleDbConnection(connectionString);
                 _command = "select * from RecorderTimeSync";
                 _timeSyncCommand = new OleDbCommand(_command, timeSyncConnection);
                 _timeSyncDataAdapter = new OleDbDataAdapter(_timeSyncCommand);
+                TimeSyncDataTable.Clear();
                 _timeSyncDataAdapter.Fill(TimeSyncDataTable);
 
                 TimeSyncHandler.TimeSyncScheduleTable = TimeSyncDataTable;
