@@ -20,7 +20,7 @@ namespace ServiceController
 
         public static NotifyIcon MobNotifyIcon;
         public static System.Timers.Timer MobTimer;
-        public static System.ServiceProcess.ServiceController MobServiceController;
+        public static WindowsServices.ServiceController MobServiceController;
         public static int processId;
         bool isAboutLoaded = false;
 
@@ -45,7 +45,7 @@ namespace ServiceController
         #region Public Methods
         public void Display()
         {
-            MobServiceController = new System.ServiceProcess.ServiceController("ftspro");
+            MobServiceController = new WindowsServices.ServiceController("ftspro");
             MobNotifyIcon.Text = "GarreriaPro Controller";
             DoAction();
         }

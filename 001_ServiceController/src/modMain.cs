@@ -65,7 +65,7 @@ namespace ServiceController
         [AccessedThroughProperty("mobTimer")]
         private static Timer _mobTimer;
 
-        private static System.ServiceProcess.ServiceController mobServiceController;
+        private static WindowsServices.ServiceController mobServiceController;
 
         private static int processId;
         #endregion
@@ -85,7 +85,7 @@ namespace ServiceController
                 }
 
                 //Init controller
-                mobServiceController = new System.ServiceProcess.ServiceController("ftspro");
+                mobServiceController = new WindowsServices.ServiceController("ftspro");
 
                 //Init icon
                 mobNotifyIcon = new NotifyIcon();
