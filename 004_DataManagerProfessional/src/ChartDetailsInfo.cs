@@ -1,6 +1,7 @@
 using System;
 using DataManagerPro.BusinessLogic.DTO;
 using LightGraph;
+using ZedGraph;
 namespace DataManagerProfessional
 {
     /// <summary>

@@ -37,47 +37,47 @@ namespace DataManagerProfessional
                     {                        
                         // Check whether the channel file contains the numeric value appended to D.
                         if (Regex.IsMatch(tempString[count], "[Dd][0-9][0-9]"))
-                            return ArchivedFileTypes.ChannelFile;
+                            return ArchivedFileTypes.CsvChannelDataFile;
 
                         // Check whether the archived file contains the numeric value appended to B or Dx.
                         if (Regex.IsMatch(tempString[count], "(([Bb][0-9][0-9])|([Dd][Xx][0-9]))"))
-                            return ArchivedFileTypes.ArchiveFile;
+                            return ArchivedFileTypes.BinaryChannelDataFile;
 
                         // Check whether the batch file contains the numeric value appended to Xe.
                         if (Regex.IsMatch(tempString[count], "[Xx][Ee][0-9]"))
-                            return ArchivedFileTypes.BatchLog;
+                            return ArchivedFileTypes.EncryptedBatchLogFile;
 
                         // Check whether the parameter file contains the numeric value appended to V or Dx.
                         if (Regex.IsMatch(tempString[count], "(([Vv][0-9][0-9])|([Dd][Xx][0-9]))"))
-                            return ArchivedFileTypes.ParameterFile;
+                            return ArchivedFileTypes.BinaryBatchDataFile;
 
                         // Check whether the audit trail file contains the numeric value appended to A.
                         if (Regex.IsMatch(tempString[count], "[Aa][0-9][0-9]"))
-                            return ArchivedFileTypes.AuditLog;
+                            return ArchivedFileTypes.CsvAuditLogFile;
 
                         // Check whether the alarm totalizer file contains the numeric value appended to E.
                         if (Regex.IsMatch(tempString[count], "[Ee][0-9][0-9]"))
-                            return ArchivedFileTypes.AlarmLog;
+                            return ArchivedFileTypes.CsvAlarmLogFile;
 
                         // Check whether the summary totalizer file contains the numeric value appended to EE.
                         if (Regex.IsMatch(tempString[count], "[Ee][Ee][0-9]"))
-                            return ArchivedFileTypes.SummaryLog;
+                            return ArchivedFileTypes.EncryptedAlarmLogFile;
 
                         // Check whether the audit trail file contains the numeric value appended to Ae.
                         if (Regex.IsMatch(tempString[count], "[Aa][Ee][0-9]"))
-                            return ArchivedFileTypes.AuditBatchLog;
+                            return ArchivedFileTypes.EncryptedAuditLogFile;
 
                         // Check whether the batch file contains the numeric value appended to Xe.
                         if (Regex.IsMatch(tempString[count], "[Xx][Ee][0-9]"))
-                            return ArchivedFileTypes.BatchLog;
+                            return ArchivedFileTypes.EncryptedBatchLogFile;
 
                         // Check whether the transmit alarm file contains the numeric value appended to Te.
                         if (Regex.IsMatch(tempString[count], "[Tt][Ee][0-9]"))
-                            return ArchivedFileTypes.TransmitAlarmLog;
+                            return ArchivedFileTypes.EncryptedTotalizerLogFile;
 
                         // Check whether the transmit log file contains the numeric value appended to T.
                         if (Regex.IsMatch(tempString[count], "[Tt][0-9][0-9]"))
-                            return ArchivedFileTypes.TransmitSummaryLog;
+                            return ArchivedFileTypes.CsvTotalizerLogFile;
 
                         // Check whether the file is dat type file.
                         if (Regex.IsMatch(tempString[count], "dat"))
@@ -89,23 +89,23 @@ namespace DataManagerProfessional
 
                         // Check whether the Event file contains the numeric value appended to Ex.
                         if (Regex.IsMatch(tempString[count], "[Ee][Xx][0-9]"))
-                            return ArchivedFileTypes.PRIDERIXEventLog;
+                            return ArchivedFileTypes.EncryptedPRIDERIXAlarmLogFile;
 
                         // Check whether the Alarm log file contains the numeric value appended to Ax.
                         if (Regex.IsMatch(tempString[count], "[Aa][Xx][0-9]"))
-                            return ArchivedFileTypes.PRIDERIXAlarmLog;
+                            return ArchivedFileTypes.EncryptedPRIDERIXAuditLogFile;
 
                         // Check whether the Totalizer file contains the numeric value appended to Tx.
                         if (Regex.IsMatch(tempString[count], "[Tt][Xx][0-9]"))
-                            return ArchivedFileTypes.PRIDERIXTotalizerLog;
+                            return ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile;
 
                         // Check whether the Batch file contains the numeric value appended to Bx.
                         if (Regex.IsMatch(tempString[count], "[Bb][Xx][0-9]"))
-                            return ArchivedFileTypes.PRIDERIXBatchLog;
+                            return ArchivedFileTypes.EncryptedPRIDERIXBatchLogFile;
                     }
                 }
             }
-            return ArchivedFileTypes.UnknownFile;
+            return ArchivedFileTypes.UnknownArchiveFileType;
         }
     }
 }

@@ -32,28 +32,28 @@ namespace DataManagerProfessional
                 switch (ret)
                 {
                     case 0:
-                        GlobalData.verifiedSignatures.Add(fileName, FileSignatureInfo.Verified);
-                        return FileSignatureInfo.Verified;
+                        GlobalData.verifiedSignatures.Add(fileName, FileSignatureInfo.SignatureIsCorrect);
+                        return FileSignatureInfo.SignatureIsCorrect;
                     case 1:
-                        GlobalData.verifiedSignatures.Add(fileName, FileSignatureInfo.SignatureMissing);
-                        return FileSignatureInfo.SignatureMissing;
+                        GlobalData.verifiedSignatures.Add(fileName, FileSignatureInfo.SignatureFileMissing);
+                        return FileSignatureInfo.SignatureFileMissing;
                     case 2:
-                        GlobalData.verifiedSignatures.Add(fileName, FileSignatureInfo.SignatureModified);
-                        return FileSignatureInfo.SignatureModified;
+                        GlobalData.verifiedSignatures.Add(fileName, FileSignatureInfo.SignatureIsIncorrect);
+                        return FileSignatureInfo.SignatureIsIncorrect;
                     case 3:
-                        GlobalData.verifiedSignatures.Add(fileName, FileSignatureInfo.SoftwareMismatch);
-                        return FileSignatureInfo.SoftwareMismatch;
+                        GlobalData.verifiedSignatures.Add(fileName, FileSignatureInfo.Unknown);
+                        return FileSignatureInfo.Unknown;
                     case 4:
-                        GlobalData.verifiedSignatures.Add(fileName, FileSignatureInfo.VersionMismatch);
-                        return FileSignatureInfo.VersionMismatch;
+                        GlobalData.verifiedSignatures.Add(fileName, FileSignatureInfo.Unknown);
+                        return FileSignatureInfo.Unknown;
                     default:
-                        return FileSignatureInfo.Unverified;
+                        return FileSignatureInfo.Unknown;
                 }
             }
             catch (System.Runtime.InteropServices.COMException cEx)
             {
                 Utility.ErrorMessageBox(cEx.Message);
-                return FileSignatureInfo.Unverified;
+                return FileSignatureInfo.Unknown;
             }
         }
 

@@ -28,6 +28,7 @@ using DataManagerPro.DataAccess.Utility;
 using DataManagerPro_Utility;
 using DataManagerProfessional.Classes;
 using LightGraph;
+using ZedGraph;
 using FileTransferProtocol;
 
 namespace DataManagerProfessional
@@ -256,7 +257,7 @@ namespace DataManagerProfessional
                 string systemDateFormat = DateTimeFormatInfo.CurrentInfo.ShortDatePattern;
                 switch (sampleRateType)
                 {
-                    case SampleRateType.Millisecond:
+                    case SampleRateType.OneTenthOfSecond:
                         return systemDateFormat + " HH:mm:ss.f";
                     case SampleRateType.Second:
                         return systemDateFormat + " HH:mm:ss";
@@ -280,7 +281,7 @@ namespace DataManagerProfessional
                 string systemDateFormat = DateTimeFormatInfo.CurrentInfo.ShortDatePattern;
                 switch (sampleRateType)
                 {
-                    case SampleRateType.Millisecond:
+                    case SampleRateType.OneTenthOfSecond:
                         return dateTime.ToString(systemDateFormat + " HH:mm:ss.f");
                     case SampleRateType.Second:
                         return dateTime.ToString(systemDateFormat + " HH:mm:ss");
@@ -565,7 +566,7 @@ namespace DataManagerProfessional
             formatProvider.ShortDatePattern = "dd/MM/yy";
             switch (sampleRateType)
             {
-                case SampleRateType.Millisecond:
+                case SampleRateType.OneTenthOfSecond:
                     formatProvider.ShortTimePattern = "HH:mm:ss.f"; break;
                 case SampleRateType.Second:
                     formatProvider.ShortTimePattern = "HH:mm:ss"; break;
@@ -662,7 +663,7 @@ namespace DataManagerProfessional
             formatProvider.ShortDatePattern = "dd/MM/yy";
             switch (sampleRateType)
             {
-                case SampleRateType.Millisecond:
+                case SampleRateType.OneTenthOfSecond:
                     formatProvider.ShortTimePattern = "HH:mm:ss.f"; break;
                 case SampleRateType.Second:
                     formatProvider.ShortTimePattern = "HH:mm:ss"; break;
@@ -754,7 +755,7 @@ namespace DataManagerProfessional
 
             switch (sampleRateType)
             {
-                case SampleRateType.Millisecond:
+                case SampleRateType.OneTenthOfSecond:
                     formatProvider.ShortTimePattern = "HH:mm:ss.f";
                     break;
                 case SampleRateType.Second:
@@ -823,7 +824,7 @@ namespace DataManagerProfessional
 
             switch (sampleRateType)
             {
-                case SampleRateType.Millisecond:
+                case SampleRateType.OneTenthOfSecond:
                     formatProvider.ShortTimePattern = "HH:mm:ss.f";
                     break;
                 case SampleRateType.Second:
@@ -1212,7 +1213,7 @@ namespace DataManagerProfessional
                 for (int fileCounter = 0; fileCounter < channelFileList.Count; fileCounter++)
                 {
                     FileHeaderManager fileHeaderManager = new FileHeaderManager(channelFileList[fileCounter].ToString());
-                    if (fileHeaderManager.InstrumentFileSchema == (int)InstrumentType.GRAPHTEC)
+                    if (fileHeaderManager.InstrumentFileSchema == DataManagerPro.BusinessLogic.ENUMS.FileSchema.PRIDERIX200LogFileSchema)
                     {
                         PRIDERIXDayLightSaving.CalculateDayLightSavingRegionsPRIDERIX(ref serializableObject.DLSavingStartTimeArray, ref serializableObject.DLSavingEndTimeArray, channelFileList[fileCounter].ToString(),
                             fileHeaderManager.InstrumentFileSchema, fileHeaderManager.RecordEndDate, ref isFirstStartTime);
@@ -1221,7 +1222,7 @@ namespace DataManagerProfessional
                     {
                         if (fileHeaderManager.IsDaylightSavingFile)
                         {
-                            if (fileHeaderManager.FileType == ArchivedFileTypes.WEDB)
+                            if (fileHeaderManager.FileType == ArchivedFileTypes.UnknownArchiveFileType)
                             {
                                 fileHeaderManager.CloseFiles();
                                 continue;
@@ -1251,7 +1252,7 @@ namespace DataManagerProfessional
 
         internal static double FindRatioWithPrimaryYAxis(GraphPane pane, int yAxiscount, int selectedChartType)
         {
-            if (selectedChartType == (int)ChartType.XY)
+            if (selectedChartType == (int)ChartType.Linear)
             {
                 return ((pane.YAxisList[0]).Scale.Max - (pane.YAxisList[0]).Scale.Min) / ((pane.YAxisList[yAxiscount]).Scale.Max - (pane.YAxisList[yAxiscount]).Scale.Min);
             }

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DataManagerPro.BusinessLogic.Classes;
 using DataManagerPro.BusinessLogic.DTO;
 using LightGraph;
+using ZedGraph;
 using LogManager;
 using System.Data;
 
@@ -641,11 +642,11 @@ namespace DataManagerProfessional.Classes
                 ApplicationLog.CloseLogFile();
             }
             ArchivedFileTypes fileType = FileTypeChecker.CheckFileType(fileName);
-            ChannelType dataType = ChannelType.Others;
+            ChannelType dataType = ChannelType.Unknown;
             switch (fileType)
             {
-                case ArchivedFileTypes.Binary:
-                case ArchivedFileTypes.BinaryBatch:
+                case ArchivedFileTypes.BinaryChannelDataFile:
+                case ArchivedFileTypes.BinaryBatchDataFile:
                     byte[] fileHeaderBits = new byte[3];
                     if (fileStream != null)
                     {
@@ -680,8 +681,8 @@ namespace DataManagerProfessional.Classes
             int dataType = -1;
             switch (fileType)
             {
-                case ArchivedFileTypes.Binary:
-                case ArchivedFileTypes.BinaryBatch:
+                case ArchivedFileTypes.BinaryChannelDataFile:
+                case ArchivedFileTypes.BinaryBatchDataFile:
                     byte[] fileHeaderBits = new byte[3];
                     if (fileStream != null)
                     {
@@ -712,7 +713,7 @@ namespace DataManagerProfessional.Classes
             int recordCount;
 
             ArchivedFileTypes fileType = FileTypeChecker.CheckFileType(fileName);
-            if ((fileType == ArchivedFileTypes.Binary) || (fileType == ArchivedFileTypes.BinaryBatch))
+            if ((fileType == ArchivedFileTypes.BinaryChannelDataFile) || (fileType == ArchivedFileTypes.BinaryBatchDataFile))
             {
                 // Binary File
                 _binaryFileContent = File.ReadAllBytes(fileName);
@@ -770,11 +771,11 @@ namespace DataManagerProfessional.Classes
                 // relies on _fileType, which is set only by ExtractInstrumentTag or
                 // ExtractInstrumentTagPRIDERIX earlier in this branch, so the tag must be extracted
                 // first.
-                fileHeader.SignatureInfo = FileStatusCode != FileStatusCode.Ok ? FileSignatureInfo.NotApplicable : FileSignatureInfo.FileNotSigned;
+                fileHeader.SignatureInfo = FileStatusCode != FileStatusCode.FileOK ? FileSignatureInfo.BinaryFileInvalid : FileSignatureInfo.SignatureIsCorrect;
 
                 CalculateBinaryFileRecordStartTime();
             }
-            else if (fileType == ArchivedFileTypes.Csv)
+            else if (fileType == ArchivedFileTypes.CsvChannelDataFile)
             {
                 // Line 1 holds the instrument tag in column 2 and the serial number in column 4.
                 // Line 3 holds the process group in column 3.
@@ -789,7 +790,7 @@ namespace DataManagerProfessional.Classes
                 fileHeader.FileType = FileTypeChecker.CheckFileType(fileName);
                 fileHeader.SignatureInfo = SecurityManager.VerifyDigitalSignature(fileName);
             }
-            else if (fileType == ArchivedFileTypes.Alarm || fileType == ArchivedFileTypes.AlarmBatch || fileType == ArchivedFileTypes.TotalizerBatch)
+            else if (fileType == ArchivedFileTypes.EncryptedAlarmLogFile || fileType == ArchivedFileTypes.EncryptedBatchLogFile)
             {
                 // Encrypted logs are decrypted into a TempEncryptedFiles folder under the user
                 // temp path, keeping the original file name. The header is then read from that
@@ -821,7 +822,7 @@ namespace DataManagerProfessional.Classes
                 fileHeader.ProcessGroupName = splitHeaderValues[5];
                 fileHeader.FileType = FileTypeChecker.CheckFileType(fileName);
             }
-            else if (fileType == ArchivedFileTypes.Totalizer)
+            else if (fileType == ArchivedFileTypes.EncryptedTotalizerLogFile)
             {
                 string directoryPath = Path.GetTempPath();
                 string directoryPath1 = directoryPath + "\\TempEncryptedFiles";
@@ -852,7 +853,7 @@ namespace DataManagerProfessional.Classes
                     fileHeader.InstrumentType = splitHeaderValues[9];
                 }
             }
-            else if (fileType == ArchivedFileTypes.CsvAlarm || fileType == ArchivedFileTypes.CsvAlarmBatch)
+            else if (fileType == ArchivedFileTypes.CsvAlarmLogFile || fileType == ArchivedFileTypes.CsvBatchLogFile)
             {
                 CsvChanneldataHeaderLines = File.ReadAllLines(fileName, Encoding.Default);
                 String strHeaderData = CsvChanneldataHeaderLines[0];
@@ -863,7 +864,7 @@ namespace DataManagerProfessional.Classes
                 fileHeader.ProcessGroupName = splitHeaderValues[5];
                 fileHeader.FileType = FileTypeChecker.CheckFileType(fileName);
             }
-            else if (fileType == ArchivedFileTypes.CsvTotalizer)
+            else if (fileType == ArchivedFileTypes.CsvTotalizerLogFile)
             {
                 CsvChanneldataHeaderLines = File.ReadAllLines(fileName, Encoding.Default);
                 String strHeaderData = CsvChanneldataHeaderLines[0];
@@ -878,10 +879,10 @@ namespace DataManagerProfessional.Classes
                     fileHeader.InstrumentType = splitHeaderValues[9];
                 }
             }
-            else if (fileType == ArchivedFileTypes.PRIDERIX200AlarmLogCSV ||
-                    fileType == ArchivedFileTypes.PRIDERIX200AuditLogCSV ||
-                    fileType == ArchivedFileTypes.PRIDERIX200DebugLogCSV ||
-                    fileType == ArchivedFileTypes.PRIDERIX200ProgramLogCSV)
+            else if (fileType == ArchivedFileTypes.EncryptedPRIDERIXAlarmLogFile ||
+                    fileType == ArchivedFileTypes.EncryptedPRIDERIXAuditLogFile ||
+                    fileType == ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile ||
+                    fileType == ArchivedFileTypes.EncryptedPRIDERIXBatchLogFile)
             {
                 PRIDERIXLogFileHeader fileHeaderPRIDERIX = new PRIDERIXLogFileHeader(fileName);
                 fileHeader.InstrumentSerialNumber = fileHeaderPRIDERIX.InstrumentSerialNumber;// "Instrument S/N";
@@ -925,7 +926,7 @@ namespace DataManagerProfessional.Classes
         {
             get
             {
-                if ((_fileType == ArchivedFileTypes.Binary) || (_fileType == ArchivedFileTypes.BinaryBatch))
+                if ((_fileType == ArchivedFileTypes.BinaryChannelDataFile) || (_fileType == ArchivedFileTypes.BinaryBatchDataFile))
                 {
                     int fileSchema = Convert.ToInt32(_binaryFileContent[1]);
 
@@ -977,14 +978,14 @@ namespace DataManagerProfessional.Classes
                     // A file that isn't binary or binary batch also falls through to Bad.
                     if (fileHeader.CorruptedBlocks.Count == 0)
                     {
-                        return FileStatusCode.Ok;
+                        return FileStatusCode.FileOK;
                     }
                     if (fileHeader.CorruptedBlocks.Count < 10)
                     {
-                        return FileStatusCode.Corrupt;
+                        return FileStatusCode.PartiallyCorrupted;
                     }
                 }
-                return FileStatusCode.Bad;
+                return FileStatusCode.FullyCorrupted;
             }
         }
 
@@ -992,7 +993,7 @@ namespace DataManagerProfessional.Classes
         {
             string instrumentTag = string.Empty;
             _fileType = FileTypeChecker.CheckFileType(fileNameValue);
-            if ((_fileType == ArchivedFileTypes.Binary) || (_fileType == ArchivedFileTypes.BinaryBatch))
+            if ((_fileType == ArchivedFileTypes.BinaryChannelDataFile) || (_fileType == ArchivedFileTypes.BinaryBatchDataFile))
             {
                 bool isanalogFile = CheckBinaryFileTypeForAnalogorDigital();
                 string analogDigital;
@@ -1055,17 +1056,17 @@ namespace DataManagerProfessional.Classes
                 // 37 is a digit, otherwise 6.
                 channelName = strFileName.Substring(strFileName.LastIndexOf('\\') + 32, char.IsNumber(strFileName, strFileName.LastIndexOf('\\') + 38) ? 7 : 6);
             }
-            if (string.IsNullOrEmpty(channelName) && fileType == ArchivedFileTypes.Binary)
+            if (string.IsNullOrEmpty(channelName) && fileType == ArchivedFileTypes.BinaryChannelDataFile)
             {
                 // Binary channel names start 14 characters after the last backslash. They take 6
                 // characters when the 6th one is a digit, otherwise 5.
                 channelName = fileNameValue.Substring(fileNameValue.LastIndexOf('\\') + 14, char.IsNumber(fileNameValue, fileNameValue.LastIndexOf('\\') + 19) ? 6 : 5);
             }
-            else if (fileType == ArchivedFileTypes.Csv)
+            else if (fileType == ArchivedFileTypes.CsvChannelDataFile)
             {
                 channelName = "Ch All";
             }
-            else if (fileType == ArchivedFileTypes.BinaryBatch)
+            else if (fileType == ArchivedFileTypes.BinaryBatchDataFile)
             {
                 // In batch names, a 'D' or 'A' straight after a 5-character channel name marks its
                 // end, so only 5 characters are kept.
@@ -1078,15 +1079,15 @@ namespace DataManagerProfessional.Classes
                     channelName = fileNameValue.Substring(fileNameValue.LastIndexOf('\\') + 14, 6) + " Batch";
                 }
             }
-            else if (fileType == ArchivedFileTypes.CsvAlarmBatch || fileType == ArchivedFileTypes.AlarmBatch || fileType == ArchivedFileTypes.TotalizerBatch)
+            else if (fileType == ArchivedFileTypes.CsvBatchLogFile || fileType == ArchivedFileTypes.EncryptedBatchLogFile)
             {
                 channelName = string.Empty;
             }
-            else if (fileType == ArchivedFileTypes.CsvAlarm || fileType == ArchivedFileTypes.Alarm)
+            else if (fileType == ArchivedFileTypes.CsvAlarmLogFile || fileType == ArchivedFileTypes.EncryptedAlarmLogFile)
             {
                 channelName = "Alarm Log";
             }
-            else if (fileType == ArchivedFileTypes.Totalizer || fileType == ArchivedFileTypes.CsvTotalizer)
+            else if (fileType == ArchivedFileTypes.EncryptedTotalizerLogFile || fileType == ArchivedFileTypes.CsvTotalizerLogFile)
             {
                 channelName = "Totalizer Log";
             }
@@ -1096,15 +1097,15 @@ namespace DataManagerProfessional.Classes
         protected string GetChannelNamePRIDERIX(string fileName, ArchivedFileTypes fileType)
         {
             string channelName = string.Empty;
-            if (string.IsNullOrEmpty(channelName) && fileType == ArchivedFileTypes.Binary)
+            if (string.IsNullOrEmpty(channelName) && fileType == ArchivedFileTypes.BinaryChannelDataFile)
             {
                 channelName = fileName.Substring(fileName.LastIndexOf('\\') + 14, char.IsNumber(fileName, fileName.LastIndexOf('\\') + 19) ? 6 : 5);
             }
-            else if (fileType == ArchivedFileTypes.Csv)
+            else if (fileType == ArchivedFileTypes.CsvChannelDataFile)
             {
                 channelName = "Ch All";
             }
-            else if (fileType == ArchivedFileTypes.BinaryBatch)
+            else if (fileType == ArchivedFileTypes.BinaryBatchDataFile)
             {
                 if (fileName.Substring(fileName.LastIndexOf('\\') + 19, 1) == "D" || fileName.Substring(fileName.LastIndexOf('\\') + 19, 1) == "A")
                 {
@@ -1115,15 +1116,15 @@ namespace DataManagerProfessional.Classes
                     channelName = fileName.Substring(fileName.LastIndexOf('\\') + 14, 6) + " Batch";
                 }
             }
-            else if (fileType == ArchivedFileTypes.CsvAlarmBatch || fileType == ArchivedFileTypes.AlarmBatch || fileType == ArchivedFileTypes.TotalizerBatch)
+            else if (fileType == ArchivedFileTypes.CsvBatchLogFile || fileType == ArchivedFileTypes.EncryptedBatchLogFile)
             {
                 channelName = string.Empty;
             }
-            else if (fileType == ArchivedFileTypes.CsvAlarm || fileType == ArchivedFileTypes.Alarm)
+            else if (fileType == ArchivedFileTypes.CsvAlarmLogFile || fileType == ArchivedFileTypes.EncryptedAlarmLogFile)
             {
                 channelName = "Alarm Log";
             }
-            else if (fileType == ArchivedFileTypes.Totalizer || fileType == ArchivedFileTypes.CsvTotalizer)
+            else if (fileType == ArchivedFileTypes.EncryptedTotalizerLogFile || fileType == ArchivedFileTypes.CsvTotalizerLogFile)
             {
                 channelName = "Totalizer Log";
             }
@@ -1144,12 +1145,12 @@ namespace DataManagerProfessional.Classes
                 ApplicationLog.IncrementErrorCount();
                 ApplicationLog.CloseLogFile();
             }
-            FilterType filterType = FilterType.None;
+            FilterType filterType = FilterType.Instant;
             ArchivedFileTypes fileType = FileTypeChecker.CheckFileType(fileNameValue);
             switch (fileType)
             {
-                case ArchivedFileTypes.Binary:
-                case ArchivedFileTypes.BinaryBatch:
+                case ArchivedFileTypes.BinaryChannelDataFile:
+                case ArchivedFileTypes.BinaryBatchDataFile:
                     byte[] bytesHeader = new byte[50];
                     if (fileStream != null)
                     {
@@ -1171,11 +1172,11 @@ namespace DataManagerProfessional.Classes
                     }
                     else
                     {
-                        filterType = FilterType.Running;
+                        filterType = FilterType.Average;
                     }
                     break;
-                case ArchivedFileTypes.Csv:
-                case ArchivedFileTypes.CsvBatch:
+                case ArchivedFileTypes.CsvChannelDataFile:
+                case ArchivedFileTypes.CsvBatchDataFile:
                     // Only the first 16 lines are read, and only when the header lines were not
                     // already loaded. The filter is looked up only when line 16 is present.
                     if (CsvChanneldataHeaderLines == null && fileStream != null)
@@ -1212,7 +1213,7 @@ namespace DataManagerProfessional.Classes
 
         private static FilterType GetFilterType(int channelNo, string channelNameLine)
         {
-            FilterType filterType = FilterType.None;
+            FilterType filterType = FilterType.Instant;
             // A doubled entry such as "CH1.3,CH1.3" means Exponential, and a single one means
             // Running. The CH2 to CH4 checks come later, so a match there overrides an earlier
             // one.
@@ -1220,7 +1221,7 @@ namespace DataManagerProfessional.Classes
             int indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
             if (indexOf != -1)
             {
-                filterType = FilterType.Exponential;
+                filterType = FilterType.Average;
             }
             else
             {
@@ -1228,7 +1229,7 @@ namespace DataManagerProfessional.Classes
                 indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
                 if (indexOf != -1)
                 {
-                    filterType = FilterType.Running;
+                    filterType = FilterType.Average;
                 }
             }
 
@@ -1236,7 +1237,7 @@ namespace DataManagerProfessional.Classes
             indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
             if (indexOf != -1)
             {
-                filterType = FilterType.Exponential;
+                filterType = FilterType.Average;
             }
             else
             {
@@ -1244,7 +1245,7 @@ namespace DataManagerProfessional.Classes
                 indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
                 if (indexOf != -1)
                 {
-                    filterType = FilterType.Running;
+                    filterType = FilterType.Average;
                 }
             }
 
@@ -1252,7 +1253,7 @@ namespace DataManagerProfessional.Classes
             indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
             if (indexOf != -1)
             {
-                filterType = FilterType.Exponential;
+                filterType = FilterType.Average;
             }
             else
             {
@@ -1260,7 +1261,7 @@ namespace DataManagerProfessional.Classes
                 indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
                 if (indexOf != -1)
                 {
-                    filterType = FilterType.Running;
+                    filterType = FilterType.Average;
                 }
             }
 
@@ -1268,7 +1269,7 @@ namespace DataManagerProfessional.Classes
             indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
             if (indexOf != -1)
             {
-                filterType = FilterType.Exponential;
+                filterType = FilterType.Average;
             }
             else
             {
@@ -1276,7 +1277,7 @@ namespace DataManagerProfessional.Classes
                 indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
                 if (indexOf != -1)
                 {
-                    filterType = FilterType.Running;
+                    filterType = FilterType.Average;
                 }
             }
             return filterType;

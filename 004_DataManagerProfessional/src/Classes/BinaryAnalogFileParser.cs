@@ -7,6 +7,7 @@ using DataManagerPro.DataAccess.Utility;
 using DataManagerProfessional.Classes;
 using DataManagerPro.BusinessLogic.Classes;
 using LightGraph;
+using ZedGraph;
 using DataManagerPro.BusinessLogic.DTO;
 
 namespace DataManagerProfessional.Classes
@@ -76,7 +77,7 @@ namespace DataManagerProfessional.Classes
             base.ReadFileHeader(fileName);
             ReadFileHeaderChannelDetail(fileName);
             dataFileHeader = fileHeader;
-            dataFileHeader.ChannelHeaderData[0].ChannelFilterType = FilterType.EngineeringUnits;
+            dataFileHeader.ChannelHeaderData[0].ChannelFilterType = FilterType.Instant;
             //Retrieves information about the channel-name and value for the next sample
             var isDaylightSaving = dataFileHeader.IsDaylightSavingFile;
             var tableChannelData = new DataTable("ChannelData");
@@ -293,7 +294,7 @@ namespace DataManagerProfessional.Classes
             base.ReadFileHeader(fileName);
             ReadFileHeaderChannelDetail(fileName);
             dataFileHeader = fileHeader;
-            dataFileHeader.ChannelHeaderData[0].ChannelFilterType = FilterType.RawDatatMaxMin;
+            dataFileHeader.ChannelHeaderData[0].ChannelFilterType = FilterType.MaxMin;
             //Retrieves information about the channel-name and value for the next sample
             var isDaylightSaving = dataFileHeader.IsDaylightSavingFile;
             var tableChannelData = new DataTable("ChannelData");

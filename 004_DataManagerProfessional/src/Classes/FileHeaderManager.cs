@@ -108,14 +108,14 @@ namespace DataManagerProfessional.Classes
             _fileName = fileName;            
             // Only plain CSV channel files have their signature checked; every other type gets the
             // default marker.
-            _fileSignatureInfo = FileType == ArchivedFileTypes.CSVFile ? SecurityManager.VerifyDigitalSignature(fileName) : FileSignatureInfo.NoneDMProArchiveFile;
+            _fileSignatureInfo = FileType == ArchivedFileTypes.CsvChannelDataFile ? SecurityManager.VerifyDigitalSignature(fileName) : FileSignatureInfo.Unknown;
             FileInfo fileInfo = new FileInfo(fileName);
             _fileSize = fileInfo.Length;
 
             switch (FileType)
             {
-                case ArchivedFileTypes.BinaryFile:
-                case ArchivedFileTypes.BatchBinaryFile:
+                case ArchivedFileTypes.BinaryChannelDataFile:
+                case ArchivedFileTypes.BinaryBatchDataFile:
                 
                     // Read the first block of the file                   
                     _byteArray = new byte[1000];                   
@@ -144,7 +144,7 @@ namespace DataManagerProfessional.Classes
 						_isPRIDERIXFile = false;
 					}
 					break;
-				case ArchivedFileTypes.CSVFile:
+				case ArchivedFileTypes.CsvChannelDataFile:
 					// Only the first 17 lines are kept. Line index 16 holds the first data row,
 					// which is used for the start date and filter mode.
 					csvChanneldataHeaderLines = new string[17];
@@ -156,27 +156,21 @@ namespace DataManagerProfessional.Classes
 					}
 					_streamReader.Close();
 					break;
-				case ArchivedFileTypes.CSVAuditLogFile:
+				case ArchivedFileTypes.CsvAuditLogFile:
 					csvChanneldataHeaderLines = File.ReadAllLines(fileName, Encoding.Default);
 					break;
-				case ArchivedFileTypes.CSVAlarmAndWarningsLogFile:
+				case ArchivedFileTypes.CsvAlarmLogFile:
 					csvChanneldataHeaderLines = File.ReadAllLines(fileName, Encoding.Default);
 					break;
-                case ArchivedFileTypes.CalibrationLogFile:
+                case ArchivedFileTypes.CsvTotalizerLogFile:
                     csvChanneldataHeaderLines = File.ReadAllLines(fileName, Encoding.Default);
                     break;
-                case ArchivedFileTypes.DMPROArchivedFile:
-                    break;
-                case ArchivedFileTypes.RmsOutputLogFiles:
+				case ArchivedFileTypes.CsvBatchLogFile:
 					break;
-				case ArchivedFileTypes.BatchLogFile:
-					break;
-				case ArchivedFileTypes.OutputCalibrationLogFile:
-					break;
-				case ArchivedFileTypes.CSVAlarmOnlyLogFile:
-				case ArchivedFileTypes.ESigLogFile:
-				case ArchivedFileTypes.CSVBatchFile:
-				case ArchivedFileTypes.TotalizerLog:
+				case ArchivedFileTypes.EncryptedAlarmLogFile:
+				case ArchivedFileTypes.EncryptedAuditLogFile:
+				case ArchivedFileTypes.EncryptedBatchLogFile:
+				case ArchivedFileTypes.EncryptedTotalizerLogFile:
 
 					// Encrypted logs are decrypted into a temp folder that keeps the original file
 					// name. A second file with the same name overwrites the earlier copy.
@@ -226,9 +220,9 @@ namespace DataManagerProfessional.Classes
                 //Fetching the offset value from binaryFileStructure XML file.
                 //_byteArray[0] indicates the file type (accumulated analog / binary).                
 
-                FilterType filterType = FilterType.Filter_NA_OtherFile;
+                FilterType filterType = FilterType.Unknown;
                 
-                if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+                if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {   
                     int schemaVersion = Convert.ToInt32(_byteArray[1]);
 
@@ -248,13 +242,13 @@ namespace DataManagerProfessional.Classes
                     int filterOffset = int.Parse(dataRow[0][29].ToString(),CultureInfo.InvariantCulture);
                     filterType = (FilterType)Convert.ToInt32(_byteArray[filterOffset]);
                 }
-                else if (FileType == ArchivedFileTypes.CSVFile || FileType == ArchivedFileTypes.DMPROArchivedFile)
+                else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                 {
                     if (String.IsNullOrEmpty(csvChanneldataHeaderLines[16]) == false) // 16 contains filter info
                     {
                         // Min/max files carry "max,min" in the first data line; any other
                         // non-empty line is treated as the CVG filter type.
-                        filterType = csvChanneldataHeaderLines[16].Contains("max,min") ? FilterType.Filter_NA_Min_Max : FilterType.Filter_NA_CVG;
+                        filterType = csvChanneldataHeaderLines[16].Contains("max,min") ? FilterType.MaxMin : FilterType.Instant;
                     }
                 }
 
@@ -341,7 +335,7 @@ namespace DataManagerProfessional.Classes
                 // For binary files the name runs from "Ch" up to the A or D that marks analog or
                 // digital within the next 8 characters. Example: "Ch12A..." gives "Ch12". An index
                 // of 0 leaves the name unset.
-                if (String.IsNullOrEmpty(_channelName) && FileType == ArchivedFileTypes.BinaryFile)
+                if (String.IsNullOrEmpty(_channelName) && FileType == ArchivedFileTypes.BinaryChannelDataFile)
                 {
                     string filestring = _fileName.Substring(_fileName.LastIndexOf('\\'));
                     // Throws if "Ch" is missing or fewer than 8 characters follow it.
@@ -360,11 +354,11 @@ namespace DataManagerProfessional.Classes
                             _channelName = substring.Substring(0, index);
                     }
                 }
-                else if (FileType == ArchivedFileTypes.CSVFile)
+                else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                 {
                     _channelName = "Ch All";
                 }
-                else if (FileType == ArchivedFileTypes.BatchBinaryFile)
+                else if (FileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     string filestring = _fileName.Substring(_fileName.LastIndexOf('\\'));
                     string substring = filestring.Substring(filestring.IndexOf("Ch"), 8);
@@ -382,11 +376,11 @@ namespace DataManagerProfessional.Classes
                             _channelName = substring.Substring(0, index) + " Batch";
                     }
                 }
-                else if (FileType == ArchivedFileTypes.CSVAuditLogFile || FileType == ArchivedFileTypes.ESigLogFile || FileType == ArchivedFileTypes.CSVBatchFile)
+                else if (FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile || FileType == ArchivedFileTypes.EncryptedBatchLogFile)
                     _channelName = string.Empty;
-                else if (FileType == ArchivedFileTypes.CSVAlarmAndWarningsLogFile || FileType == ArchivedFileTypes.CSVAlarmOnlyLogFile)
+                else if (FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile)
                     _channelName = "Alarm Log";
-                else if (FileType == ArchivedFileTypes.TotalizerLog || FileType == ArchivedFileTypes.CalibrationLogFile)
+                else if (FileType == ArchivedFileTypes.EncryptedTotalizerLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                     _channelName = "Totalizer Log";
 
                 // _channelName is not reset on each call, so a value from an earlier branch
@@ -401,7 +395,7 @@ namespace DataManagerProfessional.Classes
             {
                 long recordStartDate = 0;
                
-                if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+                if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     int schemaVersion = Convert.ToInt32(_byteArray[1]);
 
@@ -441,7 +435,7 @@ namespace DataManagerProfessional.Classes
 
                     }
                 }
-                else if (FileType == ArchivedFileTypes.CSVFile)
+                else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                 {
                     // Parse and index failures show a message box, and 0 is returned as the start
                     // date.
@@ -469,7 +463,7 @@ namespace DataManagerProfessional.Classes
                         Utility.ErrorMessageBox(indexOutOfRangeException.Source + ":" + indexOutOfRangeException.Message);
                     }
                 }
-                else if (FileType == ArchivedFileTypes.CSVAuditLogFile || FileType == ArchivedFileTypes.ESigLogFile)
+                else if (FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile)
                 {
                     try
                     {
@@ -484,7 +478,7 @@ namespace DataManagerProfessional.Classes
                         Utility.ErrorMessageBox(formatException.Source + ":" + formatException.Message);
                     }
                 }
-                else if (FileType == ArchivedFileTypes.CSVAlarmAndWarningsLogFile || FileType == ArchivedFileTypes.CSVAlarmOnlyLogFile)
+                else if (FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile)
                 {
                     // Alarm logs start their data at line 8 and keep the date format in field 7.
                     // Only parse errors are caught, so a short line still throws.
@@ -501,7 +495,7 @@ namespace DataManagerProfessional.Classes
                         Utility.ErrorMessageBox(formatException.Source + ":" + formatException.Message);
                     }
                 }
-                else if (FileType == ArchivedFileTypes.TotalizerLog || FileType == ArchivedFileTypes.CalibrationLogFile)
+                else if (FileType == ArchivedFileTypes.EncryptedTotalizerLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                 {
                     // Totalizer and calibration logs start their data at line 16, with the date
                     // format in field 7.
@@ -518,7 +512,7 @@ namespace DataManagerProfessional.Classes
                         Utility.ErrorMessageBox(formatException.Source + ":" + formatException.Message);
                     }
                 }
-                else if (FileType == ArchivedFileTypes.CSVBatchFile)
+                else if (FileType == ArchivedFileTypes.EncryptedBatchLogFile)
                 {
                     try
                     {
@@ -545,7 +539,7 @@ namespace DataManagerProfessional.Classes
                 byte[] recordEndDateArray = new byte[8];
                 byte[] averageDivisorArray = new byte[4];
                 byte[] noOfBytesArray = new byte[2];
-                if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+                if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     int schemaVersion = Convert.ToInt32(_byteArray[1]);
 
@@ -654,7 +648,7 @@ namespace DataManagerProfessional.Classes
                         // - 2) / 2; other files store one per sample, so it is bytes - 1. Example:
                         // 10 bytes with a 1000 ms divisor adds 4000 ms for min/max and 9000 ms
                         // otherwise.
-                        _recordEndDate = FilterType == FilterType.Filter_NA_Min_Max
+                        _recordEndDate = FilterType == FilterType.MaxMin
                                              ? _recordEndDate.AddMilliseconds((noOfBytesIncluded - 2) / 2 *
                                                                               averageDivisor)
                                              : _recordEndDate.AddMilliseconds((noOfBytesIncluded - 1) * averageDivisor);
@@ -665,16 +659,16 @@ namespace DataManagerProfessional.Classes
                     _recordEndDate = Convert.ToDateTime(_recordEndDate.ToString("yyyy-MM-dd HH:mm:ss.fff"));
                
                 }
-                else if (FileType == ArchivedFileTypes.CSVFile || FileType == ArchivedFileTypes.CSVAuditLogFile || FileType == ArchivedFileTypes.CSVAlarmAndWarningsLogFile || FileType == ArchivedFileTypes.CalibrationLogFile)
+                else if (FileType == ArchivedFileTypes.CsvChannelDataFile || FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                 {
                     string dateFormat = String.Empty;
-                    if (FileType == ArchivedFileTypes.CSVAuditLogFile)
+                    if (FileType == ArchivedFileTypes.CsvAuditLogFile)
                         dateFormat = csvChanneldataHeaderLines[0].Split(',')[5];
-					else if (FileType == ArchivedFileTypes.CSVAlarmAndWarningsLogFile)
+					else if (FileType == ArchivedFileTypes.CsvAlarmLogFile)
 						dateFormat = csvChanneldataHeaderLines[0].Split(',')[7];
-                    else if (FileType == ArchivedFileTypes.CSVFile)
+                    else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                         dateFormat = csvChanneldataHeaderLines[0].Split(',')[5];
-                    else if (FileType == ArchivedFileTypes.CalibrationLogFile)
+                    else if (FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                         dateFormat = csvChanneldataHeaderLines[0].Split(',')[7];
                     _streamReader = new StreamReader(_fileName, Encoding.Default);
                     DateTime tempDateTime;
@@ -707,14 +701,14 @@ namespace DataManagerProfessional.Classes
                     _streamReader.Close();
                     _recordEndDate = tempDateTime;
                 }
-                else if (FileType == ArchivedFileTypes.ESigLogFile || FileType == ArchivedFileTypes.CSVAlarmOnlyLogFile || FileType == ArchivedFileTypes.TotalizerLog)
+                else if (FileType == ArchivedFileTypes.EncryptedAuditLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile || FileType == ArchivedFileTypes.EncryptedTotalizerLogFile)
                 {
                     string dateFormat = String.Empty;
-                    if (FileType == ArchivedFileTypes.ESigLogFile)
+                    if (FileType == ArchivedFileTypes.EncryptedAuditLogFile)
                         dateFormat = csvChanneldataHeaderLines[0].Split(',')[5];
-                    else if (FileType == ArchivedFileTypes.CSVAlarmOnlyLogFile)
+                    else if (FileType == ArchivedFileTypes.EncryptedAlarmLogFile)
                         dateFormat = csvChanneldataHeaderLines[0].Split(',')[7];
-                    else if (FileType == ArchivedFileTypes.TotalizerLog)
+                    else if (FileType == ArchivedFileTypes.EncryptedTotalizerLogFile)
                         dateFormat = csvChanneldataHeaderLines[0].Split(',')[7];
                     // Encrypted log types are read from the decrypted copy the constructor wrote
                     // to the temp folder, not from the original file.
@@ -744,7 +738,7 @@ namespace DataManagerProfessional.Classes
                     _streamReader.Close();
                     _recordEndDate = tempDateTime;
                 }
-                else if (FileType == ArchivedFileTypes.CSVBatchFile)
+                else if (FileType == ArchivedFileTypes.EncryptedBatchLogFile)
                 {
                     string dateFormat = csvChanneldataHeaderLines[0].Split(',')[5];
 
@@ -783,7 +777,7 @@ namespace DataManagerProfessional.Classes
                 {
                     if (string.IsNullOrEmpty(_instrumentSerialNumber))
                     {
-                        if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+                        if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                         {
 
 
@@ -828,7 +822,7 @@ namespace DataManagerProfessional.Classes
                         }
                     }
 
-                    if (FileType == ArchivedFileTypes.CSVFile || FileType == ArchivedFileTypes.CSVAuditLogFile || FileType == ArchivedFileTypes.CSVAlarmAndWarningsLogFile || FileType == ArchivedFileTypes.CSVAlarmOnlyLogFile || FileType == ArchivedFileTypes.ESigLogFile || FileType == ArchivedFileTypes.CSVBatchFile || FileType == ArchivedFileTypes.TotalizerLog || FileType == ArchivedFileTypes.CalibrationLogFile)
+                    if (FileType == ArchivedFileTypes.CsvChannelDataFile || FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile || FileType == ArchivedFileTypes.EncryptedBatchLogFile || FileType == ArchivedFileTypes.EncryptedTotalizerLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                     {
                         string[] firstLine = csvChanneldataHeaderLines[0].Split(',');
                         // added the replace method to avoid the special data getting inserted into mssql database
@@ -850,7 +844,7 @@ namespace DataManagerProfessional.Classes
             get
             {
 
-                if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+                if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     int schemaVersion = Convert.ToInt32(_byteArray[1]);
 
@@ -912,7 +906,7 @@ namespace DataManagerProfessional.Classes
 
         public float EngLowCSV(int channelNo)
         {
-            if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+            if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
             {
                 int schemaRevision = Convert.ToInt32(_byteArray[1]);
 
@@ -964,7 +958,7 @@ namespace DataManagerProfessional.Classes
 
 				}
             }
-            else if (FileType == ArchivedFileTypes.CSVFile)
+            else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
             {
 				FileStream fileStreamCSV = new FileStream(_fileName, FileMode.Open, FileAccess.Read);
                 StreamReader streamReaderCSV = new StreamReader(fileStreamCSV, Encoding.Default);
@@ -1004,7 +998,7 @@ namespace DataManagerProfessional.Classes
         {
             get
             {
-                if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+                if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     int schemaRevision = Convert.ToInt32(_byteArray[1]);
 
@@ -1058,7 +1052,7 @@ namespace DataManagerProfessional.Classes
 
         public float EngHighCSV(int channelNo)
         {
-            if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+            if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
             {
                 int schemaVersion = Convert.ToInt32(_byteArray[1]);
 
@@ -1107,7 +1101,7 @@ namespace DataManagerProfessional.Classes
 
 				}
             }
-            else if (FileType == ArchivedFileTypes.CSVFile)
+            else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
             {
 				FileStream fileStreamCSV = new FileStream(_fileName, FileMode.Open, FileAccess.Read);
                 StreamReader streamReaderCSV = new StreamReader(fileStreamCSV, Encoding.Default);
@@ -1149,7 +1143,7 @@ namespace DataManagerProfessional.Classes
 
                 if (String.IsNullOrEmpty(_unit))
                 {
-                    if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+                    if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                     {
                         if (_isDigital)
                         {
@@ -1191,7 +1185,7 @@ namespace DataManagerProfessional.Classes
             {
                 if (String.IsNullOrEmpty(_processGroup))
                 {
-                    if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+                    if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                     {
                         int schemaVersion = Convert.ToInt32(_byteArray[1]);
 
@@ -1225,21 +1219,21 @@ namespace DataManagerProfessional.Classes
                                 _processGroup = _processGroup.Substring(0, strIndex);
                         }
                     }
-                    else if (FileType == ArchivedFileTypes.CSVFile)
+                    else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                     {
                         string[] dataLine = csvChanneldataHeaderLines[2].Split(',');
                         _processGroup = dataLine[2];
                     }
-                    else if (FileType == ArchivedFileTypes.CSVAuditLogFile || FileType == ArchivedFileTypes.ESigLogFile)
+                    else if (FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile)
                         _processGroup = "Audit Log";
-                    else if (FileType == ArchivedFileTypes.CSVBatchFile)
+                    else if (FileType == ArchivedFileTypes.EncryptedBatchLogFile)
                         _processGroup = "Batch Log";
-                    else if (FileType == ArchivedFileTypes.CSVAlarmAndWarningsLogFile || FileType == ArchivedFileTypes.CSVAlarmOnlyLogFile)
+                    else if (FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile)
                     {
                         string[] dataLine = csvChanneldataHeaderLines[0].Split(',');
                         _processGroup = dataLine[5];
                     }
-                    else if (FileType == ArchivedFileTypes.TotalizerLog || FileType == ArchivedFileTypes.CalibrationLogFile)
+                    else if (FileType == ArchivedFileTypes.EncryptedTotalizerLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                     {
                         string[] dataLine = csvChanneldataHeaderLines[0].Split(',');
                         _processGroup = dataLine[5];
@@ -1386,7 +1380,7 @@ namespace DataManagerProfessional.Classes
                 if (String.IsNullOrEmpty(_channelTag))
                 {
 
-                    if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+                    if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                     {
                         int schemaVersion = Convert.ToInt32(_byteArray[1]);
 
@@ -1420,13 +1414,13 @@ namespace DataManagerProfessional.Classes
                                 _channelTag = _channelTag.Substring(0, strIndex);
                         }
                     }
-                    else if (FileType == ArchivedFileTypes.CSVFile)
+                    else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                     {
                         int channelCount = GetChannelCount();
                         int onChannels = CalculateOnChannels(channelCount);
                         _channelTag = GetChannelTag(channelCount, onChannels);
                     }
-                    else if (FileType == ArchivedFileTypes.CSVAuditLogFile || FileType == ArchivedFileTypes.CSVAlarmAndWarningsLogFile || FileType == ArchivedFileTypes.ESigLogFile || FileType == ArchivedFileTypes.CSVAlarmOnlyLogFile || FileType == ArchivedFileTypes.TotalizerLog || FileType == ArchivedFileTypes.CalibrationLogFile)
+                    else if (FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile || FileType == ArchivedFileTypes.EncryptedTotalizerLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                     {
                         _channelTag = string.Empty;
                     }
@@ -1447,7 +1441,7 @@ namespace DataManagerProfessional.Classes
                 if (String.IsNullOrEmpty(_channelTag))
                 {
 
-                    if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+                    if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                     {
                         int schemaVersion = Convert.ToInt32(_byteArray[1]);
 
@@ -1480,13 +1474,13 @@ namespace DataManagerProfessional.Classes
                         }
 
                     }
-                    else if (FileType == ArchivedFileTypes.CSVFile)
+                    else if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                     {
                         int channelCount = GetChannelCount();
                         int onChannels = CalculateOnChannels(channelCount);
                         _longChannelTag = GetChannelTag(channelCount, onChannels);
                     }
-                    else if (FileType == ArchivedFileTypes.CSVAuditLogFile || FileType == ArchivedFileTypes.CSVAlarmAndWarningsLogFile || FileType == ArchivedFileTypes.ESigLogFile || FileType == ArchivedFileTypes.CSVAlarmOnlyLogFile || FileType == ArchivedFileTypes.TotalizerLog || FileType == ArchivedFileTypes.CalibrationLogFile)
+                    else if (FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile || FileType == ArchivedFileTypes.EncryptedTotalizerLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile)
                     {
                         _longChannelTag = string.Empty;
                     }
@@ -1554,7 +1548,7 @@ namespace DataManagerProfessional.Classes
         {
             string instrumentTag = string.Empty;
 
-            if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+            if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
             {
 
                 if (Convert.ToInt16(_byteArray[1]) == 8)
@@ -1599,7 +1593,7 @@ namespace DataManagerProfessional.Classes
 
                 instrumentTag = recordName.Substring(tagOffset, tagLength);
             }
-            else if (FileType == ArchivedFileTypes.CSVFile || FileType == ArchivedFileTypes.CSVAuditLogFile || FileType == ArchivedFileTypes.CSVAlarmAndWarningsLogFile || FileType == ArchivedFileTypes.CSVAlarmOnlyLogFile || FileType == ArchivedFileTypes.ESigLogFile || FileType == ArchivedFileTypes.CSVBatchFile || FileType == ArchivedFileTypes.TotalizerLog || FileType == ArchivedFileTypes.CalibrationLogFile)
+            else if (FileType == ArchivedFileTypes.CsvChannelDataFile || FileType == ArchivedFileTypes.CsvAuditLogFile || FileType == ArchivedFileTypes.CsvAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAlarmLogFile || FileType == ArchivedFileTypes.EncryptedAuditLogFile || FileType == ArchivedFileTypes.EncryptedBatchLogFile || FileType == ArchivedFileTypes.EncryptedTotalizerLogFile || FileType == ArchivedFileTypes.CsvTotalizerLogFile)
             {
                 string[] firstLine = csvChanneldataHeaderLines[0].Split(',');
                 instrumentTag = firstLine[1];
@@ -1625,7 +1619,7 @@ namespace DataManagerProfessional.Classes
             get
             {
 
-                if (FileType == ArchivedFileTypes.BinaryFile || FileType == ArchivedFileTypes.BatchBinaryFile)
+                if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     int schemaVersion = Convert.ToInt32(_byteArray[1]);
 
@@ -1676,10 +1670,10 @@ namespace DataManagerProfessional.Classes
                 // _corruptedBlocks is never cleared, so each call adds again and later results can
                 // only grow worse.
                 if (_corruptedBlocks.Count == 0)
-                    return FileStatusCode.Normal; //Normal
+                    return FileStatusCode.FileOK; //Normal
                 if (_corruptedBlocks.Count < 10)
                     return FileStatusCode.PartiallyCorrupted; //Partially Corrupted
-                return FileStatusCode.Corrupted;//Corrupted
+                return FileStatusCode.FullyCorrupted;//Corrupted
             }
         }
 
@@ -1764,7 +1758,7 @@ namespace DataManagerProfessional.Classes
                 fileDetailInfo.InstrumentSerialNumber = InstrumentSerialNumber;
                 fileDetailInfo.InstrumentTag = InstrumentTag;
                 fileDetailInfo.ProcessGroup = ProcessGroup;
-                if (FileType == ArchivedFileTypes.CSVFile)
+                if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                 {
                     string[] channelDataHeaderLines = csvChanneldataHeaderLines[4 + i].Split(',');
                     fileDetailInfo.ChannelName = channelDataHeaderLines[0].Replace('.','_');
@@ -1773,7 +1767,7 @@ namespace DataManagerProfessional.Classes
                     fileDetailInfo.ChannelName = ChannelName;
                 fileDetailInfo.FileName = fileNameinDB;
 
-                if (FileType == ArchivedFileTypes.CSVFile)
+                if (FileType == ArchivedFileTypes.CsvChannelDataFile)
                     fileDetailInfo.FileSignatureInfo = (int)FileSignatureInfo;
                 else
                     fileDetailInfo.FileSignatureInfo = isValid;

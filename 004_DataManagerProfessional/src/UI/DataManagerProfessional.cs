@@ -1,0 +1,136 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using DataManagerPro.DataAccess;
+using DataManagerPro.DataAccess.DTO;
+using DataManagerPro.DataAccess.Utility;
+using DataManagerPro_Utility;
+
+namespace DataManagerProfessional.UI
+{
+    /// <summary>
+    /// Numbers the charts: BatchLog adds one to the count and keeps it in the chart's Tag.
+    /// </summary>
+    public delegate int ChildFormCounter();
+
+    /// <summary>
+    /// Switches the main window in or out of full screen; a chart passes its ParentForm.
+    /// </summary>
+    public delegate void FullScreenShowUpHiDataChart(Form parent);
+
+    /// <summary>
+    /// Tells a chart, when it loads, whether the main window is in full screen.
+    /// </summary>
+    public delegate bool FullScreenFlag(Form parent);
+
+    /// <summary>
+    /// The MDI main window. It loads at start what no other class sets: the database locations
+    /// from settings.mdb, the binary file layouts from structure.mdb, the read limits, the
+    /// culture, the administrator and the month names. The screens join it as they come in.
+    /// </summary>
+    public class DataManagerProfessional : Form
+    {
+        private Panel panel1;
+        private Label labelTitle;
+
+        public DataManagerProfessional()
+        {
+            InitializeComponent();
+            GlobalData.mdiForm = this;
+            LoadStartupValues();
+        }
+
+        /// <summary>
+        /// Started with a saved chart (.pro) or package (.pkg); it opens in a chart window once
+        /// HiDataChart is in the build.
+        /// </summary>
+        public DataManagerProfessional(string path)
+            : this()
+        {
+        }
+
+        /// <summary>
+        /// Reads the values nothing else sets. The database location comes from settings.mdb
+        /// (one row: database and backup locations with their share credentials, passwords
+        /// encrypted); without a location there is no structure database to read.
+        /// </summary>
+        private void LoadStartupValues()
+        {
+            OleDbConnection connection = DatabaseManager.OpenSettingsDatabase();
+            DataTable settings = new DataTable();
+            new OleDbDataAdapter("SELECT * FROM Settings", connection).Fill(settings);
+            DatabaseManager.CloseDatabaseConnection(connection);
+            DataRow row = settings.Rows[0];
+            DatabaseParameters.databaseLocation = row[0].ToString();
+            DatabaseParameters.databaseBackupLocation = row[1].ToString();
+            DatabaseParameters.databaseLocationUserName = row[2].ToString();
+            DatabaseParameters.databaseLocationPassword = string.IsNullOrEmpty(row[3].ToString()) ? string.Empty : DecryptEncryptManager.Decrypt(row[3].ToString());
+            DatabaseParameters.backupLocationUserName = row[4].ToString();
+            DatabaseParameters.backupLocationPassword = string.IsNullOrEmpty(row[5].ToString()) ? string.Empty : DecryptEncryptManager.Decrypt(row[5].ToString());
+
+            if (!string.IsNullOrEmpty(DatabaseParameters.databaseLocation))
+                GlobalData.binaryFileStructureDataTable = StructureDatabase.GetFileStructureDetailsFromDb();
+
+            GlobalData.globalSettings.MaximumRecordsRead = Convert.ToInt32(ConfigurationManager.AppSettings["MaximumRecordsRead"]);
+            GlobalData.globalSettings.MaximumDataRange = Convert.ToInt32(ConfigurationManager.AppSettings["MaximumDataRange"]);
+            GlobalData.globalCultureInfo = Thread.CurrentThread.CurrentUICulture;
+            GlobalData.assignedAdmin = ConfigurationManager.AppSettings["AdminUser"];
+            CultureSupport.GlobalMonthsList = Utility.GetAllCulturesFromLanguages();
+        }
+
+        private int ChildFormCount()
+        {
+            return MdiChildren.Length;
+        }
+
+        private void FullScreenShowUp(Form parent)
+        {
+            bool fullScreen = parent.FormBorderStyle != FormBorderStyle.None;
+            parent.WindowState = FormWindowState.Normal;
+            parent.FormBorderStyle = fullScreen ? FormBorderStyle.None : FormBorderStyle.Sizable;
+            parent.WindowState = FormWindowState.Maximized;
+        }
+
+        private bool IsFullScreen(Form parent)
+        {
+            return parent.FormBorderStyle == FormBorderStyle.None;
+        }
+
+        private void InitializeComponent()
+        {
+            this.panel1 = new Panel();
+            this.labelTitle = new Label();
+            this.panel1.SuspendLayout();
+            this.SuspendLayout();
+            //
+            // labelTitle
+            //
+            this.labelTitle.Dock = DockStyle.Fill;
+            this.labelTitle.Font = new Font(FontFamily.GenericSansSerif, 16F, FontStyle.Bold);
+            this.labelTitle.Name = "labelTitle";
+            this.labelTitle.Text = LanguageStringManager.GetNlsString("datamanagerpro");
+            this.labelTitle.TextAlign = ContentAlignment.MiddleLeft;
+            //
+            // panel1: the title band, hidden by BatchLog when a chart opens.
+            //
+            this.panel1.Controls.Add(this.labelTitle);
+            this.panel1.Dock = DockStyle.Top;
+            this.panel1.Name = "panel1";
+            this.panel1.Size = new Size(800, 48);
+            //
+            // DataManagerProfessional
+            //
+            this.ClientSize = new Size(800, 600);
+            this.Controls.Add(this.panel1);
+            this.IsMdiContainer = true;
+            this.Name = "DataManagerProfessional";
+            this.Text = LanguageStringManager.GetNlsString("datamanagerpro");
+            this.WindowState = FormWindowState.Maximized;
+            this.panel1.ResumeLayout(false);
+            this.ResumeLayout(false);
+        }
+    }
+}
