@@ -16,35 +16,35 @@ namespace DataManagerPro.DataAccess
         private const string FileKey = "InstrumentSerialNumber=? and InstrumentTag=? and ProcessGroup=?";
 
         /// <summary>
-        /// Fills a table from the query, binding the values to its ? placeholders in order.
+        /// A command on a new connection to DataManagerPro.mdb, its values bound to the ? placeholders in order.
         /// </summary>
-        private static DataTable Select(string query, params object[] values)
+        private static OleDbCommand NewCommand(string sql, object[] values)
         {
-            OleDbConnection connection = DatabaseManager.OpenDatabaseConnection();
-            OleDbCommand command = new OleDbCommand(query, connection);
+            OleDbCommand command = new OleDbCommand(sql, DatabaseManager.OpenDatabaseConnection());
             foreach (object value in values)
             {
                 command.Parameters.AddWithValue("?", value);
             }
+            return command;
+        }
+
+        private static DataTable Select(string query, params object[] values)
+        {
+            OleDbCommand command = NewCommand(query, values);
             DataTable dataTable = new DataTable();
             new OleDbDataAdapter(command).Fill(dataTable);
-            DatabaseManager.CloseDatabaseConnection(connection);
+            DatabaseManager.CloseDatabaseConnection(command.Connection);
             return dataTable;
         }
 
         /// <summary>
-        /// Runs the statement with its values bound in order and returns the affected row count.
+        /// Runs the statement and returns the affected row count.
         /// </summary>
         private static int Execute(string statement, params object[] values)
         {
-            OleDbConnection connection = DatabaseManager.OpenDatabaseConnection();
-            OleDbCommand command = new OleDbCommand(statement, connection);
-            foreach (object value in values)
-            {
-                command.Parameters.AddWithValue("?", value);
-            }
+            OleDbCommand command = NewCommand(statement, values);
             int affectedRows = command.ExecuteNonQuery();
-            DatabaseManager.CloseDatabaseConnection(connection);
+            DatabaseManager.CloseDatabaseConnection(command.Connection);
             return affectedRows;
         }
 

@@ -81,24 +81,6 @@ namespace DataManagerProfessional.UI
             CultureSupport.GlobalMonthsList = Utility.GetAllCulturesFromLanguages();
         }
 
-        private int ChildFormCount()
-        {
-            return MdiChildren.Length;
-        }
-
-        private void FullScreenShowUp(Form parent)
-        {
-            bool fullScreen = parent.FormBorderStyle != FormBorderStyle.None;
-            parent.WindowState = FormWindowState.Normal;
-            parent.FormBorderStyle = fullScreen ? FormBorderStyle.None : FormBorderStyle.Sizable;
-            parent.WindowState = FormWindowState.Maximized;
-        }
-
-        private bool IsFullScreen(Form parent)
-        {
-            return parent.FormBorderStyle == FormBorderStyle.None;
-        }
-
         private void InitializeComponent()
         {
             this.panel1 = new Panel();
