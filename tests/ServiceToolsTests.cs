@@ -140,8 +140,8 @@ public class ServiceToolsTests : IDisposable
     [Fact]
     public void ServiceInstallerSetsTheServiceToManualStart()
     {
-        // Form1_Load's "i" also runs installutil and the firewall step, which show message boxes
-        // here, so its start-mode step is called alone.
+        // Form1_Load's "i" also runs the firewall step, which shows a message box here, so its
+        // start-mode step is called alone.
         new WindowsServices.ManagementObjectSearcher("select * from Win32_Service where name = 'GarreriaPro'").Get().Single().InvokeMethod("ChangeStartMode", new object[] { "Automatic" });
         Type installer = Assembly.LoadFrom(Path.Combine(Bin, "ServiceInstaller.exe")).GetType("ServiceInstaller.ServiceIntallerUI");
         installer.GetMethod("ChangeServiceStartupMode", Private).Invoke(null, new object[] { "GarreriaPro" });
