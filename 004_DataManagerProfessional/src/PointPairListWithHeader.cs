@@ -1,5 +1,6 @@
 using System;
 using LightGraph;
+using ZedGraph;
 using System.Windows.Forms;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerProfessional.Classes;
@@ -13,7 +14,7 @@ namespace DataManagerProfessional
 	[Serializable]
 	public struct PointPairListWithHeader
 	{
-        internal LightGraph.PointPairList[] pointPairList;
+        internal ZedGraph.PointPairList[] pointPairList;
         //value and the corresponding instrument and process group;
 		internal DataFileHeader dataFileHeader;
         internal ArchiveFileParser pointPairFileParser;

@@ -1215,7 +1215,7 @@ namespace DataManagerProfessional
                     FileHeaderManager fileHeaderManager = new FileHeaderManager(channelFileList[fileCounter].ToString());
                     if (fileHeaderManager.InstrumentFileSchema == DataManagerPro.BusinessLogic.ENUMS.FileSchema.PRIDERIX200LogFileSchema)
                     {
-                        PRIDERIXDayLightSaving.CalculateDayLightSavingRegionsPRIDERIX(ref serializableObject.DLSavingStartTimeArray, ref serializableObject.DLSavingEndTimeArray, channelFileList[fileCounter].ToString(),
+                        Classes.PRIDERIXDayLightSaving.CalculateDayLightSavingRegionsPRIDERIX(ref serializableObject.DLSavingStartTimeArray, ref serializableObject.DLSavingEndTimeArray, channelFileList[fileCounter].ToString(),
                             fileHeaderManager.InstrumentFileSchema, fileHeaderManager.RecordEndDate, ref isFirstStartTime);
                     }
                     else

@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro_Utility;
-using Telerik.WinControls.UI;
 
 namespace DataManagerProfessional.Classes
 {
@@ -32,7 +31,7 @@ namespace DataManagerProfessional.Classes
             switch (FileTypeChecker.CheckFileType(fileName))
             {
                 // if archived file then goes inside this case
-                case ArchivedFileTypes.CrossIHAlarmHistory:
+                case ArchivedFileTypes.EncryptedAlarmLogFile:
                     //Extracted temporary folder path
                     string tempFolderPath = Path.GetTempPath();
                     //Name of the file to be parsed
@@ -46,7 +45,7 @@ namespace DataManagerProfessional.Classes
                     log = File.ReadAllLines(path, Encoding.Default);
                     break;
                 // else part(if plain text file directly reads.
-                case ArchivedFileTypes.CrossIHAlarmHistoryPlainText:
+                case ArchivedFileTypes.CsvAlarmLogFile:
                     log = File.ReadAllLines(fileName, Encoding.Default);
                     break;
                 default:

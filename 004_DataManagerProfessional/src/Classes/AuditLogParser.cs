@@ -32,7 +32,7 @@ namespace DataManagerProfessional.Classes
 
             switch (FileTypeChecker.CheckFileType(fileName))
             {
-                case ArchivedFileTypes.XmlEncrypted:
+                case ArchivedFileTypes.EncryptedAuditLogFile:
                     string extactPath = Path.GetTempPath();
                     // Keeps only the part after the last backslash, so the decrypted copy gets the
                     // same name in the temp folder; a name without a backslash is kept whole.
@@ -45,7 +45,7 @@ namespace DataManagerProfessional.Classes
                     fileContent = File.ReadAllLines(extractedFile, Encoding.Default);
                     break;
 
-                case ArchivedFileTypes.XmlLegacy:
+                case ArchivedFileTypes.CsvAuditLogFile:
                     fileContent = File.ReadAllLines(fileName, Encoding.Default);
                     break;
 

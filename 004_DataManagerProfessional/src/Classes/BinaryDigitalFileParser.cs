@@ -12,6 +12,7 @@ using DataManagerPro.BusinessLogic.Classes;
 using DataManagerPro.DataAccess.Utility;
 
 using LightGraph;
+using ZedGraph;
 
 
 namespace DataManagerProfessional.Classes
@@ -1389,7 +1390,7 @@ Justification = "Whenever any exception occurs, I simply have to read the next b
             // instead of using values from the file.
             fileHeader.ChannelHeaderData[CONSTANTS.Zero].EngRangeHigh = CONSTANTS.Two + CONSTANTS.Eighteen;
             fileHeader.ChannelHeaderData[CONSTANTS.Zero].EngRangeLow = -CONSTANTS.Two;
-            fileHeader.ChannelHeaderData[CONSTANTS.Zero].ChannelType = ChannelType.PRIDERIXDigital;
+            fileHeader.ChannelHeaderData[CONSTANTS.Zero].ChannelType = ChannelType.Digital;
 
             if (FileSchema == CONSTANTS.Eight)
             {

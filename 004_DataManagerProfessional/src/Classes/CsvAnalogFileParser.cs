@@ -5,6 +5,7 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using LightGraph;
+using ZedGraph;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro.DataAccess.Utility;
 
@@ -171,19 +172,19 @@ namespace DataManagerProfessional.Classes
                 switch (dateFormat)
                 {
                     case "0":
-                        fileHeader.DateFormatType = DateFormatType.MicrosoftFormat;
+                        fileHeader.DateFormatType = DateFormatType.ddMMyyHHmmss;
                         break;
                     case "1":
-                        fileHeader.DateFormatType = DateFormatType.USFormat;
+                        fileHeader.DateFormatType = DateFormatType.MMddyyHHmmss;
                         break;
                     case "2":
-                        fileHeader.DateFormatType = DateFormatType.CFRFormat;
+                        fileHeader.DateFormatType = DateFormatType.ddMMMyyHHmmss;
                         break;
                     case "3":
-                        fileHeader.DateFormatType = DateFormatType.UTCFormat;
+                        fileHeader.DateFormatType = DateFormatType.yyyyMMddHHmmss;
                         break;
                     default:
-                        fileHeader.DateFormatType = DateFormatType.MicrosoftFormat;
+                        fileHeader.DateFormatType = DateFormatType.ddMMyyHHmmss;
                         break;
                 }
                 fileHeader.ProcessGroupName = _header[2].Split(',')[2];
@@ -236,10 +237,10 @@ namespace DataManagerProfessional.Classes
                 // A channel whose fields 5 and 7 read " 0=" and " 1=" is treated as boolean, with
                 // off/on labels in fields 6 and 8 instead of a range.
                 if (_header[i].Split(',')[5] == " 0=" && _header[i].Split(',')[7] == " 1=")
-                    fileHeader.ChannelHeaderData[index].ChannelType = ChannelType.BooleanChannel;
+                    fileHeader.ChannelHeaderData[index].ChannelType = ChannelType.Digital;
                 else
-                    fileHeader.ChannelHeaderData[index].ChannelType = ChannelType.NormalChannel;
-                if (fileHeader.ChannelHeaderData[index].ChannelType == ChannelType.NormalChannel)
+                    fileHeader.ChannelHeaderData[index].ChannelType = ChannelType.Analog;
+                if (fileHeader.ChannelHeaderData[index].ChannelType == ChannelType.Analog)
                 {
                     fileHeader.ChannelHeaderData[index].ChannelName = _header[i].Split(',')[0];
                     fileHeader.ChannelHeaderData[index].ChannelName = fileHeader.ChannelHeaderData[index].ChannelName.Replace('.', '_');
@@ -625,7 +626,7 @@ namespace DataManagerProfessional.Classes
             string format = CsvFileContent[0].Split(',')[5];
             DateTimeFormatInfo dtFormat = Utility.GetDateFormatInfo(format);
             IsOverlappedData = false;
-            FilterType filterType = FilterType.Normal;
+            FilterType filterType = FilterType.Instant;
             // Header rows 4 to 9 are scanned to find the selected channel's data column, adding
             // one more for each earlier max/min channel.
             for (int index = 4; index < 10; index++)

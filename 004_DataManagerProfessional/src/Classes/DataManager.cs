@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using DataManagerPro.BusinessLogic.DTO;
 using LightGraph;
+using ZedGraph;
 using LogManager;
 
 namespace DataManagerProfessional.Classes
@@ -72,7 +73,7 @@ namespace DataManagerProfessional.Classes
                 // through and returns the empty structure.
                 var fileType = FileTypeChecker.CheckFileType(fileName);
                 DataFileHeader dataFileHeader;
-                if (fileType == ArchivedFileTypes.VarianFile || fileType == ArchivedFileTypes.SystemFile)
+                if (fileType == ArchivedFileTypes.BinaryChannelDataFile || fileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     // The content must be cached before GetChannelType, because the analog/digital
                     // decision comes from its first byte.
@@ -80,18 +81,18 @@ namespace DataManagerProfessional.Classes
                     //There is a difference between csv and age/dat files. The server stores the min max values by default in
                     //dat files. This means that for dat files there is a need to check if the min/max has been enabled. This
                     //functionality is not needed for csv
-                    var filterType = new ArchiveFileParser().GetFilterType(fileName);
+                    var filterType = new ArchiveFileParser().GetFilterType(fileName, 0);
                     // A first byte that maps to neither BinaryAnalog nor BinaryDigital matches no
                     // case and leaves pointPairList null.
                     switch (GetChannelType())
                     {
-                        case ChannelType.BinaryAnalog:
+                        case ChannelType.Analog:
                             var binaryAnalogFileParser = new BinaryAnalogFileParser();
                             binaryAnalogFileParser.BinaryFileContent = _binaryFileContent;
                             // Binary files always carry one channel, so the result array has one
                             // slot and header channel 0 is the one marked below.
                             outputStructure.pointPairList = new PointPairList[1];
-                            if (filterType == FilterType.MaxMinType)
+                            if (filterType == FilterType.MaxMin)
                             {
                                 outputStructure.pointPairList[0] = binaryAnalogFileParser.ParseMaxMinData(fileName, out dataFileHeader);
                             }
@@ -105,7 +106,7 @@ namespace DataManagerProfessional.Classes
                             // 0 as selected, typed and filtered even if the parser left them
                             // unset.
                             outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelSelected = true;
-                            outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.BinaryAnalog;
+                            outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.Analog;
                             outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelFilterType = filterType;
 
                             // if the file contains more blocks than the max limit then apply downsampling to the available blocks
@@ -122,7 +123,7 @@ namespace DataManagerProfessional.Classes
                                     ((PointPairList)outputStructure.pointPairList[0]).Count, list);
                             }
                             break;
-                        case ChannelType.BinaryDigital:
+                        case ChannelType.Digital:
                             var binaryDigitalFileParser = new BinaryDigitalFileParser();
                             binaryDigitalFileParser.BinaryFileContent = _binaryFileContent;
                             outputStructure.pointPairList = new PointPairList[1];
@@ -131,12 +132,12 @@ namespace DataManagerProfessional.Classes
                             outputStructure.pointPairFileParser = binaryDigitalFileParser;
                             outputStructure.dataFileHeader = dataFileHeader;
                             outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelSelected = true;
-                            outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.BinaryDigital;
+                            outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.Digital;
                             outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelFilterType = filterType;
                             break;
                     }
                 }
-                else if (fileType == ArchivedFileTypes.CsvFile)
+                else if (fileType == ArchivedFileTypes.CsvChannelDataFile)
                 {
                     // A CSV export may hold several channels, so the parser returns an array of
                     // lists instead of a single slot.
@@ -186,16 +187,16 @@ namespace DataManagerProfessional.Classes
                     // files.
                     var batchStartDate = DateTime.Parse(GlobalData.batchDetail.startDate);
                     var batchEndDate = DateTime.Parse(GlobalData.batchDetail.endDate);
-                    if (fileType == ArchivedFileTypes.VarianFile || fileType == ArchivedFileTypes.SystemFile)
+                    if (fileType == ArchivedFileTypes.BinaryChannelDataFile || fileType == ArchivedFileTypes.BinaryBatchDataFile)
                     {
                         _binaryFileContent = ReadBinary(fileName);
                         //There is a difference between csv and age/dat files. The server stores the min max values by default in
                         //dat files. This means that for dat files there is a need to check if the min/max has been enabled. This
                         //functionality is not needed for csv
-                        var filterType = new ArchiveFileParser().GetFilterType(fileName);
+                        var filterType = new ArchiveFileParser().GetFilterType(fileName, 0);
                         switch (GetChannelType())
                         {
-                            case ChannelType.BinaryAnalog:
+                            case ChannelType.Analog:
                                 DateTime fileCreationDate;
                                 var analogParser = new BinaryAnalogFileParser();
                                 analogParser.BinaryFileContent = _binaryFileContent;
@@ -237,7 +238,7 @@ namespace DataManagerProfessional.Classes
                                 DataFileHeader dataFileHeader;
                                 PointPairList pointPairsList;
                                 
-                                if (filterType == FilterType.MaxMinType)
+                                if (filterType == FilterType.MaxMin)
                                 {
                                     pointPairsList = analogParser.ParseMaxMinData(fileName, out dataFileHeader);
                                 }
@@ -259,7 +260,7 @@ namespace DataManagerProfessional.Classes
                                 outputStructure.pointPairFileParser = analogParser;
                                 outputStructure.dataFileHeader = dataFileHeader;
                                 outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelSelected = true;
-                                outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.BinaryAnalog;
+                                outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.Analog;
                                 outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelFilterType = filterType;
                                 //if the file contains more blocks than the max limit then
                                 //call  ParseFileToPointPair(blocksCanBeRead,lastBlockCount);
@@ -269,7 +270,7 @@ namespace DataManagerProfessional.Classes
                                     // The tail read uses the same max/min or plain mode as the
                                     // first part, so the two halves of the file have the same
                                     // shape.
-                                    if (filterType == FilterType.MaxMinType)
+                                    if (filterType == FilterType.MaxMin)
                                     {
                                         list = analogParser.ParseMaxMinData(outputStructure.pointPairFileParser.MaximumBlocksRead, analogParser.BlockCount);
                                     }
@@ -282,7 +283,7 @@ namespace DataManagerProfessional.Classes
                                         ((PointPairList)outputStructure.pointPairList[0]).Count, list);
                                 }
                                 break;
-                            case ChannelType.BinaryDigital:
+                            case ChannelType.Digital:
                                 var digitalParser = new BinaryDigitalFileParser();
                                 digitalParser.BinaryFileContent = _binaryFileContent;
                                 digitalParser.ReadFileHeader(fileName);
@@ -319,7 +320,7 @@ namespace DataManagerProfessional.Classes
                                 outputStructure.pointPairFileParser = digitalParser;
                                 outputStructure.dataFileHeader = dataFileHeader;
                                 outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelSelected = true;
-                                outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.BinaryDigital;
+                                outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.Digital;
                                 outputStructure.dataFileHeader.ChannelHeaderData[0].ChannelFilterType = filterType;
                                 //if the file contains more blocks than the max limit then
                                 //call  ParseFileToPointPair(blocksCanBeRead,lastBlockCount);

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro.DataAccess;
 using LightGraph;
+using ZedGraph;
 using LogManager;
 
 namespace DataManagerProfessional.Classes
@@ -49,7 +50,7 @@ namespace DataManagerProfessional.Classes
             // by tag, and only when its channel status is "TRUE". If nothing matches,
             // channelHeader keeps the value the caller passed in. For other file types the header
             // is taken by position j.
-            if (pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.CsvAnalog)
+            if (pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.CsvChannelDataFile)
             {
                 var fileParser = (CsvAnalogFileParser)pointPairListWithHeader.pointPairFileParser;
                 for (int i = 0; i < pointPairListWithHeader.dataFileHeader.ChannelHeaderData.Length; i++)
@@ -820,7 +821,7 @@ namespace DataManagerProfessional.Classes
 
             // These three columns must stay last, because rows are filled by Count-3, Count-2 and
             // Count-1.
-            dt.Columns.Add(Utility.LanguageStringManager.GetNlsString("event_type"), typeof(string));
+            dt.Columns.Add(DataManagerPro.DataAccess.Utility.LanguageStringManager.GetNlsString("event_type"), typeof(string));
             dt.Columns.Add("Instrument");
             dt.Columns.Add("PG");
             return dt;

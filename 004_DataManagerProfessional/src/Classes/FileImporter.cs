@@ -85,14 +85,14 @@ namespace DataManagerProfessional.Classes
                 return false;
             }
 
-            if (fileType == ArchivedFileTypes.UnknownFile)
+            if (fileType == ArchivedFileTypes.UnknownArchiveFileType)
             {
                 whyNotValid = LanguageStringManager.GetNlsString("unknown_file_type");
                 return false;
             }
 
             // If file is archive file then check whether file is corrupted or not.
-            if (fileType == ArchivedFileTypes.ArchiveFile || fileType == ArchivedFileTypes.ParameterFile)
+            if (fileType == ArchivedFileTypes.BinaryChannelDataFile || fileType == ArchivedFileTypes.BinaryBatchDataFile)
             {
                 if (tempFileName.Length < 26)
                 {
@@ -115,7 +115,7 @@ namespace DataManagerProfessional.Classes
             whyNotValid = string.Empty;
             ArchivedFileTypes fileType = fileHeader.FileType;
 
-            if (fileType == ArchivedFileTypes.ChannelFile)
+            if (fileType == ArchivedFileTypes.CsvChannelDataFile)
             {
                 if (fileHeader.csvChanneldataHeaderLines[0] == null || string.IsNullOrEmpty(fileHeader.csvChanneldataHeaderLines[0].Trim()))
                 {
@@ -142,7 +142,7 @@ namespace DataManagerProfessional.Classes
                 return false;
             }
 
-            if (fileType == ArchivedFileTypes.AuditLog || fileType == ArchivedFileTypes.AuditBatchLog)
+            if (fileType == ArchivedFileTypes.CsvAuditLogFile || fileType == ArchivedFileTypes.EncryptedAuditLogFile)
             {
                 if (fileHeader.csvChanneldataHeaderLines.Length < 4)
                 {
@@ -181,7 +181,7 @@ namespace DataManagerProfessional.Classes
                 }
             }
 
-            if (fileType == ArchivedFileTypes.AlarmLog || fileType == ArchivedFileTypes.SummaryLog)
+            if (fileType == ArchivedFileTypes.CsvAlarmLogFile || fileType == ArchivedFileTypes.EncryptedAlarmLogFile)
             {
                 if (fileHeader.csvChanneldataHeaderLines[0].Split(new[] { ',' }).Length < 8)
                 {
@@ -210,7 +210,7 @@ namespace DataManagerProfessional.Classes
                 }
             }
 
-            if (fileType == ArchivedFileTypes.TransmitSummaryLog || fileType == ArchivedFileTypes.TransmitAlarmLog)
+            if (fileType == ArchivedFileTypes.CsvTotalizerLogFile || fileType == ArchivedFileTypes.EncryptedTotalizerLogFile)
             {
                 if (fileHeader.csvChanneldataHeaderLines[0].Split(new[] { ',' }).Length < 8)
                 {
@@ -239,7 +239,7 @@ namespace DataManagerProfessional.Classes
                 }
             }
 
-            if (fileType == ArchivedFileTypes.BatchLog)
+            if (fileType == ArchivedFileTypes.EncryptedBatchLogFile)
             {
                 if (fileHeader.csvChanneldataHeaderLines[0].Split(new[] { ',' }).Length < 6)
                 {
@@ -268,7 +268,7 @@ namespace DataManagerProfessional.Classes
                 }
             }
 
-            if (fileType == ArchivedFileTypes.ChannelFile)
+            if (fileType == ArchivedFileTypes.CsvChannelDataFile)
             {
                 if (fileHeader.csvChanneldataHeaderLines[0].Split(new[] { ',' }).Length < 6)
                 {
@@ -277,7 +277,7 @@ namespace DataManagerProfessional.Classes
                 }
             }
 
-            if (fileType == ArchivedFileTypes.UnknownFile)
+            if (fileType == ArchivedFileTypes.UnknownArchiveFileType)
             {
                 whyNotValid = LanguageStringManager.GetNlsString("unknown_file_type");
                 return false;
@@ -289,7 +289,7 @@ namespace DataManagerProfessional.Classes
                 return true;
             }
 
-            if (fileType == ArchivedFileTypes.ArchiveFile || fileType == ArchivedFileTypes.ParameterFile)
+            if (fileType == ArchivedFileTypes.BinaryChannelDataFile || fileType == ArchivedFileTypes.BinaryBatchDataFile)
             {
                 int schemaVersion;
 
@@ -332,7 +332,7 @@ namespace DataManagerProfessional.Classes
                 destPath.Append("\\" + _fileHeaderManager.InstrumentTag);
                 destPath.Append("(" + _fileHeaderManager.InstrumentSerialNumber.Replace('/', '_') + ")");
 
-                if (fileType == ArchivedFileTypes.AuditLog)
+                if (fileType == ArchivedFileTypes.CsvAuditLogFile)
                     destPath.Append("\\Audit Log");
                 else
                 {
@@ -360,7 +360,7 @@ namespace DataManagerProfessional.Classes
 
                 destPath = destPath.Append("\\" + dataString);
 
-                if (fileType == ArchivedFileTypes.ChannelFile)
+                if (fileType == ArchivedFileTypes.CsvChannelDataFile)
                 {
                     if (_fileHeaderManager.csvChanneldataHeaderLines.Length < 17 || _fileHeaderManager.csvChanneldataHeaderLines[16] == null)
                     {
@@ -369,10 +369,10 @@ namespace DataManagerProfessional.Classes
                     }
                     CopySignatureFile(destPath.ToString());
                 }
-                else if (fileType == ArchivedFileTypes.ArchiveFile || fileType == ArchivedFileTypes.ParameterFile)
+                else if (fileType == ArchivedFileTypes.BinaryChannelDataFile || fileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     FileStatusCode fileStatus = _fileHeaderManager.FileStatusCode;
-                    _isValid = (fileStatus == FileStatusCode.Valid) ? 0 : 1;
+                    _isValid = (fileStatus == FileStatusCode.FileOK) ? 0 : 1;
                 }
                 else
                     _isValid = 0;
@@ -385,7 +385,7 @@ namespace DataManagerProfessional.Classes
 
                 string importedFileName = destPath.ToString().Substring(DatabaseParameters.databaseLocation.Length + 1);
 
-                if (fileType == ArchivedFileTypes.ArchiveFile || fileType == ArchivedFileTypes.ParameterFile)
+                if (fileType == ArchivedFileTypes.BinaryChannelDataFile || fileType == ArchivedFileTypes.BinaryBatchDataFile)
                 {
                     if (_fileHeaderManager.SchemaVersion == 8)
                     {
@@ -397,7 +397,7 @@ namespace DataManagerProfessional.Classes
                     }
                 }
 
-                if (fileType == ArchivedFileTypes.BatchLog)
+                if (fileType == ArchivedFileTypes.EncryptedBatchLogFile)
                 {
                     ImportBatchLogFileToDatabase();
                     _fileHeaderManager.CloseFiles();
@@ -601,7 +601,7 @@ namespace DataManagerProfessional.Classes
                     validFile = false;
                 }
 
-                if (fileType == ArchivedFileTypes.PRIDERIXBatchLog)
+                if (fileType == ArchivedFileTypes.EncryptedPRIDERIXBatchLogFile)
                 {
                     ImportPRIDERIXBatchLogFileToDatabase(_sourceFileName);
                     _priderixLogFileHeader.CloseFiles();

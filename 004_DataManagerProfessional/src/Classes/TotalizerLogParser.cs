@@ -71,10 +71,10 @@ namespace DataManagerProfessional.Classes
             DataSet dataSet;
 			switch (FileTypeChecker.CheckFileType(fileName))
             {
-				case ArchivedFileTypes.EncryptedDataLogFile:
+				case ArchivedFileTypes.EncryptedTotalizerLogFile:
                     dataSet = ParseEncryptedFile(fileName, out dataFileHeader);
 					break;
-				case ArchivedFileTypes.CSVFile:
+				case ArchivedFileTypes.CsvTotalizerLogFile:
                     dataSet = ParseCSVFile(fileName, out dataFileHeader);
 					break;
 				default:
@@ -99,13 +99,13 @@ namespace DataManagerProfessional.Classes
             DataSet dataSet;
             switch (FileTypeChecker.CheckFileType(fileName))
             {
-                case ArchivedFileTypes.EncryptedDataLogFile:
+                case ArchivedFileTypes.EncryptedTotalizerLogFile:
                     // Passing the field itself as out makes the parser's assignments land in
                     // fileHeader at once. CreateDataTable therefore already sees this file's tag,
                     // serial number and process group when it fills the Instrument and PG columns.
                     dataSet = ParseEncryptedFile(fileName, out this.fileHeader);
                     break;
-                case ArchivedFileTypes.CSVFile:
+                case ArchivedFileTypes.CsvTotalizerLogFile:
                     dataSet = ParseCSVFile(fileName, out this.fileHeader);
                     break;
                 default:
@@ -398,7 +398,7 @@ namespace DataManagerProfessional.Classes
             dataFileHeader = new DataFileHeader();
             switch (FileTypeChecker.CheckFileType(fileName))
             {
-                case ArchivedFileTypes.EncryptedDataLogFile:
+                case ArchivedFileTypes.EncryptedTotalizerLogFile:
                     DataFileHeader currentFileHeader = FileHeader;
                     // Only instrument types equal, ignoring case, to one of the two localized type
                     // names are parsed. Any other type leaves dataSet empty and dataFileHeader
@@ -409,7 +409,7 @@ namespace DataManagerProfessional.Classes
                         dataSet = ParseF0TotalizerEncryptedFile(fileName, out dataFileHeader);
                     }
                     break;
-                case ArchivedFileTypes.CSVFile:
+                case ArchivedFileTypes.CsvTotalizerLogFile:
                     currentFileHeader = FileHeader;
                     if ((string.Compare(currentFileHeader.InstrumentType, LanguageStringManager.GetNlsString("instrument_type_sm500"), StringComparison.OrdinalIgnoreCase) == 0) ||
                         (string.Compare(FileHeader.InstrumentType, LanguageStringManager.GetNlsString("instrument_type_a305"), StringComparison.OrdinalIgnoreCase) == 0))

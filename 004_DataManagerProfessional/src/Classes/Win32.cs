@@ -32,6 +32,18 @@ namespace DataManagerProfessional.Classes
         }
     }
     
+    [StructLayout(LayoutKind.Sequential)]
+    internal struct SHFILEINFO
+    {
+        public IntPtr hIcon;
+        public int iIcon;
+        public uint dwAttributes;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+        public string szDisplayName;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
+        public string szTypeName;
+    }
+
     internal class UtilityEx
     {
         /// <summary>

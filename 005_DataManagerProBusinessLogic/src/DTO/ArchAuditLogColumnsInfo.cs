@@ -67,7 +67,9 @@ namespace DataManagerPro.BusinessLogic.DTO
         MinOnly = 2,
         MaxOnly = 3,
         MaxMin = 4,
-        Unknown = 5
+        Unknown = 5,
+        MassFlow = 6,
+        MassTotalizer = 7
     }
 
     /// <summary>
