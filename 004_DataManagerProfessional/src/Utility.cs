@@ -303,7 +303,7 @@ namespace DataManagerProfessional
             try
             {
                 byte[] inputfile = File.ReadAllBytes(inFile);
-                byte[] outbytes = new byte[inputfile.Length];
+                byte[] outbytes = new byte[Math.Max(inputfile.Length - 4, 0)];
                 for (int i = 4; i < inputfile.Length; i++)
                 {
                     outbytes[i - 4] = Transform(inputfile[i]);

@@ -188,6 +188,7 @@ namespace DataManagerProfessional.Classes
                         break;
                 }
                 fileHeader.ProcessGroupName = _header[2].Split(',')[2];
+                fileHeader.IsDaylightSavingFile = IsDaylightSavingFile(fileName);
                 fileHeader.FileType = FileTypeChecker.CheckFileType(fileName);
                 // The channel count must be known before the status dictionary and column array
                 // are sized, and CalculateOnChannels fills both.
