@@ -303,7 +303,7 @@ namespace DataManagerProfessional
             try
             {
                 byte[] inputfile = File.ReadAllBytes(inFile);
-                byte[] outbytes = new byte[inputfile.Length];
+                byte[] outbytes = new byte[Math.Max(inputfile.Length - 4, 0)];
                 for (int i = 4; i < inputfile.Length; i++)
                 {
                     outbytes[i - 4] = Transform(inputfile[i]);
@@ -1215,7 +1215,7 @@ namespace DataManagerProfessional
                     FileHeaderManager fileHeaderManager = new FileHeaderManager(channelFileList[fileCounter].ToString());
                     if (fileHeaderManager.InstrumentFileSchema == DataManagerPro.BusinessLogic.ENUMS.FileSchema.PRIDERIX200LogFileSchema)
                     {
-                        PRIDERIXDayLightSaving.CalculateDayLightSavingRegionsPRIDERIX(ref serializableObject.DLSavingStartTimeArray, ref serializableObject.DLSavingEndTimeArray, channelFileList[fileCounter].ToString(),
+                        Classes.PRIDERIXDayLightSaving.CalculateDayLightSavingRegionsPRIDERIX(ref serializableObject.DLSavingStartTimeArray, ref serializableObject.DLSavingEndTimeArray, channelFileList[fileCounter].ToString(),
                             fileHeaderManager.InstrumentFileSchema, fileHeaderManager.RecordEndDate, ref isFirstStartTime);
                     }
                     else
