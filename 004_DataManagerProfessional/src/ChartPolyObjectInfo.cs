@@ -3,6 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using DataManagerPro.BusinessLogic.DTO;
 using LightGraph;
+using ZedGraph;
 
 namespace DataManagerProfessional
 {
@@ -17,7 +18,7 @@ namespace DataManagerProfessional
         /// return the same references without copying, so every holder shares the graph list, chart
         /// list and trace table and can change them.
         /// </summary>
-        private LightGraph.GraphObjList _polyGraphObjList;
+        private ZedGraph.GraphObjList _polyGraphObjList;
         /// <summary>
         /// ArrayList is untyped, so element types are not checked when items are added.
         /// </summary>
@@ -31,7 +32,7 @@ namespace DataManagerProfessional
         /// Gets or sets the poly graph obj list.
         /// </summary>
         /// <value>The poly graph obj list.</value>
-        public LightGraph.GraphObjList PolyGraphObjList
+        public ZedGraph.GraphObjList PolyGraphObjList
         {
             get
             {

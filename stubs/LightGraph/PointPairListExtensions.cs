@@ -16,5 +16,26 @@ namespace LightGraph
         {
             list.Add(new PointPair(x, y) { Tag = isDayLightSaving });
         }
+
+        /// <summary>
+        /// LightGraph's PointPairList.Insert(index, x, y, isDayLightSaving), as Add above.
+        /// </summary>
+        public static void Insert(this PointPairList list, int index, double x, double y, bool isDayLightSaving)
+        {
+            list.Insert(index, new PointPair(x, y) { Tag = isDayLightSaving });
+        }
+
+        /// <summary>
+        /// LightGraph's PointPair.isDayLightSaving: the point's Tag as a bool (false when the Tag
+        /// holds no bool).
+        /// </summary>
+        extension(PointPair point)
+        {
+            public bool isDayLightSaving
+            {
+                get => point.Tag is bool isDayLightSaving && isDayLightSaving;
+                set => point.Tag = value;
+            }
+        }
     }
 }

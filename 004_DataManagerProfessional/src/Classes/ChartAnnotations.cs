@@ -12,6 +12,7 @@ using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro.DataAccess;
 using DataManagerPro.DataAccess.Utility;
 using LightGraph;
+using ZedGraph;
 
 #endregion using directives
 
@@ -39,8 +40,8 @@ namespace DataManagerProfessional.Classes
             double alarmLogPosition;
 
             // Convert data coordinates of the upper left corner for GraphObj
-            PointF topLeft = pane.GeneralTransform(0.0, 0.0, CoordType.Default);
-            PointF bottomLeft = pane.GeneralTransform(0.0, 1.0, CoordType.Default);
+            PointF topLeft = pane.GeneralTransform(0.0, 0.0, CoordType.ChartFraction);
+            PointF bottomLeft = pane.GeneralTransform(0.0, 1.0, CoordType.ChartFraction);
             double deviceheight = bottomLeft.Y - topLeft.Y;
             // The chart-fraction span from 0.0 to 1.0 maps to this many device pixels; 200 divided
             // by it gives the fraction of the chart height that 200 pixels take. Example: a 400
@@ -101,7 +102,7 @@ namespace DataManagerProfessional.Classes
             {
                 bool isNearToLog = false;
 
-                var dlTagDescription = new LightGraph.TextObj();
+                var dlTagDescription = new ZedGraph.TextObj();
                 // Rows with an empty message are skipped entirely. They also leave previoustime
                 // unchanged, so they do not break a stack.
                 if (!string.IsNullOrEmpty(annotationTable.Rows[intDlCounter][1].ToString()))
@@ -163,14 +164,16 @@ namespace DataManagerProfessional.Classes
                     var dlChartImageObj = new ImageObj(mergedBitmap,
                                                        new System.Drawing.RectangleF(Convert.ToSingle(zLoc),
                                                                                      Convert.ToSingle(xLoc), 1, 100),
-                                                       CoordType.XScale, AlignH.Right, AlignV.Top)
+                                                       CoordType.AxisXYScale, AlignH.Right, AlignV.Top)
                                               {
                                                   // The Location set here replaces the rectangle
                                                   // passed to the constructor. Only zLoc and the
                                                   // stacked height decide where the icon is drawn.
-                                                  Location = new LightGraph.Location(zLoc, auditAnnotationPosition, 1,
-                                                                                     100,
-                                                                                     CoordType.AxisXYScale,
+                                                  // Its size is the image's own: an unscaled image
+                                                  // is clipped to it, and Mono buffers it whole.
+                                                  Location = new ZedGraph.Location(zLoc, auditAnnotationPosition, mergedBitmap.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width,
+                                                                                     (double)mergedBitmap.Height / pane.Chart.Rect.Height,
+                                                                                     CoordType.XScaleYChartFraction,
                                                                                      AlignH.Left, AlignV.Top)
                                               };
 
@@ -303,7 +306,7 @@ namespace DataManagerProfessional.Classes
                     for (int intDlCounter = 0; intDlCounter < ds.Tables[0].Rows.Count; intDlCounter++)
                     {
                         bool isNearToLog = false;
-                        var dlTagDescription = new LightGraph.TextObj();
+                        var dlTagDescription = new ZedGraph.TextObj();
                         if (!string.IsNullOrEmpty(ds.Tables[0].Rows[intDlCounter][1].ToString()))
                         {
                             dlTagDescription.FontSpec.Border.IsVisible = false;
@@ -399,11 +402,11 @@ namespace DataManagerProfessional.Classes
                             var dlChartImageObj = new ImageObj(mergedBitmap,
                                                                new System.Drawing.RectangleF(Convert.ToSingle(zLoc),
                                                                                              Convert.ToSingle(xLoc), 1, 100),
-                                                               CoordType.XScale, AlignH.Right, AlignV.Top)
+                                                               CoordType.AxisXYScale, AlignH.Right, AlignV.Top)
                                                       {
-                                                          Location = new LightGraph.Location(zLoc, auditAnnotationPosition, 1,
-                                                                                             100,
-                                                                                             CoordType.AxisXYScale,
+                                                          Location = new ZedGraph.Location(zLoc, auditAnnotationPosition, mergedBitmap.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width,
+                                                                                             (double)mergedBitmap.Height / pane.Chart.Rect.Height,
+                                                                                             CoordType.XScaleYChartFraction,
                                                                                              AlignH.Left, AlignV.Top)
                                                       };
 
@@ -737,8 +740,8 @@ namespace DataManagerProfessional.Classes
             double alarmLogPosition;
 
             // Convert data coordinates of the upper left corner for GraphObj
-            PointF topLeft = pane.GeneralTransform(0.0, 0.0, CoordType.Default);
-            PointF bottomLeft = pane.GeneralTransform(0.0, 1.0, CoordType.Default);
+            PointF topLeft = pane.GeneralTransform(0.0, 0.0, CoordType.ChartFraction);
+            PointF bottomLeft = pane.GeneralTransform(0.0, 1.0, CoordType.ChartFraction);
             double deviceheight = bottomLeft.Y - topLeft.Y;
             deviceheight = 200 / deviceheight;
 
@@ -804,7 +807,7 @@ namespace DataManagerProfessional.Classes
                     isDaylightSaving = Utility.IsDayLightSaving(fileName);
                 }
                 // Files classed as _LOG are skipped even though they match the pattern.
-                if (FileTypeChecker.CheckFileType(files[k].Name) != ArchivedFileTypes._LOG)
+                if (FileTypeChecker.CheckFileType(files[k].Name) != ArchivedFileTypes.UnknownArchiveFileType)
                 {
                     alarmLogParser.ReadFileHeader(fileName);
                     DataTable parsedTable = !alarmLogParser.fileHeader.IsPRIDERIXFile ? AlarmLogParser.ParseFile(fileName) : new PRIDERIXAlarmFileRecord(fileName).ParsePRIDERIXLogForAnnotaions();
@@ -896,7 +899,7 @@ namespace DataManagerProfessional.Classes
 
                             bool isNearToLog = false;
 
-                            var dlTagDescription = new LightGraph.TextObj();
+                            var dlTagDescription = new ZedGraph.TextObj();
                             if (!string.IsNullOrEmpty(ds.Tables[0].Rows[intDlCounter][1].ToString()))
                             {
                                 dlTagDescription.FontSpec.Border.IsVisible = false;
@@ -1033,10 +1036,10 @@ namespace DataManagerProfessional.Classes
                                                                    new System.Drawing.RectangleF(Convert.ToSingle(zLoc),
                                                                                                  Convert.ToSingle(xLoc), 1,
                                                                                                  100),
-                                                                   CoordType.XScale, AlignH.Right, AlignV.Top)
+                                                                   CoordType.AxisXYScale, AlignH.Right, AlignV.Top)
                                                           {
-                                                              Location = new LightGraph.Location(zLoc, alarmAnnotationPosition,1,100,
-                                                                                                 CoordType.AxisXYScale,
+                                                              Location = new ZedGraph.Location(zLoc, alarmAnnotationPosition, mergedBitmap.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width, (double)mergedBitmap.Height / pane.Chart.Rect.Height,
+                                                                                                 CoordType.XScaleYChartFraction,
                                                                                                  AlignH.Left, AlignV.Top)
                                                           };
 
@@ -1192,7 +1195,7 @@ namespace DataManagerProfessional.Classes
             {
                 bool isNearToLog = false;
 
-                var dlTagDescription = new LightGraph.TextObj();
+                var dlTagDescription = new ZedGraph.TextObj();
                 if (!string.IsNullOrEmpty(alarmLogTable.Rows[intDlCounter][1].ToString()))
                 {
                     dlTagDescription.FontSpec.Border.IsVisible = false;
@@ -1253,10 +1256,10 @@ namespace DataManagerProfessional.Classes
                     var dlChartImageObj = new ImageObj(mergedBitmap,
                                                        new System.Drawing.RectangleF(Convert.ToSingle(zLoc),
                                                                                      Convert.ToSingle(xLoc), 1, 100),
-                                                       CoordType.XScale, AlignH.Right, AlignV.Top)
+                                                       CoordType.AxisXYScale, AlignH.Right, AlignV.Top)
                                               {
-                                                  Location = new Location(zLoc, originalAlarmLetterPosition, 1, 100,
-                                                                          CoordType.AxisXYScale,
+                                                  Location = new Location(zLoc, originalAlarmLetterPosition, mergedBitmap.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width, (double)mergedBitmap.Height / pane.Chart.Rect.Height,
+                                                                          CoordType.XScaleYChartFraction,
                                                                           AlignH.Left, AlignV.Top)
                                               };
 
@@ -1411,16 +1414,16 @@ namespace DataManagerProfessional.Classes
             // Unknown annotation types do nothing.
             switch (annotationType)
             {
-                case AnnotationType.AuditTrail:
+                case AnnotationType.AuditLog:
                     ShowAnnotationAuditLog(isShow, ref chartAnnotationsSettings);
                     break;
-                case AnnotationType.Alarm:
+                case AnnotationType.AlarmLog:
                     ShowAnnotationAlarmLog(isShow, ref chartAnnotationsSettings);
                     break;
-                case AnnotationType.Batch:
+                case AnnotationType.BatchLog:
                     ShowAnnotationBatchLog(isShow, ref chartAnnotationsSettings);
                     break;
-                case AnnotationType.Totalizer:
+                case AnnotationType.TotalizerLog:
                     ShowAnnotationTotalizerLog(isShow, ref chartAnnotationsSettings);
                     break;
             }
@@ -1641,7 +1644,7 @@ namespace DataManagerProfessional.Classes
                             FilterType traceFilterType = (FilterType)Convert.ToInt32(serializableObjects.dataTableTraceList.Rows[traceIndex][18]);
                             // Poly-object traces have no curve of their own, so their visibility
                             // is taken from the graph objects instead of CurveList.
-                            if (traceFilterType == FilterType.PolyObject)
+                            if (traceFilterType == FilterType.MaxMin)
                             {
                                 var chartPolyObjectInfo = new ChartPolyObjectInfo();
                                 chartPolyObjectInfo.ArChartList = chartTraceInfo.arChartList;
@@ -1726,7 +1729,7 @@ namespace DataManagerProfessional.Classes
         /// <a name="chartDetailsInfo"></param>
         private static void AddChartSignature(DataRow dataRow, ref GraphPane pane, int yAxisIndex, ref ChartSettingsUIInfo chartSettingsUiInfo, ref HiDataChartFlags hiDataChartFlags, ref SerializableObjects serializableObjects, ref ChartDetailsInfo chartDetailsInfo)
         {
-            var dlTagDescription = new LightGraph.TextObj();
+            var dlTagDescription = new ZedGraph.TextObj();
             // The point time is parsed from text with the current culture, while below it is cast
             // directly. Both forms must be valid for the row.
             var chartPointDt = DateTime.Parse(dataRow["PointDateTime"].ToString());
@@ -1771,7 +1774,7 @@ namespace DataManagerProfessional.Classes
 
             // The Y position is the signature's recorded value on the trace's own axis scale. It
             // is rescaled below so it lines up on the primary axis.
-            dlTagDescription.Location = new LightGraph.Location(t, pointValue, CoordType.XScale);
+            dlTagDescription.Location = new ZedGraph.Location(new XDate(t), pointValue, CoordType.AxisXYScale);
 
             //Find Y axis of trace.
             //multiply  Y axis of point by (Primary Y axis min/Current Y axis min)
@@ -1849,7 +1852,7 @@ namespace DataManagerProfessional.Classes
             {
                 bool isNearToLog = false;
 
-                var dlTagDescription = new LightGraph.TextObj();
+                var dlTagDescription = new ZedGraph.TextObj();
                 // Column 14 holds the event name used for the icon and the filter. Rows without it
                 // are skipped.
                 if (!string.IsNullOrEmpty(totalizerLogTable.Rows[intDlCounter][14].ToString()))
@@ -1903,10 +1906,10 @@ namespace DataManagerProfessional.Classes
                     var dlChartImageObj = new ImageObj(mergedBitmap,
                                                        new System.Drawing.RectangleF(Convert.ToSingle(zLoc),
                                                                                      Convert.ToSingle(xLoc), 1, 100),
-                                                       CoordType.XScale, AlignH.Right, AlignV.Top)
+                                                       CoordType.AxisXYScale, AlignH.Right, AlignV.Top)
                                               {
-                                                  Location = new Location(zLoc, originalTotalizerPosition, 1, 100,
-                                                                          CoordType.AxisXYScale,
+                                                  Location = new Location(zLoc, originalTotalizerPosition, mergedBitmap.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width, (double)mergedBitmap.Height / pane.Chart.Rect.Height,
+                                                                          CoordType.XScaleYChartFraction,
                                                                           AlignH.Left, AlignV.Top)
                                               };
 
@@ -1952,9 +1955,9 @@ namespace DataManagerProfessional.Classes
                 {
                     // Only these three file types are read as totalizer logs. The type test and
                     // paths join directory and name with no separator.
-                    if (FileTypeChecker.CheckFileType(directoryName + files[k]) == ArchivedFileTypes._ACT ||
-                        FileTypeChecker.CheckFileType(directoryName + files[k]) == ArchivedFileTypes._CFT ||
-                        FileTypeChecker.CheckFileType(directoryName + files[k]) == ArchivedFileTypes._SCT)
+                    if (FileTypeChecker.CheckFileType(directoryName + files[k]) == ArchivedFileTypes.CsvTotalizerLogFile ||
+                        FileTypeChecker.CheckFileType(directoryName + files[k]) == ArchivedFileTypes.EncryptedTotalizerLogFile ||
+                        FileTypeChecker.CheckFileType(directoryName + files[k]) == ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile)
                     {
                         // A fresh DataSet is made per file and the table is copied under a unique
                         // name. The returned DataSet holds only the last file's table.
@@ -2014,7 +2017,7 @@ namespace DataManagerProfessional.Classes
                                     }
                                 }
                                 bool isNearToLog = false;
-                                var dlTagDescription = new LightGraph.TextObj();
+                                var dlTagDescription = new ZedGraph.TextObj();
                                 if (!string.IsNullOrEmpty(ds.Tables[0].Rows[intDlCounter][14].ToString()))
                                 {
                                     dlTagDescription.FontSpec.Border.IsVisible = false;
@@ -2137,12 +2140,12 @@ namespace DataManagerProfessional.Classes
                                                                        new System.Drawing.RectangleF(Convert.ToSingle(zLoc),
                                                                                                      Convert.ToSingle(
                                                                                                          xLoc), 1, 100),
-                                                                       CoordType.XScale, AlignH.Right, AlignV.Top)
+                                                                       CoordType.AxisXYScale, AlignH.Right, AlignV.Top)
                                                               {
                                                                   Location =
                                                                       new Location(zLoc,
-                                                                                   totalizerAnnotationPosition, 1, 100,
-                                                                                   CoordType.AxisXYScale,
+                                                                                   totalizerAnnotationPosition, mergedBitmap.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width, (double)mergedBitmap.Height / pane.Chart.Rect.Height,
+                                                                                   CoordType.XScaleYChartFraction,
                                                                                    AlignH.Left, AlignV.Top)
                                                               };
 
@@ -2206,8 +2209,8 @@ namespace DataManagerProfessional.Classes
             double totalizerPosition;
 
             // Convert data coordinates of the upper left corner for GraphObj
-            PointF topLeft = pane.GeneralTransform(0.0, 0.0, CoordType.Default);
-            PointF bottomLeft = pane.GeneralTransform(0.0, 1.0, CoordType.Default);
+            PointF topLeft = pane.GeneralTransform(0.0, 0.0, CoordType.ChartFraction);
+            PointF bottomLeft = pane.GeneralTransform(0.0, 1.0, CoordType.ChartFraction);
             double deviceheight = bottomLeft.Y - topLeft.Y;
             deviceheight = 200 / deviceheight;
 

@@ -3,7 +3,7 @@ using System.Collections;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro.BusinessLogic.Classes;
 using LightGraph;
-using DataManagerProfessional.Forms;
+using ZedGraph;
 using DataManagerProfessional.Properties;
 using DataManagerProfessional.Classes;
 using System.Drawing;
@@ -177,10 +177,10 @@ namespace DataManagerProfessional.Classes
                 // 40000 and Max 40010 put it at 40005.
                 double position = ((xMax - xMin) / 2.0) + xMin;
 
-                // Y runs from 0 to 1 in ClientScale, so the line spans the whole chart height at
+                // Y runs from 0 to 1 in XScaleYChartFraction, so the line spans the whole chart height at
                 // the given X.
                 _cursor1 = new LineObj(position, 0, position, 1);
-                _cursor1.Location.CoordinateFrame = CoordType.ClientScale;
+                _cursor1.Location.CoordinateFrame = CoordType.XScaleYChartFraction;
                 _cursor1.Tag = "Cursor1";
                 _cursor1.IsClippedToChartRect = true;
 
@@ -261,14 +261,14 @@ namespace DataManagerProfessional.Classes
                         pane.GraphObjList[index] = _cursor1;
                         pane.GraphObjList[index].Tag = "Cursor1";
                         
-                        pane.GraphObjList[index].Location.CoordinateFrame = CoordType.ClientScale;
+                        pane.GraphObjList[index].Location.CoordinateFrame = CoordType.XScaleYChartFraction;
                         ((LineObj)pane.GraphObjList[index]).Line.Width = 2;
                         ((LineObj)pane.GraphObjList[index]).Line.Color = ChartSettingsUIInfo.cursor1Color;
                         _cursor1.IsClippedToChartRect = true;
                         _cursor1X = cursor1_pt.X;
                     }
                     _cursor2 = new LineObj(cursor2_pt.X, 0, cursor2_pt.X, 1);
-                    _cursor2.Location.CoordinateFrame = CoordType.ClientScale;
+                    _cursor2.Location.CoordinateFrame = CoordType.XScaleYChartFraction;
                     _cursor2.Tag = "Cursor2";
                     _cursor2X = cursor2_pt.X;
                     color = ChartSettingsUIInfo.cursor2Color;
@@ -316,7 +316,7 @@ namespace DataManagerProfessional.Classes
                     _cursor1 = new LineObj(nearestPoint, 0, nearestPoint, 1);
                     pane.GraphObjList[iIndex] = _cursor1;
                     pane.GraphObjList[iIndex].Tag = "Cursor1";
-                    pane.GraphObjList[iIndex].Location.CoordinateFrame = CoordType.ClientScale;
+                    pane.GraphObjList[iIndex].Location.CoordinateFrame = CoordType.XScaleYChartFraction;
                     ((LineObj)pane.GraphObjList[iIndex]).Line.Width = 2;
                     ((LineObj)pane.GraphObjList[iIndex]).Line.Color = ChartSettingsUIInfo.cursor1Color;
                     _cursor1X = nearestPoint;
@@ -340,7 +340,7 @@ namespace DataManagerProfessional.Classes
                     _cursor2 = new LineObj(nearestPoint, 0, nearestPoint, 1);
                     pane.GraphObjList[iIndex] = _cursor2;
                     pane.GraphObjList[iIndex].Tag = "Cursor2";
-                    pane.GraphObjList[iIndex].Location.CoordinateFrame = CoordType.ClientScale;
+                    pane.GraphObjList[iIndex].Location.CoordinateFrame = CoordType.XScaleYChartFraction;
                     ((LineObj)pane.GraphObjList[iIndex]).Line.Width = 2;
                     ((LineObj)pane.GraphObjList[iIndex]).Line.Color = ChartSettingsUIInfo.cursor2Color;
                     _cursor2X = nearestPoint;
@@ -389,7 +389,7 @@ namespace DataManagerProfessional.Classes
                         _cursor1 = new LineObj(nearestPoint, 0, nearestPoint, 1);
                         pane.GraphObjList[iIndex] = _cursor1;
                         pane.GraphObjList[iIndex].Tag = "Cursor1";
-                        pane.GraphObjList[iIndex].Location.CoordinateFrame = CoordType.ClientScale;
+                        pane.GraphObjList[iIndex].Location.CoordinateFrame = CoordType.XScaleYChartFraction;
                         ((LineObj)pane.GraphObjList[iIndex]).Line.Width = 2;
                         ((LineObj)pane.GraphObjList[iIndex]).Line.Color = ChartSettingsUIInfo.cursor1Color;
                         _cursor1.IsClippedToChartRect = true;
@@ -422,7 +422,7 @@ namespace DataManagerProfessional.Classes
                         {
                             _cursor2 = new LineObj(nearestPoint, 0, nearestPoint, 1);
                             pane.GraphObjList[iIndex] = _cursor2;
-                            pane.GraphObjList[iIndex].Location.CoordinateFrame = CoordType.ClientScale;
+                            pane.GraphObjList[iIndex].Location.CoordinateFrame = CoordType.XScaleYChartFraction;
                             pane.GraphObjList[iIndex].Tag = "Cursor2";
                             ((LineObj)pane.GraphObjList[iIndex]).Line.Width = 2;
                             ((LineObj)pane.GraphObjList[iIndex]).Line.Color = ChartSettingsUIInfo.cursor2Color;
@@ -448,7 +448,7 @@ namespace DataManagerProfessional.Classes
                             _cursor1 = new LineObj(nearestPoint, 0, nearestPoint, 1);
                             pane.GraphObjList[iIndex] = _cursor1;
                             pane.GraphObjList[iIndex].Tag = "Cursor1";
-                            pane.GraphObjList[iIndex].Location.CoordinateFrame = CoordType.ClientScale;
+                            pane.GraphObjList[iIndex].Location.CoordinateFrame = CoordType.XScaleYChartFraction;
                             ((LineObj)pane.GraphObjList[iIndex]).Line.Width = 2;
                             ((LineObj)pane.GraphObjList[iIndex]).Line.Color = ChartSettingsUIInfo.cursor1Color;
                             _cursor1.IsClippedToChartRect = true;
@@ -497,7 +497,7 @@ namespace DataManagerProfessional.Classes
                     _cursor1 = new LineObj(nearestPoint, 0, nearestPoint, 1);
                     pane.GraphObjList[iIndex] = _cursor1;
                     pane.GraphObjList[iIndex].Tag = "Cursor1";
-                    pane.GraphObjList[iIndex].Location.CoordinateFrame = CoordType.ClientScale;
+                    pane.GraphObjList[iIndex].Location.CoordinateFrame = CoordType.XScaleYChartFraction;
                     ((LineObj)pane.GraphObjList[iIndex]).Line.Width = 2;
                     ((LineObj)pane.GraphObjList[iIndex]).Line.Color = ChartSettingsUIInfo.cursor1Color;
                     _cursor1.IsClippedToChartRect = true;
@@ -541,30 +541,32 @@ namespace DataManagerProfessional.Classes
             // The top marker is placed at the Y-axis maximum and then moved 8 pixels left and 9
             // pixels up in screen space. It is then turned back into a scale X so the image sits
             // centered just above the chart.
-            PointF point = pane.GeneralTransform(cursor1X, dataMaxY, CoordType.LastYAxis);
+            PointF point = new PointF(pane.GeneralTransform(cursor1X, dataMaxY, CoordType.AxisXYScale).X, pane.YAxisList[pane.YAxisList.Count - 1].Scale.Transform(dataMaxY));
             point.X = point.X - 8;
             point.Y = point.Y - 9;
-            PointF bot = pane.GeneralTransform(cursor1X, 0, CoordType.ClientScale);
-            PointF top = pane.GeneralTransform(cursor1X, 1, CoordType.ClientScale);
+            PointF bot = pane.GeneralTransform(cursor1X, 0, CoordType.XScaleYChartFraction);
+            PointF top = pane.GeneralTransform(cursor1X, 1, CoordType.XScaleYChartFraction);
             // This turns 9 pixels into a fraction of the chart height. Subtracting it from 0 lifts
             // the top image above the chart edge. For example, a 300-pixel-tall chart gives 9/300
             // = 0.03, so the image top is at -0.03.
             float length = top.Y - bot.Y;
             length = 9/length;
             pane.ReverseTransform(point, out xVal, out yVal);
-            _cursor1TopIndicator = new ImageObj(bm, new RectangleF((float)xVal,(0f - length), 1, 100), CoordType.ClientScale, AlignH.Center, AlignV.Top);
-            _cursor1TopIndicator.Location = new Location(xVal, (float)(0f - length), 1, 100, CoordType.ClientScale, AlignH.Center, AlignV.Top);
+            _cursor1TopIndicator = new ImageObj(bm, new RectangleF((float)xVal,(0f - length), 1, 100), CoordType.XScaleYChartFraction, AlignH.Center, AlignV.Top);
+            // The Location has the image's own size, its left edge 8 pixels left of the cursor: an
+            // unscaled image is clipped to the Location's rectangle, and Mono buffers it whole.
+            _cursor1TopIndicator.Location = new Location(xVal, (float)(0f - length), bm.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width, (double)bm.Height / pane.Chart.Rect.Height, CoordType.XScaleYChartFraction, AlignH.Left, AlignV.Top);
             _cursor1TopIndicator.Tag = "Cursor1TopIndicator";
             _cursor1TopIndicator.IsScaled = false;
             pane.GraphObjList.Add(_cursor1TopIndicator);
 
-            point = pane.GeneralTransform(cursor1X, dataMinY, CoordType.LastYAxis);
+            point = new PointF(pane.GeneralTransform(cursor1X, dataMinY, CoordType.AxisXYScale).X, pane.YAxisList[pane.YAxisList.Count - 1].Scale.Transform(dataMinY));
             point.X = point.X - 8;
             pane.ReverseTransform(point, out xVal, out yVal);
-            // Bottom markers are anchored at ClientScale Y 1, which is the bottom of the chart,
+            // Bottom markers are anchored at chart-fraction Y 1, which is the bottom of the chart,
             // and aligned to the image bottom.
-            _cursor1BottomIndicator = new ImageObj(bm2, new RectangleF((float)xVal, 1, 1, 100), CoordType.ClientScale, AlignH.Center, AlignV.Bottom);
-            _cursor1BottomIndicator.Location = new Location(xVal, 1, 1, 100, CoordType.ClientScale, AlignH.Center, AlignV.Bottom);
+            _cursor1BottomIndicator = new ImageObj(bm2, new RectangleF((float)xVal, 1, 1, 100), CoordType.XScaleYChartFraction, AlignH.Center, AlignV.Bottom);
+            _cursor1BottomIndicator.Location = new Location(xVal, 1, bm2.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width, (double)bm2.Height / pane.Chart.Rect.Height, CoordType.XScaleYChartFraction, AlignH.Left, AlignV.Bottom);
             _cursor1BottomIndicator.Tag = "Cursor1BottomIndicator";
             _cursor1BottomIndicator.IsScaled = false;
             pane.GraphObjList.Add(_cursor1BottomIndicator);
@@ -573,21 +575,21 @@ namespace DataManagerProfessional.Classes
             // show methods that hide all four markers throw on the null references.
             if (isDual)
             {
-                point = pane.GeneralTransform(cursor2X, dataMaxY, CoordType.LastYAxis);
+                point = new PointF(pane.GeneralTransform(cursor2X, dataMaxY, CoordType.AxisXYScale).X, pane.YAxisList[pane.YAxisList.Count - 1].Scale.Transform(dataMaxY));
                 point.X = point.X - 8;
                 point.Y = point.Y - 9;
                 pane.ReverseTransform(point, out xVal, out yVal);
-                _cursor2TopIndicator = new ImageObj(bm3, new RectangleF((float)xVal, (0f - length), 1, 100), CoordType.ClientScale, AlignH.Center, AlignV.Top);
-                _cursor2TopIndicator.Location = new Location(xVal, (float)(0f - length), 1, 100, CoordType.ClientScale, AlignH.Center, AlignV.Top);
+                _cursor2TopIndicator = new ImageObj(bm3, new RectangleF((float)xVal, (0f - length), 1, 100), CoordType.XScaleYChartFraction, AlignH.Center, AlignV.Top);
+                _cursor2TopIndicator.Location = new Location(xVal, (float)(0f - length), bm3.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width, (double)bm3.Height / pane.Chart.Rect.Height, CoordType.XScaleYChartFraction, AlignH.Left, AlignV.Top);
                 _cursor2TopIndicator.Tag = "Cursor2TopIndicator";
                 _cursor2TopIndicator.IsScaled = false;
                 pane.GraphObjList.Add(_cursor2TopIndicator);
 
-                point = pane.GeneralTransform(cursor2X, dataMinY, CoordType.LastYAxis);
+                point = new PointF(pane.GeneralTransform(cursor2X, dataMinY, CoordType.AxisXYScale).X, pane.YAxisList[pane.YAxisList.Count - 1].Scale.Transform(dataMinY));
                 point.X = point.X - 8;
                 pane.ReverseTransform(point, out xVal, out yVal);
-                _cursor2BottomIndicator = new ImageObj(bm2, new RectangleF((float)xVal, 1, 1, 100), CoordType.ClientScale, AlignH.Center, AlignV.Bottom);
-                _cursor2BottomIndicator.Location = new Location(xVal, 1, 1, 100, CoordType.ClientScale, AlignH.Center, AlignV.Bottom);
+                _cursor2BottomIndicator = new ImageObj(bm2, new RectangleF((float)xVal, 1, 1, 100), CoordType.XScaleYChartFraction, AlignH.Center, AlignV.Bottom);
+                _cursor2BottomIndicator.Location = new Location(xVal, 1, bm2.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width, (double)bm2.Height / pane.Chart.Rect.Height, CoordType.XScaleYChartFraction, AlignH.Left, AlignV.Bottom);
                 _cursor2BottomIndicator.Tag = "Cursor2BottomIndicator";
                 _cursor2BottomIndicator.IsScaled = false;
                 pane.GraphObjList.Add(_cursor2BottomIndicator);
@@ -616,14 +618,14 @@ namespace DataManagerProfessional.Classes
             
             
 
-            PointF bot = pane.GeneralTransform(cursor1X, 0, CoordType.ClientScale);
-            PointF top = pane.GeneralTransform(cursor1X, 1, CoordType.ClientScale);
+            PointF bot = pane.GeneralTransform(cursor1X, 0, CoordType.XScaleYChartFraction);
+            PointF top = pane.GeneralTransform(cursor1X, 1, CoordType.XScaleYChartFraction);
             float length = top.Y - bot.Y;
             length = 9 / length;
 
             if (cursorNumber == 1)
             {
-                point = pane.GeneralTransform(cursor1X, dataMaxY, CoordType.LastYAxis);
+                point = new PointF(pane.GeneralTransform(cursor1X, dataMaxY, CoordType.AxisXYScale).X, pane.YAxisList[pane.YAxisList.Count - 1].Scale.Transform(dataMaxY));
                 point.X = point.X - 8;
                 point.Y = point.Y - 9;
                 pane.ReverseTransform(point, out cursor1X, out dataMaxY);
@@ -639,16 +641,16 @@ namespace DataManagerProfessional.Classes
                 }
                 if (index >= 0)
                 {
-                    _cursor1TopIndicator = new ImageObj(bm, new RectangleF((float)cursor1X, 0 - length, 1, 100), CoordType.ClientScale, AlignH.Center, AlignV.Top);
+                    _cursor1TopIndicator = new ImageObj(bm, new RectangleF((float)cursor1X, 0 - length, 1, 100), CoordType.XScaleYChartFraction, AlignH.Center, AlignV.Top);
                     pane.GraphObjList[index] = _cursor1TopIndicator;
                     pane.GraphObjList[index].Tag = "Cursor1TopIndicator";
-                    _cursor1TopIndicator.Location = new Location(cursor1X, 0 - length, 1, 100, CoordType.ClientScale, AlignH.Center, AlignV.Top);
+                    _cursor1TopIndicator.Location = new Location(cursor1X, 0 - length, bm.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width, (double)bm.Height / pane.Chart.Rect.Height, CoordType.XScaleYChartFraction, AlignH.Left, AlignV.Top);
                     _cursor1TopIndicator.IsScaled = false;
                 }
 
                 // The bottom position starts from the X value already shifted 8 pixels left by the
                 // top step, so no further shift is applied here.
-                point = pane.GeneralTransform(cursor1X, dataMinY, CoordType.LastYAxis);
+                point = new PointF(pane.GeneralTransform(cursor1X, dataMinY, CoordType.AxisXYScale).X, pane.YAxisList[pane.YAxisList.Count - 1].Scale.Transform(dataMinY));
                 point.X = point.X;
                 pane.ReverseTransform(point, out cursor1X, out dataMinY);
 
@@ -663,16 +665,16 @@ namespace DataManagerProfessional.Classes
                 }
                 if (index >= 0)
                 {
-                    _cursor1BottomIndicator = new ImageObj(bm2, new RectangleF((float)cursor1X, 1, 1, 100), CoordType.ClientScale, AlignH.Center, AlignV.Bottom);
+                    _cursor1BottomIndicator = new ImageObj(bm2, new RectangleF((float)cursor1X, 1, 1, 100), CoordType.XScaleYChartFraction, AlignH.Center, AlignV.Bottom);
                     pane.GraphObjList[index] = _cursor1BottomIndicator;
                     pane.GraphObjList[index].Tag = "Cursor1BottomIndicator";
-                    _cursor1BottomIndicator.Location = new Location(cursor1X, 1, 1, 100, CoordType.ClientScale, AlignH.Center, AlignV.Bottom);
+                    _cursor1BottomIndicator.Location = new Location(cursor1X, 1, bm2.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width, (double)bm2.Height / pane.Chart.Rect.Height, CoordType.XScaleYChartFraction, AlignH.Left, AlignV.Bottom);
                     _cursor1BottomIndicator.IsScaled = false;
                 }
             }
             if (cursorNumber == 2)
             {
-                point = pane.GeneralTransform(cursor1X, dataMaxY, CoordType.LastYAxis);
+                point = new PointF(pane.GeneralTransform(cursor1X, dataMaxY, CoordType.AxisXYScale).X, pane.YAxisList[pane.YAxisList.Count - 1].Scale.Transform(dataMaxY));
                 point.X = point.X - 8;
                 point.Y = point.Y - 9;
                 pane.ReverseTransform(point, out cursor1X, out dataMaxY);
@@ -688,13 +690,13 @@ namespace DataManagerProfessional.Classes
                 }
                 if (index >= 0)
                 {
-                    _cursor2TopIndicator = new ImageObj(bm3, new RectangleF((float)cursor1X, 0 - length, 1, 100), CoordType.ClientScale, AlignH.Center, AlignV.Top);
+                    _cursor2TopIndicator = new ImageObj(bm3, new RectangleF((float)cursor1X, 0 - length, 1, 100), CoordType.XScaleYChartFraction, AlignH.Center, AlignV.Top);
                     pane.GraphObjList[index] = _cursor2TopIndicator;
                     pane.GraphObjList[index].Tag = "Cursor2TopIndicator";
-                    _cursor2TopIndicator.Location = new Location(cursor1X, 0 - length, 1, 100, CoordType.ClientScale, AlignH.Center, AlignV.Top);
+                    _cursor2TopIndicator.Location = new Location(cursor1X, 0 - length, bm3.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width, (double)bm3.Height / pane.Chart.Rect.Height, CoordType.XScaleYChartFraction, AlignH.Left, AlignV.Top);
                     _cursor2TopIndicator.IsScaled = false;
                 }
-                point = pane.GeneralTransform(cursor1X, dataMinY, CoordType.LastYAxis);
+                point = new PointF(pane.GeneralTransform(cursor1X, dataMinY, CoordType.AxisXYScale).X, pane.YAxisList[pane.YAxisList.Count - 1].Scale.Transform(dataMinY));
                 point.X = point.X;
                 pane.ReverseTransform(point, out cursor1X, out dataMinY);
 
@@ -709,10 +711,10 @@ namespace DataManagerProfessional.Classes
                 }
                 if (index >= 0)
                 {
-                    _cursor2BottomIndicator = new ImageObj(bm2, new RectangleF((float)cursor1X, 1, 1, 100), CoordType.ClientScale, AlignH.Center, AlignV.Bottom);
+                    _cursor2BottomIndicator = new ImageObj(bm2, new RectangleF((float)cursor1X, 1, 1, 100), CoordType.XScaleYChartFraction, AlignH.Center, AlignV.Bottom);
                     pane.GraphObjList[index] = _cursor2BottomIndicator;
                     pane.GraphObjList[index].Tag = "Cursor2BottomIndicator";
-                    _cursor2BottomIndicator.Location = new Location(cursor1X, 1, 1, 100, CoordType.ClientScale, AlignH.Center, AlignV.Bottom);
+                    _cursor2BottomIndicator.Location = new Location(cursor1X, 1, bm2.Width * (pane.XAxis.Scale.Max - pane.XAxis.Scale.Min) / pane.Chart.Rect.Width, (double)bm2.Height / pane.Chart.Rect.Height, CoordType.XScaleYChartFraction, AlignH.Left, AlignV.Bottom);
                     _cursor2BottomIndicator.IsScaled = false;
                 }
             }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using System.Drawing;
 using LightGraph;
+using ZedGraph;
 using DataManagerPro.BusinessLogic.DTO;
 
 namespace DataManagerProfessional.Classes
@@ -21,11 +22,11 @@ namespace DataManagerProfessional.Classes
         {
             zedGraphControl.MasterPane.GraphObjList.Clear();
 
-            // Position (1, 0) in axis-fraction coordinates is the bottom-right corner of the axis
-            // area. Right/bottom alignment and a 90 degree angle make the text run upward along
-            // the right edge.
-            var text = new TextObj(message, 1, 0);
-            text.Location.CoordinateFrame = CoordType.AxisFraction;
+            // Position (1, 1) in pane-fraction coordinates (the frame of a master pane's objects)
+            // is the bottom-right corner of the chart control. Right/bottom alignment and a 90
+            // degree angle make the text run upward along the right edge.
+            var text = new TextObj(message, 1, 1);
+            text.Location.CoordinateFrame = CoordType.PaneFraction;
             text.FontSpec.Angle = 90;
             text.FontSpec.FontColor = color;
             text.FontSpec.IsBold = true;
@@ -118,7 +119,7 @@ namespace DataManagerProfessional.Classes
             // The channel index used in the key stays 0 unless a digital file's parser finds a
             // channel tag that also appears in the header.
             var index = 0;
-            if (headerManager != null && headerManager.FileType != ArchivedFileTypes.Digital)
+            if (headerManager != null && headerManager.FileType != ArchivedFileTypes.CsvChannelDataFile)
             {
                 index = 0;
             }
@@ -153,7 +154,7 @@ namespace DataManagerProfessional.Classes
             }
 
             // Digital files always use false for the daylight-saving part of the key.
-            var isDSTFile = headerManager != null && headerManager.FileType == ArchivedFileTypes.Digital
+            var isDSTFile = headerManager != null && headerManager.FileType == ArchivedFileTypes.CsvChannelDataFile
                                 ? false
                                 : dataFileHeader.IsDaylightSavingFile;
 

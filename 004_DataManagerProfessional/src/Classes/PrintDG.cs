@@ -16,7 +16,6 @@ using DataManagerPro.DataAccess.Utility;
 
 using DataManagerProfessional.UI;
 
-using Utility = DataManagerProfessional.BusinessLogic.Utility;
 #endregion
 
 namespace DataManagerProfessional.Classes

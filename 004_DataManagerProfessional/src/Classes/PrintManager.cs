@@ -5,9 +5,9 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
-using DataManagerPro.BusinessLogic.BLL;
 using DataManagerPro.BusinessLogic.DTO;
 using LightGraph;
+using ZedGraph;
 using DataManagerPro.DataAccess.Utility;
 
 #endregion
@@ -153,7 +153,7 @@ namespace DataManagerProfessional.Classes
         {
             switch (_printSource)
             {
-                case PrintSource.ReadingTable:
+                case PrintSource.ChannelData:
                     if (!_isHeaderPrinted)
                     {
                         PrintHeader(e.Graphics);

@@ -5,8 +5,7 @@ using System.Linq;
 using System.Collections;
 using System.Windows.Forms;
 using LightGraph;
-using DataManagerProfessional.Forms;
-using DataManagerProfessional.Controls;
+using ZedGraph;
 using DataManagerPro.BusinessLogic.DTO;
 using NetworkAccess;
 using DataManagerPro_Utility;
@@ -99,7 +98,7 @@ namespace DataManagerProfessional.Classes
                 PointPairListWithHeader pointPairListWithHeader = (PointPairListWithHeader) chartTraceInfo.arChartList[filecount];
                     for (int pointPairIndex = 0; pointPairIndex < pointPairListWithHeader.pointPairList.Length; pointPairIndex++)
                     {
-                        LightGraph.PointPairList list = pointPairListWithHeader.pointPairList[pointPairIndex];
+                        ZedGraph.PointPairList list = pointPairListWithHeader.pointPairList[pointPairIndex];
 
                         ChannelHeader channelHeader = new ChannelHeader();
                         if (hiDataChartFlags.isOpenPackage)
@@ -114,7 +113,7 @@ namespace DataManagerProfessional.Classes
                                 hiDataChartFlags.isSinglePRIDERIXFile = true;
                         }
 
-                        else if (pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.CSV)
+                        else if (pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.CsvChannelDataFile)
                         {
                             var parser = (CsvAnalogFileParser)pointPairListWithHeader.pointPairFileParser;
                             for (int channelHeaderIndex = 0; channelHeaderIndex < pointPairListWithHeader.dataFileHeader.ChannelHeaderData.Length; channelHeaderIndex++)
@@ -184,7 +183,7 @@ namespace DataManagerProfessional.Classes
                                 _fileHeaderCollection.Add(pointPairListWithHeader.dataFileHeader);
                             }
 
-                            if (pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.Analog || pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.SPARK)
+                            if (pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.BinaryChannelDataFile || pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.BinaryBatchDataFile)
                             {
                                 var channelType = pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType;
                                 if (channelType == ChannelType.Analog && !hiDataChartFlags.isOpenPackage)
@@ -368,7 +367,7 @@ namespace DataManagerProfessional.Classes
 
                         // The daylight-saving check is skipped for CSV files, so for them
                         // isDaylightSavingfile stays false.
-                        if (nextfileHeadermanager.FileType != ArchivedFileTypes.CSV)
+                        if (nextfileHeadermanager.FileType != ArchivedFileTypes.CsvChannelDataFile)
                             isDaylightSavingfile = ArchiveFileParser.IsDaylightSavingFile(NextfilePath);
 
                         nextfilePath = new DateTime(nextfileHeadermanager.RecordStartDate);
@@ -381,7 +380,7 @@ namespace DataManagerProfessional.Classes
 
                     switch (fileType)
                     {
-                        case ArchivedFileTypes.CSV:
+                        case ArchivedFileTypes.CsvChannelDataFile:
                             var csvAnalogFileParser = new CsvAnalogFileParser();
                             csvAnalogFileParser.BinaryFileContent = File.ReadAllBytes(filePath);
                             csvAnalogFileParser.NextFileStartTime = nextfilePath;
@@ -454,17 +453,17 @@ namespace DataManagerProfessional.Classes
                             }
                             break;
 
-                        case ArchivedFileTypes.Analog:
-                        case ArchivedFileTypes.SPARK:
+                        case ArchivedFileTypes.BinaryChannelDataFile:
+                        case ArchivedFileTypes.BinaryBatchDataFile:
                             var chType = ArchiveFileParser.GetChannelType(filePath);
                             var datatable = new DataTable();
                             var fileheader = new DataFileHeader();
                             switch (filterType)
                             {
-                                case FilterType.AverageOfAll:
-                                case FilterType.Decimated:
-                                case FilterType.EverySample:
-                                case FilterType.OnFlyAvg:
+                                case FilterType.Average:
+                                case FilterType.MinOnly:
+                                case FilterType.Instant:
+                                case FilterType.MaxOnly:
                                     if (chType == ChannelType.Analog)
                                     {
                                         binaryAnalogFileParser.NextFileStartTime = nextfilePath;
@@ -668,7 +667,7 @@ namespace DataManagerProfessional.Classes
                         var NextfilePath = tabularListArray[i + 1].ToString();
                         var nextfileHeaderManager = new FileHeaderManager(NextfilePath);
 
-                        if (nextfileHeaderManager.FileType != ArchivedFileTypes.CSV)
+                        if (nextfileHeaderManager.FileType != ArchivedFileTypes.CsvChannelDataFile)
                             isDaylightSavingfile = ArchiveFileParser.IsDaylightSavingFile(NextfilePath);
 
                         nextfilePath = new DateTime(nextfileHeaderManager.RecordStartDate);
@@ -681,7 +680,7 @@ namespace DataManagerProfessional.Classes
 
                     switch (fileType)
                     {
-                        case ArchivedFileTypes.CSV:
+                        case ArchivedFileTypes.CsvChannelDataFile:
                             var csvAnalogFileParser = new CsvAnalogFileParser();
                             csvAnalogFileParser.BinaryFileContent = File.ReadAllBytes(filePath);
                             csvAnalogFileParser.NextFileStartTime = nextfilePath;
@@ -729,18 +728,18 @@ namespace DataManagerProfessional.Classes
                             }
                             break;
 
-                        case ArchivedFileTypes.Analog:
-                        case ArchivedFileTypes.SPARK:
+                        case ArchivedFileTypes.BinaryChannelDataFile:
+                        case ArchivedFileTypes.BinaryBatchDataFile:
                             var chType = ArchiveFileParser.GetChannelType(filePath);
                             var datatable = new DataTable();
                             var fileheader = new DataFileHeader();
 
                             switch (filterType)
                             {
-                                case FilterType.AverageOfAll:
-                                case FilterType.Decimated:
-                                case FilterType.EverySample:
-                                case FilterType.OnFlyAvg:
+                                case FilterType.Average:
+                                case FilterType.MinOnly:
+                                case FilterType.Instant:
+                                case FilterType.MaxOnly:
                                     if (chType == ChannelType.Analog)
                                     {
                                         binaryAnalogFileParser.NextFileStartTime = nextfilePath;
@@ -1008,7 +1007,7 @@ namespace DataManagerProfessional.Classes
                             DateTime dt;
                             // At millisecond resolution the cell is cast directly to DateTime.
                             // Parsing its string form could drop the milliseconds.
-                            if (_sampleRateType == SampleRateType.MS)
+                            if (_sampleRateType == SampleRateType.OneTenthOfSecond)
                                 dt = (DateTime)secondDatatable.Rows[RowIndex][0];
                             else
                             {
@@ -1167,7 +1166,7 @@ namespace DataManagerProfessional.Classes
                 DateTime mySqlDateTime;
                 switch (_sampleRateType)
                 {
-                    case SampleRateType.MS:
+                    case SampleRateType.OneTenthOfSecond:
                         // The cast assumes row 0 holds a DateTime when the resolution is
                         // milliseconds. Other resolutions parse the cell's text.
                         var t = (DateTime)row[0];
@@ -1203,23 +1202,23 @@ namespace DataManagerProfessional.Classes
                 _slowestSampleRate = sampleRate;
             if (_slowestSampleRate < 1000)
             {
-                _sampleRateType = SampleRateType.MS;
+                _sampleRateType = SampleRateType.OneTenthOfSecond;
             }
             else if (_slowestSampleRate < 60000)
             {
-                _sampleRateType = SampleRateType.SS;
+                _sampleRateType = SampleRateType.Second;
             }
             else if (_slowestSampleRate < 3600000)
             {
-                _sampleRateType = SampleRateType.MM;
+                _sampleRateType = SampleRateType.Minute;
             }
             else if (_slowestSampleRate < 216000000)
             {
-                _sampleRateType = SampleRateType.HH;
+                _sampleRateType = SampleRateType.Hour;
             }
             else
             {
-                _sampleRateType = SampleRateType.SS;
+                _sampleRateType = SampleRateType.Second;
             }
         }
 
@@ -1230,17 +1229,17 @@ namespace DataManagerProfessional.Classes
         /// <param name="filterType">filter Type of selected Channel</param>
         /// <param name="hiDataChartFlags">HiDatachart flag values for selection hi DataChart view</param>
         /// <param name="serializableObjects">dataTableTraceList is passed from here for selection purpose</param>
-        private DataTable PointPairListToDataTable(LightGraph.PointPairList pointPairList, FilterType filterType, ref HiDataChartFlags hiDataChartFlags, ref SerializableObjects serializableObjects)
+        private DataTable PointPairListToDataTable(ZedGraph.PointPairList pointPairList, FilterType filterType, ref HiDataChartFlags hiDataChartFlags, ref SerializableObjects serializableObjects)
         {
             DataTable datatable = new DataTable();
             datatable.Columns.Add("DateTime1", typeof(DateTime));
 
             switch (filterType)
             {
-                case FilterType.AverageOfAll:
-                case FilterType.Decimated:
-                case FilterType.EverySample:
-                case FilterType.OnFlyAvg:
+                case FilterType.Average:
+                case FilterType.MinOnly:
+                case FilterType.Instant:
+                case FilterType.MaxOnly:
                     datatable.Columns.Add("ChannelData", typeof(Double));
                     break;
                 case FilterType.MaxMin:
@@ -1456,7 +1455,7 @@ namespace DataManagerProfessional.Classes
                 PointPairListWithHeader pointPairListWithHeader = (PointPairListWithHeader)chartTraceInfo.arChartList[filecount];
                 for (int pointPairIndex = 0; pointPairIndex < pointPairListWithHeader.pointPairList.Length; pointPairIndex++)
                 {
-                    LightGraph.PointPairList list = pointPairListWithHeader.pointPairList[pointPairIndex];
+                    ZedGraph.PointPairList list = pointPairListWithHeader.pointPairList[pointPairIndex];
 
                     ChannelHeader channelHeader = new ChannelHeader();
                     if (hiDataChartFlags.isOpenPackage)
@@ -1466,7 +1465,7 @@ namespace DataManagerProfessional.Classes
                             hiDataChartFlags.isSinglePRIDERIXFile = true;
                     }
 
-                    else if (pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.CSV)
+                    else if (pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.CsvChannelDataFile)
                     {
                         var parser = (CsvAnalogFileParser)pointPairListWithHeader.pointPairFileParser;
                         for (int channelHeaderIndex = 0; channelHeaderIndex < pointPairListWithHeader.dataFileHeader.ChannelHeaderData.Length; channelHeaderIndex++)
@@ -1521,7 +1520,7 @@ namespace DataManagerProfessional.Classes
                             _fileHeaderCollection.Add(pointPairListWithHeader.dataFileHeader);
                         }
 
-                        if (pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.Analog || pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.SPARK)
+                        if (pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.BinaryChannelDataFile || pointPairListWithHeader.dataFileHeader.FileType == ArchivedFileTypes.BinaryBatchDataFile)
                         {
                             var channelType = pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType;
                             if (channelType == ChannelType.Analog && !hiDataChartFlags.isOpenPackage)
@@ -1717,7 +1716,7 @@ namespace DataManagerProfessional.Classes
                         var NextfilePath = tabularListArray[i + 1].ToString();
                         var nextfileHeaderManager = new FileHeaderManager(NextfilePath);
 
-                        if (nextfileHeaderManager.FileType != ArchivedFileTypes.CSV)
+                        if (nextfileHeaderManager.FileType != ArchivedFileTypes.CsvChannelDataFile)
                             isDaylightSavingfile = ArchiveFileParser.IsDaylightSavingFile(NextfilePath);
 
                         nextfilePath = new DateTime(nextfileHeaderManager.RecordStartDate);
@@ -1730,7 +1729,7 @@ namespace DataManagerProfessional.Classes
 
                     switch (fileType)
                     {
-                        case ArchivedFileTypes.CSV:
+                        case ArchivedFileTypes.CsvChannelDataFile:
                             var csvAnalogFileParser = new CsvAnalogFileParser();
                             csvAnalogFileParser.BinaryFileContent = File.ReadAllBytes(filePath);
                             csvAnalogFileParser.NextFileStartTime = nextfilePath;
@@ -1788,18 +1787,18 @@ namespace DataManagerProfessional.Classes
                             }
                             break;
 
-                        case ArchivedFileTypes.Analog:
-                        case ArchivedFileTypes.SPARK:
+                        case ArchivedFileTypes.BinaryChannelDataFile:
+                        case ArchivedFileTypes.BinaryBatchDataFile:
                             var chType = ArchiveFileParser.GetChannelType(filePath);
                             var datatable = new DataTable();
                             var fileheader = new DataFileHeader();
 
                             switch (filterType)
                             {
-                                case FilterType.AverageOfAll:
-                                case FilterType.Decimated:
-                                case FilterType.EverySample:
-                                case FilterType.OnFlyAvg:
+                                case FilterType.Average:
+                                case FilterType.MinOnly:
+                                case FilterType.Instant:
+                                case FilterType.MaxOnly:
                                     if (chType == ChannelType.Analog)
                                     {
                                         try

@@ -57,7 +57,8 @@ namespace DataManagerPro.BusinessLogic.DTO
     {
         Linear = 0,
         Logarithmic = 1,
-        Circular = 2
+        Circular = 2,
+        Trend = 3
     }
 
     public enum FilterType

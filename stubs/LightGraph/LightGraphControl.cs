@@ -1,0 +1,107 @@
+// Stand-in for the LightGraph charting library, a renamed fork of ZedGraph: LightGraph's chart
+// control is ZedGraph's ZedGraphControl with the members below, which ZedGraph lacks or keeps
+// private.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using ZedGraph;
+
+namespace LightGraph
+{
+    public class LightGraphControl : ZedGraphControl
+    {
+        /// <summary>
+        /// The tooltip that shows point and cursor values (ZedGraph's own is private).
+        /// </summary>
+        public readonly ToolTip pointToolTip = new ToolTip();
+
+        /// <summary>
+        /// Set while the chart waits for the user to pick the point to sign.
+        /// </summary>
+        public bool IsChartSigning { get; set; }
+
+        /// <summary>
+        /// The date format of point values (ZedGraph's PointDateFormat).
+        /// </summary>
+        public string DateFormat
+        {
+            get => PointDateFormat;
+            set => PointDateFormat = value;
+        }
+
+        /// <summary>
+        /// Shows the value of the curve point nearest the mouse in pointToolTip as "( x, y )", or
+        /// hides the tooltip when no point is near. When the mouse is in a daylight-saving period
+        /// (isDayLightSaving, from startTime to endTime) and the point's time is in it too, the time
+        /// shows one hour later, as the chart's cursor values do.
+        /// </summary>
+        public void HandlePointValues(Point mousePt, bool isDayLightSaving, DateTime startTime, DateTime endTime)
+        {
+            GraphPane pane = MasterPane.FindChartRect(mousePt);
+            CurveItem curve;
+            int index;
+            if (pane == null || !pane.FindNearestPoint(mousePt, out curve, out index) || index < 0)
+            {
+                pointToolTip.Active = false;
+                return;
+            }
+
+            PointPair point = curve[index];
+            Scale xScale = curve.GetXAxis(pane).Scale;
+            string xLabel;
+            if (xScale.IsDate || xScale.Type == AxisType.DateAsOrdinal)
+            {
+                DateTime time = XDate.XLDateToDateTime(point.X);
+                if (isDayLightSaving && time >= startTime && time <= endTime)
+                {
+                    time = time.AddHours(1);
+                }
+                xLabel = XDate.ToString(XDate.DateTimeToXLDate(time), PointDateFormat);
+            }
+            else
+            {
+                xLabel = point.X.ToString(PointValueFormat);
+            }
+            pointToolTip.SetToolTip(this, "( " + xLabel + ", " + point.Y.ToString(PointValueFormat) + " )");
+            pointToolTip.Active = true;
+        }
+
+        /// <summary>
+        /// Draws the texts whose FontSpec.IsScaled is false at their own Size: for the paint, their
+        /// Size is divided by the pane's font scale factor.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            var sizes = new List<KeyValuePair<FontSpec, float>>();
+            if (MasterPane != null)
+            {
+                foreach (GraphPane pane in MasterPane.PaneList)
+                {
+                    foreach (GraphObj graphObj in pane.GraphObjList)
+                    {
+                        if (graphObj is TextObj text && !text.FontSpec.IsScaled)
+                        {
+                            sizes.Add(new KeyValuePair<FontSpec, float>(text.FontSpec, text.FontSpec.Size));
+                            text.FontSpec.Size = text.FontSpec.Size / pane.CalcScaleFactor();
+                        }
+                    }
+                }
+            }
+            base.OnPaint(e);
+            foreach (var size in sizes)
+            {
+                size.Key.Size = size.Value;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                pointToolTip.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
