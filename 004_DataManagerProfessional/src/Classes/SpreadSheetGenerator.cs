@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Threading;
 using System.Drawing;
 using System.Reflection;
-using DataManagerPro.DataAccess.BusinessObjects;
 using LogManager;
 
 namespace DataManagerProfessional.Classes
@@ -187,6 +186,11 @@ namespace DataManagerProfessional.Classes
             }
             catch (COMException)
             {
+            }
+            catch (ArgumentException)
+            {
+                // Not COM objects (the Excel stand-in): there is nothing to release.
+                _excelApplication = null;
             }
         }
 
