@@ -1,7 +1,9 @@
 // Stand-in for NetworkAccess.NetAccess.LogonUser, the Windows logon to a \\server\share (a Windows
-// host): there is no Windows logon here, so it logs nobody on, says so on the console and reports
-// success; the share path is then read as it is.
+// host): there is no Windows logon here. It checks the user name and password against the accounts
+// of the sign-in stand-in (stubs/LoginVerification, its accounts file) and answers true only for a
+// match; it logs nobody on, so the share path is then read as it is.
 using System;
+using LoginVerification;
 
 namespace NetworkAccess
 {
@@ -9,8 +11,7 @@ namespace NetworkAccess
     {
         public static bool LogonUser(string domainOrLocation, string userName, string password, ref IntPtr token)
         {
-            Console.WriteLine("NetAccess.LogonUser stand-in: no Windows logon for " + userName + " at " + domainOrLocation);
-            return true;
+            return LoginValidation.VerifyLocalUserLogin(userName, password) == "Authenticated User";
         }
     }
 }

@@ -92,7 +92,7 @@ namespace DataManagerProfessional.UI
             // new day rows after the stored ones.
             _scheduleDayTimeId = CommonDatabase.FindMaxID("ScheduleTimeandDays", "ScheduleDayTimeID");
 
-            if (_mode == Mode.Adding)
+            if (_mode == Mode.Add)
             {
                 InitializeDataTable();
                 // The new schedule's id comes from FindMaxID. InitializeDataTable runs before it,
@@ -915,7 +915,7 @@ namespace DataManagerProfessional.UI
                 return;
             // Uniqueness of the name and of the IP/port pair is checked only when adding. Edits
             // can reuse an existing name.
-            if (_mode == Mode.Adding && !ValidateScheduleName())
+            if (_mode == Mode.Add && !ValidateScheduleName())
                 return;
 
             var ipAddress = ipAddressTextBox.Text.Trim();
@@ -928,7 +928,7 @@ namespace DataManagerProfessional.UI
             {
                 iPort = 21;
             }
-            if (_mode == Mode.Adding && CommonDatabase.CheckIfInstrumentAlreadyExists(ipAddress, iPort))
+            if (_mode == Mode.Add && CommonDatabase.CheckIfInstrumentAlreadyExists(ipAddress, iPort))
             {
                 var message = LanguageStringManager.GetNlsString("instrument_with_same_ip_port_already_exists");
                 var caption = LanguageStringManager.GetNlsString("add_error");
@@ -946,15 +946,15 @@ namespace DataManagerProfessional.UI
         private void Save()
         {
             // Setting _isSaving before writing blocks cm_PositionChanged from refilling the
-            // controls while the tables are being replaced. The flag is passed by ref so
+            // controls while the tables are being replaced. The flag is passed out so
             // CommonDatabase can update it.
             _isSaving = true;
             saveButton.Enabled = false;
 
             try
             {
-                CommonDatabase.UpdateGarreriaDetails(_mode, _scheduleId, ref _isSaving, _dtGarreria);
-                CommonDatabase.UpdateScheduleTimeandDaysDetails(_mode, _scheduleId, ref _isSaving,
+                CommonDatabase.UpdateGarreriaDetails(_mode, _scheduleId, out _isSaving, _dtGarreria);
+                CommonDatabase.UpdateScheduleTimeandDaysDetails(_mode, _scheduleId, out _isSaving,
                     _scheduleTimeandDaysDataTable);
 
                 Application.DoEvents();
@@ -1121,14 +1121,14 @@ namespace DataManagerProfessional.UI
         /// </summary>
         private void InitializeDataTable()
         {
-            if (_mode == Mode.Adding)
+            if (_mode == Mode.Add)
             {
                 // Getting blank GARRERIA datatable
                 _dtGarreria = CommonDatabase.GetGarreriaDetails(_mode, _scheduleId);
                 // Getting blank schedule time and days table
                 _scheduleTimeandDaysDataTable = CommonDatabase.GetScheduleTimeandDaysDetails(_mode, _scheduleId);
             }
-            else if (_mode == Mode.Edit || _mode == Mode.ReadOnly)
+            else if (_mode == Mode.Edit || _mode == Mode.View)
             {
                 // Getting only one GARRERIA row for edit mode
                 _dtGarreria = CommonDatabase.GetGarreriaDetails(_mode, _scheduleId);
@@ -1337,7 +1337,7 @@ namespace DataManagerProfessional.UI
             _scheduleTimeandDaysDataTable.Rows.Clear();
             DataRow row;
             CheckBox chk;
-            if (_mode == Mode.Adding)
+            if (_mode == Mode.Add)
             {
                 if (sundayCheckBox.Checked)
                 {
@@ -1456,7 +1456,7 @@ namespace DataManagerProfessional.UI
         private void FillGarreriaRow()
         {
             DataRow row;
-            if (_mode == Mode.Adding)
+            if (_mode == Mode.Add)
             {
                 // Add mode keeps at most one row. The blank row returned by GetGarreriaDetails is
                 // replaced, so row 0 is always the schedule being saved.
@@ -1972,7 +1972,7 @@ namespace DataManagerProfessional.UI
                 }
                 else if (contextMenuStrip1.Items.IndexOf(e.ClickedItem).Equals(1))
                 {
-                    _mode = Mode.Adding;
+                    _mode = Mode.Add;
                     ClearAll(this);
                     saveButton.Enabled = true;
                     RemoveRows(_scheduleTimeandDaysDataTable);
@@ -1986,7 +1986,7 @@ namespace DataManagerProfessional.UI
                 }
                 else if (contextMenuStrip1.Items.IndexOf(e.ClickedItem).Equals(0))
                 {
-                    _mode = Mode.ReadOnly;
+                    _mode = Mode.View;
                     _dtGarreria.Clear();
                     _scheduleTimeandDaysDataTable.Clear();
                     var position = _cm.Position;

@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.Data;
 using System.Drawing;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using DataManagerPro.DataAccess;
@@ -29,12 +30,19 @@ namespace DataManagerProfessional.UI
     /// <summary>
     /// The MDI main window. It loads at start what no other class sets: the database locations
     /// from settings.mdb, the binary file layouts from structure.mdb, the read limits, the
-    /// culture, the administrator and the month names. The screens join it as they come in.
+    /// culture, the administrator and the month names. Its menu opens the screens; once shown, it
+    /// runs the start-up prompts that the settings switch on.
     /// </summary>
     public class DataManagerProfessional : Form
     {
         private Panel panel1;
         private Label labelTitle;
+        private MenuStrip menuStrip1;
+        private ToolStripMenuItem showAllSchedulesToolStripMenuItem;
+        private ToolStripMenuItem addScheduleToolStripMenuItem;
+        private ToolStripMenuItem timeSynchronizationToolStripMenuItem;
+        private ToolStripMenuItem applicationSettingsToolStripMenuItem;
+        private ToolStripMenuItem changeAdministratorToolStripMenuItem;
 
         public DataManagerProfessional()
         {
@@ -71,7 +79,7 @@ namespace DataManagerProfessional.UI
             DatabaseParameters.backupLocationUserName = row[4].ToString();
             DatabaseParameters.backupLocationPassword = string.IsNullOrEmpty(row[5].ToString()) ? string.Empty : DecryptEncryptManager.Decrypt(row[5].ToString());
 
-            if (!string.IsNullOrEmpty(DatabaseParameters.databaseLocation))
+            if (!string.IsNullOrEmpty(DatabaseParameters.databaseLocation) && IsDatabaseLocationReachable())
                 GlobalData.binaryFileStructureDataTable = StructureDatabase.GetFileStructureDetailsFromDb();
 
             GlobalData.globalSettings.MaximumRecordsRead = Convert.ToInt32(ConfigurationManager.AppSettings["MaximumRecordsRead"]);
@@ -81,12 +89,100 @@ namespace DataManagerProfessional.UI
             CultureSupport.GlobalMonthsList = Utility.GetAllCulturesFromLanguages();
         }
 
+        /// <summary>
+        /// A database on a \\server\share is reachable when the share's folder can be seen.
+        /// </summary>
+        private static bool IsDatabaseLocationReachable()
+        {
+            return !DatabaseParameters.databaseLocation.StartsWith(@"\\", StringComparison.Ordinal) || Directory.Exists(DatabaseParameters.databaseLocation);
+        }
+
+        /// <summary>
+        /// The start-up prompts, each as its setting says: the database share cannot be reached,
+        /// no administrator is assigned, and the schedule list before the schedules run.
+        /// </summary>
+        private void DataManagerProfessional_Shown(object sender, EventArgs e)
+        {
+            if (Properties.Settings.Default.PromptForNetworkUnavailability && !IsDatabaseLocationReachable())
+            {
+                var networkUnavailable = new NetworkAvailability(false)
+                {
+                    Title = LanguageStringManager.GetNlsString("no_network_connection_detected"),
+                    Message = LanguageStringManager.GetNlsString("could_not_open_database")
+                };
+                networkUnavailable.ShowDialog(this);
+            }
+            if (Properties.Settings.Default.ShowAssignAdminDialog && string.IsNullOrEmpty(GlobalData.assignedAdmin))
+            {
+                new ChangeAdministrator().ShowDialog(this);
+            }
+            if (Properties.Settings.Default.ShowScheduledList)
+            {
+                showAllSchedulesToolStripMenuItem_Click(sender, e);
+            }
+        }
+
+        private void showAllSchedulesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new ShowAllSchedules { MdiParent = this }.Show();
+        }
+
+        private void addScheduleToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new AddSchedule().ShowDialog(this);
+        }
+
+        private void timeSynchronizationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new TimeSynchronization().ShowDialog(this);
+        }
+
+        private void applicationSettingsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new ApplicationSettings().ShowDialog(this);
+        }
+
+        private void changeAdministratorToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new ChangeAdministrator().ShowDialog(this);
+        }
+
         private void InitializeComponent()
         {
             this.panel1 = new Panel();
             this.labelTitle = new Label();
+            this.menuStrip1 = new MenuStrip();
+            this.showAllSchedulesToolStripMenuItem = new ToolStripMenuItem();
+            this.addScheduleToolStripMenuItem = new ToolStripMenuItem();
+            this.timeSynchronizationToolStripMenuItem = new ToolStripMenuItem();
+            this.applicationSettingsToolStripMenuItem = new ToolStripMenuItem();
+            this.changeAdministratorToolStripMenuItem = new ToolStripMenuItem();
             this.panel1.SuspendLayout();
+            this.menuStrip1.SuspendLayout();
             this.SuspendLayout();
+            //
+            // menuStrip1: a menu item per screen, with the screen's own text.
+            //
+            this.menuStrip1.Items.AddRange(new ToolStripItem[] {
+                this.showAllSchedulesToolStripMenuItem, this.addScheduleToolStripMenuItem, this.timeSynchronizationToolStripMenuItem,
+                this.applicationSettingsToolStripMenuItem, this.changeAdministratorToolStripMenuItem });
+            this.menuStrip1.LayoutStyle = ToolStripLayoutStyle.Flow;
+            this.menuStrip1.Name = "menuStrip1";
+            this.showAllSchedulesToolStripMenuItem.Name = "showAllSchedulesToolStripMenuItem";
+            this.showAllSchedulesToolStripMenuItem.Text = LanguageStringManager.GetNlsString("show_all_schedules");
+            this.showAllSchedulesToolStripMenuItem.Click += new EventHandler(this.showAllSchedulesToolStripMenuItem_Click);
+            this.addScheduleToolStripMenuItem.Name = "addScheduleToolStripMenuItem";
+            this.addScheduleToolStripMenuItem.Text = LanguageStringManager.GetNlsString("add_schedule_menu");
+            this.addScheduleToolStripMenuItem.Click += new EventHandler(this.addScheduleToolStripMenuItem_Click);
+            this.timeSynchronizationToolStripMenuItem.Name = "timeSynchronizationToolStripMenuItem";
+            this.timeSynchronizationToolStripMenuItem.Text = LanguageStringManager.GetNlsString("recorder_time_synchronization");
+            this.timeSynchronizationToolStripMenuItem.Click += new EventHandler(this.timeSynchronizationToolStripMenuItem_Click);
+            this.applicationSettingsToolStripMenuItem.Name = "applicationSettingsToolStripMenuItem";
+            this.applicationSettingsToolStripMenuItem.Text = LanguageStringManager.GetNlsString("application_settings");
+            this.applicationSettingsToolStripMenuItem.Click += new EventHandler(this.applicationSettingsToolStripMenuItem_Click);
+            this.changeAdministratorToolStripMenuItem.Name = "changeAdministratorToolStripMenuItem";
+            this.changeAdministratorToolStripMenuItem.Text = LanguageStringManager.GetNlsString("change_administrator");
+            this.changeAdministratorToolStripMenuItem.Click += new EventHandler(this.changeAdministratorToolStripMenuItem_Click);
             //
             // labelTitle
             //
@@ -107,12 +203,17 @@ namespace DataManagerProfessional.UI
             //
             this.ClientSize = new Size(800, 600);
             this.Controls.Add(this.panel1);
+            this.Controls.Add(this.menuStrip1);
             this.IsMdiContainer = true;
+            this.MainMenuStrip = this.menuStrip1;
             this.Name = "DataManagerProfessional";
             this.Text = LanguageStringManager.GetNlsString("datamanagerpro");
             this.WindowState = FormWindowState.Maximized;
+            this.Shown += new EventHandler(this.DataManagerProfessional_Shown);
             this.panel1.ResumeLayout(false);
+            this.menuStrip1.ResumeLayout(false);
             this.ResumeLayout(false);
+            this.PerformLayout();
         }
     }
 }

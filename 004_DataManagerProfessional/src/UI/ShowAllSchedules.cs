@@ -19,7 +19,6 @@ using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro.DataAccess;
 using DataManagerPro.DataAccess.Utility;
 using DataManagerPro.BusinessLogic.Classes;
-using DataManagerProfessional.Configuration;
 using FileTransferProtocol;
 
 namespace DataManagerProfessional.UI
@@ -467,7 +466,7 @@ namespace DataManagerProfessional.UI
 
 		private void ModifySchedule()
 		{
-			var modifySchedule = new AddSchedule { Mode = DataManagerPro.DataAccess.DTO.Mode.Modify, ScheduleId = _scheduleId };
+			var modifySchedule = new AddSchedule { Mode = DataManagerPro.DataAccess.DTO.Mode.Edit, ScheduleId = _scheduleId };
 			if (modifySchedule.ShowDialog() == DialogResult.Cancel)
 			{
 				GetSchedules();
@@ -1035,10 +1034,10 @@ namespace DataManagerProfessional.UI
 
 				ArchivedFileTypes archivedFileType = FileTypeChecker.CheckFileType(path1);
 
-				if (archivedFileType == ArchivedFileTypes.DataRetrieverDataAuditLog ||
-					archivedFileType == ArchivedFileTypes.DataRetrieverAlarmLog ||
-					archivedFileType == ArchivedFileTypes.DataRetrieverDataLog ||
-					archivedFileType == ArchivedFileTypes.DataRetrieverTamperLog)
+				if (archivedFileType == ArchivedFileTypes.EncryptedPRIDERIXAuditLogFile ||
+					archivedFileType == ArchivedFileTypes.EncryptedPRIDERIXAlarmLogFile ||
+					archivedFileType == ArchivedFileTypes.EncryptedPRIDERIXBatchLogFile ||
+					archivedFileType == ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile)
 				{
 					var rvgfile = new PRIDERIXLogFileHeader(path1);
 					deviceName = rvgfile.InstrumentSerialNumber;
@@ -1380,9 +1379,9 @@ namespace DataManagerProfessional.UI
 		private static bool IsValidInstrumentFile(string fileName)
 		{
 			var fileType = FileTypeChecker.CheckFileType(fileName);
-			if (fileType == ArchivedFileTypes.DataRetrieverSettingsFile ||
-				fileType == ArchivedFileTypes.DataRetrieverCalibrationFile ||
-				fileType == ArchivedFileTypes.DataRetrieverFullConfigurationFile)
+			if (fileType == ArchivedFileTypes.SettingsFile ||
+				fileType == ArchivedFileTypes.CalibrationFile ||
+				fileType == ArchivedFileTypes.FullConfigurationFile)
 			{
 				return false;
 			}
@@ -1424,12 +1423,12 @@ namespace DataManagerProfessional.UI
 					bool isStoreAtDefaultLocation;
 					switch (FileTypeChecker.CheckFileType(_fileImporter.SourceFile))
 					{
-						case ArchivedFileTypes.DataRetrieverAlarmLog:
-						case ArchivedFileTypes.DataRetrieverTamperLog:
+						case ArchivedFileTypes.EncryptedPRIDERIXAlarmLogFile:
+						case ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile:
 							filecopied = _fileImporter.CopyPRIDERIXAlarmTotalizerFileToDestination(out errorreason, out isStoreAtDefaultLocation);
 							break;
-						case ArchivedFileTypes.DataRetrieverDataAuditLog:
-						case ArchivedFileTypes.DataRetrieverDataLog:
+						case ArchivedFileTypes.EncryptedPRIDERIXAuditLogFile:
+						case ArchivedFileTypes.EncryptedPRIDERIXBatchLogFile:
 							filecopied = _fileImporter.CopyPRIDERIXAuditBatchFileToDestination(out errorreason, out isStoreAtDefaultLocation);
 							break;
 						default:

@@ -121,7 +121,10 @@ namespace DataManagerPro.BusinessLogic.DTO
         EncryptedPRIDERIXAuditLogFile = 20,
         EncryptedPRIDERIXTotalizerLogFile = 21,
         EncryptedPRIDERIXBatchLogFile = 22,
-        EncryptedPRIDERIXBinaryFile = 23
+        EncryptedPRIDERIXBinaryFile = 23,
+        SettingsFile = 24,
+        CalibrationFile = 25,
+        FullConfigurationFile = 26
     }
 
     public enum FileSource
