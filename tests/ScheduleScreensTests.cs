@@ -143,6 +143,35 @@ public class ScheduleScreensTests : IDisposable
         Assert.Equal(0, CommonDatabase.GetTimeSyncDetails().Rows.Count);
     }
 
+    [Fact]
+    public void TheAdministratorsLogOnRefusesAWrongPassword()
+    {
+        string accounts = LoginVerification.LoginValidation.AccountsFile, kept = accounts + ".kept";
+        Directory.CreateDirectory(Path.GetDirectoryName(accounts));
+        if (File.Exists(accounts))
+            File.Move(accounts, kept);
+        File.WriteAllText(accounts, "admin secret\n");
+        GlobalData.assignedAdmin = "CORP\\admin";
+        try
+        {
+            using (var logOn = new LogOnVerify())
+            {
+                Get<TextBox>(logOn, "textBoxPassword").Text = "wrong";
+                Click(logOn, "buttonOK_Click");
+                Assert.Equal(DialogResult.None, logOn.DialogResult);
+                Get<TextBox>(logOn, "textBoxPassword").Text = "secret";
+                Click(logOn, "buttonOK_Click");
+                Assert.Equal(DialogResult.OK, logOn.DialogResult);
+            }
+        }
+        finally
+        {
+            File.Delete(accounts);
+            if (File.Exists(kept))
+                File.Move(kept, accounts);
+        }
+    }
+
     /// <summary>Saves the settings dialog in a domain of its own with the program's configuration.</summary>
     public class SettingsProbe : MarshalByRefObject
     {
