@@ -9,6 +9,7 @@ using System.Collections;
 using LightGraph;
 using LogManager;
 using LoginVerification;
+using DirectoryEntry = WindowsServices.DirectoryEntry; // the local accounts stand-in (stubs/WindowsServices)
 
 namespace DataManagerProfessional.UI
 {
