@@ -48,6 +48,17 @@ public class ScheduleScreensTests : IDisposable
 
     static void Click(object form, string handler) => Call(form, handler, null, EventArgs.Empty);
 
+    /// <summary>Runs a click whose path ends in a message box, and closes the box.</summary>
+    static void ClosingBoxes(Action click)
+    {
+        using (var timer = new Timer { Interval = 200 })
+        {
+            timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList().ForEach(box => box.Close());
+            timer.Start();
+            click();
+        }
+    }
+
     static string[][] Grid(ShowAllSchedules list)
     {
         Click(list, "ShowAllSchedules_Load");
@@ -71,6 +82,20 @@ public class ScheduleScreensTests : IDisposable
             Click(add, "btnSave_Click");
         }
         Assert.Equal(new[] { new[] { "Plant 1", "At: 08:00", "Mon, Wed" } }, Grid(new ShowAllSchedules()));
+
+        // A second schedule of the same name is refused (with a box).
+        using (var again = new AddSchedule())
+        {
+            Click(again, "AddSchedule_Load");
+            Get<TextBox>(again, "scheduleNameTextBox").Text = "Plant 1";
+            Get<TextBox>(again, "ipAddressTextBox").Text = "10.0.0.8";
+            Get<TextBox>(again, "userNameTextBox").Text = "admin";
+            Get<TextBox>(again, "passwordTextBox").Text = "secret";
+            Get<CheckBox>(again, "fridayCheckBox").Checked = true;
+            Get<ComboBox>(again, "firstTransferHrsComboBox").SelectedIndex = 8;
+            ClosingBoxes(() => Click(again, "btnSave_Click"));
+        }
+        Assert.Single(Grid(new ShowAllSchedules()));
 
         // Modify, as ShowAllSchedules opens it for the selected schedule.
         int id = Convert.ToInt32(CommonDatabase.GetGarreriaSchedules().Rows[0]["ScheduleID"]);
@@ -144,7 +169,7 @@ public class ScheduleScreensTests : IDisposable
     }
 
     [Fact]
-    public void TheAdministratorsLogOnRefusesAWrongPassword()
+    public void AWrongAdministratorPasswordIsRefused()
     {
         string accounts = LoginVerification.LoginValidation.AccountsFile, kept = accounts + ".kept";
         Directory.CreateDirectory(Path.GetDirectoryName(accounts));
@@ -162,6 +187,15 @@ public class ScheduleScreensTests : IDisposable
                 Get<TextBox>(logOn, "textBoxPassword").Text = "secret";
                 Click(logOn, "buttonOK_Click");
                 Assert.Equal(DialogResult.OK, logOn.DialogResult);
+            }
+            using (var change = new ChangeAdministrator())
+            {
+                Click(change, "ChangeAdministrator_Load");
+                Get<TextBox>(change, "textBoxPassword").Text = "wrong";
+                Get<TextBox>(change, "textBoxNewAdmin").Text = Get<TextBox>(change, "textBoxConfirmNewAdmin").Text = "admin";
+                ClosingBoxes(() => Click(change, "okButton_Click"));
+                Assert.Equal("CORP\\admin", GlobalData.assignedAdmin);
+                Assert.Equal(DialogResult.None, change.DialogResult);
             }
         }
         finally
