@@ -18,7 +18,7 @@ public class ParserTests
     static readonly DateTime T0 = new DateTime(2021, 3, 25, 10, 0, 0);
 
     /// <summary>A fresh database folder, structure.mdb's binary layouts, the read limit and the CSV layout the parsers read.</summary>
-    static string Setup()
+    internal static string Setup()
     {
         string folder = DataAccessTests.NewDatabaseFolder();
         GlobalData.binaryFileStructureDataTable = StructureDatabase.GetFileStructureDetailsFromDb();
@@ -28,7 +28,7 @@ public class ParserTests
         return folder;
     }
 
-    static string Row(DateTime time, params object[] fields) =>
+    internal static string Row(DateTime time, params object[] fields) =>
         string.Join(",", new object[] { time.ToString("dd/MM/yy"), time.ToString("HH:mm:ss") }.Concat(fields));
 
     /// <summary>A CSV channel file (date format 0, dd/MM/yy) of two channels, FLOW and LEVEL, one row a minute.</summary>

@@ -4,6 +4,7 @@ using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro.DataAccess.Utility;
 
 using LightGraph;
+using ZedGraph;
 
 using Microsoft.Win32;
 

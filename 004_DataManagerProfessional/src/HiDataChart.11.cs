@@ -12,32 +12,17 @@ using System.Timers;
 using System.Xml.Serialization;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.Localization;
 using LightGraph;
+using ZedGraph;
 using Microsoft.VisualBasic;
-using FTPClient;
 using LogManager;
 using ValueIndicator;
 using DataManagerPro.BusinessLogic;
-using DataManagerPro.BusinessLogic.BusinessEntities;
-using DataManagerPro.BusinessLogic.DAO;
 using DataManagerPro.BusinessLogic.DTO;
-using DataManagerPro.DataAccess.Constants;
-using DataManagerPro.DataAccess.DAO;
-using DataManagerPro.DataAccess.Exceptions;
-using DataManagerPro.DataAccess.Manager;
 using DataManagerPro.DataAccess.Utility;
-using DataManagerProfessional.AboutAndHelp;
 using DataManagerProfessional.Classes;
-using DataManagerProfessional.ClientService;
-using DataManagerProfessional.ClosedXML.Excel;
-using DataManagerProfessional.LogFileParserWrapper;
-using DataManagerProfessional.OpenXmlLib;
 using DataManagerProfessional.Properties;
-using DataManagerProfessional.Utilities;
-using Loginverification;
 using LogFileParser;
-using InstrumentCommunication;
 using NetworkAccess;
 
 namespace DataManagerProfessional
@@ -478,8 +463,8 @@ namespace DataManagerProfessional
         /// </summary>
         private void RefreshDataAfterZoom()
         {
-            DateTime xMin = LightGraph.XDate.XLDateToDateTime(lightGraph1.GraphPane.XAxis.Scale.Min);
-            DateTime xMax = LightGraph.XDate.XLDateToDateTime(lightGraph1.GraphPane.XAxis.Scale.Max);
+            DateTime xMin = ZedGraph.XDate.XLDateToDateTime(lightGraph1.GraphPane.XAxis.Scale.Min);
+            DateTime xMax = ZedGraph.XDate.XLDateToDateTime(lightGraph1.GraphPane.XAxis.Scale.Max);
 
             toolStripStatusLabelStatusMessage.Visible = true;
             toolStripStatusLabelStatusMessage.Text = LanguageStringManager.GetNlsString("loading_data_points");
@@ -744,7 +729,7 @@ namespace DataManagerProfessional
             // end date. The result is clamped to the bar's range.
             for (int i = scrollInfo.Count - 1; i > 0; i--)
             {
-                if (LightGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartEndDate) >= scrollInfo[i])
+                if (ZedGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartEndDate) >= scrollInfo[i])
                 {
                     if (i > radHorizScrollBar.Maximum)
                     {
@@ -859,7 +844,7 @@ namespace DataManagerProfessional
             {
                 path = serializableObject.dataTableTraceList.Rows[curveIndex][6].ToString();
                 fileHeaderManager = new FileHeaderManager(path);
-                if (fileHeaderManager.FileType == ArchivedFileTypes.CSVAnalogFile)
+                if (fileHeaderManager.FileType == ArchivedFileTypes.CsvChannelDataFile)
                 {
                     CsvAnalogFileParser ccsvAnalogFileParser = new CsvAnalogFileParser();
                     ccsvAnalogFileParser.ReadFileHeader(path);
@@ -870,7 +855,7 @@ namespace DataManagerProfessional
                     }
                 }
 
-                isDS = fileHeaderManager.FileType != ArchivedFileTypes.CSVAnalogFile
+                isDS = fileHeaderManager.FileType != ArchivedFileTypes.CsvChannelDataFile
                     ? dataFileHeader.IsDaylightSavingFile : false;
             }
 

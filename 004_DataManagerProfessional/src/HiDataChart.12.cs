@@ -1,11 +1,8 @@
-using DataManagerProfessional.CustomObjects;
-using DataManagerProfessional.Forms.AlarmSetting;
 using DataManagerProfessional.UI;
-using DataManagerPro.BusinessLogic.BLL;
 using DataManagerPro.BusinessLogic.DTO;
-using DataManagerPro.DataAccess.DAL;
 using DataManagerPro.DataAccess.Utility;
 using LightGraph;
+using ZedGraph;
 using Microsoft.VisualBasic.FileIO;
 using System;
 using System.Collections;
@@ -20,7 +17,6 @@ using System.Windows.Forms;
 using System.Linq.Expressions;
 using Telerik.WinControls.UI;
 using System.Threading;
-using Utility = DataManagerProfessional.CustomObjects.Utility;
 using System.Globalization;
 using LogManager;
 using DataManagerPro;
@@ -29,7 +25,7 @@ namespace DataManagerProfessional
 {
     public partial class HiDataChart : Form
     {
-        public void ScaleSelect(LightGraph.GraphPane graphPane)
+        public void ScaleSelect(ZedGraph.GraphPane graphPane)
         {
             DataManagerProfessional.UI.ScaleSelect scaleSelect = new DataManagerProfessional.UI.ScaleSelect(graphPane.YAxisList, ref serializableObject.selectedYAxes);
             scaleSelect.AxisList = graphPane.YAxisList;
@@ -43,13 +39,13 @@ namespace DataManagerProfessional
                 // Starting at 1 keeps axis 0 visible whatever is selected. The others are hidden
                 // first and then the selected indices are shown again.
                 for (i = 1; i < recordCount; i++)
-                    ((LightGraph.Axis)graphPane.YAxisList[i]).IsVisible = false;
+                    ((ZedGraph.Axis)graphPane.YAxisList[i]).IsVisible = false;
                 foreach (Object a in selectedYAxesList)
                 {
                     // Each entry in selectedYAxes is parsed as an index into YAxisList, so it has
                     // to be a valid integer that is within range.
                     int index = int.Parse(a.ToString());
-                    ((LightGraph.Axis)graphPane.YAxisList[index]).IsVisible = true;
+                    ((ZedGraph.Axis)graphPane.YAxisList[index]).IsVisible = true;
                 }
 
             }
@@ -237,7 +233,7 @@ namespace DataManagerProfessional
                             int count = 0;
                             for (int j = 1; j <= tempPointPairWithHeader.dataFileHeader.ChannelHeaderData.Length; j++)
                             {
-                                if (tempDataHeader.FileType == ArchivedFileTypes.ALARMLOG)
+                                if (tempDataHeader.FileType == ArchivedFileTypes.CsvChannelDataFile)
                                 {
                                     if (tempPointPairWithHeader.dataFileHeader.ChannelHeaderData[j - 1].ChannelSelected)
                                     {
@@ -550,7 +546,7 @@ namespace DataManagerProfessional
                 {
                     if (isLowRange == false)
                     {
-                        if (header.ChannelType == ChannelType.ANALOG)
+                        if (header.ChannelType == ChannelType.Analog)
                             columnHeaderText = channelTag + " (" + header.Unit + ")" + Environment.NewLine + "[Max]";
                         else
                             columnHeaderText = channelTag + Environment.NewLine + "[Max]";
@@ -558,7 +554,7 @@ namespace DataManagerProfessional
                     }
                     else
                     {
-                        if (header.ChannelType == ChannelType.ANALOG)
+                        if (header.ChannelType == ChannelType.Analog)
                             columnHeaderText = channelTag + " (" + header.Unit + ")" + Environment.NewLine + "[Min]";
                         else
                             columnHeaderText = channelTag + Environment.NewLine + "[Min]";
@@ -567,7 +563,7 @@ namespace DataManagerProfessional
                 }
                 else
                 {
-                    if (header.ChannelType == ChannelType.ANALOG)
+                    if (header.ChannelType == ChannelType.Analog)
                         columnHeaderText = channelTag + " (" + header.Unit + ")" + Environment.NewLine + "[" + header.ChannelFilterType.ToString() + "]";
                     else
                         columnHeaderText = channelTag + Environment.NewLine + "[" + header.ChannelFilterType.ToString() + "]";
@@ -576,7 +572,7 @@ namespace DataManagerProfessional
 
                 style = new DataGridViewCellStyle();
                 style.Alignment = DataGridViewContentAlignment.MiddleRight;
-                if (header.ChannelType == ChannelType.ANALOG)
+                if (header.ChannelType == ChannelType.Analog)
                 {
                     if (header.IsLogScale)
                         style.Format = "0.00E+00";
@@ -591,19 +587,19 @@ namespace DataManagerProfessional
             // seconds. An unlisted rate leaves the timestamp format empty.
             switch (sampleRateType)
             {
-                case SampleRateType.VERY_FAST: 
+                case SampleRateType.OneTenthOfSecond: 
                     style.Format = CurrentLanguageDateFormat + " HH:mm:ss.f";
                     break;
-                case SampleRateType.FAST:
+                case SampleRateType.Second:
                     style.Format = CurrentLanguageDateFormat + " HH:mm:ss";
                     break;
-                case SampleRateType.MEDIUM:
+                case SampleRateType.Minute:
                     style.Format = CurrentLanguageDateFormat + " HH:mm:ss";
                     break;
-                case SampleRateType.SLOW:
+                case SampleRateType.Hour:
                     style.Format = CurrentLanguageDateFormat + " HH:mm:ss";
                     break;
-                case SampleRateType.VERY_SLOW:
+                case SampleRateType.Day:
                     style.Format = CurrentLanguageDateFormat + " HH:mm:ss";
                     break;
             }

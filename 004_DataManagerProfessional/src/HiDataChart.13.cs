@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using LightGraph;
+using ZedGraph;
 using DataManagerPro.BusinessLogic.Classes;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro.DataAccess.Utility;
@@ -39,7 +40,7 @@ namespace DataManagerProfessional
             DataFileHeader dataHdr = pointList.dataFileHeader;
             for (int i = 0; i < filesInfo.Length; i++)
             {
-                if (FileTypeChecker.CheckFileType(filesInfo[i].Name) != ArchivedFileTypes.TUBEFile)
+                if (FileTypeChecker.CheckFileType(filesInfo[i].Name) != ArchivedFileTypes.UnknownArchiveFileType)
                 {
                     // The path is built by plain concatenation, so directoryName must end with a
                     // separator.
@@ -100,7 +101,7 @@ namespace DataManagerProfessional
                 DataFileHeader dataHdr = pointPairListWith.dataFileHeader;
                 for (int i = 0; i < fileinfo.Length; i++)
                 {
-                    if (FileTypeChecker.CheckFileType(fileinfo[i].Name) != ArchivedFileTypes.TUBEFile)
+                    if (FileTypeChecker.CheckFileType(fileinfo[i].Name) != ArchivedFileTypes.UnknownArchiveFileType)
                     {
                         string filename = directoryName + fileinfo[i];
                         tempobjAuditLogParser.ReadFileHeader(filename);
@@ -355,7 +356,7 @@ namespace DataManagerProfessional
                 {
                     string filename = directoryName + fileinfo[i];
 
-                    if (FileTypeChecker.CheckFileType(filename) != ArchivedFileTypes.TUBEFile)
+                    if (FileTypeChecker.CheckFileType(filename) != ArchivedFileTypes.UnknownArchiveFileType)
                     {
                         tempobjAlarmLogParser.ReadFileHeader(filename);
                         DataTable dt = tempobjAlarmLogParser.fileHeader.IsPRIDERIXFile ? LogFileParser.AlarmLogParser.ParseFile(filename, ref isUpgradedHardware) : AlarmLogParser.ParseFile(filename);
@@ -438,7 +439,7 @@ namespace DataManagerProfessional
                                         // searched tag by tag. All other headers are compared only
                                         // against channel 0, so their ChannelHeaderData must hold
                                         // at least one entry.
-                                        if (dataHeader.ChannelHeaderData != null && dataHeader.FileType == ArchivedFileTypes.CompositeFile && dataHeader.ChannelHeaderData.Length > 1)
+                                        if (dataHeader.ChannelHeaderData != null && dataHeader.FileType == ArchivedFileTypes.CsvChannelDataFile && dataHeader.ChannelHeaderData.Length > 1)
                                         {
                                             for (int k = 0; k < dataHeader.ChannelHeaderData.Length; k++)
                                             {
@@ -569,7 +570,7 @@ namespace DataManagerProfessional
                         int gb = 0;
                         for (int j = 1; j <= (pointList.dataFileHeader.ChannelHeaderData.Length); j++)
                         {
-                            if (dataHdr.FileType == ArchivedFileTypes.CompositeFile)
+                            if (dataHdr.FileType == ArchivedFileTypes.CsvChannelDataFile)
                             {
                                 if (pointList.dataFileHeader.ChannelHeaderData[j - 1].ChannelSelected)
                                 {
@@ -659,7 +660,7 @@ namespace DataManagerProfessional
                     int gb = 0;
                     for (int j = 1; j <= (pointList.dataFileHeader.ChannelHeaderData.Length); j++)
                     {
-                        if (dataHdr.FileType == ArchivedFileTypes.CompositeFile)
+                        if (dataHdr.FileType == ArchivedFileTypes.CsvChannelDataFile)
                         {
                             if (pointList.dataFileHeader.ChannelHeaderData[j - 1].ChannelSelected)
                             {
@@ -692,7 +693,7 @@ namespace DataManagerProfessional
                 int gb = 0;
                 for (int j = 1; j <= (pointList.dataFileHeader.ChannelHeaderData.Length); j++)
                 {
-                    if (dataHdr.FileType == ArchivedFileTypes.CompositeFile)
+                    if (dataHdr.FileType == ArchivedFileTypes.CsvChannelDataFile)
                     {
                         if (pointList.dataFileHeader.ChannelHeaderData[j - 1].ChannelSelected)
                         {

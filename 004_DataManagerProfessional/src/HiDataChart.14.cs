@@ -6,7 +6,6 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
 using DataManagerPro.BusinessLogic;
-using DataManagerPro.BusinessLogic.BackOffice;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro.DataAccess;
 using DataManagerPro.DataAccess.DTO;
@@ -14,6 +13,7 @@ using DataManagerPro.DataAccess.Utility;
 using DataManagerProfessional.Classes;
 using DataManagerProfessional.UI;
 using LightGraph;
+using ZedGraph;
 using Telerik.WinControls;
 using Timer = System.Windows.Forms.Timer;
 
@@ -86,7 +86,7 @@ namespace DataManagerProfessional
                     xSignaturedValue = new XDate(signaturedDateTime.Year, signaturedDateTime.Month,
                         signaturedDateTime.Day, signaturedDateTime.Hour,
                         signaturedDateTime.Minute, signaturedDateTime.Second);
-                    PointPair pointPair = new PointPair(xSignaturedValue, ySignaturedValue,isFromDl);
+                    PointPair pointPair = new PointPair(xSignaturedValue, ySignaturedValue) { Tag = isFromDl };
                     AddChartSignature(chartSingatureForm.SignatureDetails, pointPair, index + 1);
                 }
 
@@ -143,7 +143,7 @@ namespace DataManagerProfessional
 
         #region Cursor mouse down events
 
-        private bool zedGraphControl1_MouseDownEvent(LightGraphControl sender, MouseEventArgs e)
+        private bool zedGraphControl1_MouseDownEvent(ZedGraphControl sender, MouseEventArgs e)
         {
             // The first step is to find the pane that was clicked.
             // This uses the overload of FindPane that takes a graphics location
@@ -219,7 +219,7 @@ namespace DataManagerProfessional
 
         #endregion
 
-        private bool zedGraphControl1_MouseUpEvent(LightGraphControl sender, MouseEventArgs e)
+        private bool zedGraphControl1_MouseUpEvent(ZedGraphControl sender, MouseEventArgs e)
         {
             isMovingCursor = false;
             valueIndicatorText.IsVisible = false;
@@ -352,7 +352,7 @@ namespace DataManagerProfessional
             {
                 InstrumentCurveCount = instrumentCurveCount,
                 FileList = GetChartFiles(),
-                ExportDataType = ExportDataType.Chart
+                ExportDataType = ExportDataType.ChannelData
             }.ShowDialog();
         }
 
@@ -445,22 +445,22 @@ namespace DataManagerProfessional
 
             switch (printSource)
             {
-                case PrintSource.ChartControl:
+                case PrintSource.Chart:
                     DoPrintPreview();
                     break;
-                case PrintSource.ChannelTable:
+                case PrintSource.ChannelData:
                     printManager.DataGridViewRowCollection = dataGridViewChannelData.Rows;
                     printManager.DoPrintPreview();
                     break;
-                case PrintSource.AuditLogTable:
+                case PrintSource.AuditLog:
                     printManager.DataGridViewControl = dataGridAuditLogView;
                     printManager.DoPrintPreview();
                     break;
-                case PrintSource.AlarmLogTable:
+                case PrintSource.AlarmEventLog:
                     printManager.DataGridViewControl = dataGridAlarmLogView;
                     printManager.DoPrintPreview();
                     break;
-                case PrintSource.F0TotalizerLogTable:
+                case PrintSource.TotalizerLog:
                     printManager.DataGridViewControl = totalizerLogGridView;
                     printManager.DoPrintPreview();
                     break;

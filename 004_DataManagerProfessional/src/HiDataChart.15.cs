@@ -8,12 +8,12 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using LightGraph;
+using ZedGraph;
 using Telerik.WinControls;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro.BusinessLogic.ENUMS;
 using DataManagerPro.BusinessLogic.ENUMS.PRIDERIX;
 using DataManagerPro.DataAccess.Utility;
-using DataManagerPro.DataAccess.DAL;
 using DataManagerProfessional.Classes;
 using DataManagerProfessional.UI;
 
@@ -47,8 +47,8 @@ namespace DataManagerProfessional
 
             switch (fileType)
             {
-                case ArchivedFileTypes.AnalogPriderix:
-                case ArchivedFileTypes.AnalogNormal:
+                case ArchivedFileTypes.BinaryChannelDataFile:
+                case ArchivedFileTypes.BinaryBatchDataFile:
 
                     if (channelType == ChannelType.Analog)
                     {
@@ -106,7 +106,7 @@ namespace DataManagerProfessional
 
                     break;
 
-                case ArchivedFileTypes.AnalogCsv:
+                case ArchivedFileTypes.CsvChannelDataFile:
                     csvAnlgParser = new CsvAnalogFileParser();
 
                     csvAnlgParser.ReadFileHeader(fileName);
@@ -115,7 +115,7 @@ namespace DataManagerProfessional
                     break;
             }
 
-            if (fileType == ArchivedFileTypes.AnalogPriderix || fileType == ArchivedFileTypes.AnalogNormal)
+            if (fileType == ArchivedFileTypes.BinaryChannelDataFile || fileType == ArchivedFileTypes.BinaryBatchDataFile)
             {
                 if (chartTraceInfo.arChartList == null)
                 {
@@ -177,8 +177,8 @@ namespace DataManagerProfessional
                         // the palette entry at tracecount is written into the chart settings. This
                         // needs tracecount to be a valid index into both traceColor and
                         // TraceColorCollection.
-                        if (batchId == (int)PRIDERIXTraceColorType.TraceWhiteColor ||
-                            batchId == (int)PRIDERIXTraceColorType.TraceBlackColor)
+                        if (batchId == (int)PRIDERIXTraceColorType.White ||
+                            batchId == (int)PRIDERIXTraceColorType.Black)
                         {
                             AddTraceColors();
 
@@ -266,7 +266,7 @@ namespace DataManagerProfessional
                     isChartDataRetrieved = true;
                 }
             }
-            else if (fileType == ArchivedFileTypes.AnalogCsv)
+            else if (fileType == ArchivedFileTypes.CsvChannelDataFile)
             {
                 if (csvAnlgParser.FileHeader.ChannelHeaderData != null)
                 {
@@ -530,7 +530,7 @@ namespace DataManagerProfessional
             if (hiDataChartFlags.isFromBatch)
                 DoPadding();
 
-            if (rangeSelecterForm.PrintAction == PrintAction.QuickPrint)
+            if (rangeSelecterForm.PrintAction == DataManagerPro.BusinessLogic.DTO.PrintAction.Print)
             {
                 toolStripStatusLabelStatusMessage.Visible = true;
                 toolStripStatusLabelStatusMessage.Text = LanguageStringManager.GetNlsString("preparing_data_for_print") + @"...";
@@ -629,7 +629,7 @@ namespace DataManagerProfessional
 
                 // MinMax channels appear as consecutive pairs. The first of a pair is labelled Min
                 // and the next Max, which relies on that pairing order.
-                if (curChannel.ChannelFilterType == FilterType.MinMax)
+                if (curChannel.ChannelFilterType == FilterType.MaxMin)
                 {
                     if (!ismax)
                     {
@@ -690,7 +690,7 @@ namespace DataManagerProfessional
                     dataGridAuditLogView.Columns[0].HeaderText = LanguageStringManager.GetNlsString("date_slash_time");
                 }
                 //Bug fix - 3435 - DST and Date/time changes not reflecting at view screens
-                dataGridAuditLogView.Columns[0].DefaultCellStyle.Format = Utility.GetSystemDateFormat(SampleRateType.Milliseconds);
+                dataGridAuditLogView.Columns[0].DefaultCellStyle.Format = Utility.GetSystemDateFormat(SampleRateType.OneTenthOfSecond);
                 // Column 4 is hidden, so the filtered audit table needs at least five columns.
                 dataGridAuditLogView.Columns[0].Width = 125;
                 dataGridAuditLogView.Columns[4].Visible = false;
@@ -759,7 +759,7 @@ namespace DataManagerProfessional
                     dataGridAlarmLogView.Columns[0].HeaderText = LanguageStringManager.GetNlsString("date_slash_time");
                 }
                 //Bug fix - 3435 - DST and Date/time changes not reflecting at view screens
-                dataGridAlarmLogView.Columns[0].DefaultCellStyle.Format = Utility.GetSystemDateFormat(SampleRateType.Milliseconds);
+                dataGridAlarmLogView.Columns[0].DefaultCellStyle.Format = Utility.GetSystemDateFormat(SampleRateType.OneTenthOfSecond);
                 // Columns 8 and 9 are hidden, so the filtered alarm table needs at least ten
                 // columns.
                 dataGridAlarmLogView.Columns[0].Width = 125;

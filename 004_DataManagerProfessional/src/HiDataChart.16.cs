@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using LightGraph;
+using ZedGraph;
 
 namespace DataManagerProfessional
 {
@@ -362,7 +363,7 @@ namespace DataManagerProfessional
 
                     DateTime chartNewestDTLocal = new DateTime(fhd1.RecordStartDate);
 
-                    if (fhd1.InstrumentFileSchema == ((int)DataManagerPro.BusinessLogic.InstrumentSchemaNumbers.InstrumentSchemaNumberEnum.LightWaveFile))
+                    if (fhd1.InstrumentFileSchema == DataManagerPro.BusinessLogic.ENUMS.FileSchema.PRIDERIX200LogFileSchema)
                     {
 
                         if (fhd1.IsDayLightSavingStartBlock == true)
@@ -372,7 +373,7 @@ namespace DataManagerProfessional
                             chartDayLightRange.isChartMinDayLightRange = true;
                         }
                     }
-                    else if (fhd1.IsDaylightSavingFile && fhd1.FileType != DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvAnalogValue)
+                    else if (fhd1.IsDaylightSavingFile && fhd1.FileType != DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvChannelDataFile)
                     {
                         chartNewestDTLocal = chartNewestDTLocal.AddHours(1);
                         newestDate = newestDate.AddHours(1);
@@ -403,7 +404,7 @@ namespace DataManagerProfessional
                 {
                     oldestDate = fhd1.RecordEndDate;
 
-                    if (fhd1.InstrumentFileSchema == ((int)DataManagerPro.BusinessLogic.InstrumentSchemaNumbers.InstrumentSchemaNumberEnum.LightWaveFile))
+                    if (fhd1.InstrumentFileSchema == DataManagerPro.BusinessLogic.ENUMS.FileSchema.PRIDERIX200LogFileSchema)
                     {
 
                         if (fhd1.IsDayLightSavingEndBlock == true)
@@ -412,7 +413,7 @@ namespace DataManagerProfessional
                             oldestDate = oldestDate.AddHours(1);
                         }
                     }
-                    else if (fhd1.IsDaylightSavingFile && fhd1.FileType != DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvAnalogValue)
+                    else if (fhd1.IsDaylightSavingFile && fhd1.FileType != DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvChannelDataFile)
                     {
                         chartDayLightRange.isChartMaxDayLightRange = true;
                         oldestDate = oldestDate.AddHours(1);
@@ -481,8 +482,8 @@ namespace DataManagerProfessional
                         int totalValues = 0;
                         int blockNum = 0;
 
-                        if (fhdTrace.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryAnalogValue ||
-                            fhdTrace.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.FullResolutionLight)
+                        if (fhdTrace.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryChannelDataFile ||
+                            fhdTrace.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryBatchDataFile)
                         {
                             bool isAnalog = fhdTrace.CheckBinaryFileTypeForAnalogorDigital();
 
@@ -656,8 +657,8 @@ namespace DataManagerProfessional
                             }
                         }
 
-                        if (fhdTrace.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvAnalogValue ||
-                            fhdTrace.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvAnalogValueGrouped)
+                        if (fhdTrace.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvChannelDataFile ||
+                            fhdTrace.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvBatchDataFile)
                         {
                             // analog CSV File
                             DataManagerProfessional.Classes.CsvAnalogFileParser caf = new DataManagerProfessional.Classes.CsvAnalogFileParser();
@@ -803,8 +804,8 @@ namespace DataManagerProfessional
                     // counted.
                     if (fhdTrace.RecordStartDate >= fhd.RecordStartDate && fhdTrace.RecordEndDate <= fhd.RecordEndDate)
                     {
-                        if (fhd.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryAnalogValue ||
-                            fhd.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.FullResolutionLight)
+                        if (fhd.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryChannelDataFile ||
+                            fhd.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryBatchDataFile)
                         {
                             bool isAnalog = fhd.CheckBinaryFileTypeForAnalogorDigital();
 
@@ -847,7 +848,7 @@ namespace DataManagerProfessional
                                 }
                             }
                         }
-                        else if (fhd.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvAnalogValue)
+                        else if (fhd.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvChannelDataFile)
                         {
                             // analog CSV File
                             DataManagerProfessional.Classes.CsvAnalogFileParser caf = new DataManagerProfessional.Classes.CsvAnalogFileParser();

@@ -9,15 +9,13 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using DataManagerPro.BusinessLogic;
 using DataManagerPro.BusinessLogic.DTO;
-using DataManagerPro.BusinessLogic.Security;
 using DataManagerPro.DataAccess;
-using DataManagerPro.DataAccess.Data;
 using DataManagerPro.DataAccess.Utility;
 using LightGraph;
+using ZedGraph;
 using Telerik.WinControls;
 using Telerik.WinControls.Enumerations;
 using Telerik.WinControls.UI;
-using DataAccess.Data;
 namespace DataManagerProfessional
 {
     /// <summary>
@@ -550,7 +548,7 @@ namespace DataManagerProfessional
                     int yAxisIndex = 0;
                     for (int positionInTheHeader = 1; positionInTheHeader <= plwhList.dataFileHeader.ChannelHeaderData.Length; positionInTheHeader++)
                     {
-                        if (dataFileHeader.FileType == ArchivedFileTypes.MultifileArchive)
+                        if (dataFileHeader.FileType == ArchivedFileTypes.CsvChannelDataFile)
                         {
                             if (plwhList.dataFileHeader.ChannelHeaderData[positionInTheHeader - 1].ChannelSelected)
                             {
@@ -616,7 +614,7 @@ namespace DataManagerProfessional
                             int yAxisIndex = 0;
                             for (int positionInTheHeader = 1; positionInTheHeader <= plwhList.dataFileHeader.ChannelHeaderData.Length; positionInTheHeader++)
                             {
-                                if (dataFileHeader.FileType == ArchivedFileTypes.MultifileArchive)
+                                if (dataFileHeader.FileType == ArchivedFileTypes.CsvChannelDataFile)
                                 {
                                     if (plwhList.dataFileHeader.ChannelHeaderData[positionInTheHeader - 1].ChannelSelected)
                                     {

@@ -7,6 +7,7 @@ using System.Collections;
 using System.IO;
 using System.Data;
 using LightGraph;
+using ZedGraph;
 using System.Media;
 using System.Globalization;
 using Telerik.WinControls;
@@ -15,10 +16,7 @@ using Microsoft.VisualBasic;
 using System.Collections.Generic;
 
 using DataManagerProfessional.Classes;
-using DM.GUI.HiDataChart.MultipleFiles;
 using DataManagerPro.BusinessLogic.DTO;
-using DataManagerPro.BusinessLogic.Managers;
-using DataManagerPro.DataAccess.Trace;
 using DataManagerPro.DataAccess.Utility;
 
 #endregion
@@ -218,7 +216,7 @@ namespace DataManagerProfessional
                 {
                     // Report files show only the selected channels. iArrayLoop counts those
                     // channels within the file, while channelcount still counts every channel.
-                    if (dataFileHeader.FileType == ArchivedFileTypes.Report)
+                    if (dataFileHeader.FileType == ArchivedFileTypes.CsvChannelDataFile)
                     {
                         if (ppWithHeader.dataFileHeader.ChannelHeaderData[channelcount - 1].ChannelSelected)
                         {
@@ -269,7 +267,7 @@ namespace DataManagerProfessional
         /// <param name="newState"></param>
         /// <remarks></remarks>
         /// -----------------------------------------------------------------------------
-        private void zedGraphControl1_ZoomEvent(LightGraphControl sender, ZoomState oldState, ZoomState newState)
+        private void zedGraphControl1_ZoomEvent(ZedGraphControl sender, ZoomState oldState, ZoomState newState)
         {
             try
             {

@@ -8,26 +8,16 @@ using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Windows.Forms;
 using ValueIndicator;
-using DataManagerPro.BusinessLogic.BOL;
 using DataManagerPro.BusinessLogic.DTO;
-using DataManagerPro.DataAccess.DAL.DaManager;
 using DataManagerPro.DataAccess.Utility;
-using DataManagerProfessional.Server;
 using DataManagerPro_Utility;
-using FTPClient;
 using LightGraph;
+using ZedGraph;
 using LogFileParser;
 using LogManager;
-using DataManagerPro.BusinessLogic.Common;
 using Telerik.WinControls.UI;
 
-using RadGridView = Telerik.WinControls.UI.RadGridView;
 using DataManagerProfessional.UI;
-using LightGraph.GraphData;
-using DataManagerPro.BusinessLogic.Algorithm;
-using DataManagerProfessional.Data;
-using DataManagerPro.BusinessLogic.Serialization;
-using LightGraph.ChartElements;
 
 
 namespace DataManagerProfessional
@@ -42,7 +32,7 @@ namespace DataManagerProfessional
         /// This is executed before redraw.
         /// </summary>
         /// <param name="sender"></param>
-        private void StoreZoomState(LightGraphControl sender)
+        private void StoreZoomState(ZedGraphControl sender)
         {
             GraphPane pane = lightGraph1.MasterPane.PaneList[0] as GraphPane;
             //Get each trace's limit value
@@ -290,7 +280,7 @@ namespace DataManagerProfessional
                     FilterType filterType = (FilterType)Convert.ToInt32(serializableObject.dataTableTraceList.Rows[i][18]);
                     // An RMS trace counts as half its samples when compared with max, but a trace
                     // that wins the comparison stores its full decIndex - accIndex.
-                    if (filterType == FilterType.RMS)
+                    if (filterType == FilterType.MaxMin)
                     {
                         
                         points = points / 2;
@@ -365,7 +355,7 @@ namespace DataManagerProfessional
            
                 dataExport.TotalizerLogTable = ParseLogDataFromDataSet(dataSetTotalizerLog);
                 dataExport.InstrumentName = comboBoxInstrumentTotalizer.Text;
-                dataExport.ExportDataType = ExportDataType.TotalizerDataType;
+                dataExport.ExportDataType = ExportDataType.TotalizerLog;
                 dataExport.DataTypeComboEnabled = false;
             
             dataExport.ShowDialog();
@@ -728,7 +718,7 @@ namespace DataManagerProfessional
 
                 double searchDateTime = (XDate)datetime;
 
-                double xValue = FindNearestPointInSeries(searchDateTime, pane, SearchDirection.ForwardSearchToClosestMarker);
+                double xValue = FindNearestPointInSeries(searchDateTime, pane, SearchDirection.Any);
 
                 chartCursors.MoveCursorToNewLocation(xValue, pane);
                 UpdateValueIndicatorX(chartCursors.Cursor1X);
@@ -788,7 +778,7 @@ namespace DataManagerProfessional
                             break;
                         }
 
-                        if (searchDirection == SearchDirection.ForwardSearch && x > xValue)
+                        if (searchDirection == SearchDirection.After && x > xValue)
                         {
                             indexLocal = nCount;
                             keyLocal = i;
@@ -796,7 +786,7 @@ namespace DataManagerProfessional
 
                         }
                         // A backward search that stops at index 0 leaves indexLocal at -1.
-                        if (searchDirection == SearchDirection.BackwardSearch && x > xValue)
+                        if (searchDirection == SearchDirection.Before && x > xValue)
                         {
                             indexLocal = nCount - 1;
                             keyLocal = i;

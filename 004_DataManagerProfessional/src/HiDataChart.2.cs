@@ -12,19 +12,16 @@ using DataManagerPro.BusinessLogic;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro.DataAccess;
 using DataManagerPro.DataAccess.DTO;
-using DataManagerPro.BusinessLogic.BL;
 using DataManagerPro.DataAccess.Utility;
 
 using Telerik.WinControls.UI;
 
-using LanguageSupport;
 using LightGraph;
+using ZedGraph;
 
 using DataManagerProfessional.Classes;
 using DataManagerProfessional.UI;
 using DataManagerProfessional.Properties;
-using FileManager;
-using HawkUDPNetwork;
 
 #endregion
 
@@ -577,7 +574,7 @@ namespace DataManagerProfessional
                 FileHeaderManager fileManager = new FileHeaderManager(filePath);
                 // For every archive type except CSV analog, the long tag in the file header
                 // replaces the saved tag.
-                if (fileManager.FileType != ArchivedFileTypes.CSV_ANALOG)
+                if (fileManager.FileType != ArchivedFileTypes.CsvChannelDataFile)
                 {
                     chTag = fileManager.LongChannelTag;
                     fileManager.CloseFiles();
@@ -607,7 +604,7 @@ namespace DataManagerProfessional
                     }
                 }
                 DataTable fileListFromDataBase = DataManagerProDatabase.GetSelectedFileDetails(jdName, pgName, insName);
-                fileListFromDataBase = this.GetRelatedFilesPath(jdName, pgName, insName, chTag, fileListFromDataBase, chSetID);
+                fileListFromDataBase = GetRelatedFilesPath(jdName, pgName, insName, chTag, fileListFromDataBase, chSetID);
                 ArrayList arFiles = new ArrayList();
                 string dbLocation = DatabaseParameters.databaseLocation;
                 for (int jj = 0; jj < fileListFromDataBase.Rows.Count; jj++)
@@ -620,10 +617,10 @@ namespace DataManagerProfessional
                     // dropped without notice.
                     switch (fileType)
                     {
-                        case ArchivedFileTypes.COMPACT:
-                        case ArchivedFileTypes.CSV_ANALOG:
-                        case ArchivedFileTypes.NON_HART_OLD:
-                        case ArchivedFileTypes.BINARY:
+                        case ArchivedFileTypes.BinaryBatchDataFile:
+                        case ArchivedFileTypes.CsvChannelDataFile:
+                        case ArchivedFileTypes.EncryptedPRIDERIXBinaryFile:
+                        case ArchivedFileTypes.BinaryChannelDataFile:
                             arFiles.Add(filePathName);
                             break;
                     }

@@ -2,20 +2,15 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using LightGraph;
+using ZedGraph;
 using DataManagerProfessional.Classes;
-using DataManagerPro.DataAccess.Dao;
 using System.Drawing.Printing;
 using System.Drawing;
 using DataManagerProfessional.UI;
 using DataManagerPro.DataAccess;
-using DataManagerPro.BusinessLogic.Logic;
 using DataManagerPro.DataAccess.Utility;
-using DataManagerPro.DataAccess.Utility.Resources;
 using Telerik.WinControls.UI;
 using DataManagerPro.BusinessLogic.DTO;
-using DataManagerPro.BusinessLogic.Logic.Interface;
-using DataManagerPro.DataAccess.Logic;
-using DataManagerPro.BusinessLogic.Logic.Classes;
 using ValueIndicator;
 
 namespace DataManagerProfessional
@@ -310,7 +305,7 @@ namespace DataManagerProfessional
                 { 
                 totalizerLogGridView.Columns[0].HeaderText = LanguageStringManager.GetNlsString("date_slash_time");
                     }
-                totalizerLogGridView.Columns[0].DefaultCellStyle.Format = Utility.GetSystemDateFormat(SampleRateType.MS);
+                totalizerLogGridView.Columns[0].DefaultCellStyle.Format = Utility.GetSystemDateFormat(SampleRateType.OneTenthOfSecond);
                 totalizerLogGridView.Columns[0].Width = 125;
                 // The Instrument and PG columns are used by the filter and kept out of view.
                 totalizerLogGridView.Columns["Instrument"].Visible = false;

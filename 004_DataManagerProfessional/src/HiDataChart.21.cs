@@ -12,6 +12,7 @@ using DataManagerProfessional.Classes;
 using DataManagerProfessional.UI;
 
 using LightGraph;
+using ZedGraph;
 using ValueIndicator;
 using Telerik.WinControls.UI;
 
@@ -315,7 +316,7 @@ namespace DataManagerProfessional
                                 int index1 = 0;
                                 for (int j = 1; j <= list.dataFileHeader.ChannelHeaderData.Length; j++)
                                 {
-                                    if (dataFileHeader.FileType == ArchivedFileTypes.CSVAnalogDataSC)
+                                    if (dataFileHeader.FileType == ArchivedFileTypes.CsvChannelDataFile)
                                     {
                                         if (list.dataFileHeader.ChannelHeaderData[j - 1].ChannelSelected)
                                         {
@@ -450,7 +451,7 @@ namespace DataManagerProfessional
                     // For CSVAnalogDataSC files outside package mode, the band uses the first
                     // channel whose status is "TRUE" and whose tag matches a header channel. If
                     // none match, index 0 is used.
-                    if (dataFileHeader.FileType != ArchivedFileTypes.CSVAnalogDataSC)
+                    if (dataFileHeader.FileType != ArchivedFileTypes.CsvChannelDataFile)
                         indexValue = 0;
                     else if (hiDataChartFlags.isOpenPackage)
                         indexValue = 0;
@@ -494,7 +495,7 @@ namespace DataManagerProfessional
                         bool IsDaylightSavingEnabled = false;
                         // The daylight flag is true only for non-CSV files flagged as daylight
                         // saving.
-                        IsDaylightSavingEnabled = ((dataFileHeader.FileType != ArchivedFileTypes.CSVAnalogDataSC) && dataFileHeader.IsDaylightSavingFile);
+                        IsDaylightSavingEnabled = ((dataFileHeader.FileType != ArchivedFileTypes.CsvChannelDataFile) && dataFileHeader.IsDaylightSavingFile);
                         int colValue = Convert.ToInt32(serializableObject.dataTableTraceList.Rows[i]["ColorValue"]);
                         Color color = Color.FromArgb(colValue);
                         string colorName = serializableObject.dataTableTraceList.Rows[i][6].ToString();

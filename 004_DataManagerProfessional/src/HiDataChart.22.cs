@@ -10,16 +10,13 @@ using DataManagerProfessional.UI;
 using DataManagerProfessional.Classes;
 using DataManagerPro.DataAccess;
 using DataManagerPro.DataAccess.Utility;
-using DataManagerPro.BusinessLogic.DAO;
 using DataManagerPro.BusinessLogic.DTO;
-using DataManagerPro.BusinessLogic.Business;
 using Application = System.Windows.Forms.Application;
-using Excel = Microsoft.Office.Interop.Excel;
 using LightGraph;
+using ZedGraph;
 using ToolTip = System.Windows.Forms.ToolTip;
 using Telerik.WinControls.UI;
 using DataManagerProfessional.Properties;
-using AcquiredFileFormatAdapter;
 
 namespace DataManagerProfessional
 {
@@ -581,7 +578,7 @@ namespace DataManagerProfessional
                 {
                     NextFileStartTime = DateTime.MinValue;
                 }
-                if (fileType != ArchivedFileTypes.CSVFile)
+                if (fileType != ArchivedFileTypes.CsvChannelDataFile)
                 {
                     tempPointPairList = GetChartRangeDataFilledBreaksDigitalFiles(SEarchStartDate, SearchEndDate, isDayLightSavingStartBlock, rvdFileName, NextFileStartTime, out isContinue, traceCount);
                     // A gap is marked only when the next file starts after this one ends, and the
@@ -608,7 +605,7 @@ namespace DataManagerProfessional
                 }
                 else
                 {
-                    FilterType filterType = FilterType.MAX_DATA;
+                    FilterType filterType = FilterType.MaxMin;
                     tempPointPairList = GetChartRangeDataCSVFiles(ref pplh, SEarchStartDate, SearchEndDate, rvdFileName, NextFileStartTime, traceCount, out filterType, out isContinue);
                 }
                 // The list is trimmed to the file end, and the gap check is run, only for the

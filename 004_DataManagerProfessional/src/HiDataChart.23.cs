@@ -1,4 +1,5 @@
 using LightGraph;
+using ZedGraph;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,8 +12,6 @@ using DataManagerPro.BusinessLogic.DTO;
 using DataManagerProfessional.Classes;
 using DataManagerProfessional.UI;
 using DataManagerPro.DataAccess.Utility;
-using DataManagerPro.DataAccess.DAO;
-using DataManagerPro.BusinessLogic.Sharing;
 using DataManagerProfessional.Properties;
 
 namespace DataManagerProfessional
@@ -87,7 +86,7 @@ namespace DataManagerProfessional
                 {
                     #region CSV
 
-                    case ArchivedFileTypes.CSV:
+                    case ArchivedFileTypes.CsvChannelDataFile:
 
                         if (isGotoRange)
                         {
@@ -103,15 +102,15 @@ namespace DataManagerProfessional
 
                     #region DAT
 
-                    case ArchivedFileTypes.DAT:
-                    case ArchivedFileTypes.DP1:
+                    case ArchivedFileTypes.BinaryChannelDataFile:
+                    case ArchivedFileTypes.BinaryBatchDataFile:
                         chType = ArchiveFileParser.GetChannelType(fileName);
                         switch (filterType)
                         {
-                            case FilterType.Filter1:
-                            case FilterType.Filter2:
-                            case FilterType.Filter3:
-                            case FilterType.NoFilter:
+                            case FilterType.Average:
+                            case FilterType.MinOnly:
+                            case FilterType.MaxOnly:
+                            case FilterType.Instant:
                                 if (isGotoRange)
                                 {
                                     maxPoints = Settings.Default.PointsInDataRange;
@@ -388,7 +387,7 @@ namespace DataManagerProfessional
         private PointPairList GetChartRangeDataCSVFiles(ref PointPairListWithHeader pointpairwithHeader, DateTime startDate, DateTime endDate, string fileName, DateTime NextFileStartTime, int traceCount, out FilterType filterType, out bool isContinue)
         {
             isContinue = false;
-            filterType = FilterType.NoFilter;
+            filterType = FilterType.Instant;
             PointPairList pointPairList = new PointPairList();
             CsvAnalogFileParser csvFile = new CsvAnalogFileParser();
             csvFile.BinaryFileContent = File.ReadAllBytes(fileName);
@@ -477,7 +476,7 @@ namespace DataManagerProfessional
             buttonCursor2Goto.Enabled = false;
 
             GraphPane masterPane = (GraphPane)lightGraph1.MasterPane.PaneList[0];
-            dblCursor1 = FindNearestPointInSeries(dblCursor1, masterPane, SearchDirection.Backward);
+            dblCursor1 = FindNearestPointInSeries(dblCursor1, masterPane, SearchDirection.Before);
 
             if (chartCursors.Cursor1 != null && chartCursors.Cursor1.IsVisible && chartCursors.Cursor2 != null && chartCursors.Cursor2.IsVisible)
             {
@@ -507,7 +506,7 @@ namespace DataManagerProfessional
             double dblCursor2 = (double)new XDate(dtCursor2);
 
             GraphPane masterPane = (GraphPane)lightGraph1.MasterPane.PaneList[0];
-            dblCursor2 = FindNearestPointInSeries(dblCursor2, masterPane, SearchDirection.Forward);
+            dblCursor2 = FindNearestPointInSeries(dblCursor2, masterPane, SearchDirection.After);
 
             if (chartCursors.Cursor2 != null && chartCursors.Cursor2.IsVisible)
             {

@@ -1,5 +1,6 @@
 using DataManagerPro.DataAccess.Utility;
 using LightGraph;
+using ZedGraph;
 using System;
 using System.Collections;
 using System.Linq;
@@ -11,7 +12,6 @@ using Telerik.WinControls.UI;
 using DataManagerPro.BusinessLogic.DTO;
 using System.Threading;
 using System.ComponentModel;
-using DataManagerPro.BusinessLogic.BLL;
 
 namespace DataManagerProfessional
 {
@@ -68,7 +68,7 @@ namespace DataManagerProfessional
             // Milliseconds are dropped from both sides so that the comparison with the chart start
             // date ignores sub-second differences.
             min = min.AddMilliseconds(-min.Millisecond);
-            DateTime startDate = LightGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartStartDate);
+            DateTime startDate = ZedGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartStartDate);
             startDate = startDate.AddMilliseconds(-startDate.Millisecond);
             // This must run before scrollCount is updated below, because Minimum takes the
             // scrollCount from the previous call.
@@ -120,8 +120,8 @@ namespace DataManagerProfessional
                         break;
                     }
                 }
-                chartDetailsInfo.chartMin = LightGraph.XDate.DateTimeToXLDate(startTime);
-                chartDetailsInfo.chartMax = LightGraph.XDate.DateTimeToXLDate(endTime);
+                chartDetailsInfo.chartMin = ZedGraph.XDate.DateTimeToXLDate(startTime);
+                chartDetailsInfo.chartMax = ZedGraph.XDate.DateTimeToXLDate(endTime);
 
             }
             else
@@ -130,7 +130,7 @@ namespace DataManagerProfessional
                 // previous values.
                 return;
             }
-            totalEndOfCore = LightGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMax);
+            totalEndOfCore = ZedGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMax);
             // This walks back from the last row in steps of half a read window. The loop stops
             // before row 0, and chartMin is added after it instead. For example, 2000 rows with
             // MaximumRecordsRead 1000 visit rows 1999, 1499, 999 and 499, then chartMin is added,
@@ -141,7 +141,7 @@ namespace DataManagerProfessional
                 scrollInfo.Add(totalEndOfCore);
                 i -= chartDetailsInfo.MaximumRecordsRead / 2;
             }
-            totalEndOfCore = LightGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMin);
+            totalEndOfCore = ZedGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMin);
             scrollInfo.Add(totalEndOfCore);
             // The positions are collected newest-first and sorted ascending here, so index 0 is
             // the oldest.
@@ -181,7 +181,7 @@ namespace DataManagerProfessional
                     // interleaved at the odd positions, and index++ skips that column. For
                     // example, a0,a1 and b0,b1 become a0,b0,a1,b1. Each insert shifts the later
                     // points, which is why bIndex*2+1 lands correctly.
-                    if (cHeader.ChannelFilterType == FilterType.BinaryChannel)
+                    if (cHeader.ChannelFilterType == FilterType.MaxMin)
                     {
                         PointPairList binaryListPoint = new PointPairList();
                         binaryListPoint = ParseDataTable(dt, index + 1);
@@ -207,8 +207,8 @@ namespace DataManagerProfessional
         /// </summary>
         private void MinMaxDateExChartPackage()
         {
-            chartDetailsInfo.chartStartDate = LightGraph.XDate.DateTimeToXLDate((DateTime)serializableObject.dataTable.Rows[chartPackageStart][0]);
-            chartDetailsInfo.chartEndDate = LightGraph.XDate.DateTimeToXLDate((DateTime)serializableObject.dataTable.Rows[chartPackageEnd][0]);
+            chartDetailsInfo.chartStartDate = ZedGraph.XDate.DateTimeToXLDate((DateTime)serializableObject.dataTable.Rows[chartPackageStart][0]);
+            chartDetailsInfo.chartEndDate = ZedGraph.XDate.DateTimeToXLDate((DateTime)serializableObject.dataTable.Rows[chartPackageEnd][0]);
         }
 
         private void HiDataChart_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
@@ -295,7 +295,7 @@ namespace DataManagerProfessional
             scrollInfo.Clear();
             // Despite its name, this value is chartMax, the newest end. It is stepped back an hour
             // when chartMax lies in daylight-saving time.
-            DateTime chartStartTime = LightGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMax);
+            DateTime chartStartTime = ZedGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMax);
             if (this.chartDayLightRange.isChartMaxDayLightRange)
             {
                 chartStartTime = chartStartTime.AddHours(-1);
@@ -325,7 +325,7 @@ namespace DataManagerProfessional
 
             // chartMin is added last, with the same daylight-saving adjustment. The sort then
             // orders all positions ascending.
-            DateTime endTime = LightGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMin);
+            DateTime endTime = ZedGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMin);
             if (this.chartDayLightRange.isChartMinDayLightRange)
             {
                 endTime = endTime.AddHours(-1);
@@ -364,7 +364,7 @@ namespace DataManagerProfessional
                             fileHeaderManagerNextFile = new FileHeaderManager(NextfileName);
                         }
 
-                        if ((fhdTrace.FileType == ArchivedFileTypes.BinaryFile) || (fhdTrace.FileType == ArchivedFileTypes.BinaryFileManual))
+                        if ((fhdTrace.FileType == ArchivedFileTypes.BinaryChannelDataFile) || (fhdTrace.FileType == ArchivedFileTypes.BinaryBatchDataFile))
                         {
                             bool isBinaryAnalogTypeChannel = fhdTrace.CheckBinaryFileTypeForAnalogorDigital();
                             if (isBinaryAnalogTypeChannel)
@@ -387,7 +387,7 @@ namespace DataManagerProfessional
                         }
                         // This check also runs after the binary branch. A file's type matches only
                         // one of the two branches.
-                        if ((fhdTrace.FileType == ArchivedFileTypes.CSVFile) || (fhdTrace.FileType == ArchivedFileTypes.CSVFileManual))
+                        if ((fhdTrace.FileType == ArchivedFileTypes.CsvChannelDataFile) || (fhdTrace.FileType == ArchivedFileTypes.CsvBatchDataFile))
                         {
                             if (!ScrollBarMinMaxCSVChannel(traceCount, fileCount, fileNameList, ref scrollCountMax, ref fhdTrace, ref fileHeaderManagerNextFile, ref scrollCountReported, ref worker))
                             {
@@ -421,7 +421,7 @@ namespace DataManagerProfessional
                                     NextfileName = fileNameList[fileCount + 1].ToString();
                                     fileHeaderManagerNextFile = new FileHeaderManager(NextfileName);
                                 }
-                                if ((fhdTrace.FileType == ArchivedFileTypes.BinaryFile) || (fhdTrace.FileType == ArchivedFileTypes.BinaryFileManual))
+                                if ((fhdTrace.FileType == ArchivedFileTypes.BinaryChannelDataFile) || (fhdTrace.FileType == ArchivedFileTypes.BinaryBatchDataFile))
                                 {
                                     bool isBinaryAnalogTypeChannel = fhdTrace.CheckBinaryFileTypeForAnalogorDigital();
                                     if (isBinaryAnalogTypeChannel)
@@ -439,7 +439,7 @@ namespace DataManagerProfessional
                                         }
                                     }
                                 }
-                                if ((fhdTrace.FileType == ArchivedFileTypes.CSVFile) || (fhdTrace.FileType == ArchivedFileTypes.CSVFileManual))
+                                if ((fhdTrace.FileType == ArchivedFileTypes.CsvChannelDataFile) || (fhdTrace.FileType == ArchivedFileTypes.CsvBatchDataFile))
                                 {
                                     if (!ScrollBarMinMaxCSVChannel(traceCount, fileCount, fileNameList, ref scrollCountMax, ref fhdTrace, ref fileHeaderManagerNextFile, ref scrollCountReported, ref worker))
                                     {
@@ -765,9 +765,9 @@ namespace DataManagerProfessional
                                 // For the last file in the list, a binary file sets isMaxDateFound
                                 // only if its records end within the hour before chartMax. Any
                                 // other file type always sets it.
-                                DateTime chartEndTime = LightGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMax);
+                                DateTime chartEndTime = ZedGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMax);
                                 DateTime chartStartTime = chartEndTime.AddHours(-1);
-                                if((fhdTrace.FileType == ArchivedFileTypes.BinaryFileManual) || (fhdTrace.FileType == ArchivedFileTypes.BinaryFile))
+                                if((fhdTrace.FileType == ArchivedFileTypes.BinaryBatchDataFile) || (fhdTrace.FileType == ArchivedFileTypes.BinaryChannelDataFile))
                                 {
                                     if ((fhdTrace.RecordEndDate > chartStartTime) && fhdTrace.RecordEndDate <= chartEndTime)
                                     {
@@ -779,7 +779,7 @@ namespace DataManagerProfessional
                                     isMaxDateFound = true;
                                 }
                             }
-                            if ((fhdTrace.FileType == ArchivedFileTypes.BinaryFile) || (fhdTrace.FileType == ArchivedFileTypes.BinaryFileManual))
+                            if ((fhdTrace.FileType == ArchivedFileTypes.BinaryChannelDataFile) || (fhdTrace.FileType == ArchivedFileTypes.BinaryBatchDataFile))
                             {
                                 bool isBinaryAnalogTypeChannel = fhdTrace.CheckBinaryFileTypeForAnalogorDigital();
                                 if (isBinaryAnalogTypeChannel)
@@ -802,7 +802,7 @@ namespace DataManagerProfessional
                                     }
                                 }
                             }
-                            if ((fhdTrace.FileType == ArchivedFileTypes.CSVFile) || (fhdTrace.FileType == ArchivedFileTypes.CSVFileManual))
+                            if ((fhdTrace.FileType == ArchivedFileTypes.CsvChannelDataFile) || (fhdTrace.FileType == ArchivedFileTypes.CsvBatchDataFile))
                             {
                                 if (!ScrollBarMinMaxCSVChannelLogicAsCreateChart(traceCount, fileCount, fileNameList, ref scrollCountMax, ref fhdTrace, ref fileHeaderManagerNextFile, ref scrollCountReported, ref worker))
                                 {

@@ -8,12 +8,10 @@ using System.Linq;
 using System.Windows.Forms;
 using DataManagerProfessional.Classes;
 using LightGraph;
-using LightGraph.PlotInterface;
+using ZedGraph;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
-using DataManagerPro.BusinessLogic.BSMgr;
 using DataManagerPro.BusinessLogic.DTO;
-using DataManagerProfessional.DataManagerProUserControl;
 
 namespace DataManagerProfessional
 {
@@ -333,7 +331,7 @@ namespace DataManagerProfessional
 
             // Only binary analog files are counted. Any other type gives 0 records, which always
             // passes the window check above.
-            if (fhdTrace.FileType == ArchivedFileTypes.DigitalB || fhdTrace.FileType == ArchivedFileTypes.AnalogB)
+            if (fhdTrace.FileType == ArchivedFileTypes.BinaryBatchDataFile || fhdTrace.FileType == ArchivedFileTypes.BinaryChannelDataFile)
             {
                 bool isAnalog = fhdTrace.CheckBinaryFileTypeForAnalogorDigital();
 
@@ -475,7 +473,7 @@ namespace DataManagerProfessional
             // and the formula is same
             int BlockCount = 0;
 
-            DateTime lastDateTime = LightGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMax);
+            DateTime lastDateTime = ZedGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMax);
             if (chartDayLightRange.isChartMaxDayLightRange)
             {
                 // A chart end inside the daylight-saving range is moved back one hour.
@@ -559,7 +557,7 @@ namespace DataManagerProfessional
                                 fileHeaderManagerNextFile = new FileHeaderManager(nextFileNameString);
                             }
 
-                            if (fhdTrace.FileType == ArchivedFileTypes.AnalogB || fhdTrace.FileType == ArchivedFileTypes.DigitalB)
+                            if (fhdTrace.FileType == ArchivedFileTypes.BinaryChannelDataFile || fhdTrace.FileType == ArchivedFileTypes.BinaryBatchDataFile)
                             {
                                 bool isAnalog = fhdTrace.CheckBinaryFileTypeForAnalogorDigital();
 
@@ -579,7 +577,7 @@ namespace DataManagerProfessional
                                 }
                             }
 
-                            if (fhdTrace.FileType == ArchivedFileTypes.AnalogR || fhdTrace.FileType == ArchivedFileTypes.DigitalR)
+                            if (fhdTrace.FileType == ArchivedFileTypes.CsvChannelDataFile || fhdTrace.FileType == ArchivedFileTypes.CsvBatchDataFile)
                             {
                                 bool sts = ScrollBarMinMaxCSVChannelLimitedForwardScrollPoints(fileCount, arrFileName, ref BlockCount, ref fhdTrace, ref fileHeaderManagerNextFile, ref scrollCountReported, ref worker);
                                 if (!sts)
@@ -917,7 +915,7 @@ namespace DataManagerProfessional
 
             firstAlgorithmBlockCount = BlockCount;
 
-            DateTime firstDateTime = LightGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMin);
+            DateTime firstDateTime = ZedGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartMin);
             if (chartDayLightRange.isChartMinDayLightRange)
             {
                 // A chart start inside the daylight-saving range is moved back one hour.
@@ -982,7 +980,7 @@ namespace DataManagerProfessional
                                 fileHeaderManagerNextFile = new FileHeaderManager(nextFileNameString);
                             }
 
-                            if (fhdTrace.FileType == ArchivedFileTypes.AnalogB || fhdTrace.FileType == ArchivedFileTypes.DigitalB)
+                            if (fhdTrace.FileType == ArchivedFileTypes.BinaryChannelDataFile || fhdTrace.FileType == ArchivedFileTypes.BinaryBatchDataFile)
                             {
                                 bool isAnalog = fhdTrace.CheckBinaryFileTypeForAnalogorDigital();
 
@@ -1000,7 +998,7 @@ namespace DataManagerProfessional
                                 }
                             }
 
-                            if (fhdTrace.FileType == ArchivedFileTypes.AnalogR || fhdTrace.FileType == ArchivedFileTypes.DigitalR)
+                            if (fhdTrace.FileType == ArchivedFileTypes.CsvChannelDataFile || fhdTrace.FileType == ArchivedFileTypes.CsvBatchDataFile)
                             {
                                 bool sts = ScrollBarMinMaxCSVChannelLimitedReverseScrollPoints(traceCount, fileCount, arrFileName, ref BlockCount, ref fhdTrace, ref fileHeaderManagerNextFile, ref scrollCountReported, ref worker);
                                 if (!sts)

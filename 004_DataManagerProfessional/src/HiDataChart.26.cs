@@ -9,10 +9,9 @@ using System.Drawing.Printing;
 using System.Data;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using Excel = Microsoft.Office.Interop.Excel;
 using LightGraph;
+using ZedGraph;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.Localization;
 using Telerik.WinControls;
 using System.Diagnostics;
 using DataManagerPro.DataAccess.Utility;
@@ -21,9 +20,6 @@ using DataManagerPro.BusinessLogic;
 using DataManagerProfessional.Classes;
 using System.Threading;
 using System.Timers;
-using DataManagerProfessional.Enums;
-using DataManagerProfessional.Forms;
-using DataManagerProfessional.UserControls;
 
 namespace DataManagerProfessional
 {
@@ -167,7 +163,7 @@ namespace DataManagerProfessional
 
             if (FileForRangeExist(traceCount, fhdTrace))
             {
-                int recordsOfLastBlock = this.GetRecords(digitalFileParser.BlockCount, digitalFileParser.MaxSamples);
+                int recordsOfLastBlock = GetRecords(digitalFileParser.BlockCount, digitalFileParser.MaxSamples);
 
                 CRBlocks = CompareBlockCount(traceCount, fhdTrace, recordsOfLastBlock);
 
@@ -530,7 +526,7 @@ namespace DataManagerProfessional
             // then clamps it to the scrollbar range. Index 0 is never chosen by this loop.
             for (int i = scrollInfo.Count - 1; i > 0; i--)
             {
-                if (LightGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartEndDate) >= scrollInfo[i])
+                if (ZedGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartEndDate) >= scrollInfo[i])
                 {
                     if (i > radHorizScrollBar.Maximum)
                     {
@@ -832,7 +828,7 @@ namespace DataManagerProfessional
                 {
                     f0TotalizerdataGridView.Columns[0].HeaderText = LanguageStringManager.GetNlsString("date_slash_time");
                 }
-                f0TotalizerdataGridView.Columns[0].DefaultCellStyle.Format = Utility.GetSystemDateFormat(SampleRateType.FIXED);
+                f0TotalizerdataGridView.Columns[0].DefaultCellStyle.Format = Utility.GetSystemDateFormat(SampleRateType.Second);
                 f0TotalizerdataGridView.Columns[0].Width = 125;
                 // Instrument and PG are used for filtering and are not shown.
                 f0TotalizerdataGridView.Columns["Instrument"].Visible = false;

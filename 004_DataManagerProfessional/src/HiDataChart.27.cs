@@ -164,7 +164,7 @@ namespace DataManagerProfessional
             {
                 // NIV and TIV files also match "*.T*" but are not totalizer logs, so they are
                 // skipped.
-                if (FileTypeChecker.CheckFileType(fileInfo[i].Name) == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.NIV_FILE || FileTypeChecker.CheckFileType(fileInfo[i].Name) == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.TIV_FILE)
+                if (FileTypeChecker.CheckFileType(fileInfo[i].Name) == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.UnknownArchiveFileType || FileTypeChecker.CheckFileType(fileInfo[i].Name) == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.UnknownArchiveFileType)
                 {
                     continue;
                 }
@@ -231,8 +231,8 @@ namespace DataManagerProfessional
 
             var selectedGraphPane = lightGraph1.MasterPane.PaneList[0];
 
-            var xMinValue = LightGraph.XDate.XLDateToDateTime(selectedGraphPane.XAxis.Scale.Min);
-            var xMaxValue = LightGraph.XDate.XLDateToDateTime(selectedGraphPane.XAxis.Scale.Max);
+            var xMinValue = ZedGraph.XDate.XLDateToDateTime(selectedGraphPane.XAxis.Scale.Min);
+            var xMaxValue = ZedGraph.XDate.XLDateToDateTime(selectedGraphPane.XAxis.Scale.Max);
 
             // The bounds are turned into the same text format as F0TotalizerDateTime. The
             // comparison at the date filter below works on these strings, so both sides must share
@@ -430,9 +430,9 @@ namespace DataManagerProfessional
         {
             DataManagerProfessional.Classes.TabularChannelData clstabularChanneldata = new DataManagerProfessional.Classes.TabularChannelData();
 
-            DateTime sDateTime = LightGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartStartDate);
-            DateTime eDateTime = LightGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartEndDate);
-            LightGraph.GraphPane gp = lightGraph1.GraphPane;
+            DateTime sDateTime = ZedGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartStartDate);
+            DateTime eDateTime = ZedGraph.XDate.XLDateToDateTime(chartDetailsInfo.chartEndDate);
+            ZedGraph.GraphPane gp = lightGraph1.GraphPane;
             double start = gp.XAxis.Scale.Min;
             tabularChannelDataTable = clstabularChanneldata.GetCurrentChartData(ref hiDataChartFlags, ref chartTraceInfo, ref serializableObject, ref chartDetailsInfo, ref sDateTime, ref eDateTime, ref start);
 

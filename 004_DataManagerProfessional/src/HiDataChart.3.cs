@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DataManagerPro.DataAccess.Utility;
 using DataManagerProfessional.Classes;
 using LightGraph;
+using ZedGraph;
 
 
 namespace DataManagerProfessional
@@ -654,7 +655,7 @@ namespace DataManagerProfessional
                         
                         // Header and record checks apply only when the trace's main file uses the
                         // DDF schema.
-                        if (fheader.InstrumentFileSchema == FileFormatVersion.VersionDDF)
+                        if (fheader.InstrumentFileSchema == DataManagerPro.BusinessLogic.ENUMS.FileSchema.PRIDERIX200LogFileSchema)
                         {
                             if (!fileHeaderMgr.IsValidHeader || !DataManagerPro.BusinessLogic.Classes.Utility.IsValidRecords(fileHeaderMgr.RecordCount,filePathListItem))
                                 hiDataChartFlags.isCheckSumValid = false;
@@ -663,14 +664,14 @@ namespace DataManagerProfessional
                 }
 
 
-                if (fheader.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryAnalog || fheader.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryDigital) // Bug No. 6533.
+                if (fheader.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryChannelDataFile || fheader.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryBatchDataFile) // Bug No. 6533.
                 {
                     // The header handle is released before loading, so the loader can open the
                     // same file.
                     fheader.CloseFiles(); // 1/16/2012 - Release the handle which has been opened in FileHeaderManager.cs for "AnalysisArchiveManager."
                     LoadFileAsynchronously(traceCount);
                 }
-                else if (fheader.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvAnalog || fheader.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvDigital) // Bug No. 6533.
+                else if (fheader.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvChannelDataFile || fheader.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvBatchDataFile) // Bug No. 6533.
                 {
                     csvAnlgParser = new CsvAnalogFileParser();
                     csvAnlgParser.ReadFileHeader(filePath);
@@ -721,7 +722,7 @@ namespace DataManagerProfessional
             {
                 DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes fileType = FileTypeChecker.CheckFileType(fileName);
                 DataManagerPro.BusinessLogic.DTO.DataFileHeader dataFileHeader = new DataManagerPro.BusinessLogic.DTO.DataFileHeader();
-                if (fileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryAnalog || fileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryDigital) // Bug No. 6533.
+                if (fileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryChannelDataFile || fileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.BinaryBatchDataFile) // Bug No. 6533.
                 {
                     byte[] fData = File.ReadAllBytes(fileName);
                     // The channel type is taken from the first byte of the file; an empty file
@@ -733,7 +734,7 @@ namespace DataManagerProfessional
                     else if (channelType == DataManagerPro.BusinessLogic.DTO.ChannelType.Digital)
                         GetDataBinaryDigitalFiles(ref pointPairListWithHeader, ref dataFileHeader, traceCount, fData);
                 }
-                else if (fileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvAnalog) // Bug No. 6533.
+                else if (fileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvChannelDataFile) // Bug No. 6533.
                 {
                     GetDataCSVAnalogFiles(ref pointPairListWithHeader, ref dataFileHeader, traceCount);
                 }
@@ -775,7 +776,7 @@ namespace DataManagerProfessional
             DataManagerPro.BusinessLogic.DTO.FilterType filterType = (DataManagerPro.BusinessLogic.DTO.FilterType)Convert.ToInt32(serializableObject.dataTableTraceList.Rows[traceCount][18]);
 
             int maximumRecordsRead = chartDetailsInfo.MaximumRecordsRead;
-            if (filterType == DataManagerPro.BusinessLogic.DTO.FilterType.HighLow)
+            if (filterType == DataManagerPro.BusinessLogic.DTO.FilterType.MaxMin)
                 maximumRecordsRead = chartDetailsInfo.MaximumRecordsRead * 2;
 
             while (pointPairListWithHeader.pointPairList[0].Count < maximumRecordsRead)

@@ -6,19 +6,15 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DataManagerProfessional.Classes;
-using DataManagerProfessional.Constants;
 using DataManagerPro.BusinessLogic.DTO;
-using DataManagerPro.Utility;
 using DataManagerPro.DataAccess;
-using DataManagerPro.Common;
 using DataManagerPro.BusinessLogic;
 using DataManagerProfessional.Properties;
 using LightGraph;
+using ZedGraph;
 using Telerik.WinControls;
-using DataManagerProfessional.DataAccessObjects;
 using Telerik.WinControls.UI;
 using System.Diagnostics;
-using Telerik.WinControls.UI.Docking;
 
 namespace DataManagerProfessional
 {
@@ -41,14 +37,14 @@ namespace DataManagerProfessional
             pointPairListWithHeader.pointPairList = new PointPairList[1];
             pointPairFileParser.BinaryFileContent = binaryFileContent;
             pointPairFileParser.NextFileStartTime = DateTime.MinValue;
-            if (selectedFilterType == FilterType.MIN_MAX)
+            if (selectedFilterType == FilterType.MaxMin)
                 pointPairListWithHeader.pointPairList[0] = pointPairFileParser.ParseMaxMinData(fileName,out dataFileHeader);
             else
                 pointPairListWithHeader.pointPairList[0] = pointPairFileParser.ParseFileToPointPair(fileName,out dataFileHeader);
             pointPairListWithHeader.pointPairFileParser = pointPairFileParser;
             pointPairListWithHeader.dataFileHeader = dataFileHeader;
             pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelSelected = true;
-            pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.ANALOG;
+            pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.Analog;
             pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelFilterType = selectedFilterType;
             pointPairListWithHeader.RecordCounts = GetRecords(pointPairFileParser.BlockCount, pointPairListWithHeader.pointPairFileParser.MaxSamples);
             pointPairListWithHeader.ReadRecords = GetRecords(pointPairFileParser.BlockCount, pointPairListWithHeader.pointPairFileParser.MaxSamples);
@@ -61,7 +57,7 @@ namespace DataManagerProfessional
             int maximumRecordsRead = chartDetailsInfo.MaximumRecordsRead;
             // A min/max parse yields two points per record, so the target point count is doubled
             // to cover the same number of records.
-            if (selectedFilterType == FilterType.MIN_MAX)
+            if (selectedFilterType == FilterType.MaxMin)
                 maximumRecordsRead = chartDetailsInfo.MaximumRecordsRead * 2;
             // Keep loading until the list reaches the target. Each pass either prepends earlier
             // blocks of the current file or steps back to the previous file. The loop only ends
@@ -82,7 +78,7 @@ namespace DataManagerProfessional
             pointPairListWithHeader.pointPairFileParser = pointPairFileParser;
             pointPairListWithHeader.dataFileHeader = dataFileHeader;
             pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelSelected = true;
-            pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.ANALOG;
+            pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.Analog;
             pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelFilterType = selectedFilterType;
             // The list is sorted by X after points were prepended from several blocks and files.
             pointPairListWithHeader.pointPairList[0].Sort();
@@ -182,7 +178,7 @@ namespace DataManagerProfessional
             pointPairListWithHeader.pointPairFileParser = pointPairFileParser;
             pointPairListWithHeader.dataFileHeader = dataFileHeader;
             pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelSelected = true;
-            pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.DIGITAL;
+            pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.Digital;
             pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelFilterType = selectedFilterType;
             pointPairListWithHeader.RecordCounts = GetRecords(pointPairFileParser.BlockCount, pointPairListWithHeader.pointPairFileParser.MaxSamples);
             pointPairListWithHeader.ReadRecords = GetRecords(pointPairFileParser.BlockCount, pointPairListWithHeader.pointPairFileParser.MaxSamples);
@@ -207,7 +203,7 @@ namespace DataManagerProfessional
             pointPairListWithHeader.pointPairFileParser = pointPairFileParser;
             pointPairListWithHeader.dataFileHeader = dataFileHeader;
             pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelSelected = true;
-            pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.DIGITAL;
+            pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.Digital;
             pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelFilterType = selectedFilterType;
         }
 
@@ -240,12 +236,12 @@ namespace DataManagerProfessional
                 int blockCount = 0;
                 int readBlock = 0;
                 int pointPairCount = 0;
-                if (pointpairwithHeader.dataFileHeader.FileType == ArchivedFileTypes.load)
+                if (pointpairwithHeader.dataFileHeader.FileType == ArchivedFileTypes.CsvChannelDataFile)
                 {
                     // CSV files count in records, so this value is a record index.
                     actualBlocksRead = pointpairwithHeader.ReadRecordsStart;
                     pointPairCount = pointpairwithHeader.pointPairList[0].Count;
-                    if (selectedFilterType == FilterType.MIN_MAX)
+                    if (selectedFilterType == FilterType.MaxMin)
                         pointPairCount = pointpairwithHeader.pointPairList[0].Count / 2;
                     readBlock = pointpairwithHeader.ReadRecordsStart - 1;
                     // For CSV files these values are records, not blocks. Example:
@@ -278,7 +274,7 @@ namespace DataManagerProfessional
                     selectedFilterType = archive_file_parser_obj.GetFilterType(fileName, 0);
                     actualBlocksRead = GetBlocks(pointpairwithHeader.ReadRecordsStart, pointpairwithHeader.pointPairFileParser.MaxSamples);
                     pointPairCount = System.Convert.ToInt32(pointpairwithHeader.pointPairList[0].Count / pointpairwithHeader.pointPairFileParser.MaxSamples);
-                    if (selectedFilterType == FilterType.MIN_MAX)
+                    if (selectedFilterType == FilterType.MaxMin)
                         pointPairCount /= 2;
                     readBlock = GetBlocks(pointpairwithHeader.ReadRecordsStart, pointpairwithHeader.pointPairFileParser.MaxSamples);
 
@@ -337,7 +333,7 @@ namespace DataManagerProfessional
             PointPairList plist = new PointPairList();
             switch (pointpairwithHeader.dataFileHeader.FileType)
             {
-                case ArchivedFileTypes.load:
+                case ArchivedFileTypes.CsvChannelDataFile:
                     CsvAnalogFileParser csvParser = (CsvAnalogFileParser)pointpairwithHeader.pointPairFileParser;
                     // Only channels marked "TRUE" are parsed. If several are, the last one parsed
                     // replaces plist.
@@ -349,23 +345,23 @@ namespace DataManagerProfessional
                             // a new file is read.
                             FilterType cellvalue = (FilterType)Convert.ToInt32(serializableObject.dataTableTraceList.Rows[traceCount][18]);
                            
-                            if (cellvalue == FilterType.MIN_MAX)
+                            if (cellvalue == FilterType.MaxMin)
                                 plist = csvParser.ParseFileToPointPairMaxMin(startBlock, endBlock, traceName);
                             else
                                 plist = csvParser.ParseFileToPointPair(startBlock, endBlock, traceName);
                         }
                     }
                     break;
-                case ArchivedFileTypes.data:
-                case ArchivedFileTypes.prev_data:
+                case ArchivedFileTypes.BinaryChannelDataFile:
+                case ArchivedFileTypes.BinaryBatchDataFile:
                     switch (pointpairwithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType)
                     {
-                        case ChannelType.ANALOG:
+                        case ChannelType.Analog:
                             BinaryAnalogFileParser binaryAnalogParser = (BinaryAnalogFileParser)pointpairwithHeader.pointPairFileParser;
                             FilterType selectedFilterType = (FilterType)Convert.ToInt32(serializableObject.dataTableTraceList.Rows[traceCount][18]);
-                            plist = selectedFilterType == FilterType.MIN_MAX ? binaryAnalogParser.ParseMaxMinData(startBlock, endBlock) : binaryAnalogParser.ParseFileToPointPair(startBlock, endBlock);
+                            plist = selectedFilterType == FilterType.MaxMin ? binaryAnalogParser.ParseMaxMinData(startBlock, endBlock) : binaryAnalogParser.ParseFileToPointPair(startBlock, endBlock);
                             break;
-                        case ChannelType.DIGITAL:
+                        case ChannelType.Digital:
                             BinaryDigitalFileParser binaryDigitalParser = (BinaryDigitalFileParser)pointpairwithHeader.pointPairFileParser;
                             plist = binaryDigitalParser.ParseFileToPointPair(startBlock, endBlock);
                             break;
@@ -449,7 +445,7 @@ namespace DataManagerProfessional
             // parser are rebuilt before the casts below.
             if (fileType != pointpairwithHeader.dataFileHeader.FileType)
                 UpdatePointPairWithHeader(fileName, ref pointpairwithHeader, traceCount, fileType);
-            if (pointpairwithHeader.dataFileHeader.FileType == ArchivedFileTypes.load)
+            if (pointpairwithHeader.dataFileHeader.FileType == ArchivedFileTypes.CsvChannelDataFile)
             {
                 CsvAnalogFileParser csvParser = (CsvAnalogFileParser)pointpairwithHeader.pointPairFileParser;
                 csvParser.BinaryFileContent = File.ReadAllBytes(fileName);
@@ -484,7 +480,7 @@ namespace DataManagerProfessional
             {
                 switch (pointpairwithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType)
                 {
-                    case ChannelType.ANALOG:
+                    case ChannelType.Analog:
                         BinaryAnalogFileParser binAnalogParser = (BinaryAnalogFileParser)pointpairwithHeader.pointPairFileParser;
                         binAnalogParser.BinaryFileContent = File.ReadAllBytes(fileName);
                         // Byte 1 of the file selects the schema. ReadOffsetDetails must run before
@@ -500,7 +496,7 @@ namespace DataManagerProfessional
                         serializableObject.dataTableTraceList.Rows[traceCount][18] = (int)filterTypeFromBinaryAnlog;
                         pointpairwithHeader.dataFileHeader.ChannelHeaderData[0].ChannelFilterType = filterTypeFromBinaryAnlog;
                         break;
-                    case ChannelType.DIGITAL:
+                    case ChannelType.Digital:
                         BinaryDigitalFileParser binDigitalParser = (BinaryDigitalFileParser)pointpairwithHeader.pointPairFileParser;
                         binDigitalParser.BinaryFileContent = File.ReadAllBytes(fileName);
                         binDigitalParser.FileSchema = Convert.ToInt32(binDigitalParser.BinaryFileContent[1]);
@@ -533,14 +529,14 @@ namespace DataManagerProfessional
         private void UpdatePointPairWithHeader(string fileName, ref PointPairListWithHeader pointpairwithHeader, int traceCount, ArchivedFileTypes archivedFileType)
         {
             DataFileHeader dataFileHeader = new DataFileHeader();
-            if (archivedFileType == ArchivedFileTypes.data || archivedFileType == ArchivedFileTypes.prev_data)
+            if (archivedFileType == ArchivedFileTypes.BinaryChannelDataFile || archivedFileType == ArchivedFileTypes.BinaryBatchDataFile)
             {
                 byte[] binaryFileContent = File.ReadAllBytes(fileName);
                 FilterType selectedFilterType = new ArchiveFileParser().GetFilterType(fileName, 0);
                 // Byte 0 of a binary file holds the channel type.
                 switch (GetChannelType(binaryFileContent[0]))
                 {
-                    case ChannelType.ANALOG:
+                    case ChannelType.Analog:
                         BinaryAnalogFileParser pointPairFileParser = new BinaryAnalogFileParser();
                         pointPairFileParser.BinaryFileContent = binaryFileContent;
                         pointPairFileParser.FileName = fileName;
@@ -551,12 +547,12 @@ namespace DataManagerProfessional
                         pointpairwithHeader.pointPairFileParser = null;
                         pointpairwithHeader.pointPairFileParser = pointPairFileParser;
                         pointpairwithHeader.dataFileHeader.ChannelHeaderData[0].ChannelSelected = true;
-                        pointpairwithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.ANALOG;
+                        pointpairwithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.Analog;
                         pointpairwithHeader.dataFileHeader.ChannelHeaderData[0].ChannelFilterType = selectedFilterType;
                         pointpairwithHeader.RecordCounts = GetRecords(pointPairFileParser.BlockCount, pointpairwithHeader.pointPairFileParser.MaxSamples);
                         actualBlocksRead = 1;
                         break;
-                    case ChannelType.DIGITAL:
+                    case ChannelType.Digital:
                         BinaryDigitalFileParser digPointPairFileParser = new BinaryDigitalFileParser();
                         digPointPairFileParser.BinaryFileContent = binaryFileContent;
                         digPointPairFileParser.FileName = fileName;
@@ -567,14 +563,14 @@ namespace DataManagerProfessional
                         pointpairwithHeader.pointPairFileParser = null;
                         pointpairwithHeader.pointPairFileParser = digPointPairFileParser;
                         pointpairwithHeader.dataFileHeader.ChannelHeaderData[0].ChannelSelected = true;
-                        pointpairwithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.DIGITAL;
+                        pointpairwithHeader.dataFileHeader.ChannelHeaderData[0].ChannelType = ChannelType.Digital;
                         pointpairwithHeader.dataFileHeader.ChannelHeaderData[0].ChannelFilterType = selectedFilterType;
                         pointpairwithHeader.RecordCounts = GetRecords(digPointPairFileParser.BlockCount, pointpairwithHeader.pointPairFileParser.MaxSamples);
                         actualBlocksRead = 1;
                         break;
                 }
             }
-            else if (archivedFileType == ArchivedFileTypes.load)
+            else if (archivedFileType == ArchivedFileTypes.CsvChannelDataFile)
             {
                 string traceName = serializableObject.dataTableTraceList.Rows[traceCount][5].ToString();
                 CsvAnalogFileParser csvFileParser = new CsvAnalogFileParser();

@@ -1,9 +1,9 @@
-using DataManagerPro.BusinessLogic.DAO;
 using DataManagerPro.BusinessLogic.DTO;
 
 using DataManagerProfessional.Classes;
 
 using LightGraph;
+using ZedGraph;
 
 using System;
 using System.Collections;
@@ -73,7 +73,7 @@ namespace DataManagerProfessional
             // The divisions are set before the format because the label format is derived from the
             // pane's scale.
             this.SetChartDivisions(graphPane);
-            graphPane.XAxis.Scale.Format = this.FormatXAxisTitle(graphPane);
+            graphPane.XAxis.Scale.Format = FormatXAxisTitle(graphPane);
             this.lightGraph1.AxisChange();
         }
 
@@ -386,7 +386,7 @@ namespace DataManagerProfessional
                             //// Add the actual trace line to trace colored by defined channel color
                             if (this.hiDataChartFlags.isOpenPackage)
                             {
-                                if (dfh.ChannelHeaderData[channelCount].ChannelFilterType == FilterType.MinMax)
+                                if (dfh.ChannelHeaderData[channelCount].ChannelFilterType == FilterType.MaxMin)
                                 {
                                     this.AddTraceFirstChannelofFileMinMaxData(ref dataCurveItem, ref flag, ref singleTraceData, ref this.digitalChannelAdded, instrumentSorted, yAxisNumber, channelCount, index1, ref chartTitleIndex);
                                 }
@@ -401,7 +401,7 @@ namespace DataManagerProfessional
                                 // row n of the sorted trace table must describe the nth selected
                                 // channel. Column 6 supplies the name passed to the parser.
                                 FilterType filterType = singleTraceData.pointPairFileParser.GetFilterType(instrumentSorted.Rows[chartTitleIndex][6].ToString(), channelCount);
-                                if (filterType == FilterType.MinMax)
+                                if (filterType == FilterType.MaxMin)
                                 {
                                     this.AddTraceFirstChannelofFileMinMaxData(ref dataCurveItem, ref flag, ref singleTraceData, ref this.digitalChannelAdded, instrumentSorted, yAxisNumber, channelCount, index1, ref chartTitleIndex);
                                 }

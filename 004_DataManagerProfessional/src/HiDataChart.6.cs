@@ -9,16 +9,12 @@ using System.Resources;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using LightGraph;
+using ZedGraph;
 using LogManager;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro_Utility;
-using FileObject = DataManagerPro.BusinessLogic.DTO.FileObject;
-using FtpClient;
-using FileCategory = DataManagerPro.BusinessLogic.DTO.FileCategory;
-using AchivedFiles = DataManagerPro.BusinessLogic.AchivedFiles;
-using Common;
 using DataManagerPro.BusinessLogic;
-using Label = LightGraph.Label;
+using Label = ZedGraph.Label;
 using Timer = System.Windows.Forms.Timer;
 
 namespace DataManagerProfessional
@@ -77,7 +73,7 @@ namespace DataManagerProfessional
             ((Label)((Axis)tempPane.YAxisList[yAxisIndex]).Title).IsVisible = false;
             ((Axis)tempPane.XAxis).Scale.FontSpec.Size = fontSize;
 
-            chartDetailsInfo.chartType = chartDetailsInfo.selectedChartType == (int)ChartType.Exponential ? ChartType.Exponential : ChartType.Linear;
+            chartDetailsInfo.chartType = chartDetailsInfo.selectedChartType == (int)ChartType.Logarithmic ? ChartType.Logarithmic : ChartType.Linear;
 
             switch (chartDetailsInfo.chartType)
             {
@@ -88,7 +84,7 @@ namespace DataManagerProfessional
                     ((Axis)tempPane.YAxisList[yAxisIndex]).Scale.Max = Convert.ToDouble(dt.Rows[totalTraceCount][13].ToString());
                     break;
 
-                case ChartType.Exponential:
+                case ChartType.Logarithmic:
                     ((Axis)tempPane.YAxisList[yAxisIndex]).Type = AxisType.Log;
                     ((Axis)tempPane.YAxisList[yAxisIndex]).Scale.IsUseTenPower = true;
                     ((Axis)tempPane.YAxisList[yAxisIndex]).Scale.MinAuto = false;
@@ -124,7 +120,7 @@ namespace DataManagerProfessional
                 ((MinorGrid)((Axis)tempPane.YAxisList[1]).MajorGrid).IsVisible = true;
                 ((MinorGrid)((Axis)tempPane.YAxisList[1]).MajorGrid).DashOff = 0;
                 ((MinorGrid)((Axis)tempPane.YAxisList[1]).MajorGrid).Color = System.Drawing.Color.FromArgb(chartSettingsUIInfo.chartSettings.MajorGridColor);
-                if (chartDetailsInfo.chartType == ChartType.Exponential)
+                if (chartDetailsInfo.chartType == ChartType.Logarithmic)
                 {
                     ((Axis)tempPane.YAxisList[0]).Type = AxisType.Log;
                     ((Axis)tempPane.YAxisList[0]).Scale.IsUseTenPower = true;
@@ -151,7 +147,7 @@ namespace DataManagerProfessional
 
             bool isDaylightSaving = false;
             // DMS files are never treated as daylight-saving files, whatever the header flag says.
-            isDaylightSaving = dfh.FileType != ArchivedFileTypes.DMS && dfh.IsDaylightSavingFile;
+            isDaylightSaving = dfh.FileType != ArchivedFileTypes.UnknownArchiveFileType && dfh.IsDaylightSavingFile;
 
             if (dfh.ChannelHeaderData[pointpaircount].ChannelType == ChannelType.Digital)
             {
@@ -395,7 +391,7 @@ namespace DataManagerProfessional
             }
             
             bool isDaylightSaving = false;
-            isDaylightSaving = dfh.FileType != ArchivedFileTypes.DMS && dfh.IsDaylightSavingFile;
+            isDaylightSaving = dfh.FileType != ArchivedFileTypes.UnknownArchiveFileType && dfh.IsDaylightSavingFile;
 
             string alltags = string.Format("{0},{1},{2},{3},{4}", dfh.InstrumentSerialNumber,
                  dfh.InstrumentTag, dfh.ProcessGroupName,
@@ -865,10 +861,10 @@ namespace DataManagerProfessional
                 chartSettingsUIInfo.chartSettings = DeserializeChartSettings();
 
             //Set the FillColor for  Pane.
-            ((PaneBase)pane).Fill = new LightGraph.Fill(System.Drawing.Color.FromArgb(chartSettingsUIInfo.chartSettings.ChartBackColor));
+            ((PaneBase)pane).Fill = new ZedGraph.Fill(System.Drawing.Color.FromArgb(chartSettingsUIInfo.chartSettings.ChartBackColor));
 
             //Set the FillColor for Chart.
-            pane.Chart.Fill = new LightGraph.Fill(System.Drawing.Color.FromArgb(chartSettingsUIInfo.chartSettings.ChartBackColor));
+            pane.Chart.Fill = new ZedGraph.Fill(System.Drawing.Color.FromArgb(chartSettingsUIInfo.chartSettings.ChartBackColor));
 
             ((MinorGrid)((Axis)pane.XAxis).MajorGrid).Color = System.Drawing.Color.FromArgb(chartSettingsUIInfo.chartSettings.MajorGridColor);
             ((Axis)pane.XAxis).MinorGrid.Color = System.Drawing.Color.FromArgb(chartSettingsUIInfo.chartSettings.MinorGridColor);

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using DataManagerPro.BusinessLogic.DTO;
 using LightGraph;
+using ZedGraph;
 
 namespace DataManagerProfessional
 {
@@ -75,10 +76,10 @@ namespace DataManagerProfessional
 
 
             // A selected type of 1 means log; every other value falls back to linear.
-            chartDetailsInfo.chartType = (chartDetailsInfo.selectedChartType == 1) ? ChartType.LOG : ChartType.LINEAR;
+            chartDetailsInfo.chartType = (chartDetailsInfo.selectedChartType == 1) ? ChartType.Logarithmic : ChartType.Linear;
             switch (chartDetailsInfo.chartType)
             {
-                case ChartType.LINEAR:
+                case ChartType.Linear:
                     pane.YAxisList[yAxisIndex].Type = AxisType.Linear; //for linear y-axes
                     pane.YAxisList[yAxisIndex].Scale.IsUseTenPower = false;
 
@@ -103,7 +104,7 @@ namespace DataManagerProfessional
                     }
 
                     break;
-                case ChartType.LOG:
+                case ChartType.Logarithmic:
                     //assign base 10 Log to Y-Axes.
                     pane.YAxisList[yAxisIndex].Type = AxisType.Log;
                     pane.YAxisList[yAxisIndex].Scale.IsUseTenPower = true;
@@ -152,7 +153,7 @@ namespace DataManagerProfessional
                 pane.YAxisList[1].MajorGrid.DashOff = 0;
                 pane.YAxisList[1].MajorGrid.Color = Color.FromArgb(chartSettingsUIInfo.chartSettings.MajorGridColor); ;
 
-                if (chartDetailsInfo.chartType == ChartType.LOG)
+                if (chartDetailsInfo.chartType == ChartType.Logarithmic)
                 {
                     pane.YAxisList[0].Type = AxisType.Log;
                     pane.YAxisList[0].Scale.IsUseTenPower = true;
@@ -183,11 +184,11 @@ namespace DataManagerProfessional
             bool isDayLightSaving = false;
 
             // For master file its handled in HiDataDotNetChart. But for Disk File its handled here.
-            isDayLightSaving = (dataHeader.FileType != ArchivedFileTypes.MasterFile && dataHeader.IsDaylightSavingFile);
+            isDayLightSaving = (dataHeader.FileType != ArchivedFileTypes.UnknownArchiveFileType && dataHeader.IsDaylightSavingFile);
 
             switch (dataHeader.ChannelHeaderData[pointpaircount].ChannelType)
             {
-                case ChannelType.DIGITAL:
+                case ChannelType.Digital:
                     // Each digital channel already plotted shifts this axis down by 2 units, so
                     // stacked digital traces sit on separate bands; with two added, a 0..1 range
                     // becomes -4..-3.
@@ -198,7 +199,7 @@ namespace DataManagerProfessional
                     }
                     else
                     {
-                        if (dataHeader.FileType == ArchivedFileTypes.MasterFile)
+                        if (dataHeader.FileType == ArchivedFileTypes.UnknownArchiveFileType)
                         {
                             // This branch only runs when digChannelAdded is 0, so the inner test
                             // is never true and no shift happens here.
@@ -222,7 +223,7 @@ namespace DataManagerProfessional
                     ((CurveItem)trace).YAxisIndex = totalTraceCount + 1;
                     digChannelAdded++;
                     break;
-                case ChannelType.ANALOG:
+                case ChannelType.Analog:
                     //add curve to the respective Y-Axes.
                     trace = pane.AddCurve(yAxisTitle, pointPairList, traceColor, SymbolFigure.Star);
                     trace.Line.Width = Convert.ToSingle(dt.Rows[totalTraceCount][10]);

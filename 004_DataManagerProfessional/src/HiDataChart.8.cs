@@ -8,10 +8,9 @@ using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro_Utility;
-using DataManagerPro.BusinessLogic.BLL;
-using DataManagerPro.BusinessLogic.DAL;
 using DataManagerPro.DataAccess;
 using LightGraph;
+using ZedGraph;
 using Microsoft.VisualBasic;
 using ValueIndicator;
 using System.Drawing;
@@ -21,41 +20,6 @@ namespace DataManagerProfessional
 {
  public partial class HiDataChart : Form
     {
-#region Valueindicator User Control
-        /// <summary>
-        /// Trace settings table whose rows are read by EnableValueIndicator; row N-1 backs
-        /// indicator N.
-        /// </summary>
-        public SerializableObjects serializableObject;
-        /// <summary>
-        /// The 24 indicator fields are declared out of numeric order, but only the number in each
-        /// name matters: EnableValueIndicator picks indicator N by that number.
-        /// </summary>
-        private ValueIndicatorControl valueIndicatorControl1;
-        private ValueIndicatorControl valueIndicatorControl2;
-        private ValueIndicatorControl valueIndicatorControl6;
-        private ValueIndicatorControl valueIndicatorControl5;
-        private ValueIndicatorControl valueIndicatorControl4;
-        private ValueIndicatorControl valueIndicatorControl3;
-        private ValueIndicatorControl valueIndicatorControl7;
-        private ValueIndicatorControl valueIndicatorControl8;
-        private ValueIndicatorControl valueIndicatorControl12;
-        private ValueIndicatorControl valueIndicatorControl11;
-        private ValueIndicatorControl valueIndicatorControl10;
-        private ValueIndicatorControl valueIndicatorControl9;
-        private ValueIndicatorControl valueIndicatorControl24;
-        private ValueIndicatorControl valueIndicatorControl23;
-        private ValueIndicatorControl valueIndicatorControl22;
-        private ValueIndicatorControl valueIndicatorControl21;
-        private ValueIndicatorControl valueIndicatorControl20;
-        private ValueIndicatorControl valueIndicatorControl19;
-        private ValueIndicatorControl valueIndicatorControl18;
-        private ValueIndicatorControl valueIndicatorControl17;
-        private ValueIndicatorControl valueIndicatorControl16;
-        private ValueIndicatorControl valueIndicatorControl15;
-        private ValueIndicatorControl valueIndicatorControl14;
-        private ValueIndicatorControl valueIndicatorControl13;
-#endregion
 #region ValueIndicatorUserControl
         /// <summary>
         /// Sets up indicator number indicatorIndex (1 to 24) for one channel and then refreshes its

@@ -12,11 +12,10 @@ using System.Xml.Serialization;
 
 using DataManagerPro_Utility;
 using LightGraph;
+using ZedGraph;
 using Telerik.WinControls.UI;
 
 using DataManagerPro.BusinessLogic.DTO;
-using DataManagerPro.BusinessLogic.Facade;
-using DataManagerPro.DataAccess.Utility.LoggingManager;
 using DataManagerPro.BusinessLogic;
 using DataManagerPro.DataAccess.Utility;
 using DataManagerPro.DataAccess;
@@ -288,8 +287,8 @@ namespace DataManagerProfessional
 
             bool isInvalidData = false;
 
-            if ( header.FileType == ArchivedFileTypes.Binary_Digital || 
-                 header.FileType == ArchivedFileTypes.Binary_Analog )
+            if ( header.FileType == ArchivedFileTypes.BinaryBatchDataFile || 
+                 header.FileType == ArchivedFileTypes.BinaryChannelDataFile )
             {
                 ArrayList corruptedBlocks = pointPairWithHeader.dataFileHeader.CorruptedBlocks;
                 int blockNumber = 0;
@@ -326,11 +325,11 @@ namespace DataManagerProfessional
                 }
             }
             else
-                if ( header.FileType == ArchivedFileTypes.CSV_Analog ||
-                     header.FileType == ArchivedFileTypes.SoftwareFormat1 )
+                if ( header.FileType == ArchivedFileTypes.CsvChannelDataFile ||
+                     header.FileType == ArchivedFileTypes.CsvBatchDataFile )
                 {
                     CsvAnalogFileParser analogParser = ( CsvAnalogFileParser )pointPairWithHeader.pointPairFileParser;
-                    if ( analogParser.fileHeader.SignatureInfo != FileSignatureInfo.Valid )
+                    if ( analogParser.fileHeader.SignatureInfo != FileSignatureInfo.SignatureIsCorrect )
                         isInvalidData = true;
                 }
 
@@ -535,7 +534,7 @@ namespace DataManagerProfessional
 			{
 				// Both pickers use a system date format that includes fractional seconds, so
 				// cursor times below one second still show.
-				string format = Utility.GetSystemDateFormat(SampleRateType.SampleRateWithFractionalSeconds);
+				string format = Utility.GetSystemDateFormat(SampleRateType.OneTenthOfSecond);
 				
 				dateTimePicker1.CustomFormat = format;
 				dateTimePicker2.CustomFormat = format;
@@ -685,12 +684,12 @@ namespace DataManagerProfessional
                     }
                     else //show normal file
                     {
-                        if ( fileHeader.FileType == ArchivedFileTypes.CSV_Analog )
+                        if ( fileHeader.FileType == ArchivedFileTypes.CsvChannelDataFile )
                         {
                             AddMarkersCSVChannel( pane, pointPairWithHeader, fileHeader, ref lineObj, ref traceCount, ref isFound );
                         }
-                        else if ( fileHeader.FileType == ArchivedFileTypes.Binary_Digital ||
-                                  fileHeader.FileType == ArchivedFileTypes.Binary_Analog )
+                        else if ( fileHeader.FileType == ArchivedFileTypes.BinaryBatchDataFile ||
+                                  fileHeader.FileType == ArchivedFileTypes.BinaryChannelDataFile )
                         {
                             AddMarkersBinaryChannel( pane, fileHeader, lineObj, ref traceCount, ref isFound );                           
                         }
@@ -718,7 +717,7 @@ namespace DataManagerProfessional
 
             if ( pane.YAxisList[traceCount + 1].Title.Text == checkTitle )
             {
-                if ( chartDetailsInfo.chartType != ChartType.QuadChart )
+                if ( chartDetailsInfo.chartType != ChartType.MultipleCharts )
                     lineObj.Location.Y = lineObj.Location.Y *1;
                 else
                 {
@@ -752,7 +751,7 @@ namespace DataManagerProfessional
 
                     if ( pane.YAxisList[traceCount + 1].Title.Text == checkTitle )
                     {
-                        if ( chartDetailsInfo.chartType != ChartType.QuadChart )
+                        if ( chartDetailsInfo.chartType != ChartType.MultipleCharts )
                             lineObj.Location.Y = lineObj.Location.Y *1;
                         else
                         {

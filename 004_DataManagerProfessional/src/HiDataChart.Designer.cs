@@ -9,7 +9,7 @@ namespace DataManagerProfessional
 
         internal void ShowMarkers()
         {
-            LightGraph.GraphPane pane = lightGraph1.MasterPane.PaneList[0];
+            ZedGraph.GraphPane pane = lightGraph1.MasterPane.PaneList[0];
             for (int i = this.markerEndIndex - 1; i >= this.markerStartIndex; i--)
             {
 
@@ -20,7 +20,7 @@ namespace DataManagerProfessional
 
         public void DisplayCursor()
         {
-            LightGraph.GraphPane pane = lightGraph1.MasterPane.PaneList[0];
+            ZedGraph.GraphPane pane = lightGraph1.MasterPane.PaneList[0];
 
             chartCursors.AddChartCursors(pane, ref this.nearestPointArray, ref this.chartDetailsInfo, ref this.chartSettingsUIInfo, ref this.hiDataChartFlags);
             this.lightGraph1.Invalidate();
@@ -28,7 +28,7 @@ namespace DataManagerProfessional
 
         private void ShowDualCursor(bool show)
         {
-            LightGraph.GraphPane pane = lightGraph1.MasterPane.PaneList[0];
+            ZedGraph.GraphPane pane = lightGraph1.MasterPane.PaneList[0];
             chartCursors.ShowDualCursor(pane, show, this.currentCursorsShown);
 
             if (show)
@@ -49,14 +49,14 @@ namespace DataManagerProfessional
             this.lightGraph1.Invalidate();
         }
 
-        private void AddChartSignature(DataManagerPro.DataAccess.DTO.SignatureDetails signatureDetails, LightGraph.PointPair selectedPoint, int yAxisIndex)
+        private void AddChartSignature(DataManagerPro.DataAccess.DTO.SignatureDetails signatureDetails, ZedGraph.PointPair selectedPoint, int yAxisIndex)
         {
-            LightGraph.GraphPane pane = lightGraph1.MasterPane.PaneList[0];
+            ZedGraph.GraphPane pane = lightGraph1.MasterPane.PaneList[0];
             if (chartSettingsUIInfo.annotationSettings == null)
             {
                 chartSettingsUIInfo.annotationSettings = DeserializeAnnotationSettings();
             }
-            LightGraph.TextObj text = new LightGraph.TextObj();
+            ZedGraph.TextObj text = new ZedGraph.TextObj();
             text.Text = signatureDetails.message + " (" + signatureDetails.timeOfSignature.ToString("dd-MMM-yy HH:mm") + ")";
             text.FontSpec.Size = 6;
             text.FontSpec.StringAlignment = System.Drawing.StringAlignment.Near;
@@ -64,7 +64,7 @@ namespace DataManagerProfessional
             text.FontSpec.IsBold = true;
             text.FontSpec.Border.IsVisible = false;
             text.FontSpec.Fill.IsVisible = false;
-            text.Location = new LightGraph.Location(selectedPoint.X, selectedPoint.Y, LightGraph.CoordType.XScaleYScale);
+            text.Location = new ZedGraph.Location(selectedPoint.X, selectedPoint.Y, ZedGraph.CoordType.AxisXYScale);
             if (this.chartDetailsInfo.chartType == DataManagerPro.BusinessLogic.DTO.ChartType.MultipleCharts)
             {
                 text.Location.Y = text.Location.Y * 1.0d;
@@ -95,7 +95,7 @@ namespace DataManagerProfessional
         /// </summary>
         /// <param name="pane"></param>
         /// <param name="point"></param>
-        private void MoveCursorToNewLocation(LightGraph.GraphPane pane, System.Drawing.Point point)
+        private void MoveCursorToNewLocation(ZedGraph.GraphPane pane, System.Drawing.Point point)
         {
             int nearestPointindex = 0;
             int nearestCurve = 0;
@@ -135,7 +135,7 @@ namespace DataManagerProfessional
                         int channelCount = 0;
                         for (int chCounter = 1; chCounter <= arChartObject.dataFileHeader.ChannelHeaderData.Length; chCounter++)
                         {
-                            if (archivedDataFile.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.PackageFile)
+                            if (archivedDataFile.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvChannelDataFile)
                             {
                                 if (arChartObject.dataFileHeader.ChannelHeaderData[chCounter - 1].ChannelSelected)
                                 {
@@ -201,7 +201,7 @@ namespace DataManagerProfessional
                 {
                     DataManagerProfessional.Classes.FileHeaderManager fileManager = new DataManagerProfessional.Classes.FileHeaderManager(fileNameArray[j].ToString());
 
-                    if (fileManager.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.PackageFile)
+                    if (fileManager.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvChannelDataFile)
                     {
                         GetSampleRateType(1000);
                     }
@@ -253,29 +253,29 @@ namespace DataManagerProfessional
 
             if (this.chartDetailsInfo.slowestSampleRate < 1000)
             {
-                this.sampleRateType = DataManagerPro.BusinessLogic.DTO.SampleRateType.ULTRAHIGH;
+                this.sampleRateType = DataManagerPro.BusinessLogic.DTO.SampleRateType.OneTenthOfSecond;
                 return;
             }
 
             if (this.chartDetailsInfo.slowestSampleRate < 60000)
             {
-                this.sampleRateType = DataManagerPro.BusinessLogic.DTO.SampleRateType.SHORTTERM;
+                this.sampleRateType = DataManagerPro.BusinessLogic.DTO.SampleRateType.Second;
                 return;
             }
 
             if (this.chartDetailsInfo.slowestSampleRate < 3600000)
             {
-                this.sampleRateType = DataManagerPro.BusinessLogic.DTO.SampleRateType.LONGTERM;
+                this.sampleRateType = DataManagerPro.BusinessLogic.DTO.SampleRateType.Minute;
                 return;
             }
 
             if (this.chartDetailsInfo.slowestSampleRate < 216000000)
             {
-                this.sampleRateType = DataManagerPro.BusinessLogic.DTO.SampleRateType.EXTENDEDLONGTERM;
+                this.sampleRateType = DataManagerPro.BusinessLogic.DTO.SampleRateType.Hour;
                 return;
             }
 
-            this.sampleRateType = DataManagerPro.BusinessLogic.DTO.SampleRateType.SHORTTERM;
+            this.sampleRateType = DataManagerPro.BusinessLogic.DTO.SampleRateType.Second;
         }
 
         private void PopulateChannelInfoGrid()
@@ -289,7 +289,7 @@ namespace DataManagerProfessional
                     DataManagerPro.BusinessLogic.DTO.DataFileHeader archivedDataFile = arChartObject.dataFileHeader;
                     for (int chCounter = 1; chCounter <= arChartObject.dataFileHeader.ChannelHeaderData.Length; chCounter++)
                     {
-                        if (archivedDataFile.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.PackageFile)
+                        if (archivedDataFile.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvChannelDataFile)
                         {
                             if (!arChartObject.dataFileHeader.ChannelHeaderData[chCounter - 1].ChannelSelected
                                         || arChartObject.dataFileHeader.ChannelHeaderData[chCounter - 1].ChannelType == DataManagerPro.BusinessLogic.DTO.ChannelType.Digital)
@@ -305,15 +305,15 @@ namespace DataManagerProfessional
                             colorIndex++;
                         }
 
-                        LightGraph.PointPairList ppl = (LightGraph.PointPairList)arChartObject.pointPairList[0];
+                        ZedGraph.PointPairList ppl = (ZedGraph.PointPairList)arChartObject.pointPairList[0];
                         if (ppl.Count < 2)
                             continue;
 
 
                         double y = ppl.InterpolateX(chartCursors.Cursor1X);
 
-                        LightGraph.PointPair pp1 = new LightGraph.PointPair();
-                        LightGraph.PointPair pp2 = new LightGraph.PointPair();
+                        ZedGraph.PointPair pp1 = new ZedGraph.PointPair();
+                        ZedGraph.PointPair pp2 = new ZedGraph.PointPair();
                         pp1.X = chartCursors.Cursor1X;
                         pp1.Y = y;
                         pp2.X = chartCursors.Cursor2X;
@@ -392,8 +392,8 @@ namespace DataManagerProfessional
 
                         avgY = avgY / count;
 
-                        DateTime dateMax = LightGraph.XDate.XLDateToDateTime(maxDate);
-                        DateTime dateMin = LightGraph.XDate.XLDateToDateTime(minDate);
+                        DateTime dateMax = ZedGraph.XDate.XLDateToDateTime(maxDate);
+                        DateTime dateMin = ZedGraph.XDate.XLDateToDateTime(minDate);
                         for (int index = 0; index < serializableObject.DLSavingStartTimeArray.Count; index++)
                         {
                             DateTime startTime = (DateTime)serializableObject.DLSavingStartTimeArray[index];
@@ -431,7 +431,7 @@ namespace DataManagerProfessional
             }
         }
 
-        private static int FindCursor2NearestPoint(LightGraph.PointPairList pointPairList, double xValue)
+        private static int FindCursor2NearestPoint(ZedGraph.PointPairList pointPairList, double xValue)
         {
             int indexExact = -1;
             // Find the nearest point just less than the mouse X position
@@ -455,7 +455,7 @@ namespace DataManagerProfessional
             return indexExact;
         }
 
-        private static int FindCursor1NearestPoint(LightGraph.PointPairList pointPairList, double xValue)
+        private static int FindCursor1NearestPoint(ZedGraph.PointPairList pointPairList, double xValue)
         {
             int indexExact = -1;
             // Find the nearest point just less than the mouse X position
@@ -479,7 +479,7 @@ namespace DataManagerProfessional
             return indexExact;
         }
 
-        private int FindPointPair1Index(LightGraph.PointPairList pointPairList)
+        private int FindPointPair1Index(ZedGraph.PointPairList pointPairList)
         {
             //Find the nearest valid point for first cursor
             int index;
@@ -494,8 +494,8 @@ namespace DataManagerProfessional
             if (index <= 0)
                 return -1;
 
-            DateTime dt1 = LightGraph.XDate.XLDateToDateTime(this.chartCursors.Cursor1X);
-            DateTime dt2 = LightGraph.XDate.XLDateToDateTime(pointPairList[index - 1].X);
+            DateTime dt1 = ZedGraph.XDate.XLDateToDateTime(this.chartCursors.Cursor1X);
+            DateTime dt2 = ZedGraph.XDate.XLDateToDateTime(pointPairList[index - 1].X);
             TimeSpan ts = dt1 - dt2;
 
             double milliSeconds = ts.TotalMilliseconds;
@@ -511,7 +511,7 @@ namespace DataManagerProfessional
         /// <param name="pointPairList"></param>
         /// <param name="p"></param>
         /// <returns></returns>
-        private static double YValueForX(LightGraph.PointPairList pointPairList, double p)
+        private static double YValueForX(ZedGraph.PointPairList pointPairList, double p)
         {
             int i = 0;
             int median = pointPairList.Count / 2;
@@ -562,7 +562,7 @@ namespace DataManagerProfessional
         /// <param name="pane"></param>
         /// <param name="nearestPointIndex"></param>
         /// <param name="nearestCurve"></param>
-        private double FindNearestPointInSeries(System.Drawing.Point pt, LightGraph.GraphPane pane, ref int nearestPointIndex, ref int nearestCurve)
+        private double FindNearestPointInSeries(System.Drawing.Point pt, ZedGraph.GraphPane pane, ref int nearestPointIndex, ref int nearestCurve)
         {
             this.nearestPointArray = new System.Collections.ArrayList();
             double x;
@@ -571,18 +571,18 @@ namespace DataManagerProfessional
             pane.ReverseTransform(new System.Drawing.PointF(pt.X, pt.Y), out x, out y);
             nearestPointIndex = 0;
 
-            if (this.sampleRateType >= DataManagerPro.BusinessLogic.DTO.SampleRateType.SHORTTERM)
+            if (this.sampleRateType >= DataManagerPro.BusinessLogic.DTO.SampleRateType.Second)
             {
-                DateTime tempDate = LightGraph.XDate.XLDateToDateTime(x);
+                DateTime tempDate = ZedGraph.XDate.XLDateToDateTime(x);
                 tempDate = tempDate.AddMilliseconds(-tempDate.Millisecond);
-                x = new LightGraph.XDate(tempDate);
+                x = new ZedGraph.XDate(tempDate);
             }
 
             double minX = x;
             for (int j = 0; j < pane.CurveList.Count; j++)
             {
                 int npts = pane.CurveList[j].NPts;
-                LightGraph.IPointList points = pane.CurveList[j].Points;
+                ZedGraph.IPointList points = pane.CurveList[j].Points;
 
                 if (points.Count <= 0)
                 {
@@ -664,7 +664,7 @@ namespace DataManagerProfessional
         /// </summary>
         private void PopulateGridView()
         {
-            LightGraph.GraphPane pane = lightGraph1.MasterPane.PaneList[0];
+            ZedGraph.GraphPane pane = lightGraph1.MasterPane.PaneList[0];
             if (pane.CurveList.Count == 0)
                 return;
 
@@ -695,7 +695,7 @@ namespace DataManagerProfessional
                 DataManagerPro.BusinessLogic.DTO.DataFileHeader archivedDataFile = arChartObject.dataFileHeader;
                 for (int chCounter = 1; chCounter <= arChartObject.dataFileHeader.ChannelHeaderData.Length; chCounter++)
                 {
-                    if (archivedDataFile.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.PackageFile)
+                    if (archivedDataFile.FileType == DataManagerPro.BusinessLogic.DTO.ArchivedFileTypes.CsvChannelDataFile)
                     {
                         if (archivedDataFile.ChannelHeaderData[chCounter - 1].ChannelSelected
                             && archivedDataFile.ChannelHeaderData[chCounter - 1].ChannelType != DataManagerPro.BusinessLogic.DTO.ChannelType.Digital)

@@ -280,7 +280,8 @@ namespace DataManagerProfessional.Classes
                           { "EndDate",typeof(DateTime)},
                           "OriginalRangeLow",
                           "OriginalRangeHigh",
-                          {"ChannelType", typeof(ChannelType)}
+                          {"ChannelType", typeof(ChannelType)},
+                          "ChannelName"
                           }
             };
             return dataTable;

@@ -8,6 +8,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using LightGraph;
+using ZedGraph;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerProfessional.Classes;
 using DataManagerPro.DataAccess.Utility;
@@ -135,7 +136,7 @@ namespace DataManagerProfessional.UI
 
             // For chart exports, index 0 is the current chart and index 1 is the specified range.
             // GetChannelData and DataTypecomboBox_SelectedIndexChanged both depend on that order.
-            if (_exportDataType == ExportDataType.HiDataExport)
+            if (_exportDataType == ExportDataType.ChannelData)
             {
                 string currentChart = LanguageStringManager.GetNlsString("current_chart");
                 string specifiedRange = LanguageStringManager.GetNlsString("specified_range");
@@ -143,17 +144,17 @@ namespace DataManagerProfessional.UI
                 DataTypecomboBox.Items.Add(currentChart);
                 DataTypecomboBox.Items.Add(specifiedRange);
             }
-            else if (_exportDataType == ExportDataType.AuditLogExport)
+            else if (_exportDataType == ExportDataType.AuditLog)
             {
                 string auditLog = LanguageStringManager.GetNlsString("audit_log");
                 DataTypecomboBox.Items.Add(auditLog);
             }
-            else if (_exportDataType == ExportDataType.AlarmLogExport)
+            else if (_exportDataType == ExportDataType.AlarmLog)
             {
                 string alarmEventLog = LanguageStringManager.GetNlsString("alarm_slash_event_log");
                 DataTypecomboBox.Items.Add(alarmEventLog);
             }
-            else if (_exportDataType == ExportDataType.TotalizerLogExport)
+            else if (_exportDataType == ExportDataType.TotalizerLog)
             {
                 string totalizerLog = LanguageStringManager.GetNlsString("totalizer_log");
                 DataTypecomboBox.Items.Add(totalizerLog);
@@ -163,9 +164,9 @@ namespace DataManagerProfessional.UI
             // buttons for index 0. That is why the log exports re-enable them after this line.
             DataTypecomboBox.SelectedIndex = 0;
 
-            if (_exportDataType == ExportDataType.AuditLogExport ||
-                _exportDataType == ExportDataType.AlarmLogExport ||
-                _exportDataType == ExportDataType.TotalizerLogExport)
+            if (_exportDataType == ExportDataType.AuditLog ||
+                _exportDataType == ExportDataType.AlarmLog ||
+                _exportDataType == ExportDataType.TotalizerLog)
             {
                 radioButtonAll.Enabled = true;
                 radioButtonSpecifyDateRange.Enabled = true;
@@ -502,7 +503,7 @@ namespace DataManagerProfessional.UI
             // every other rate uses whole seconds.
             switch (_sampleRateType)
             {
-                case SampleRateType.SubSecond:
+                case SampleRateType.OneTenthOfSecond:
                     spreadSheetGenerator[arrayCount].ApplyFormat(1, currentCulture + " HH:mm:ss.0");
                     break;
                 case SampleRateType.Second:
@@ -850,15 +851,15 @@ namespace DataManagerProfessional.UI
                     }
                 }
 
-                if (_exportDataType == ExportDataType.AuditLogExport)
+                if (_exportDataType == ExportDataType.AuditLog)
                 {
                     ExportAuditLogData(tempLocation, tempFileName);
                 }
-                else if (_exportDataType == ExportDataType.AlarmLogExport)
+                else if (_exportDataType == ExportDataType.AlarmLog)
                 {
                     ExportAlarmLogData(tempLocation, tempFileName);
                 }
-                else if (_exportDataType == ExportDataType.TotalizerLogExport)
+                else if (_exportDataType == ExportDataType.TotalizerLog)
                 {
                     ExportTotalizerLogData(tempLocation, tempFileName);
                 }
@@ -869,27 +870,27 @@ namespace DataManagerProfessional.UI
                     {
                         //-- To get startDate and end Date and its Format for the Specify Date
                         string errormessage = LanguageStringManager.GetNlsString("selected_dates_are_outside_the_range") + " "
-                                 + LightGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartStartDate) + " " + LanguageStringManager.GetNlsString("and") + " "
-                            + LightGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartEndDate);
+                                 + ZedGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartStartDate) + " " + LanguageStringManager.GetNlsString("and") + " "
+                            + ZedGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartEndDate);
                         // Each picker must lie within the trace's start and end. The message shown
                         // quotes the chart's start and end instead.
-                        if (dateTimePicker1.Value >= LightGraph.XDate.XLDateToDateTime(_chartTraceInfo.traceStartDate) && dateTimePicker1.Value <= LightGraph.XDate.XLDateToDateTime(_chartTraceInfo.traceEndDate))
+                        if (dateTimePicker1.Value >= ZedGraph.XDate.XLDateToDateTime(_chartTraceInfo.traceStartDate) && dateTimePicker1.Value <= ZedGraph.XDate.XLDateToDateTime(_chartTraceInfo.traceEndDate))
                         {
                             _startDate = DateTime.Parse(PrintDG.FormatDate(dateTimePicker1.Value));
                         }
                         else if (MessageBox.Show(errormessage, LanguageStringManager.GetNlsString("data_export"), MessageBoxButtons.OK, MessageBoxIcon.Error) == DialogResult.OK)
                         {
-                            dateTimePicker1.Value = DateTime.Parse(PrintDG.FormatDate(LightGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartStartDate)));
+                            dateTimePicker1.Value = DateTime.Parse(PrintDG.FormatDate(ZedGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartStartDate)));
                             return;
                         }
-                        if (dateTimePicker2.Value >= LightGraph.XDate.XLDateToDateTime(_chartTraceInfo.traceStartDate) && dateTimePicker2.Value <= LightGraph.XDate.XLDateToDateTime(_chartTraceInfo.traceEndDate))
+                        if (dateTimePicker2.Value >= ZedGraph.XDate.XLDateToDateTime(_chartTraceInfo.traceStartDate) && dateTimePicker2.Value <= ZedGraph.XDate.XLDateToDateTime(_chartTraceInfo.traceEndDate))
                         {
                             _endDate = DateTime.Parse(PrintDG.FormatDate(dateTimePicker2.Value));
 
                         }
                         else if (MessageBox.Show(errormessage, LanguageStringManager.GetNlsString("data_export"), MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK)
                         {
-                            dateTimePicker2.Value = DateTime.Parse(PrintDG.FormatDate(LightGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartEndDate)));
+                            dateTimePicker2.Value = DateTime.Parse(PrintDG.FormatDate(ZedGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartEndDate)));
                             return;
                         }
                     }
@@ -1312,8 +1313,8 @@ namespace DataManagerProfessional.UI
         /// </summary>
         private void AssignOriginalDateTimeValue()
         {
-            dateTimePicker1.Value = LightGraph.XDate.XLDateToDateTime(_chartTraceInfo.traceStartDate);
-            dateTimePicker2.Value = LightGraph.XDate.XLDateToDateTime(_chartTraceInfo.traceEndDate);
+            dateTimePicker1.Value = ZedGraph.XDate.XLDateToDateTime(_chartTraceInfo.traceStartDate);
+            dateTimePicker2.Value = ZedGraph.XDate.XLDateToDateTime(_chartTraceInfo.traceEndDate);
         }
         #endregion
 
@@ -1333,8 +1334,8 @@ namespace DataManagerProfessional.UI
 
             if (selectedIndex == 0)
             {
-                DateTime startDate = LightGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartStartDate);
-                DateTime endDate = LightGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartEndDate);
+                DateTime startDate = ZedGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartStartDate);
+                DateTime endDate = ZedGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartEndDate);
 
                 dt = tabularChannelData.GetCurrentChartData(ref _hiDataChartFlag, ref _chartTraceInfo, ref _serializableObject, ref _chartDetailsInfo, ref startDate, ref endDate, ref _min);
             }

@@ -35,6 +35,9 @@ namespace DataManagerProfessional.UI
     {
         private Panel panel1;
         private Label labelTitle;
+        private MenuStrip menuStrip1;
+        private ToolStripMenuItem chartToolStripMenuItem;
+        private ToolStripMenuItem newChartToolStripMenuItem;
 
         public DataManagerProfessional()
         {
@@ -81,10 +84,53 @@ namespace DataManagerProfessional.UI
             CultureSupport.GlobalMonthsList = Utility.GetAllCulturesFromLanguages();
         }
 
+        /// <summary>
+        /// The charts open in the window, which BatchLog uses to number a new one.
+        /// </summary>
+        private int ChildFormCount()
+        {
+            return MdiChildren.Length;
+        }
+
+        /// <summary>
+        /// Switches the window between full screen (no border) and its normal frame.
+        /// </summary>
+        private void FullScreenShowUp(Form parent)
+        {
+            bool fullScreen = parent.FormBorderStyle != FormBorderStyle.None;
+            parent.WindowState = FormWindowState.Normal;
+            parent.FormBorderStyle = fullScreen ? FormBorderStyle.None : FormBorderStyle.Sizable;
+            parent.WindowState = FormWindowState.Maximized;
+        }
+
+        private bool IsFullScreen(Form parent)
+        {
+            return parent.FormBorderStyle == FormBorderStyle.None;
+        }
+
+        /// <summary>
+        /// Opens a new chart window: it asks for the chart (CreateChart) as it loads and closes
+        /// again when that is cancelled.
+        /// </summary>
+        private void newChartToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            HiDataChart hiDataChart = new HiDataChart();
+            hiDataChart.fullScreenShowUpHiDataChart = FullScreenShowUp;
+            hiDataChart.fullScreenFlag = IsFullScreen;
+            hiDataChart.IsCreateChart = true;
+            hiDataChart.Tag = (ChildFormCount() + 1).ToString();
+            hiDataChart.MdiParent = this;
+            panel1.Visible = false;
+            hiDataChart.Show();
+        }
+
         private void InitializeComponent()
         {
             this.panel1 = new Panel();
             this.labelTitle = new Label();
+            this.menuStrip1 = new MenuStrip();
+            this.chartToolStripMenuItem = new ToolStripMenuItem();
+            this.newChartToolStripMenuItem = new ToolStripMenuItem();
             this.panel1.SuspendLayout();
             this.SuspendLayout();
             //
@@ -103,10 +149,21 @@ namespace DataManagerProfessional.UI
             this.panel1.Name = "panel1";
             this.panel1.Size = new Size(800, 48);
             //
+            // menuStrip1: Chart, New chart.
+            //
+            this.newChartToolStripMenuItem.Text = LanguageStringManager.GetNlsString("new_chart");
+            this.newChartToolStripMenuItem.Click += new EventHandler(this.newChartToolStripMenuItem_Click);
+            this.chartToolStripMenuItem.Text = LanguageStringManager.GetNlsString("chart_menu");
+            this.chartToolStripMenuItem.DropDownItems.Add(this.newChartToolStripMenuItem);
+            this.menuStrip1.Items.Add(this.chartToolStripMenuItem);
+            this.menuStrip1.Name = "menuStrip1";
+            //
             // DataManagerProfessional
             //
             this.ClientSize = new Size(800, 600);
             this.Controls.Add(this.panel1);
+            this.Controls.Add(this.menuStrip1);
+            this.MainMenuStrip = this.menuStrip1;
             this.IsMdiContainer = true;
             this.Name = "DataManagerProfessional";
             this.Text = LanguageStringManager.GetNlsString("datamanagerpro");

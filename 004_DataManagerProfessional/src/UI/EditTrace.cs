@@ -9,8 +9,9 @@ using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro.DataAccess.Utility;
 using DataManagerProfessional.Classes;
 using LightGraph;
+using ZedGraph;
+using Label = System.Windows.Forms.Label;
 using Math = System.Math;
-using Utility = DataManagerProfessional.Controllers.Utility;
 
 #endregion
 
@@ -27,7 +28,7 @@ namespace DataManagerProfessional.UI
         internal double RangeHigh;
         internal Color Tracecolor;
         internal int width;
-        private LightGraph.AxisType _axisType;
+        private ZedGraph.AxisType _axisType;
         private bool _isEditChart;
         private IContainer components;
         private GroupBox groupBox1;
@@ -63,7 +64,7 @@ namespace DataManagerProfessional.UI
         private Label lblchannelStartDate;
         private DateTimePicker dateTimePickerEndDate;
 
-        public LightGraph.AxisType AxisType
+        public ZedGraph.AxisType AxisType
         {
             get => _axisType;
             set => _axisType = value;
@@ -112,7 +113,7 @@ namespace DataManagerProfessional.UI
                     // Non-PRIDERIX files move both start and end forward one hour when the header flags
                     // daylight saving. Monthly averaging files are never shifted. Example: 02:30
                     // is shown as 03:30.
-                    if (fileHeaderManager.IsDaylightSavingFile && fileHeaderManager.FileType != ArchivedFileTypes.MonthlyAveraging)
+                    if (fileHeaderManager.IsDaylightSavingFile && fileHeaderManager.FileType != ArchivedFileTypes.UnknownArchiveFileType)
                     {
                         DateTime startTIme = Convert.ToDateTime(_selectedRow[0].Cells[18].Value, DateTimeFormatInfo.CurrentInfo);
                         DateTime endTime = Convert.ToDateTime(_selectedRow[0].Cells[19].Value, DateTimeFormatInfo.CurrentInfo);
@@ -133,7 +134,7 @@ namespace DataManagerProfessional.UI
                     // block moves the start alone and an end block moves the end alone. Monthly
                     // averaging files are never shifted.
                     if ((fileHeaderManager.IsDayLightSavingStartBlock || fileHeaderManager.IsDayLightSavingEndBlock)
-                        && fileHeaderManager.FileType != ArchivedFileTypes.MonthlyAveraging)
+                        && fileHeaderManager.FileType != ArchivedFileTypes.UnknownArchiveFileType)
                     {
                         DateTime startTIme = Convert.ToDateTime(_selectedRow[0].Cells[18].Value, DateTimeFormatInfo.CurrentInfo);
                         DateTime endTime = Convert.ToDateTime(_selectedRow[0].Cells[19].Value, DateTimeFormatInfo.CurrentInfo);
@@ -172,11 +173,11 @@ namespace DataManagerProfessional.UI
             {
                 switch (_axisType)
                 {
-                    case LightGraph.AxisType.LinearAxis:
+                    case ZedGraph.AxisType.Linear:
                         textBoxRangeLow.Text = _selectedRow[0].Cells[12].Value.ToString();
                         textBoxRangeHigh.Text = _selectedRow[0].Cells[13].Value.ToString();
                         break;
-                    case LightGraph.AxisType.LogarithmicAxis:
+                    case ZedGraph.AxisType.Log:
                             double actualRangeLow = Convert.ToDouble(_selectedRow[0].Cells[12].Value);
                             double actualRangeHigh = Convert.ToDouble(_selectedRow[0].Cells[13].Value);
                             // A zero bound maps to exponent 1, not 0. Other bounds round the
@@ -214,13 +215,13 @@ namespace DataManagerProfessional.UI
             // leaves them enabled, which SetRange relies on.
             switch (_axisType)
             {
-                case LightGraph.AxisType.LinearAxis:
+                case ZedGraph.AxisType.Linear:
                     labelTenPower1.Visible = false;
                     labelTenPower2.Visible = false;
                     numericUpDownLogLowRange.Visible = false;
                     numericUpDownLogHighRange.Visible = false;
                     break;
-                case LightGraph.AxisType.LogarithmicAxis:
+                case ZedGraph.AxisType.Log:
                     textBoxRangeLow.Visible = false;
                     textBoxRangeHigh.Visible = false;
                     break;
@@ -266,10 +267,10 @@ namespace DataManagerProfessional.UI
                 {
                     switch (_axisType)
                     {
-                        case LightGraph.AxisType.LinearAxis:
+                        case ZedGraph.AxisType.Linear:
                             RangeLow = Convert.ToDouble(textBoxRangeLow.Text);
                             break;
-                        case LightGraph.AxisType.LogarithmicAxis:
+                        case ZedGraph.AxisType.Log:
                             var rangeLowLog = Convert.ToInt32(numericUpDownLogLowRange.Value);
                             // The exponent becomes the bound: 3 gives 1000 and -2 gives 0.01.
                             RangeLow = Math.Pow(10, rangeLowLog);
@@ -292,10 +293,10 @@ namespace DataManagerProfessional.UI
                 {
                     switch (_axisType)
                     {
-                        case LightGraph.AxisType.LinearAxis:
+                        case ZedGraph.AxisType.Linear:
                             RangeHigh = Convert.ToDouble(textBoxRangeHigh.Text);
                             break;
-                        case LightGraph.AxisType.LogarithmicAxis:
+                        case ZedGraph.AxisType.Log:
                             var rangeHighLog = Convert.ToInt32(numericUpDownLogHighRange.Value);
                             RangeHigh = Math.Pow(10, rangeHighLog);
                             break;

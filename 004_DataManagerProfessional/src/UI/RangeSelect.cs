@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using DataManagerPro.DataAccess.Utility;
 using LightGraph;
+using ZedGraph;
 using DataManagerPro.BusinessLogic.DTO;
 
 
@@ -156,7 +157,7 @@ namespace DataManagerProfessional.UI
             // so callers should check PrintAction and not the result.
             if (ValidateTimestampRange(_radioSelection))
             {
-                _printAction = PrintAction.PRINT;
+                _printAction = PrintAction.Print;
                 Close();
             }
             else
@@ -266,7 +267,7 @@ namespace DataManagerProfessional.UI
                 if (chart.dataFileHeader.IsDaylightSavingFile)
                 {
                     hasDLFile = true;
-                    if (chart.dataFileHeader.FileType != ArchivedFileTypes.doblarmed)
+                    if (chart.dataFileHeader.FileType != ArchivedFileTypes.UnknownArchiveFileType)
                     {
                         hasDLFileType = true;
                         break;

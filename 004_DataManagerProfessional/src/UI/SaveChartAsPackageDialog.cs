@@ -5,6 +5,7 @@ using System.Drawing;
 using DataManagerProfessional.Classes;
 using DataManagerPro.BusinessLogic.DTO;
 using LightGraph;
+using ZedGraph;
 using System.Windows.Forms;
 using DataManagerPro.DataAccess;
 using DataManagerPro.DataAccess.Utility;
@@ -14,6 +15,7 @@ using System.IO;
 using System.Globalization;
 using System.Collections.Generic;
 using System.Text;
+using Label = System.Windows.Forms.Label;
 
 
 namespace DataManagerProfessional.UI

@@ -18,7 +18,7 @@ namespace DataManagerProfessional.UI
 		/// Null until OK is pressed.
 		/// </summary>
 		private System.Collections.ArrayList _selectedChannelList;
-		private LightGraph.YAxisList _axisList;
+		private ZedGraph.YAxisList _axisList;
         private System.Collections.ArrayList _arChartList;
         private System.Collections.ArrayList _selectedYAxes;//To store selected channels  
 		private System.ComponentModel.IContainer components;
@@ -52,7 +52,7 @@ namespace DataManagerProfessional.UI
 		private System.Windows.Forms.Button buttonSelectAll;
 		private System.Windows.Forms.Button buttonDeselectAll;
 
-		public LightGraph.YAxisList AxisList
+		public ZedGraph.YAxisList AxisList
 		{
 			get{return _axisList;}
 			set{_axisList = value;}
@@ -88,7 +88,7 @@ namespace DataManagerProfessional.UI
 			InitializeComponent();
 		}
 
-		public ScaleSelect(LightGraph.YAxisList yAxisList,ref ArrayList SelectedYAxes)
+		public ScaleSelect(ZedGraph.YAxisList yAxisList,ref ArrayList SelectedYAxes)
 		{
 			//
 			// Required for Windows Form Designer support
@@ -446,7 +446,7 @@ namespace DataManagerProfessional.UI
                         {
                             // dataFileHeader is ppList.dataFileHeader, so this reads the same
                             // entry j that was just counted.
-                            if (dataFileHeader.ChannelHeaderData[j].ChannelType == ChannelType.DIGITAL)
+                            if (dataFileHeader.ChannelHeaderData[j].ChannelType == ChannelType.Digital)
                                 return true;
                             else
                                 return false;

@@ -25,7 +25,7 @@ namespace DataManagerProfessional.UI
         /// <summary>
         /// The ole database connection
         /// </summary>
-        private System.Data.OleDb.OleDbConnection oleDbConnection = null;
+        private OleDbConnection oleDbConnection = null;
 
         /// <summary>
         /// The number of traces
@@ -298,7 +298,7 @@ namespace DataManagerProfessional.UI
                 row["OriginalRangeHigh"] = rangeHigh.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
-            if (fileHeader.ChannelHeaderData[chHeaderPos].ChannelType == ChannelType.Logic)
+            if (fileHeader.ChannelHeaderData[chHeaderPos].ChannelType == ChannelType.Digital)
             {
                 // For logic channels the range shows "On/Off". The original low and high are
                 // replaced with the Off and On tags, overriding the numbers written above.
@@ -417,7 +417,7 @@ namespace DataManagerProfessional.UI
                             String serialNo = arrTemp[arrTemp.Length - 1].Remove(arrTemp[arrTemp.Length - 1].Length - 1);
                             String instrumentTag = node.Text.Remove(node.Text.Length - serialNo.Length - 2).Trim();
 
-                            System.Collections.ArrayList fileNamesList = GetFilesForChannel(instrumentTag, serialNo, pgNode.Text, channelName, chNode.Text);
+                            System.Collections.ArrayList fileNamesList = GetFilesForChannel(instrumentTag, serialNo, pgNode.Text, channelName, chNode.Text.Split(':')[0]);
                             // A channel with any missing file is skipped with an error. One
                             // message appears for each such channel.
                             if (!ValidateFileExistInDataBase(fileNamesList))
@@ -437,7 +437,7 @@ namespace DataManagerProfessional.UI
                             Classes.BinaryAnalogFileParser binParser = null;
                             Classes.BinaryDigitalFileParser binDigParser = null;
 
-                            if (fileType == ArchivedFileTypes.CsvAnalogHeaderOnly)
+                            if (fileType == ArchivedFileTypes.CsvChannelDataFile)
                             {
                                 // The CSV parser is kept between channels of the same file. It is
                                 // rebuilt and re-read only when the file changes.
@@ -483,14 +483,14 @@ namespace DataManagerProfessional.UI
                             {
                                 DataFileHeader fileHeader = new DataFileHeader();
 
-                                if (chType == ChannelType.Normal)
+                                if (chType == ChannelType.Analog)
                                 {
                                     binParser = new Classes.BinaryAnalogFileParser();
                                     binParser.ReadFileHeader(fileName);
                                     binParser.fileHeader.ChannelHeaderData[0].ChannelSelected = true;
                                     fileHeader = binParser.FileHeader;
                                 }
-                                else if (chType == ChannelType.Logic)
+                                else if (chType == ChannelType.Digital)
                                 {
                                     binDigParser = new Classes.BinaryDigitalFileParser();
                                     binDigParser.ReadFileHeader(fileName);
@@ -621,7 +621,7 @@ namespace DataManagerProfessional.UI
                                     string chnlTag = string.Empty;
 
                                     var tmpHeaderMngr = new Classes.FileHeaderManager(fileName);
-                                    if (tmpHeaderMngr.FileType == ArchivedFileTypes.BinaryAnalog || tmpHeaderMngr.FileType == ArchivedFileTypes.CsvAnalog)
+                                    if (tmpHeaderMngr.FileType == ArchivedFileTypes.BinaryChannelDataFile || tmpHeaderMngr.FileType == ArchivedFileTypes.CsvChannelDataFile)
                                     {
                                         chnlTag = DtTraceList.Rows[count]["ChannelTag"].ToString();
                                         if (chnlTag != chtempNode.Text)
@@ -629,7 +629,7 @@ namespace DataManagerProfessional.UI
                                             chnlTag = tmpHeaderMngr.ChannelName;
                                         }
                                     }
-                                    else if (tmpHeaderMngr.FileType == ArchivedFileTypes.CsvAnalogHeaderOnly)
+                                    else if (tmpHeaderMngr.FileType == ArchivedFileTypes.CsvChannelDataFile)
                                     {
                                         chnlTag = DtTraceList.Rows[count]["ChannelName"].ToString();
                                     }

@@ -58,7 +58,9 @@ namespace DataManagerPro.BusinessLogic.DTO
         Linear = 0,
         Logarithmic = 1,
         Circular = 2,
-        Trend = 3
+        Trend = 3,
+        // Several panes in one chart window (the quad chart).
+        MultipleCharts = 4
     }
 
     public enum FilterType

@@ -18,5 +18,13 @@ namespace DataManagerPro.BusinessLogic.DTO
     public DataTable duplicateDataTableTraceList = new DataTable();
     public DataTable changedDataTableTraceList = new DataTable();
     public ArrayList arChartList = new ArrayList();
+
+    /// <summary>
+    /// Where a trace's logs are (the trace list's Location column): OnDisk, beside its data file.
+    /// </summary>
+    public enum LogTypes
+    {
+      OnDisk = 1
+    }
   }
 }
