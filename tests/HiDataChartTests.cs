@@ -45,7 +45,7 @@ public class HiDataChartTests
     static HiDataChart OpenChart(params (Func<Form, bool> ready, Action<Form> act)[] steps)
     {
         ImportChannels();
-        var main = new Form { IsMdiContainer = true };
+        var main = new Form { IsMdiContainer = true, ClientSize = new System.Drawing.Size(1200, 900) };
         main.Show();
         var chart = new HiDataChart { IsCreateChart = true, MdiParent = main };
         chart.fullScreenShowUpHiDataChart = parent => { };
@@ -79,6 +79,17 @@ public class HiDataChartTests
     static void Click(Form form, string text) =>
         form.Controls.OfType<Button>().Single(b => b.Text == LanguageStringManager.GetNlsString(text)).PerformClick();
 
+    static void Click(HiDataChart chart, string button) => Field<ToolStripItem>(chart, button).PerformClick();
+
+    /// <summary>The mouse as the chart control gets it: down, moved or up at the given time and value.</summary>
+    static void Mouse(HiDataChart chart, string what, MouseButtons buttons, double time, double value)
+    {
+        GraphPane pane = chart.lightGraph1.MasterPane.PaneList[0];
+        System.Drawing.PointF point = pane.GeneralTransform(time, value, CoordType.AxisXYScale);
+        typeof(Control).GetMethod("OnMouse" + what, BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(chart.lightGraph1, new object[] { new MouseEventArgs(buttons, 1, (int)point.X, (int)point.Y, 0) });
+    }
+
     /// <summary>CreateChart: Add; SourceData: every channel checked, OK; CreateChart: OK once it shows them.</summary>
     static readonly (Func<Form, bool>, Action<Form>)[] BothChannels =
     {
@@ -108,5 +119,69 @@ public class HiDataChartTests
         {
             chart?.MdiParent.Dispose();
         }
+    }
+
+    [Fact]
+    public void ZoomOutAllRestoresTheRangeAZoomNarrowed()
+    {
+        HiDataChart chart = OpenChart(BothChannels);
+        try
+        {
+            Scale scale = chart.lightGraph1.MasterPane.PaneList[0].XAxis.Scale;
+            double min = scale.Min, max = scale.Max;
+            Click(chart, "toolStripButtonZoomX");
+            Mouse(chart, "Down", MouseButtons.Left, new XDate(T0.AddMinutes(5)), 50);
+            Mouse(chart, "Move", MouseButtons.Left, new XDate(T0.AddMinutes(10)), 50);
+            Mouse(chart, "Up", MouseButtons.Left, new XDate(T0.AddMinutes(10)), 50);
+            scale = chart.lightGraph1.MasterPane.PaneList[0].XAxis.Scale;
+            Assert.True(scale.Min > min + 0.001 && scale.Max < max - 0.001, scale.Min + " " + scale.Max);
+
+            Click(chart, "toolStripButtonZoomOutAll");
+            scale = chart.lightGraph1.MasterPane.PaneList[0].XAxis.Scale;
+            Assert.Equal(min, scale.Min, 6);
+            Assert.Equal(max, scale.Max, 6);
+        }
+        finally
+        {
+            chart?.MdiParent.Dispose();
+        }
+    }
+
+    [Fact]
+    public void TheValueIndicatorShowsTheSampleUnderTheCursor()
+    {
+        HiDataChart chart = OpenChart(BothChannels);
+        try
+        {
+            Click(chart, "toolStripButtonValueIndicator");
+            Click(chart, "toolStripButtonShowCursor");
+            double cursor = Field<ChartCursors>(chart, "chartCursors").Cursor1X;
+            Mouse(chart, "Down", MouseButtons.Left, cursor, 5);
+            Mouse(chart, "Move", MouseButtons.Left, new XDate(T0.AddMinutes(12)), 5);
+            Mouse(chart, "Up", MouseButtons.Left, new XDate(T0.AddMinutes(12)), 5);
+
+            Assert.Equal(new XDate(T0.AddMinutes(12)), Field<ChartCursors>(chart, "chartCursors").Cursor1X, 6);
+            Assert.Equal(12.0.ToString("N1"), Field<ValueIndicatorControl>(chart, "valueIndicatorControl1").Value);
+            Assert.Equal(1.2.ToString("N2"), Field<ValueIndicatorControl>(chart, "valueIndicatorControl2").Value);
+        }
+        finally
+        {
+            chart?.MdiParent.Dispose();
+        }
+    }
+
+    [Fact]
+    public void AChartWithoutTracesIsRefused()
+    {
+        string message = null;
+        HiDataChart chart = OpenChart((form => form is CreateChart, create =>
+        {
+            create.AcceptButton.PerformClick();
+            message = ((CreateChart)create).labelMessage.Text;
+            create.CancelButton.PerformClick();
+        }));
+
+        Assert.Equal(LanguageStringManager.GetNlsString("no_trace_selected"), message);
+        Assert.Null(chart);
     }
 }

@@ -95,6 +95,22 @@ namespace LightGraph
             }
         }
 
+        /// <summary>
+        /// While a zoom is dragged ZedGraph draws its frame with Windows GDI calls (gdi32), which
+        /// Mono lacks: the frame is left undrawn and the zoom itself, taken where the mouse is let
+        /// go, goes on.
+        /// </summary>
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            try
+            {
+                base.OnMouseMove(e);
+            }
+            catch (EntryPointNotFoundException)
+            {
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)

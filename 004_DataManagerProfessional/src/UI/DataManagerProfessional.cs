@@ -47,8 +47,7 @@ namespace DataManagerProfessional.UI
         }
 
         /// <summary>
-        /// Started with a saved chart (.pro) or package (.pkg); it opens in a chart window once
-        /// HiDataChart is in the build.
+        /// Started with a saved chart (.pro) or package (.pkg), which is not opened yet.
         /// </summary>
         public DataManagerProfessional(string path)
             : this()
