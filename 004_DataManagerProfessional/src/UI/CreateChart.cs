@@ -118,7 +118,7 @@ namespace DataManagerProfessional.UI
         {
             dataGridViewTraces.DataSource = DataTableTraceList;
             foreach (DataGridViewColumn column in dataGridViewTraces.Columns)
-                column.Visible = column.Index <= 8 && column.Index != 6;
+                column.Visible = column.Index >= 1 && column.Index <= 8 && column.Index != 6;
             if (DataTableTraceList.Rows.Count > 0)
                 FindTraceDates();
             dateTimePickerStartDate.Value = startDate != DateTime.MinValue ? startDate : DataTableTraceList.Rows.Count > 0 ? _chartMin : DateTime.Now;
