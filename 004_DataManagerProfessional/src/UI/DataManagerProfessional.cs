@@ -43,6 +43,8 @@ namespace DataManagerProfessional.UI
         private ToolStripMenuItem timeSynchronizationToolStripMenuItem;
         private ToolStripMenuItem applicationSettingsToolStripMenuItem;
         private ToolStripMenuItem changeAdministratorToolStripMenuItem;
+        private ToolStripMenuItem chartToolStripMenuItem;
+        private ToolStripMenuItem newChartToolStripMenuItem;
 
         public DataManagerProfessional()
         {
@@ -52,8 +54,7 @@ namespace DataManagerProfessional.UI
         }
 
         /// <summary>
-        /// Started with a saved chart (.pro) or package (.pkg); it opens in a chart window once
-        /// HiDataChart is in the build.
+        /// Started with a saved chart (.pro) or package (.pkg), which is not opened yet.
         /// </summary>
         public DataManagerProfessional(string path)
             : this()
@@ -147,6 +148,46 @@ namespace DataManagerProfessional.UI
             new ChangeAdministrator().ShowDialog(this);
         }
 
+        /// <summary>
+        /// The charts open in the window, which BatchLog uses to number a new one.
+        /// </summary>
+        private int ChildFormCount()
+        {
+            return MdiChildren.Length;
+        }
+
+        /// <summary>
+        /// Switches the window between full screen (no border) and its normal frame.
+        /// </summary>
+        private void FullScreenShowUp(Form parent)
+        {
+            bool fullScreen = parent.FormBorderStyle != FormBorderStyle.None;
+            parent.WindowState = FormWindowState.Normal;
+            parent.FormBorderStyle = fullScreen ? FormBorderStyle.None : FormBorderStyle.Sizable;
+            parent.WindowState = FormWindowState.Maximized;
+        }
+
+        private bool IsFullScreen(Form parent)
+        {
+            return parent.FormBorderStyle == FormBorderStyle.None;
+        }
+
+        /// <summary>
+        /// Opens a new chart window: it asks for the chart (CreateChart) as it loads and closes
+        /// again when that is cancelled.
+        /// </summary>
+        private void newChartToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            HiDataChart hiDataChart = new HiDataChart();
+            hiDataChart.fullScreenShowUpHiDataChart = FullScreenShowUp;
+            hiDataChart.fullScreenFlag = IsFullScreen;
+            hiDataChart.IsCreateChart = true;
+            hiDataChart.Tag = (ChildFormCount() + 1).ToString();
+            hiDataChart.MdiParent = this;
+            panel1.Visible = false;
+            hiDataChart.Show();
+        }
+
         private void InitializeComponent()
         {
             this.panel1 = new Panel();
@@ -157,6 +198,8 @@ namespace DataManagerProfessional.UI
             this.timeSynchronizationToolStripMenuItem = new ToolStripMenuItem();
             this.applicationSettingsToolStripMenuItem = new ToolStripMenuItem();
             this.changeAdministratorToolStripMenuItem = new ToolStripMenuItem();
+            this.chartToolStripMenuItem = new ToolStripMenuItem();
+            this.newChartToolStripMenuItem = new ToolStripMenuItem();
             this.panel1.SuspendLayout();
             this.menuStrip1.SuspendLayout();
             this.SuspendLayout();
@@ -199,13 +242,21 @@ namespace DataManagerProfessional.UI
             this.panel1.Name = "panel1";
             this.panel1.Size = new Size(800, 48);
             //
+            // menuStrip1: Chart, New chart.
+            //
+            this.newChartToolStripMenuItem.Text = LanguageStringManager.GetNlsString("new_chart");
+            this.newChartToolStripMenuItem.Click += new EventHandler(this.newChartToolStripMenuItem_Click);
+            this.chartToolStripMenuItem.Text = LanguageStringManager.GetNlsString("chart_menu");
+            this.chartToolStripMenuItem.DropDownItems.Add(this.newChartToolStripMenuItem);
+            this.menuStrip1.Items.Add(this.chartToolStripMenuItem);
+            //
             // DataManagerProfessional
             //
             this.ClientSize = new Size(800, 600);
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.menuStrip1);
-            this.IsMdiContainer = true;
             this.MainMenuStrip = this.menuStrip1;
+            this.IsMdiContainer = true;
             this.Name = "DataManagerProfessional";
             this.Text = LanguageStringManager.GetNlsString("datamanagerpro");
             this.WindowState = FormWindowState.Maximized;
