@@ -39,7 +39,8 @@ namespace DataManagerProfessional.Classes
             }
             set 
             {
-                _sourceFileName = value;
+                // The names are cut at backslashes below; a path named with '/' (as Mono names files) is turned into one.
+                _sourceFileName = value.Replace('/', '\\');
             }
         }
 

@@ -16,12 +16,12 @@ namespace DataManagerProfessional.Classes
         public const uint SHGFI_SMALLICON = 0x000000001; // 'Small icon
 
 
-        [DllImport("shell32.dll")]
-        public static extern IntPtr
+        // shell32.dll (the Windows shell) is absent here: its stand-in, stubs/Shell32, answers.
+        public static IntPtr
         SHGetFileInfo(string pszPath, uint dwFileAttributes,
         ref SHFILEINFO psfi,
         uint cbSizeFileInfo,
-        uint uFlags);
+        uint uFlags) => Shell32.Shell.SHGetFileInfo(pszPath, dwFileAttributes, ref psfi, cbSizeFileInfo, uFlags);
 
         /// <summary>
         /// Private constructor: the class holds only constants and the import and is never

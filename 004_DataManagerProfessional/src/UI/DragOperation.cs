@@ -59,9 +59,9 @@ namespace DataManagerProfessional.UI
             GlobalData.mainDbConnection = DatabaseManager.OpenDatabaseConnection();
 
             FileImportEx fileImportEx = new FileImportEx();
-            // The result code and the invalid and imported counts are never read, so the user is
-            // told nothing about partial imports.
-            int result = fileImportEx.ImportFileToDatabase(_fileList, ref numOfInvFiles, ref numOfImpFiles);
+            // The invalid and imported counts are never read, so the user is told nothing about
+            // partial imports.
+            fileImportEx.ImportFileToDatabase(_fileList, ref numOfInvFiles, ref numOfImpFiles);
             DatabaseManager.CloseDatabaseConnection(GlobalData.mainDbConnection);
 
         }
@@ -132,31 +132,31 @@ namespace DataManagerProfessional.UI
 
                 switch (checkedFileType)
                 {
-                    case ArchivedFileTypes.AUDITS_BACKUP:
-                    case ArchivedFileTypes.AUDITS_MONTHLYLOG:
-                    case ArchivedFileTypes.AUDITS_CALIBRATION:
+                    case ArchivedFileTypes.CsvAuditLogFile:
+                    case ArchivedFileTypes.EncryptedAuditLogFile:
+                    case ArchivedFileTypes.EncryptedPRIDERIXAuditLogFile:
                         dtNLS = AuditLogParser.ParseFile(fileName, ref isDataIntegrityChecked);
-                        DataManagerProfessional.UI.Utility.UpdateNlsForAuditLog(dtNLS);
+                        global::DataManagerProfessional.Utility.UpdateNlsForAuditLog(dtNLS);
                         break;
 
-                    case ArchivedFileTypes.ALARMS_CALIBRATION:
-                    case ArchivedFileTypes.ALARMS_CONFIGURATION:
-                    case ArchivedFileTypes.ALARMS_BACKUP:
+                    case ArchivedFileTypes.CsvAlarmLogFile:
+                    case ArchivedFileTypes.EncryptedAlarmLogFile:
+                    case ArchivedFileTypes.EncryptedPRIDERIXAlarmLogFile:
                         dtNLS = AlarmLogParser.ParseFile(fileName, ref isDataIntegrityChecked);
-                        DataManagerProfessional.UI.Utility.UpdateNlsForAlarmLog(dtNLS);
+                        global::DataManagerProfessional.Utility.UpdateNlsForAlarmLog(dtNLS);
                         break;
 
-                    case ArchivedFileTypes.TOTALIZERS_DAILY:
-                    case ArchivedFileTypes.TOTALIZERS_CALIBRATION:
-                    case ArchivedFileTypes.TOTALIZERS_HOURLY:
+                    case ArchivedFileTypes.CsvTotalizerLogFile:
+                    case ArchivedFileTypes.EncryptedTotalizerLogFile:
+                    case ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile:
                         dtNLS = TotalizerLogParser.ParseFile(fileName, ref isDataIntegrityChecked);
-                        DataManagerProfessional.UI.Utility.UpdateNlsForTotalizerLog(dtNLS);
+                        global::DataManagerProfessional.Utility.UpdateNlsForTotalizerLog(dtNLS);
                         break;
 
-                    case ArchivedFileTypes.BATCH_LOGS:
-                    case ArchivedFileTypes.BATCHINFORMATION:
+                    case ArchivedFileTypes.EncryptedBatchLogFile:
+                    case ArchivedFileTypes.EncryptedPRIDERIXBatchLogFile:
                         dtNLS = BatchLogParser.ParseFile(fileName, ref isDataIntegrityChecked);
-                        DataManagerProfessional.UI.Utility.UpdateNlsForBatchLog(dtNLS);
+                        global::DataManagerProfessional.Utility.UpdateNlsForBatchLog(dtNLS);
                         break;
 
                     default:

@@ -18,7 +18,7 @@ using DataManagerPro.DataAccess.DTO;
 using DataManagerPro.DataAccess.Utility;
 using LogManager;
 using NetworkAccess;
-using Utility = DataManagerProfessional.Classes.Utility;
+using Utility = DataManagerProfessional.Utility;
 #endregion
 
 namespace DataManagerProfessional.UI
@@ -29,7 +29,7 @@ namespace DataManagerProfessional.UI
     /// Application.DoEvents until each worker reports Stopped, so every handler below can re-enter
     /// while an import or listing is in progress.
     /// </summary>
-    public class FileImportEx : Form
+    public partial class FileImportEx : Form
     {
         /// <summary>
         /// Number of importable files found by AddFilesToList. It is static, so it is shared across
@@ -282,7 +282,7 @@ namespace DataManagerProfessional.UI
             foreach (string strDrive in strDrives)
             {
                 // Takes the last path segment, so "C:\\Users\\x\\Desktop\\Logs" becomes "Logs".
-                strDriveLetter = strDrive.Substring(strDrive.LastIndexOf('\\') + 1, strDrive.Length - strDrive.LastIndexOf('\\') - 1);
+                strDriveLetter = GetPathName(strDrive);
                 tn = new TreeNode(strDriveLetter, 2, 3);
                 tvFolders.Nodes[0].Nodes.Add(tn);
 
@@ -290,7 +290,7 @@ namespace DataManagerProfessional.UI
 
                 foreach (string childDrive in childDrives)
                 {
-                    string childDriveLetter = childDrive.Substring(childDrive.LastIndexOf('\\') + 1, childDrive.Length - childDrive.LastIndexOf('\\') - 1);
+                    string childDriveLetter = GetPathName(childDrive);
                     TreeNode childNode = new TreeNode(childDriveLetter, 2, 3);
                     // TreeNodeCollection.Contains compares node references, and this node was just
                     // created, so the check always passes and it does not remove duplicate names.
@@ -323,7 +323,7 @@ namespace DataManagerProfessional.UI
         /// </summary>
         private void PopulateNodeContents(FileSource fileSource)
         {
-            if (fileSource == FileSource.LOCAL_FILESYSTEM && _nodeCurrent.SelectedImageIndex == 9)
+            if (fileSource == FileSource.LocalSystem && _nodeCurrent.SelectedImageIndex == 9)
             {
                 textBoxAddress.Text = _nodeCurrent.Text;
                 if (!_nodeCurrent.IsExpanded)
@@ -334,14 +334,14 @@ namespace DataManagerProfessional.UI
                 }
                 PopulateListView(tvFolders.Nodes[0]);                
             }
-            else if (fileSource == FileSource.LOCAL_FILESYSTEM && _nodeCurrent.SelectedImageIndex == 0)
+            else if (fileSource == FileSource.LocalSystem && _nodeCurrent.SelectedImageIndex == 0)
             {
                 textBoxAddress.Text = _nodeCurrent.Text;
                 tvFolders.Nodes[0].Expand();
                 tvFolders.Nodes[0].Nodes[0].Expand();
                 listViewFileList.Clear();
             }
-            else if (fileSource == FileSource.LOCAL_FILESYSTEM)
+            else if (fileSource == FileSource.LocalSystem)
             {
                 Temp temp;
                 temp.nodeCurrent = _nodeCurrent;
@@ -367,7 +367,7 @@ namespace DataManagerProfessional.UI
                 {
                     Cursor = Cursors.WaitCursor;
                     _nodeCurrent = e.Node;
-                    PopulateNodeContents(FileSource.LOCAL_FILESYSTEM);
+                    PopulateNodeContents(FileSource.LocalSystem);
                     Cursor = Cursors.Default;
                 }
                 else
@@ -490,7 +490,7 @@ namespace DataManagerProfessional.UI
             {
                 try
                 {
-                    string fullPathName = Classes.Utility.GetFullPath(nodeCurrent.FullPath);
+                    string fullPathName = Utility.GetFullPath(nodeCurrent.FullPath);
                     string correctFolderName = fullPathName.Replace(@"\\", @"\");
                     textBoxAddress.Text = correctFolderName;
 
@@ -499,7 +499,7 @@ namespace DataManagerProfessional.UI
                         string warningMessage = LanguageStringManager.GetNlsString("path_does_not_exist_or_not_ready");
                         ArrayList arrList = new ArrayList();
                         arrList.Add(fullPathName);
-                        warningMessage = Classes.Utility.InsertVariableText(warningMessage, arrList);
+                        warningMessage = Utility.InsertVariableText(warningMessage, arrList);
                         Utility.ErrorMessageBox(warningMessage);
                         return;
                     }
@@ -512,7 +512,7 @@ namespace DataManagerProfessional.UI
                         // Child nodes are rebuilt only while the node is collapsed, so an expanded
                         // folder keeps the subtree the user has already opened.
                         nodeCurrent.Nodes.Clear();
-                        string[] dirs = Directory.GetDirectories(Classes.Utility.GetFullPath(nodeCurrent.FullPath));
+                        string[] dirs = Directory.GetDirectories(Utility.GetFullPath(nodeCurrent.FullPath));
 
                         foreach (string dir in dirs)
                         {
@@ -541,7 +541,7 @@ namespace DataManagerProfessional.UI
         }
 
         /// <summary>
-        /// Returns the last '\\'-separated segment, so "C:\\a\\b" becomes "b". A path ending in
+        /// Returns the last '\\'- or '/'-separated segment, so "C:\\a\\b" becomes "b". A path ending in
         /// '\\', such as a drive root "C:\\", returns an empty string.
         /// </summary>
         private static string GetPathName(string path)
@@ -549,7 +549,7 @@ namespace DataManagerProfessional.UI
             if (string.IsNullOrEmpty(path))
                 return string.Empty;
 
-            char[] separator = { '\\' };
+            char[] separator = { '\\', '/' };
             string[] folderName = path.Split(separator);
             int count = folderName.Length;
 
@@ -571,7 +571,7 @@ namespace DataManagerProfessional.UI
 
             if (nodeCurrentValue.SelectedImageIndex != 0)
             {
-                if (!Directory.Exists(Classes.Utility.GetFullPath(nodeCurrentValue.FullPath)))
+                if (!Directory.Exists(Utility.GetFullPath(nodeCurrentValue.FullPath)))
                 {
                     string strErr = LanguageStringManager.GetNlsString("directory_or_path") + ' ';
                     strErr += nodeCurrentValue + " " + LanguageStringManager.GetNlsString("does_not_exist");
@@ -581,7 +581,7 @@ namespace DataManagerProfessional.UI
                 {
                     try
                     {
-                        string[] strArrDir = Directory.GetDirectories(Classes.Utility.GetFullPath(nodeCurrentValue.FullPath));
+                        string[] strArrDir = Directory.GetDirectories(Utility.GetFullPath(nodeCurrentValue.FullPath));
                         // Sized to the total number of subfolders. Entries stay null for any
                         // folder where GetDirectoryInfo returns null.
                         _strArrFolders = new string[strArrDir.Length];
@@ -611,7 +611,7 @@ namespace DataManagerProfessional.UI
                             }
                         }
 
-                        string[] strArrFile = Directory.GetFiles(Classes.Utility.GetFullPath(nodeCurrentValue.FullPath));
+                        string[] strArrFile = Directory.GetFiles(Utility.GetFullPath(nodeCurrentValue.FullPath));
 
                         foreach (string file in strArrFile)
                         {
@@ -669,23 +669,23 @@ namespace DataManagerProfessional.UI
             // shift so the displayed order and the sorted order agree.
             if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(dCreated))
             {
-                arrListStr[3] = Classes.Utility.FormatDate(dCreated.AddHours(1));
+                arrListStr[3] = Utility.FormatDate(dCreated.AddHours(1));
                 arrListStr[6] = "Z" + dCreated.AddHours(1).Ticks.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
-                arrListStr[3] = Classes.Utility.FormatDate(dCreated);
+                arrListStr[3] = Utility.FormatDate(dCreated);
                 arrListStr[6] = "Z" + dCreated.Ticks.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
             if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(dtLastModified))
             {
-                arrListStr[4] = Classes.Utility.FormatDate(dtLastModified.AddHours(1));
+                arrListStr[4] = Utility.FormatDate(dtLastModified.AddHours(1));
                 arrListStr[7] = "Z" + dtLastModified.AddHours(1).Ticks.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
-                arrListStr[4] = Classes.Utility.FormatDate(dtLastModified);
+                arrListStr[4] = Utility.FormatDate(dtLastModified);
                 arrListStr[7] = "Z" + dtLastModified.Ticks.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
@@ -728,7 +728,7 @@ namespace DataManagerProfessional.UI
             // The "B" prefix makes files sort after folders, whose keys start with "A".
             arrListStr[8] = "B" + GetPathName(fileName);
 
-            arrListStr[1] = Classes.Utility.FormatSize(l);
+            arrListStr[1] = Utility.FormatSize(l);
             string typeString = UtilityEx.GetFileType(fileName);
             arrListStr[2] = typeString;
             arrListStr[9] = "B" + typeString;
@@ -736,23 +736,23 @@ namespace DataManagerProfessional.UI
 
             if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(dCreated))
             {
-                arrListStr[3] = Classes.Utility.FormatDate(dCreated.AddHours(1));
+                arrListStr[3] = Utility.FormatDate(dCreated.AddHours(1));
                 arrListStr[6] = dCreated.AddHours(1).Ticks.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
-                arrListStr[3] = Classes.Utility.FormatDate(dCreated);
+                arrListStr[3] = Utility.FormatDate(dCreated);
                 arrListStr[6] = dCreated.Ticks.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
             if (!TimeZone.CurrentTimeZone.IsDaylightSavingTime(dtLastModified))
             {
-                arrListStr[4] = Classes.Utility.FormatDate(dtLastModified.AddHours(1));
+                arrListStr[4] = Utility.FormatDate(dtLastModified.AddHours(1));
                 arrListStr[7] = dtLastModified.AddHours(1).Ticks.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
-                arrListStr[4] = Classes.Utility.FormatDate(dtLastModified);
+                arrListStr[4] = Utility.FormatDate(dtLastModified);
                 arrListStr[7] = dtLastModified.Ticks.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
@@ -1255,7 +1255,7 @@ namespace DataManagerProfessional.UI
                 // connection.
                 DatabaseManager.CloseDatabaseConnection(GlobalData.mainDbConnection);
                 _isImportThreadAborted = false;
-                string fullPathName = Classes.Utility.GetFullPath(tvFolders.SelectedNode.FullPath);
+                string fullPathName = Utility.GetFullPath(tvFolders.SelectedNode.FullPath);
                 DirectoryInfo selectedDirectory = new DirectoryInfo(fullPathName);
                 toolStripStatusLabel1.Visible = true;
                 currentFolderToolStripStatusLabel.Visible = true;
@@ -1313,7 +1313,7 @@ namespace DataManagerProfessional.UI
             }
             else if (listViewFileList.SelectedItems.Count > 0)
             {
-                string directoryName = Classes.Utility.GetFullPath(tvFolders.SelectedNode.FullPath);
+                string directoryName = Utility.GetFullPath(tvFolders.SelectedNode.FullPath);
                 fileList.Clear();
                 _count = 0;
 
@@ -1413,7 +1413,7 @@ namespace DataManagerProfessional.UI
         /// </summary>
         private bool IsAnyDirectorySelected()
         {
-            string directoryName = Classes.Utility.GetFullPath(tvFolders.SelectedNode.FullPath);
+            string directoryName = Utility.GetFullPath(tvFolders.SelectedNode.FullPath);
 
             foreach (ListViewItem itm in listViewFileList.SelectedItems)
             {
@@ -1464,7 +1464,7 @@ namespace DataManagerProfessional.UI
             ArrayList arrList = new ArrayList();
             arrList.Add(_validFileCount);
             arrList.Add(_inValidFileCount);
-            commonMessage = Classes.Utility.InsertVariableText(commonMessage, arrList);
+            commonMessage = Utility.InsertVariableText(commonMessage, arrList);
             messageBoxDialog.Message = commonMessage;
             messageBoxDialog.DetailedMessage = commonMessageDetail;
             messageBoxDialog.Text = LanguageStringManager.GetNlsString("import_summary");
@@ -1497,8 +1497,8 @@ namespace DataManagerProfessional.UI
                 // tvFolders_AfterSelect and BeforeExpand produce. The target path here keeps the
                 // "//", while the path recorded below drops it (+2).
                 int result = _ftpClient.DownLoadFile(fileName, destFolder + fileName.Substring(fileName.LastIndexOf("//", StringComparison.Ordinal)));
-                // A return value of 0 means the download failed.
-                if (result == 0) // failed
+                // A return value of 0, or -2 when the recorder does not answer, means the download failed.
+                if (result <= 0) // failed
                 {
                     _failedDownloadList.Add(fileName);
                 }
@@ -1551,7 +1551,7 @@ namespace DataManagerProfessional.UI
                 _ftpClient.Connect(out errStr);
                 int value = _ftpClient.DownLoadFile(_selectedFolder + @"/" + filename, destFolder + filename);
                 
-                if (value == 0) // failed
+                if (value <= 0) // failed
                 {
                     string msg = LanguageStringManager.GetNlsString("download_failed");
                     // Shows a message box from a worker thread.
@@ -1603,7 +1603,7 @@ namespace DataManagerProfessional.UI
                 // per file.
                 if ((FileTypeChecker.CheckFileType(_fileImporter.SourceFile) != ArchivedFileTypes.PRIDERIX_BABYRVG)
                     && (FileTypeChecker.CheckFileType(_fileImporter.SourceFile) != ArchivedFileTypes.PRIDERIX_Elite)
-                    && (FileTypeChecker.CheckFileType(_fileImporter.SourceFile) != ArchivedFileTypes.ARCHIVE_UNIDENTIFIED))
+                    && (FileTypeChecker.CheckFileType(_fileImporter.SourceFile) != ArchivedFileTypes.UnknownArchiveFileType))
                 {
                     // copy the file to the destination
                     bool success;
@@ -1612,12 +1612,12 @@ namespace DataManagerProfessional.UI
                     // other type uses the generic copy.
                     switch (FileTypeChecker.CheckFileType(_fileImporter.SourceFile))
                     {
-                        case ArchivedFileTypes.PRIDERIX_AlarmEvent:
-                        case ArchivedFileTypes.PRIDERIX_Totalizer:
+                        case ArchivedFileTypes.EncryptedPRIDERIXAlarmLogFile:
+                        case ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile:
                             success = _fileImporter.CopyPRIDERIXAlarmTotalizerFileToDestination(out strErrMsg, out isValid);
                             break;
-                        case ArchivedFileTypes.PRIDERIX_Audit:
-                        case ArchivedFileTypes.PRIDERIX_Batch:
+                        case ArchivedFileTypes.EncryptedPRIDERIXAuditLogFile:
+                        case ArchivedFileTypes.EncryptedPRIDERIXBatchLogFile:
                             success = _fileImporter.CopyPRIDERIXAuditBatchFileToDestination(out strErrMsg, out isValid);
                             break;
                         default:
@@ -1637,7 +1637,7 @@ namespace DataManagerProfessional.UI
                         strFileName = LanguageStringManager.GetNlsString("import_successful_imported_to_destination");
                         ArrayList arrList = new ArrayList();
                         arrList.Add(source.Name);
-                        strFileName = Classes.Utility.InsertVariableText(strFileName, arrList);
+                        strFileName = Utility.InsertVariableText(strFileName, arrList);
                         FailedImports Invalidfiles;
                         // IsValid > 0 marks a file that imported but failed the integrity check,
                         // so it goes into the integrity list rather than the failure list.
@@ -1661,7 +1661,7 @@ namespace DataManagerProfessional.UI
                         ArrayList arrList = new ArrayList();
                         arrList.Add(source.Name);
                         arrList.Add(strErrMsg);
-                        strFileName = Classes.Utility.InsertVariableText(strFileName, arrList);
+                        strFileName = Utility.InsertVariableText(strFileName, arrList);
                         ApplicationLog.Write(strFileName, true);
                         ApplicationLog.CloseLogFile();
                     }
@@ -1717,7 +1717,7 @@ namespace DataManagerProfessional.UI
                             foreach (FileInfo arrayFile in directoryInfo.GetFiles())
                             {
                                 ArchivedFileTypes strFileType = FileTypeChecker.CheckFileType(arrayFile.Name);
-                                if ((strFileType != ArchivedFileTypes.PRIDERIX_BABYRVG) && (strFileType != ArchivedFileTypes.PRIDERIX_Elite) && (strFileType != ArchivedFileTypes.ARCHIVE_UNIDENTIFIED))
+                                if ((strFileType != ArchivedFileTypes.PRIDERIX_BABYRVG) && (strFileType != ArchivedFileTypes.PRIDERIX_Elite) && (strFileType != ArchivedFileTypes.UnknownArchiveFileType))
                                 {
                                     fileList.Add(arrayFile.FullName);
                                     ++_count;
@@ -1740,7 +1740,7 @@ namespace DataManagerProfessional.UI
                     try
                     {
                         ArchivedFileTypes strFileType = FileTypeChecker.CheckFileType(selectedFile.Name);
-                        if ((strFileType != ArchivedFileTypes.PRIDERIX_BABYRVG) && (strFileType != ArchivedFileTypes.PRIDERIX_Elite) && (strFileType != ArchivedFileTypes.ARCHIVE_UNIDENTIFIED))
+                        if ((strFileType != ArchivedFileTypes.PRIDERIX_BABYRVG) && (strFileType != ArchivedFileTypes.PRIDERIX_Elite) && (strFileType != ArchivedFileTypes.UnknownArchiveFileType))
                         {
                             fileList.Add(selectedFile.FullName);
                             ++_count;
@@ -1829,7 +1829,7 @@ namespace DataManagerProfessional.UI
                 if (tempTable != null)
                 {
                     //check for "Archives" folder
-                    var priderixFilePath = Classes.Utility.CopyPRIDERIXFileSpecifiesArchiveFilePath(System.Configuration.ConfigurationManager.AppSettings["PRIDERIXSecondaryStoragefile"], _ftpClient, ftpServerName);
+                    var priderixFilePath = Utility.CopyPRIDERIXFileSpecifiesArchiveFilePath(System.Configuration.ConfigurationManager.AppSettings["PRIDERIXSecondaryStoragefile"], _ftpClient, ftpServerName);
                     if (!string.IsNullOrEmpty(priderixFilePath))
                     {
                         for (int i = 0; i < tempTable.Rows.Count; i++)
@@ -2132,7 +2132,7 @@ namespace DataManagerProfessional.UI
                     {
                         if (!_isFtpFileSystem)
                         {
-                            string fullPathName = Classes.Utility.GetFullPath(node1.FullPath);
+                            string fullPathName = Utility.GetFullPath(node1.FullPath);
                             try
                             {
                                 string[] dirs = Directory.Exists(fullPathName) ? Directory.GetDirectories(fullPathName) : null;
@@ -2466,7 +2466,7 @@ namespace DataManagerProfessional.UI
         {
             string strFolderPath = listViewFileList.SelectedItems[0].Text;
             if (string.IsNullOrEmpty(strFolderPath)) return;
-            string fullPathName = Classes.Utility.GetFullPath(tvFolders.SelectedNode.FullPath);
+            string fullPathName = Utility.GetFullPath(tvFolders.SelectedNode.FullPath);
             
             if (Directory.Exists(fullPathName))
             {

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using DataManagerProfessional.Classes;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerPro.DataAccess;
-using DataManagerPro.DataAccess.Classes;
 using DataManagerPro.DataAccess.DTO;
 using DataManagerPro.DataAccess.Utility;
 using Telerik.WinControls.Enumerations;
@@ -438,7 +437,7 @@ namespace DataManagerProfessional.UI
                             {
                                 string fileNmae = fileNameList[fileCount].ToString();
                                 FileHeaderManager fileHeader = new FileHeaderManager(DatabaseParameters.databaseLocation + @"\" + fileNmae);
-                                if (fileHeader.FileType.Equals(ArchivedFileTypes.CsvData))
+                                if (fileHeader.FileType.Equals(ArchivedFileTypes.CsvChannelDataFile))
                                 {
                                     fileHeader.CloseFiles();
                                     string message = LanguageStringManager.GetNlsString("will_remove_entire_csv_file") + Environment.NewLine + LanguageStringManager.GetNlsString("do_u_want_to_process_question");

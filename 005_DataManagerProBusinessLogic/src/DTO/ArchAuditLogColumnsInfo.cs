@@ -97,6 +97,7 @@ namespace DataManagerPro.BusinessLogic.DTO
 
     /// <summary>
     /// Value 18 is not used. The PRIDERIX types at 19 to 22 are the ones PRIDERIXLogFileHeader switches on.
+    /// PRIDERIX_BABYRVG and PRIDERIX_Elite, files of recorders that FileImportEx leaves out, are returned by no file type check.
     /// </summary>
     public enum ArchivedFileTypes
     {
@@ -122,7 +123,9 @@ namespace DataManagerPro.BusinessLogic.DTO
         EncryptedPRIDERIXAuditLogFile = 20,
         EncryptedPRIDERIXTotalizerLogFile = 21,
         EncryptedPRIDERIXBatchLogFile = 22,
-        EncryptedPRIDERIXBinaryFile = 23
+        EncryptedPRIDERIXBinaryFile = 23,
+        PRIDERIX_BABYRVG = 24,
+        PRIDERIX_Elite = 25
     }
 
     public enum FileSource
