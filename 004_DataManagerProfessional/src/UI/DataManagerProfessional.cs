@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Drawing;
@@ -30,8 +31,9 @@ namespace DataManagerProfessional.UI
     /// <summary>
     /// The MDI main window. It loads at start what no other class sets: the database locations
     /// from settings.mdb, the binary file layouts from structure.mdb, the read limits, the
-    /// culture, the administrator and the month names. Its menu opens the screens; once shown, it
-    /// runs the start-up prompts that the settings switch on.
+    /// culture, the administrator and the month names. Its menu opens the screens; files dropped on
+    /// it go to DragOperation (import or quick view); once shown, it runs the start-up prompts that
+    /// the settings switch on.
     /// </summary>
     public class DataManagerProfessional : Form
     {
@@ -45,6 +47,9 @@ namespace DataManagerProfessional.UI
         private ToolStripMenuItem changeAdministratorToolStripMenuItem;
         private ToolStripMenuItem chartToolStripMenuItem;
         private ToolStripMenuItem newChartToolStripMenuItem;
+        private ToolStripMenuItem fileImportToolStripMenuItem;
+        private ToolStripMenuItem quickViewLogFilesToolStripMenuItem;
+        private ToolStripMenuItem removeDataToolStripMenuItem;
 
         public DataManagerProfessional()
         {
@@ -188,6 +193,41 @@ namespace DataManagerProfessional.UI
             hiDataChart.Show();
         }
 
+        private void fileImportToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new FileImportEx().ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The log files chosen here go to DragOperation as dropped files do.
+        /// </summary>
+        private void quickViewLogFilesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            var openFileDialog = new OpenFileDialog { Multiselect = true };
+            if (openFileDialog.ShowDialog(this) == DialogResult.OK)
+                ShowDragOperation(openFileDialog.FileNames);
+        }
+
+        private void removeDataToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new RemoveData().ShowDialog(this);
+        }
+
+        private void DataManagerProfessional_DragEnter(object sender, DragEventArgs e)
+        {
+            e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
+        }
+
+        private void DataManagerProfessional_DragDrop(object sender, DragEventArgs e)
+        {
+            ShowDragOperation((string[])e.Data.GetData(DataFormats.FileDrop));
+        }
+
+        private void ShowDragOperation(string[] files)
+        {
+            new DragOperation { FileList = new List<string>(files) }.ShowDialog(this);
+        }
+
         private void InitializeComponent()
         {
             this.panel1 = new Panel();
@@ -200,6 +240,9 @@ namespace DataManagerProfessional.UI
             this.changeAdministratorToolStripMenuItem = new ToolStripMenuItem();
             this.chartToolStripMenuItem = new ToolStripMenuItem();
             this.newChartToolStripMenuItem = new ToolStripMenuItem();
+            this.fileImportToolStripMenuItem = new ToolStripMenuItem();
+            this.quickViewLogFilesToolStripMenuItem = new ToolStripMenuItem();
+            this.removeDataToolStripMenuItem = new ToolStripMenuItem();
             this.panel1.SuspendLayout();
             this.menuStrip1.SuspendLayout();
             this.SuspendLayout();
@@ -208,7 +251,8 @@ namespace DataManagerProfessional.UI
             //
             this.menuStrip1.Items.AddRange(new ToolStripItem[] {
                 this.showAllSchedulesToolStripMenuItem, this.addScheduleToolStripMenuItem, this.timeSynchronizationToolStripMenuItem,
-                this.applicationSettingsToolStripMenuItem, this.changeAdministratorToolStripMenuItem });
+                this.applicationSettingsToolStripMenuItem, this.changeAdministratorToolStripMenuItem,
+                this.fileImportToolStripMenuItem, this.quickViewLogFilesToolStripMenuItem, this.removeDataToolStripMenuItem });
             this.menuStrip1.LayoutStyle = ToolStripLayoutStyle.Flow;
             this.menuStrip1.Name = "menuStrip1";
             this.showAllSchedulesToolStripMenuItem.Name = "showAllSchedulesToolStripMenuItem";
@@ -226,6 +270,15 @@ namespace DataManagerProfessional.UI
             this.changeAdministratorToolStripMenuItem.Name = "changeAdministratorToolStripMenuItem";
             this.changeAdministratorToolStripMenuItem.Text = LanguageStringManager.GetNlsString("change_administrator");
             this.changeAdministratorToolStripMenuItem.Click += new EventHandler(this.changeAdministratorToolStripMenuItem_Click);
+            this.fileImportToolStripMenuItem.Name = "fileImportToolStripMenuItem";
+            this.fileImportToolStripMenuItem.Text = LanguageStringManager.GetNlsString("file_import");
+            this.fileImportToolStripMenuItem.Click += new EventHandler(this.fileImportToolStripMenuItem_Click);
+            this.quickViewLogFilesToolStripMenuItem.Name = "quickViewLogFilesToolStripMenuItem";
+            this.quickViewLogFilesToolStripMenuItem.Text = LanguageStringManager.GetNlsString("quick_view_log_files");
+            this.quickViewLogFilesToolStripMenuItem.Click += new EventHandler(this.quickViewLogFilesToolStripMenuItem_Click);
+            this.removeDataToolStripMenuItem.Name = "removeDataToolStripMenuItem";
+            this.removeDataToolStripMenuItem.Text = LanguageStringManager.GetNlsString("remove_data");
+            this.removeDataToolStripMenuItem.Click += new EventHandler(this.removeDataToolStripMenuItem_Click);
             //
             // labelTitle
             //
@@ -257,12 +310,26 @@ namespace DataManagerProfessional.UI
             this.Controls.Add(this.menuStrip1);
             this.MainMenuStrip = this.menuStrip1;
             this.IsMdiContainer = true;
+            // Files are dropped on the MDI client area, which covers the window's client area.
+            this.AllowDrop = true;
+            this.DragEnter += new DragEventHandler(this.DataManagerProfessional_DragEnter);
+            this.DragDrop += new DragEventHandler(this.DataManagerProfessional_DragDrop);
+            foreach (Control control in this.Controls)
+            {
+                if (control is MdiClient)
+                {
+                    control.AllowDrop = true;
+                    control.DragEnter += new DragEventHandler(this.DataManagerProfessional_DragEnter);
+                    control.DragDrop += new DragEventHandler(this.DataManagerProfessional_DragDrop);
+                }
+            }
             this.Name = "DataManagerProfessional";
             this.Text = LanguageStringManager.GetNlsString("datamanagerpro");
             this.WindowState = FormWindowState.Maximized;
             this.Shown += new EventHandler(this.DataManagerProfessional_Shown);
             this.panel1.ResumeLayout(false);
             this.menuStrip1.ResumeLayout(false);
+            this.menuStrip1.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -99,6 +99,7 @@ namespace DataManagerPro.BusinessLogic.DTO
 
     /// <summary>
     /// Value 18 is not used. The PRIDERIX types at 19 to 22 are the ones PRIDERIXLogFileHeader switches on.
+    /// PRIDERIX_BABYRVG and PRIDERIX_Elite, files of recorders that FileImportEx leaves out, are returned by no file type check.
     /// </summary>
     public enum ArchivedFileTypes
     {
@@ -127,7 +128,9 @@ namespace DataManagerPro.BusinessLogic.DTO
         EncryptedPRIDERIXBinaryFile = 23,
         SettingsFile = 24,
         CalibrationFile = 25,
-        FullConfigurationFile = 26
+        FullConfigurationFile = 26,
+        PRIDERIX_BABYRVG = 27,
+        PRIDERIX_Elite = 28
     }
 
     public enum FileSource
