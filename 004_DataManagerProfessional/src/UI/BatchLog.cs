@@ -73,7 +73,7 @@ namespace DataManagerProfessional.UI
 
             dataGridView1.Columns[0].DefaultCellStyle = _datetimeCellStyle;
             dataGridView1.Columns[1].DefaultCellStyle = _datetimeCellStyle;
-            string fullTimeFormat = Utility.GetSystemDateFormat(SampleRateType.SUBSECOND);
+            string fullTimeFormat = Utility.GetSystemDateFormat(SampleRateType.OneTenthOfSecond);
             dataGridView1.Columns[0].DefaultCellStyle.Format = fullTimeFormat;
             dataGridView1.Columns[1].DefaultCellStyle.Format = fullTimeFormat;
             dataGridView1.Refresh();
@@ -338,7 +338,7 @@ namespace DataManagerProfessional.UI
             tableCopy.Columns.Add(_columnNames[11]);
             tableCopy.Columns.Add(_columnNames[12]);
             tableCopy.Columns.Add(_columnNames[13]);
-            string fullTimeFormat = Utility.GetSystemDateFormat(SampleRateType.SUBSECOND);
+            string fullTimeFormat = Utility.GetSystemDateFormat(SampleRateType.OneTenthOfSecond);
 
             for (int i = 0; i < datatable.Rows.Count; i++)
             {
@@ -528,7 +528,7 @@ namespace DataManagerProfessional.UI
             // One style object is shared by all the columns. Setting its Format after the loop
             // also applies the sub-second format to the other columns that hold it. Columns 0 and
             // 1 are assigned it again explicitly.
-            dataGridViewCellStyle.Format = Utility.GetSystemDateFormat(SampleRateType.SUBSECOND);
+            dataGridViewCellStyle.Format = Utility.GetSystemDateFormat(SampleRateType.OneTenthOfSecond);
             dataGridView1.Columns[0].DefaultCellStyle = dataGridViewCellStyle;
             dataGridView1.Columns[1].DefaultCellStyle = dataGridViewCellStyle;
         }
@@ -628,7 +628,7 @@ namespace DataManagerProfessional.UI
                     return;
                 }
                 dataGridView1.ContextMenuStrip = contextMenuStrip1;
-                string fullTimeFormat = Utility.GetSystemDateFormat(SampleRateType.SUBSECOND);
+                string fullTimeFormat = Utility.GetSystemDateFormat(SampleRateType.OneTenthOfSecond);
 
                 string filterString = LanguageStringManager.GetNlsString("filter_by");
 
@@ -976,7 +976,7 @@ namespace DataManagerProfessional.UI
                 fileHeader.CloseFiles();
                 fileHeader = new FileHeaderManager (fileDetail);
                 dataRow["StartDate"] = new DateTime (fileHeader.RecordStartDate);
-                dataRow["ChannelType"] = ChannelType.IS16;
+                dataRow["ChannelType"] = ChannelType.Analog;
                 fileHeader.CloseFiles ();
                 hiDataChart.serializableObject.dataTableTraceList.Rows.Add (dataRow);
 
@@ -997,19 +997,19 @@ namespace DataManagerProfessional.UI
                 // GetFileForSelectedBatch has just set for this row.
                 DateTime startDate = DateTime.Parse(GlobalData.batchDetail.startDate);
                 DateTime endDate = DateTime.Parse(GlobalData.batchDetail.endDate);
-                double startDateDouble = new LightGraph.XDate (startDate);
-                double endDateDouble = new LightGraph.XDate(endDate);
+                double startDateDouble = new ZedGraph.XDate (startDate);
+                double endDateDouble = new ZedGraph.XDate(endDate);
                 // Padding widens both ends by the same share of the original duration. For
                 // example, with BatchPadding 10 and a batch from day 100.0 to 100.5, the range
                 // becomes 99.95 to 100.55. The unpadded start is passed to PositivePadding, so the
                 // duration is not measured from the start that has already been moved.
                 NegativePadding (ref startDateDouble, endDateDouble);
 
-                double temp = new LightGraph.XDate (startDate);
+                double temp = new ZedGraph.XDate (startDate);
                 PositivePadding (temp, ref endDateDouble);
 
-                DateTime convertedStartDate = LightGraph.XDate.XLDateToDateTime (startDateDouble);
-                DateTime convertedEndDate = LightGraph.XDate.XLDateToDateTime(endDateDouble);
+                DateTime convertedStartDate = ZedGraph.XDate.XLDateToDateTime (startDateDouble);
+                DateTime convertedEndDate = ZedGraph.XDate.XLDateToDateTime(endDateDouble);
 
                 // Cells 12 and 13 are the hidden daylight flags. They undo the extra hour that
                 // GetBatchLog added for display.
@@ -1030,8 +1030,8 @@ namespace DataManagerProfessional.UI
                 // loads every trace over the final bounds.
                 if (count == fileList.Count)
                 {
-                    hiDataChart.chartDetailsInfo.chartStartDate = (double)new LightGraph.XDate(convertedStartDate);
-                    hiDataChart.chartDetailsInfo.chartEndDate = (double)new LightGraph.XDate(convertedEndDate);
+                    hiDataChart.chartDetailsInfo.chartStartDate = (double)new ZedGraph.XDate(convertedStartDate);
+                    hiDataChart.chartDetailsInfo.chartEndDate = (double)new ZedGraph.XDate(convertedEndDate);
 
                     ArrayList arrayList = new ArrayList();
                     arrayList.Add(convertedStartDate);

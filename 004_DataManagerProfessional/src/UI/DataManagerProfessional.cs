@@ -50,6 +50,7 @@ namespace DataManagerProfessional.UI
         private ToolStripMenuItem fileImportToolStripMenuItem;
         private ToolStripMenuItem quickViewLogFilesToolStripMenuItem;
         private ToolStripMenuItem removeDataToolStripMenuItem;
+        private ToolStripMenuItem batchLogToolStripMenuItem;
 
         public DataManagerProfessional()
         {
@@ -213,6 +214,18 @@ namespace DataManagerProfessional.UI
             new RemoveData().ShowDialog(this);
         }
 
+        /// <summary>
+        /// The batch log dialog opens each chart it creates in this window.
+        /// </summary>
+        private void batchLogToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            var batchLog = new BatchLog();
+            batchLog.ChildFormCount = ChildFormCount;
+            batchLog.FullScreenShowUpHiDataChart = FullScreenShowUp;
+            batchLog.FullScreenFlag = IsFullScreen;
+            batchLog.ShowDialog(this);
+        }
+
         private void DataManagerProfessional_DragEnter(object sender, DragEventArgs e)
         {
             e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
@@ -243,6 +256,7 @@ namespace DataManagerProfessional.UI
             this.fileImportToolStripMenuItem = new ToolStripMenuItem();
             this.quickViewLogFilesToolStripMenuItem = new ToolStripMenuItem();
             this.removeDataToolStripMenuItem = new ToolStripMenuItem();
+            this.batchLogToolStripMenuItem = new ToolStripMenuItem();
             this.panel1.SuspendLayout();
             this.menuStrip1.SuspendLayout();
             this.SuspendLayout();
@@ -252,7 +266,8 @@ namespace DataManagerProfessional.UI
             this.menuStrip1.Items.AddRange(new ToolStripItem[] {
                 this.showAllSchedulesToolStripMenuItem, this.addScheduleToolStripMenuItem, this.timeSynchronizationToolStripMenuItem,
                 this.applicationSettingsToolStripMenuItem, this.changeAdministratorToolStripMenuItem,
-                this.fileImportToolStripMenuItem, this.quickViewLogFilesToolStripMenuItem, this.removeDataToolStripMenuItem });
+                this.fileImportToolStripMenuItem, this.quickViewLogFilesToolStripMenuItem, this.removeDataToolStripMenuItem,
+                this.batchLogToolStripMenuItem });
             this.menuStrip1.LayoutStyle = ToolStripLayoutStyle.Flow;
             this.menuStrip1.Name = "menuStrip1";
             this.showAllSchedulesToolStripMenuItem.Name = "showAllSchedulesToolStripMenuItem";
@@ -279,6 +294,9 @@ namespace DataManagerProfessional.UI
             this.removeDataToolStripMenuItem.Name = "removeDataToolStripMenuItem";
             this.removeDataToolStripMenuItem.Text = LanguageStringManager.GetNlsString("remove_data");
             this.removeDataToolStripMenuItem.Click += new EventHandler(this.removeDataToolStripMenuItem_Click);
+            this.batchLogToolStripMenuItem.Name = "batchLogToolStripMenuItem";
+            this.batchLogToolStripMenuItem.Text = LanguageStringManager.GetNlsString("batch_log_menu");
+            this.batchLogToolStripMenuItem.Click += new EventHandler(this.batchLogToolStripMenuItem_Click);
             //
             // labelTitle
             //
