@@ -573,7 +573,7 @@ namespace DataManagerProfessional
 
             if (toolStripButtonShowDualCursorStatistics.Checked)
             {
-                this.dateTimePicker1.Text = toolStripCursorIndicator.Text;
+                this.dateTimePicker1.Value = DateTime.Parse(toolStripCursorIndicator.Text);
             }
         }
 
@@ -603,7 +603,7 @@ namespace DataManagerProfessional
             }
 
             selectedPoint = selectedPoint.AddMilliseconds(milliSeconds);
-            dateTimePicker2.Text = Utility.DateTimeToSystemDateFormat(selectedPoint, sampleRateType);
+            dateTimePicker2.Value = DateTime.Parse(Utility.DateTimeToSystemDateFormat(selectedPoint, sampleRateType));
         }
         #endregion Display Coordinates
     }

@@ -245,15 +245,15 @@ namespace DataManagerProfessional.Classes
                 // The file path is built with a separator here, but IsDayLightSaving below is
                 // given the directory and name with none between them. The directory string
                 // therefore must already end in a separator for both to name the same file.
-                auditLogParser.ReadFileHeader(directoryName + @"\" + files[k]);
+                auditLogParser.ReadFileHeader(directoryName + @"\" + files[k].Name);
                 bool isDaylightSaving = false;
                 // The daylight flag applies to the whole file for non-PRIDERIX logs. PRIDERIX logs carry it
                 // per row in column 2 instead.
                 if (!auditLogParser.fileHeader.IsPRIDERIXFile)
                 {
-                    isDaylightSaving = Utility.IsDayLightSaving(directoryName + files[k]);
+                    isDaylightSaving = Utility.IsDayLightSaving(directoryName + files[k].Name);
                 }
-                DataTable parsedTable = !auditLogParser.fileHeader.IsPRIDERIXFile ? AuditLogParser.ParseFile(directoryName + @"\" + files[k]) : new PRIDERIXAuditFileRecord(directoryName + @"\" + files[k]).ParsePRIDERIXLogForAnnotaions();
+                DataTable parsedTable = !auditLogParser.fileHeader.IsPRIDERIXFile ? AuditLogParser.ParseFile(directoryName + @"\" + files[k].Name) : new PRIDERIXAuditFileRecord(directoryName + @"\" + files[k].Name).ParsePRIDERIXLogForAnnotaions();
                 // The DataSet keeps only the table of the file being processed, so the returned
                 // DataSet holds just the last parsed file.
                 ds.Tables.Clear();
@@ -798,7 +798,7 @@ namespace DataManagerProfessional.Classes
 
                 // The directory and file name are joined with no separator, so directoryName must
                 // end in one.
-                string fileName = directoryName + files[k];
+                string fileName = directoryName + files[k].Name;
                 bool isDaylightSaving = false;
                 // This reads the header of the previous file, or the default header on the first
                 // pass, because ReadFileHeader for this file is only called below.
@@ -1955,15 +1955,15 @@ namespace DataManagerProfessional.Classes
                 {
                     // Only these three file types are read as totalizer logs. The type test and
                     // paths join directory and name with no separator.
-                    if (FileTypeChecker.CheckFileType(directoryName + files[k]) == ArchivedFileTypes.CsvTotalizerLogFile ||
-                        FileTypeChecker.CheckFileType(directoryName + files[k]) == ArchivedFileTypes.EncryptedTotalizerLogFile ||
-                        FileTypeChecker.CheckFileType(directoryName + files[k]) == ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile)
+                    if (FileTypeChecker.CheckFileType(directoryName + files[k].Name) == ArchivedFileTypes.CsvTotalizerLogFile ||
+                        FileTypeChecker.CheckFileType(directoryName + files[k].Name) == ArchivedFileTypes.EncryptedTotalizerLogFile ||
+                        FileTypeChecker.CheckFileType(directoryName + files[k].Name) == ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile)
                     {
                         // A fresh DataSet is made per file and the table is copied under a unique
                         // name. The returned DataSet holds only the last file's table.
                         ds = new DataSet();
-                        totalizerLogParser.ReadFileHeader(directoryName + files[k]);
-                        string fileName = directoryName + files[k];
+                        totalizerLogParser.ReadFileHeader(directoryName + files[k].Name);
+                        string fileName = directoryName + files[k].Name;
 
                         bool isDaylightSaving = false;
                         if (!totalizerLogParser.fileHeader.IsPRIDERIXFile)
@@ -1971,7 +1971,7 @@ namespace DataManagerProfessional.Classes
                             isDaylightSaving = Utility.IsDayLightSaving(fileName);
                         }
 
-                        DataTable parsedTable = !totalizerLogParser.fileHeader.IsPRIDERIXFile ? totalizerLogParser.ParseFile(directoryName + files[k]) : new PRIDERIXTotalizerFileRecord(directoryName + files[k]).ParsePRIDERIXLogForAnnotaions();
+                        DataTable parsedTable = !totalizerLogParser.fileHeader.IsPRIDERIXFile ? totalizerLogParser.ParseFile(directoryName + files[k].Name) : new PRIDERIXTotalizerFileRecord(directoryName + files[k].Name).ParsePRIDERIXLogForAnnotaions();
                         DataTable parsedTable2 = parsedTable.Copy();
                         parsedTable2.TableName = parsedTable.TableName + k;
                         ds.Tables.Add(parsedTable2);
