@@ -42,7 +42,7 @@ public class HiDataChartTests
     /// Opens a chart window as the main window's New chart does. Each step runs, in turn, on the
     /// dialog on top once the step finds it ready; returns the chart, or null when it closed.
     /// </summary>
-    static HiDataChart OpenChart(params (Func<Form, bool> ready, Action<Form> act)[] steps)
+    internal static HiDataChart OpenChart(params (Func<Form, bool> ready, Action<Form> act)[] steps)
     {
         ImportChannels();
         var main = new Form { IsMdiContainer = true, ClientSize = new System.Drawing.Size(1200, 900) };
@@ -73,16 +73,16 @@ public class HiDataChartTests
         return chart.IsDisposed ? null : chart;
     }
 
-    static T Field<T>(object owner, string name) =>
+    internal static T Field<T>(object owner, string name) =>
         (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 
     static void Click(Form form, string text) =>
         form.Controls.OfType<Button>().Single(b => b.Text == LanguageStringManager.GetNlsString(text)).PerformClick();
 
-    static void Click(HiDataChart chart, string button) => Field<ToolStripItem>(chart, button).PerformClick();
+    internal static void Click(HiDataChart chart, string button) => Field<ToolStripItem>(chart, button).PerformClick();
 
     /// <summary>The mouse as the chart control gets it: down, moved or up at the given time and value.</summary>
-    static void Mouse(HiDataChart chart, string what, MouseButtons buttons, double time, double value)
+    internal static void Mouse(HiDataChart chart, string what, MouseButtons buttons, double time, double value)
     {
         GraphPane pane = chart.lightGraph1.MasterPane.PaneList[0];
         System.Drawing.PointF point = pane.GeneralTransform(time, value, CoordType.AxisXYScale);
@@ -91,7 +91,7 @@ public class HiDataChartTests
     }
 
     /// <summary>CreateChart: Add; SourceData: every channel checked, OK; CreateChart: OK once it shows them.</summary>
-    static readonly (Func<Form, bool>, Action<Form>)[] BothChannels =
+    internal static readonly (Func<Form, bool>, Action<Form>)[] BothChannels =
     {
         (form => form is CreateChart, create => Click(create, "add")),
         (form => form is SourceData, source =>

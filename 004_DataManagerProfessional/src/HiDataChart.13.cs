@@ -44,7 +44,7 @@ namespace DataManagerProfessional
                 {
                     // The path is built by plain concatenation, so directoryName must end with a
                     // separator.
-                    totalizerLogParser.ReadFileHeader(directoryName + filesInfo[i]);
+                    totalizerLogParser.ReadFileHeader(directoryName + filesInfo[i].Name);
                     // A file belongs to this trace when serial number, tag and process group all
                     // match the trace header. For PRIDERIX files only serial number and tag must match,
                     // because process-group filtering is done by the PRIDERIX parser.
@@ -56,8 +56,8 @@ namespace DataManagerProfessional
                         totalizerLogParser.fileHeader.IsPRIDERIXFile)
                     {
                         DataTable tempDataTable = !totalizerLogParser.fileHeader.IsPRIDERIXFile ?
-                            totalizerLogParser.ParseFile(directoryName + filesInfo[i]) :
-                            new PRIDERIXTotalizerFileRecord(directoryName + filesInfo[i]).ParsePRIDERIXLogFileContentForDataPane(dataHdr.ProcessGroupNumber);
+                            totalizerLogParser.ParseFile(directoryName + filesInfo[i].Name) :
+                            new PRIDERIXTotalizerFileRecord(directoryName + filesInfo[i].Name).ParsePRIDERIXLogFileContentForDataPane(dataHdr.ProcessGroupNumber);
                         // The table is copied before renaming so that the parser's table is left
                         // untouched. The index suffix keeps table names unique, because DataSet
                         // rejects duplicates.
@@ -103,7 +103,7 @@ namespace DataManagerProfessional
                 {
                     if (FileTypeChecker.CheckFileType(fileinfo[i].Name) != ArchivedFileTypes.UnknownArchiveFileType)
                     {
-                        string filename = directoryName + fileinfo[i];
+                        string filename = directoryName + fileinfo[i].Name;
                         tempobjAuditLogParser.ReadFileHeader(filename);
                         // PRIDERIX files go to the LogFileParser variant. It may clear
                         // isUpgradedHardware, and the flag then carries over to later files in
@@ -354,7 +354,7 @@ namespace DataManagerProfessional
                 DataFileHeader dataHdr = pointPairListWith.dataFileHeader;
                 for (int i = 0; i < fileinfo.Length; i++)
                 {
-                    string filename = directoryName + fileinfo[i];
+                    string filename = directoryName + fileinfo[i].Name;
 
                     if (FileTypeChecker.CheckFileType(filename) != ArchivedFileTypes.UnknownArchiveFileType)
                     {

@@ -168,8 +168,8 @@ namespace DataManagerProfessional
                 {
                     continue;
                 }
-                DataManagerProfessional.Classes.FileHeaderManager fileHeaderManager = new DataManagerProfessional.Classes.FileHeaderManager(directoryName + fileInfo[i]);
-                tlogParser.ReadFileHeader(directoryName + fileInfo[i]);
+                DataManagerProfessional.Classes.FileHeaderManager fileHeaderManager = new DataManagerProfessional.Classes.FileHeaderManager(directoryName + fileInfo[i].Name);
+                tlogParser.ReadFileHeader(directoryName + fileInfo[i].Name);
 
                 // Field 7 of the first channel header line is the file's timestamp text.
                 string[] currentTimeStamp = fileHeaderManager.csvChanneldataHeaderLines[0].Split(',');
@@ -185,7 +185,7 @@ namespace DataManagerProfessional
                 {
                     DataManagerPro.BusinessLogic.DTO.DataFileHeader dataHeader;
 
-                    dtHeader = f0tlogParser.ParseF0TotalizerFile(directoryName + fileInfo[i], out dataHeader);
+                    dtHeader = f0tlogParser.ParseF0TotalizerFile(directoryName + fileInfo[i].Name, out dataHeader);
 
                     if (dtHeader != null)
                     {

@@ -790,7 +790,7 @@ namespace DataManagerProfessional.Classes
                 fileHeader.FileType = FileTypeChecker.CheckFileType(fileName);
                 fileHeader.SignatureInfo = SecurityManager.VerifyDigitalSignature(fileName);
             }
-            else if (fileType == ArchivedFileTypes.EncryptedAlarmLogFile || fileType == ArchivedFileTypes.EncryptedBatchLogFile)
+            else if (fileType == ArchivedFileTypes.EncryptedAlarmLogFile || fileType == ArchivedFileTypes.EncryptedBatchLogFile || fileType == ArchivedFileTypes.EncryptedAuditLogFile)
             {
                 // Encrypted logs are decrypted into a TempEncryptedFiles folder under the user
                 // temp path, keeping the original file name. The header is then read from that
@@ -853,7 +853,7 @@ namespace DataManagerProfessional.Classes
                     fileHeader.InstrumentType = splitHeaderValues[9];
                 }
             }
-            else if (fileType == ArchivedFileTypes.CsvAlarmLogFile || fileType == ArchivedFileTypes.CsvBatchLogFile)
+            else if (fileType == ArchivedFileTypes.CsvAlarmLogFile || fileType == ArchivedFileTypes.CsvBatchLogFile || fileType == ArchivedFileTypes.CsvAuditLogFile)
             {
                 CsvChanneldataHeaderLines = File.ReadAllLines(fileName, Encoding.Default);
                 String strHeaderData = CsvChanneldataHeaderLines[0];

@@ -415,7 +415,8 @@ namespace DataManagerProfessional.UI
                 {
                     MessageBox.Show(_kc.ErrStr, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
-                Close();
+                // Not Close: under Mono it validates the date pickers, still unset, whose refusal keeps the dialog open.
+                DialogResult = DialogResult.Cancel;
                 return;
             }
 
