@@ -116,6 +116,7 @@ public class ChartOutputTests
         finally
         {
             chart?.MdiParent.Dispose();
+            DataManagerProfessional.Properties.Settings.Default.Reset();
         }
     }
 
