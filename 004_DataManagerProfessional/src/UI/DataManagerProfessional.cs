@@ -47,6 +47,9 @@ namespace DataManagerProfessional.UI
         private ToolStripMenuItem changeAdministratorToolStripMenuItem;
         private ToolStripMenuItem chartToolStripMenuItem;
         private ToolStripMenuItem newChartToolStripMenuItem;
+        private ToolStripMenuItem openChartToolStripMenuItem;
+        private ToolStripMenuItem openPackageToolStripMenuItem;
+        private ToolStripMenuItem quickViewToolStripMenuItem;
         private ToolStripMenuItem fileImportToolStripMenuItem;
         private ToolStripMenuItem quickViewLogFilesToolStripMenuItem;
         private ToolStripMenuItem removeDataToolStripMenuItem;
@@ -59,11 +62,12 @@ namespace DataManagerProfessional.UI
         }
 
         /// <summary>
-        /// Started with a saved chart (.pro) or package (.pkg), which is not opened yet.
+        /// Started with a saved chart (.pro) or package (.pkg), which opens once the window shows.
         /// </summary>
         public DataManagerProfessional(string path)
             : this()
         {
+            Shown += delegate { ShowChart(ChartOf(path)); };
         }
 
         /// <summary>
@@ -183,14 +187,51 @@ namespace DataManagerProfessional.UI
         /// </summary>
         private void newChartToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            HiDataChart hiDataChart = new HiDataChart();
+            ShowChart(new HiDataChart { IsCreateChart = true });
+        }
+
+        private void ShowChart(HiDataChart hiDataChart)
+        {
             hiDataChart.fullScreenShowUpHiDataChart = FullScreenShowUp;
             hiDataChart.fullScreenFlag = IsFullScreen;
-            hiDataChart.IsCreateChart = true;
             hiDataChart.Tag = (ChildFormCount() + 1).ToString();
             hiDataChart.MdiParent = this;
             panel1.Visible = false;
             hiDataChart.Show();
+        }
+
+        /// <summary>
+        /// The chart window of a saved chart (.pro), which opens through the licence check, or of a
+        /// package (.pkg).
+        /// </summary>
+        internal static HiDataChart ChartOf(string path)
+        {
+            HiDataChart hiDataChart = new HiDataChart { ChartFileName = path };
+            if (path.EndsWith(".pkg", StringComparison.Ordinal))
+            {
+                hiDataChart.hiDataChartFlags.isOpenPackage = true;
+            }
+            else
+            {
+                hiDataChart.IsOpenChart = true;
+                hiDataChart.InstantKeyCheckForTemplates();
+            }
+            return hiDataChart;
+        }
+
+        private void openChartToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            var openFileDialog = new OpenFileDialog { Filter = (sender == openChartToolStripMenuItem ? "Chart File (*.pro)|*.pro" : "Package File (*.pkg)|*.pkg") };
+            if (openFileDialog.ShowDialog(this) == DialogResult.OK)
+                ShowChart(ChartOf(openFileDialog.FileName));
+        }
+
+        /// <summary>
+        /// Quick view: the chart asks for the channel files it shows.
+        /// </summary>
+        private void quickViewToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ShowChart(new HiDataChart { IsQuickView = true });
         }
 
         private void fileImportToolStripMenuItem_Click(object sender, EventArgs e)
@@ -240,6 +281,9 @@ namespace DataManagerProfessional.UI
             this.changeAdministratorToolStripMenuItem = new ToolStripMenuItem();
             this.chartToolStripMenuItem = new ToolStripMenuItem();
             this.newChartToolStripMenuItem = new ToolStripMenuItem();
+            this.openChartToolStripMenuItem = new ToolStripMenuItem();
+            this.openPackageToolStripMenuItem = new ToolStripMenuItem();
+            this.quickViewToolStripMenuItem = new ToolStripMenuItem();
             this.fileImportToolStripMenuItem = new ToolStripMenuItem();
             this.quickViewLogFilesToolStripMenuItem = new ToolStripMenuItem();
             this.removeDataToolStripMenuItem = new ToolStripMenuItem();
@@ -295,12 +339,19 @@ namespace DataManagerProfessional.UI
             this.panel1.Name = "panel1";
             this.panel1.Size = new Size(800, 48);
             //
-            // menuStrip1: Chart, New chart.
+            // menuStrip1: Chart, New chart, Open chart, Open package, Quick view.
             //
             this.newChartToolStripMenuItem.Text = LanguageStringManager.GetNlsString("new_chart");
             this.newChartToolStripMenuItem.Click += new EventHandler(this.newChartToolStripMenuItem_Click);
+            this.openChartToolStripMenuItem.Text = LanguageStringManager.GetNlsString("open_chart");
+            this.openChartToolStripMenuItem.Click += new EventHandler(this.openChartToolStripMenuItem_Click);
+            this.openPackageToolStripMenuItem.Text = LanguageStringManager.GetNlsString("open_chart_package");
+            this.openPackageToolStripMenuItem.Click += new EventHandler(this.openChartToolStripMenuItem_Click);
+            this.quickViewToolStripMenuItem.Text = LanguageStringManager.GetNlsString("quick_view");
+            this.quickViewToolStripMenuItem.Click += new EventHandler(this.quickViewToolStripMenuItem_Click);
             this.chartToolStripMenuItem.Text = LanguageStringManager.GetNlsString("chart_menu");
-            this.chartToolStripMenuItem.DropDownItems.Add(this.newChartToolStripMenuItem);
+            this.chartToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
+                this.newChartToolStripMenuItem, this.openChartToolStripMenuItem, this.openPackageToolStripMenuItem, this.quickViewToolStripMenuItem });
             this.menuStrip1.Items.Add(this.chartToolStripMenuItem);
             //
             // DataManagerProfessional

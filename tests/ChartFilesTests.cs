@@ -1,0 +1,105 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Forms;
+using DataManagerPro.DataAccess.Utility;
+using DataManagerProfessional;
+using DataManagerProfessional.Classes;
+using DataManagerProfessional.UI;
+using Telerik.WinControls.UI;
+using Xunit;
+
+/// <summary>
+/// Charts from files: a saved chart opened as the main window opens it, and a chart of a channel
+/// file whose checksum is wrong. A timer runs each step on the dialog on top once it is ready and
+/// cancels any other dialog, so no test waits on a dialog.
+/// </summary>
+public class ChartFilesTests
+{
+    static HiDataChart Show(HiDataChart chart, params (Func<Form, bool> ready, Action<Form> act)[] steps)
+    {
+        var main = new Form { IsMdiContainer = true, ClientSize = new System.Drawing.Size(1200, 900) };
+        main.Show();
+        chart.MdiParent = main;
+        chart.fullScreenShowUpHiDataChart = parent => { };
+        chart.fullScreenFlag = parent => false;
+        int step = 0;
+        DateTime limit = DateTime.Now.AddMinutes(1);
+        var timer = new Timer { Interval = 200 };
+        timer.Tick += delegate
+        {
+            Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+            if (top != null && step < steps.Length && steps[step].ready(top))
+            {
+                Action<Form> act = steps[step++].act;
+                top.BeginInvoke((MethodInvoker)(() => act(top)));
+            }
+            else if (top != null && (step == steps.Length || DateTime.Now > limit))
+                top.DialogResult = DialogResult.Cancel;
+        };
+        timer.Start();
+        chart.Show();
+        for (int i = 0; i < 20; i++)
+            Application.DoEvents();
+        timer.Stop();
+        if (chart.IsDisposed)
+            main.Dispose();
+        return chart.IsDisposed ? null : chart;
+    }
+
+    [Fact]
+    public void OpeningASavedChartIsRefusedByTheLicenceCheck()
+    {
+        string folder = ParserTests.Setup();
+        string path = Path.Combine(folder, "chart.pro");
+        using (var stream = File.Create(path))
+            new BinaryFormatter().Serialize(stream, new DataManagerPro.BusinessLogic.DTO.SerializableObjects());
+
+        string caption = null;
+        HiDataChart chart = DataManagerProfessional.UI.DataManagerProfessional.ChartOf(path);
+        var check = chart.Kc;
+        Assert.Null(Show(chart, (form => true, form => { caption = form.Text; form.DialogResult = DialogResult.OK; })));
+        Assert.Equal(LanguageStringManager.GetNlsString("error"), caption);
+        Assert.Contains("Ekc", check.ErrStr);
+    }
+
+    [Fact]
+    public void AFileWithAWrongChecksumIsListedWhenAChartLoadsIt()
+    {
+        string folder = ParserTests.Setup();
+        string source = Directory.CreateDirectory(Path.Combine(folder, "source")).FullName;
+        // ParserTests' PRIDERIX digital file of two blocks (10:00:00 to 10:00:20), its end time where the
+        // header reader looks for it, then a byte of its last record changed after sealing.
+        string file = (string)typeof(ParserTests).GetMethods(BindingFlags.Static | BindingFlags.NonPublic)
+            .Single(m => m.Name == "DigitalFile" && m.GetParameters().Length == 1).Invoke(null, new object[] { source });
+        string name = file.Substring(file.LastIndexOf('\\') + 1);
+        byte[] bytes = File.ReadAllBytes(Path.Combine(source, name));
+        BitConverter.GetBytes(new DateTime(2021, 3, 25, 10, 0, 20).AddYears(-1600).Ticks).CopyTo(bytes, 800);
+        BusinessLogicTests.Seal(bytes, 512);
+        bytes[1424] ^= 0xFF;
+        File.WriteAllBytes(Path.Combine(source, name), bytes);
+        Assert.True(new FileImporter { SourceFile = file }.CopyFileToDestination(out string error, out bool valid), error);
+        Assert.False(valid);
+
+        string[] listed = null;
+        HiDataChart chart = Show(new HiDataChart { IsCreateChart = true },
+            (form => form is CreateChart, create => create.Controls.OfType<Button>().Single(b => b.Text == LanguageStringManager.GetNlsString("add")).PerformClick()),
+            (form => form is SourceData, data =>
+            {
+                data.Controls.Find("tvChannelTree", true).OfType<RadTreeView>().Single().Nodes[0].Checked = true;
+                data.AcceptButton.PerformClick();
+            }),
+            (form => form is CreateChart create && create.DataTableTraceList.Rows.Count == 1, create => create.AcceptButton.PerformClick()),
+            (form => form is CheckSumValidation, list =>
+            {
+                listed = list.Controls.Find("dgviewChecksum", true).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
+                    .Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value is DateTime d ? d.ToString("s") : c.Value))).ToArray();
+                list.Close();
+            }));
+        chart?.MdiParent.Dispose();
+
+        Assert.Equal(new[] { folder + "\\TAG-1(SN123)\\PG1\\Input1\\" + name + "|DOOR|2021-03-25T10:00:00|2021-03-25T10:00:20" }, listed);
+    }
+}
