@@ -29,6 +29,7 @@ public class ChartOutputTests
     static List<string> Answer(Action action, params Action<Form>[] answers)
     {
         var boxes = new List<string>();
+        var answered = new HashSet<Form>();
         int next = 0;
         DateTime limit = DateTime.Now.AddMinutes(1);
         var timer = new Timer { Interval = 200 };
@@ -40,7 +41,9 @@ public class ChartOutputTests
             FieldInfo text = top.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
             if (text != null)
             {
-                boxes.Add(Application.OpenForms.Cast<Form>().Reverse().Skip(1).First().GetType().Name + ": " + text.GetValue(top));
+                // A box answered on a busy machine may still be open at the next tick: it counts once.
+                if (answered.Add(top))
+                    boxes.Add(Application.OpenForms.Cast<Form>().Reverse().Skip(1).First().GetType().Name + ": " + text.GetValue(top));
                 top.DialogResult = DialogResult.OK;
             }
             else if (next < answers.Length && DateTime.Now < limit)
