@@ -43,9 +43,9 @@ public class ParserTests
     }
 
     /// <summary>
-    /// A PRIDERIX digital channel file (schema 8) as structure.mdb's digital row lays it out: header 272, blocks
-    /// of 512 with the sample count less one at +6 and 12-byte samples (ticks from year 1600, state) from +8,
-    /// block n's daylight-saving marker at 512 + (n-1)*512; the header and the 512-byte records sealed.
+    /// A PRIDERIX digital channel file (schema 8) as structure.mdb's digital row lays it out: header 512, blocks
+    /// of 512 with the daylight-saving marker at +0, the sample count less one at +6 and 12-byte samples (ticks
+    /// from year 1600, state) from +16; the header and the 512-byte records sealed.
     /// </summary>
     static string DigitalFile(string folder, params (byte marker, (DateTime time, byte state)[] samples)[] blocks)
     {
@@ -61,11 +61,11 @@ public class ParserTests
         for (int n = 0; n < blocks.Length; n++)
         {
             bytes[512 + 512 * n] = blocks[n].marker;
-            BitConverter.GetBytes((short)(blocks[n].samples.Length - 1)).CopyTo(bytes, 278 + 512 * n);
+            BitConverter.GetBytes((short)(blocks[n].samples.Length - 1)).CopyTo(bytes, 518 + 512 * n);
             for (int i = 0; i < blocks[n].samples.Length; i++)
             {
-                BitConverter.GetBytes(blocks[n].samples[i].time.AddYears(-1600).Ticks).CopyTo(bytes, 280 + 512 * n + 12 * i);
-                bytes[288 + 512 * n + 12 * i] = blocks[n].samples[i].state;
+                BitConverter.GetBytes(blocks[n].samples[i].time.AddYears(-1600).Ticks).CopyTo(bytes, 528 + 512 * n + 12 * i);
+                bytes[536 + 512 * n + 12 * i] = blocks[n].samples[i].state;
             }
         }
         for (int record = 0; record <= blocks.Length; record++)
@@ -170,5 +170,8 @@ public class ParserTests
                 .Select(r => r["ChannelTag"] + "|" + r["ChannelName"] + "|" + r["FileName"]).OrderBy(r => r));
         Assert.True(File.Exists(Path.Combine(folder, "TAG-1(SN123)", "PG1", "Ch All", "TAG-1.D01")));
         Assert.True(File.Exists(Path.Combine(folder, "TAG-1(SN123)", "PG1", "Input1", "TAG-1_SN123_PG1_20210325_100000Input1.DX1")));
+        // The digital file's end date is its last sample's time, 20 s after its first.
+        Assert.Empty(DataManagerProDatabase.GetFileList(T0.AddSeconds(19)).Rows);
+        Assert.Single(DataManagerProDatabase.GetFileList(T0.AddSeconds(20)).Rows);
     }
 }
