@@ -18,37 +18,6 @@ using Xunit;
 /// </summary>
 public class ChartFilesTests
 {
-    static HiDataChart Show(HiDataChart chart, params (Func<Form, bool> ready, Action<Form> act)[] steps)
-    {
-        var main = new Form { IsMdiContainer = true, ClientSize = new System.Drawing.Size(1200, 900) };
-        main.Show();
-        chart.MdiParent = main;
-        chart.fullScreenShowUpHiDataChart = parent => { };
-        chart.fullScreenFlag = parent => false;
-        int step = 0;
-        DateTime limit = DateTime.Now.AddMinutes(1);
-        var timer = new Timer { Interval = 200 };
-        timer.Tick += delegate
-        {
-            Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-            if (top != null && step < steps.Length && steps[step].ready(top))
-            {
-                Action<Form> act = steps[step++].act;
-                top.BeginInvoke((MethodInvoker)(() => act(top)));
-            }
-            else if (top != null && (step == steps.Length || DateTime.Now > limit))
-                top.DialogResult = DialogResult.Cancel;
-        };
-        timer.Start();
-        chart.Show();
-        for (int i = 0; i < 20; i++)
-            Application.DoEvents();
-        timer.Stop();
-        if (chart.IsDisposed)
-            main.Dispose();
-        return chart.IsDisposed ? null : chart;
-    }
-
     [Fact]
     public void OpeningASavedChartIsRefusedByTheLicenceCheck()
     {
@@ -60,7 +29,7 @@ public class ChartFilesTests
         string caption = null;
         HiDataChart chart = DataManagerProfessional.UI.DataManagerProfessional.ChartOf(path);
         var check = chart.Kc;
-        Assert.Null(Show(chart, (form => true, form => { caption = form.Text; form.DialogResult = DialogResult.OK; })));
+        Assert.Null(HiDataChartTests.Show(chart, (form => true, form => { caption = form.Text; form.DialogResult = DialogResult.OK; })));
         Assert.Equal(LanguageStringManager.GetNlsString("error"), caption);
         Assert.Contains("Ekc", check.ErrStr);
     }
@@ -84,7 +53,7 @@ public class ChartFilesTests
         Assert.False(valid);
 
         string[] listed = null;
-        HiDataChart chart = Show(new HiDataChart { IsCreateChart = true },
+        HiDataChart chart = HiDataChartTests.Show(new HiDataChart { IsCreateChart = true },
             (form => form is CreateChart, create => create.Controls.OfType<Button>().Single(b => b.Text == LanguageStringManager.GetNlsString("add")).PerformClick()),
             (form => form is SourceData, data =>
             {

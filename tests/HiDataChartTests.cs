@@ -45,9 +45,19 @@ public class HiDataChartTests
     internal static HiDataChart OpenChart(params (Func<Form, bool> ready, Action<Form> act)[] steps)
     {
         ImportChannels();
+        return Show(new HiDataChart { IsCreateChart = true }, steps);
+    }
+
+    /// <summary>
+    /// Shows a chart in an MDI window of its own; each step runs, in turn, on the dialog on top once
+    /// the step finds it ready, and a dialog left when the steps are done (or after a minute) is
+    /// cancelled. Returns the chart, or null when it closed.
+    /// </summary>
+    internal static HiDataChart Show(HiDataChart chart, params (Func<Form, bool> ready, Action<Form> act)[] steps)
+    {
         var main = new Form { IsMdiContainer = true, ClientSize = new System.Drawing.Size(1200, 900) };
         main.Show();
-        var chart = new HiDataChart { IsCreateChart = true, MdiParent = main };
+        chart.MdiParent = main;
         chart.fullScreenShowUpHiDataChart = parent => { };
         chart.fullScreenFlag = parent => false;
 
@@ -57,19 +67,23 @@ public class HiDataChartTests
         timer.Tick += delegate
         {
             Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-            if (top != null && DateTime.Now > limit)
-                top.DialogResult = DialogResult.Cancel;
-            else if (top != null && step < steps.Length && steps[step].ready(top))
+            if (top == null)
+                return;
+            if (step < steps.Length && DateTime.Now <= limit && steps[step].ready(top))
             {
                 Action<Form> act = steps[step++].act;
                 top.BeginInvoke((MethodInvoker)(() => act(top)));
             }
+            else if (step == steps.Length || DateTime.Now > limit)
+                top.DialogResult = DialogResult.Cancel;
         };
         timer.Start();
         chart.Show();
         for (int i = 0; i < 20; i++)
             Application.DoEvents();
         timer.Stop();
+        if (chart.IsDisposed)
+            main.Dispose();
         return chart.IsDisposed ? null : chart;
     }
 
