@@ -69,32 +69,28 @@ public class ScheduleScreensTests : IDisposable
     [Fact]
     public void AScheduleIsAddedListedModifiedAndDeleted()
     {
-        using (var add = new AddSchedule())
+        // A new schedule "Plant 1" from the recorder at the address, on the days, at 08:00.
+        AddSchedule NewSchedule(string ip, params string[] days)
         {
+            var add = new AddSchedule();
             Click(add, "AddSchedule_Load");
             Get<TextBox>(add, "scheduleNameTextBox").Text = "Plant 1";
-            Get<TextBox>(add, "ipAddressTextBox").Text = "10.0.0.7";
+            Get<TextBox>(add, "ipAddressTextBox").Text = ip;
             Get<TextBox>(add, "userNameTextBox").Text = "admin";
             Get<TextBox>(add, "passwordTextBox").Text = "secret";
-            Get<CheckBox>(add, "mondayCheckBox").Checked = true;
-            Get<CheckBox>(add, "wednesdayCheckBox").Checked = true;
+            foreach (string day in days)
+                Get<CheckBox>(add, day + "CheckBox").Checked = true;
             Get<ComboBox>(add, "firstTransferHrsComboBox").SelectedIndex = 8;
-            Click(add, "btnSave_Click");
+            return add;
         }
+
+        using (var add = NewSchedule("10.0.0.7", "monday", "wednesday"))
+            Click(add, "btnSave_Click");
         Assert.Equal(new[] { new[] { "Plant 1", "At: 08:00", "Mon, Wed" } }, Grid(new ShowAllSchedules()));
 
         // A second schedule of the same name is refused (with a box).
-        using (var again = new AddSchedule())
-        {
-            Click(again, "AddSchedule_Load");
-            Get<TextBox>(again, "scheduleNameTextBox").Text = "Plant 1";
-            Get<TextBox>(again, "ipAddressTextBox").Text = "10.0.0.8";
-            Get<TextBox>(again, "userNameTextBox").Text = "admin";
-            Get<TextBox>(again, "passwordTextBox").Text = "secret";
-            Get<CheckBox>(again, "fridayCheckBox").Checked = true;
-            Get<ComboBox>(again, "firstTransferHrsComboBox").SelectedIndex = 8;
+        using (var again = NewSchedule("10.0.0.8", "friday"))
             ClosingBoxes(() => Click(again, "btnSave_Click"));
-        }
         Assert.Single(Grid(new ShowAllSchedules()));
 
         // Modify, as ShowAllSchedules opens it for the selected schedule.
