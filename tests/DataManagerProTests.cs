@@ -72,7 +72,7 @@ public class DataManagerProTests
             var probe = (MainWindowProbe)program.CreateInstanceAndUnwrap(typeof(MainWindowProbe).Assembly.FullName, typeof(MainWindowProbe).FullName);
 
             // The read limits and the administrator as 004's app.config ships them.
-            Assert.Equal(new[] { "True", "True", "True", folder, folder + "/backup", "operator", "2", "24000", "100000", "", "True", "12", "Jan" },
+            Assert.Equal(new[] { "True", "True", "True", folder, folder + "/backup", "operator", "2", "24000", "100000", "admin", "True", "12", "Jan" },
                 probe.Open());
         }
         finally

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
@@ -48,15 +49,41 @@ public class ScheduleScreensTests : IDisposable
 
     static void Click(object form, string handler) => Call(form, handler, null, EventArgs.Empty);
 
-    /// <summary>Runs a click whose path ends in a message box, and closes the box.</summary>
-    static void ClosingBoxes(Action click)
+    /// <summary>
+    /// Runs a click whose path ends in message boxes, and closes each box (after the action given, if any);
+    /// returns the boxes' texts.
+    /// </summary>
+    static List<string> ClosingBoxes(Action click, Action beforeClosing = null)
     {
+        var texts = new List<string>();
+        var closed = new HashSet<Form>();
         using (var timer = new Timer { Interval = 200 })
         {
-            timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList().ForEach(box => box.Close());
+            timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(form => form.Modal && closed.Add(form)).ToList().ForEach(box =>
+            {
+                beforeClosing?.Invoke();
+                texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(box));
+                box.Close();
+            });
             timer.Start();
             click();
         }
+        return texts;
+    }
+
+    /// <summary>A new schedule from the recorder at the address, on the days, at 08:00.</summary>
+    static AddSchedule NewSchedule(string name, string ip, params string[] days)
+    {
+        var add = new AddSchedule();
+        Click(add, "AddSchedule_Load");
+        Get<TextBox>(add, "scheduleNameTextBox").Text = name;
+        Get<TextBox>(add, "ipAddressTextBox").Text = ip;
+        Get<TextBox>(add, "userNameTextBox").Text = "admin";
+        Get<TextBox>(add, "passwordTextBox").Text = "secret";
+        foreach (string day in days)
+            Get<CheckBox>(add, day + "CheckBox").Checked = true;
+        Get<ComboBox>(add, "firstTransferHrsComboBox").SelectedIndex = 8;
+        return add;
     }
 
     static string[][] Grid(ShowAllSchedules list)
@@ -69,27 +96,12 @@ public class ScheduleScreensTests : IDisposable
     [Fact]
     public void AScheduleIsAddedListedModifiedAndDeleted()
     {
-        // A new schedule "Plant 1" from the recorder at the address, on the days, at 08:00.
-        AddSchedule NewSchedule(string ip, params string[] days)
-        {
-            var add = new AddSchedule();
-            Click(add, "AddSchedule_Load");
-            Get<TextBox>(add, "scheduleNameTextBox").Text = "Plant 1";
-            Get<TextBox>(add, "ipAddressTextBox").Text = ip;
-            Get<TextBox>(add, "userNameTextBox").Text = "admin";
-            Get<TextBox>(add, "passwordTextBox").Text = "secret";
-            foreach (string day in days)
-                Get<CheckBox>(add, day + "CheckBox").Checked = true;
-            Get<ComboBox>(add, "firstTransferHrsComboBox").SelectedIndex = 8;
-            return add;
-        }
-
-        using (var add = NewSchedule("10.0.0.7", "monday", "wednesday"))
+        using (var add = NewSchedule("Plant 1", "10.0.0.7", "monday", "wednesday"))
             Click(add, "btnSave_Click");
         Assert.Equal(new[] { new[] { "Plant 1", "At: 08:00", "Mon, Wed" } }, Grid(new ShowAllSchedules()));
 
         // A second schedule of the same name is refused (with a box).
-        using (var again = NewSchedule("10.0.0.8", "friday"))
+        using (var again = NewSchedule("Plant 1", "10.0.0.8", "friday"))
             ClosingBoxes(() => Click(again, "btnSave_Click"));
         Assert.Single(Grid(new ShowAllSchedules()));
 
@@ -107,6 +119,17 @@ public class ScheduleScreensTests : IDisposable
         }
         Assert.Equal(new[] { new[] { "Plant 1", "At: 09:00", "Wed, Fri" } }, Grid(new ShowAllSchedules()));
 
+        // Delete in the list the schedule chosen, while the list refreshes under the confirmation.
+        using (var add = NewSchedule("Plant 2", "10.0.0.8", "friday"))
+            Click(add, "btnSave_Click");
+        using (var list = new ShowAllSchedules())
+        {
+            Grid(list);
+            Get<DataGridView>(list, "dataGridView1").Rows[1].Selected = true;
+            ClosingBoxes(() => list.DeleteSchedule(false), () => Click(list, "timer1_Tick"));
+        }
+        Assert.Equal(new[] { new[] { "Plant 1", "At: 09:00", "Wed, Fri" } }, Grid(new ShowAllSchedules()));
+
         // Delete from the schedule dialog's grid menu, on the row pressed.
         using (var delete = new AddSchedule())
         {
@@ -121,13 +144,15 @@ public class ScheduleScreensTests : IDisposable
     [Fact]
     public void RunNowIsRefusedByTheLicenceCheck()
     {
-        // The check the Run button's handler makes first, before it runs anything.
+        // Run pressed on a listed schedule: the licence check's message, and the schedule does not run.
+        using (var add = NewSchedule("Plant 1", "10.0.0.7", "monday"))
+            Click(add, "btnSave_Click");
         using (var list = new ShowAllSchedules())
         {
-            var check = Get<Ekc.InstantKeyCheck>(list, "_kc");
-            Assert.False(check.InstantProtection(list.Handle));
-            Assert.Contains("Ekc", check.ErrStr);
+            Grid(list);
+            Assert.Contains("Ekc", Assert.Single(ClosingBoxes(() => Call(list, "dataGridView1_CellClick", null, new DataGridViewCellEventArgs(9, 0)))));
         }
+        Assert.NotEqual("1", CommonDatabase.GetGarreriaSchedules().Rows[0]["Status"].ToString());
     }
 
     [Fact]
@@ -202,9 +227,10 @@ public class ScheduleScreensTests : IDisposable
         }
     }
 
-    /// <summary>Saves the settings dialog in a domain of its own with the program's configuration.</summary>
+    /// <summary>The settings dialog in a domain of its own with the program's configuration.</summary>
     public class SettingsProbe : MarshalByRefObject
     {
+        /// <summary>Saves the database location, the read limits, the batch padding and a start-up action.</summary>
         public void SaveDatabaseLocation(string folder)
         {
             LanguageStringManager.resourceManager = FtpClient.resourceManager = ApplicationLog.resourceManager =
@@ -213,13 +239,28 @@ public class ScheduleScreensTests : IDisposable
             {
                 Click(settings, "ApplicationSettings_Load");
                 Get<TextBox>(settings, "textBoxDatabaseLocation").Text = folder;
+                Get<NumericUpDown>(settings, "numericUpDownDataPoints").Value = 2400;
+                Get<NumericUpDown>(settings, "numericUpDownDataRange").Value = 4800;
+                Get<NumericUpDown>(settings, "numericUpDownBatchPadding").Value = 20;
+                Get<CheckBox>(settings, "checkBoxBeforeRunningSchedules").Checked = false;
                 Click(settings, "btnOK_Click");
+            }
+        }
+
+        /// <summary>The batch padding and the schedule list prompt as the dialog shows them; then forgets the saved user settings.</summary>
+        public string[] ShownAndForgotten()
+        {
+            using (var settings = new ApplicationSettings())
+            {
+                Click(settings, "ApplicationSettings_Load");
+                DataManagerProfessional.Properties.Settings.Default.Reset();
+                return new[] { Get<NumericUpDown>(settings, "numericUpDownBatchPadding").Value.ToString(), Get<CheckBox>(settings, "checkBoxBeforeRunningSchedules").Checked.ToString() };
             }
         }
     }
 
     [Fact]
-    public void ApplicationSettingsSaveTheDatabaseLocationAndTheNextStartReadsIt()
+    public void ApplicationSettingsAreSavedAndTheNextStartReadsThem()
     {
         string first = DataAccessTests.NewDatabaseFolder(), second = DataAccessTests.NewDatabaseFolder();
         string settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "DataManagerPro", "settings.mdb");
@@ -234,13 +275,16 @@ public class ScheduleScreensTests : IDisposable
             File.Copy(Path.Combine(ResourceTests.RepositoryRoot, "bin", Path.GetFileName(file)), file);
         string tests = Path.GetDirectoryName(new Uri(typeof(ScheduleScreensTests).Assembly.CodeBase).LocalPath);
         var setup = new AppDomainSetup { ApplicationBase = tests, ConfigurationFile = Path.Combine(tests, "DataManagerPro.exe.config") };
-        AppDomain program = AppDomain.CreateDomain("DataManagerPro", null, setup), next = AppDomain.CreateDomain("DataManagerPro next start", null, setup);
+        // The same name for both: Mono keeps the user settings by the domain's name.
+        AppDomain program = AppDomain.CreateDomain("DataManagerPro", null, setup), next = AppDomain.CreateDomain("DataManagerPro", null, setup);
         try
         {
             DatabaseManager.SaveDBLocation(first, first, "", "", "", "");
             ((SettingsProbe)program.CreateInstanceAndUnwrap(typeof(SettingsProbe).Assembly.FullName, typeof(SettingsProbe).FullName)).SaveDatabaseLocation(second);
             var mainWindow = (DataManagerProTests.MainWindowProbe)next.CreateInstanceAndUnwrap(typeof(DataManagerProTests.MainWindowProbe).Assembly.FullName, typeof(DataManagerProTests.MainWindowProbe).FullName);
-            Assert.Equal(second, mainWindow.Open()[3]);
+            string[] opened = mainWindow.Open();
+            Assert.Equal(new[] { second, "2400", "4800" }, new[] { opened[3], opened[7], opened[8] });
+            Assert.Equal(new[] { "20", "False" }, ((SettingsProbe)next.CreateInstanceAndUnwrap(typeof(SettingsProbe).Assembly.FullName, typeof(SettingsProbe).FullName)).ShownAndForgotten());
         }
         finally
         {

@@ -93,8 +93,8 @@ namespace DataManagerProfessional.UI
             if (!string.IsNullOrEmpty(DatabaseParameters.databaseLocation) && IsDatabaseLocationReachable())
                 GlobalData.binaryFileStructureDataTable = StructureDatabase.GetFileStructureDetailsFromDb();
 
-            GlobalData.globalSettings.MaximumRecordsRead = Convert.ToInt32(ConfigurationManager.AppSettings["MaximumRecordsRead"]);
-            GlobalData.globalSettings.MaximumDataRange = Convert.ToInt32(ConfigurationManager.AppSettings["MaximumDataRange"]);
+            GlobalData.globalSettings.MaximumRecordsRead = Properties.Settings.Default.PointsToLoad;
+            GlobalData.globalSettings.MaximumDataRange = Properties.Settings.Default.PointsInDataRange;
             GlobalData.globalCultureInfo = Thread.CurrentThread.CurrentUICulture;
             GlobalData.assignedAdmin = ConfigurationManager.AppSettings["AdminUser"];
             CultureSupport.GlobalMonthsList = Utility.GetAllCulturesFromLanguages();

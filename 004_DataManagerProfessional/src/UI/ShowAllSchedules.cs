@@ -1477,6 +1477,10 @@ namespace DataManagerProfessional.UI
 			{
 				dataGridView1.Rows[0].Selected = true;
 			}
+			else if (currentSelectedRow >= 0)
+			{
+				dataGridView1.Rows[currentSelectedRow].Selected = true;
+			}
 		}
 
 		private void dataGridView1_MouseDown(object sender, MouseEventArgs e)
