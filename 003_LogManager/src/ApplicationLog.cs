@@ -6,12 +6,13 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Resources;
+using System.Runtime.CompilerServices;
 
 namespace LogManager
 {
 	/// <summary>
 	/// Static logger shared by the whole process; all state lives in static fields, so every caller
-	/// writes to the same single file stream.
+	/// writes to the same single file stream, one thread at a time.
 	/// </summary>
 	public static class ApplicationLog
 	{
@@ -156,6 +157,7 @@ namespace LogManager
 			return warningCount;
 		}
 		
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static void Write(string logMessage, bool newLine)
 		{
             // Reopens lazily after CloseLogFile or after a failed open in the static constructor,
@@ -223,6 +225,7 @@ namespace LogManager
 			{ }
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static void Write(string logFile, string logMessage, bool newLine)
 		{
 			// logFile is used only when no stream is open; otherwise the message goes to the
@@ -273,6 +276,7 @@ namespace LogManager
 			}
 		}
 		
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static void CloseLogFile()
 		{
 			if (fileStream != null)
