@@ -26,7 +26,7 @@ public class ChartOutputTests
     /// Runs the action; each dialog it shows is handed, in turn, to the next answer, and others are cancelled.
     /// Returns each message box shown (the form under it: its text) and each dialog cancelled.
     /// </summary>
-    static List<string> Answer(Action action, params Action<Form>[] answers)
+    internal static List<string> Answer(Action action, params Action<Form>[] answers)
     {
         var boxes = new List<string>();
         var answered = new HashSet<Form>();

@@ -15,6 +15,7 @@ using DataManagerProfessional.Classes;
 using DataManagerProfessional.UI;
 using FileTransferProtocol;
 using LogManager;
+using Telerik.WinControls.UI;
 using Xunit;
 
 /// <summary>
@@ -206,5 +207,31 @@ public class ImportScreensTests
             System.Threading.Thread.Sleep(100);
         Assert.False(File.Exists(older));
         Assert.True(File.Exists(Path.Combine(folder, "TAG-2(SN123)", "PG1", "Ch All", "TAG-2.D01")));
+    }
+
+    [Fact]
+    public void ATickedChannelOfACsvFileAndATickedAlarmLogAreRemovedWithTheirRowsAfterTheQuestion()
+    {
+        string folder = Setup();
+        string source = Directory.CreateDirectory(Path.Combine(folder, "source")).FullName;
+        string alarm = Path.Combine(source, "TAG-1.E01");
+        File.WriteAllLines(alarm, new[] { "Instrument,TAG-1,S/N,SN123,Group,PG1,Date Format,0", "", "Process Group,1,PG1", "", "", "", "", "",
+            ParserTests.Row(March, "Alarm", "HI-1", "FL", "90.0", "m3/h", "ON", "Unack") });
+        foreach (string file in new[] { ChannelFile(source, "TAG-1", March), alarm, ChannelFile(source, "TAG-2", June) })
+            Assert.True(new FileImporter { SourceFile = file }.CopyFileToDestination(out string error, out _), error);
+        string[] removed = Recordings().Where(f => f.StartsWith("TAG-1")).ToArray();
+        Assert.Equal(2, removed.Length);
+
+        using (var screen = new RemoveData())
+        {
+            screen.Show();
+            RadTreeNode group = Field<RadTreeView>(screen, "radTreeView1").Nodes[0].Nodes.Cast<RadTreeNode>().Single(n => n.Text == "TAG-1 (SN123)").Nodes[0];
+            foreach (RadTreeNode node in group.Nodes.Cast<RadTreeNode>().Where(n => n.Text == "Alarm Log" || (string)n.Tag == "FLOW"))
+                node.Checked = true;
+            // Both questions (remove the data; a CSV file goes whole) are answered yes.
+            Assert.Equal(2, ChartOutputTests.Answer(() => Click(screen, "buttonDelete_Click")).Count);
+        }
+        Assert.Equal(new[] { "TAG-2(SN123)\\PG1\\Ch All\\TAG-2.D01" }, Recordings());
+        Assert.Empty(removed.Where(f => File.Exists(Path.Combine(folder, f.Replace('\\', Path.DirectorySeparatorChar)))));
     }
 }

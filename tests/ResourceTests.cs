@@ -16,7 +16,7 @@ public class ResourceTests
         var resourceManager = new ResourceManager("DataManagerResources.ResourceDMP", Assembly.Load("DataManagerResources"));
         var sources = Directory.GetFiles(RepositoryRoot, "*.cs", SearchOption.AllDirectories)
             .Where(f => !f.StartsWith(Path.Combine(RepositoryRoot, "tests"))).ToList();
-        var call = new Regex(@"GetNlsString\(((?:[^()]|\((?:[^()]|\([^()]*\))*\))*)\)");
+        var call = new Regex(@"GetNlsString\s*\(((?:[^()]|\((?:[^()]|\([^()]*\))*\))*)\)");
         var keys = sources.SelectMany(f => call.Matches(File.ReadAllText(f)).Cast<Match>())
             .SelectMany(m => Regex.Matches(m.Groups[1].Value, "\"([^\"]+)\"").Cast<Match>().Select(l => l.Groups[1].Value))
             .Concat(sources.Where(f => f.EndsWith("PRIDERIXTypeCastingData.cs"))

@@ -110,9 +110,13 @@ namespace DataManagerPro.DataAccess
             return Execute("delete from FileDetails where " + FileKey + " and FileName=? and ChannelName=?", instrumentSerialNumber, instrumentTag, processGroup, fileName, channelName);
         }
 
+        /// <summary>
+        /// Deletes the rows of a file whose channel name or channel tag matches (a log's rows have a
+        /// name and an empty tag) and returns how many there were.
+        /// </summary>
         public static int DeleteFilesFromDatabase(string instrumentSerialNumber, string instrumentTag, string processGroup, string fileName, string channelName, string channelTag)
         {
-            return Execute("delete from FileDetails where " + FileKey + " and FileName=? and ChannelName=? and ChannelTag=?", instrumentSerialNumber, instrumentTag, processGroup, fileName, channelName, channelTag);
+            return Execute("delete from FileDetails where " + FileKey + " and FileName=? and (ChannelName=? or ChannelTag=?)", instrumentSerialNumber, instrumentTag, processGroup, fileName, channelName, channelTag);
         }
 
         /// <summary>

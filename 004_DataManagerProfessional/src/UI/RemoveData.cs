@@ -458,7 +458,7 @@ namespace DataManagerProfessional.UI
                                     // file header.
                                     for (int count = processGroupNode.Nodes.Count - 1; count >= 0; count--)
                                     {
-                                        string channelKey = processGroupNode.Nodes[count].Text;
+                                        string channelKey = (string)processGroupNode.Nodes[count].Tag;
                                         if (!ChannelTagExistInFile(channelKey, DatabaseParameters.databaseLocation + @"\" + fileNmae))
                                             continue;
 
