@@ -130,6 +130,8 @@ public class ImportScreensTests
             {
                 Assert.Equal(new[] { "TAG-3.D01", "TAG-4.D01" },
                     Field<ListView>(screen, "listViewFileList").Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(n => n));
+                // Their dates, of files written just now, have this year.
+                Assert.All(Field<ListView>(screen, "listViewFileList").Items.Cast<ListViewItem>(), i => Assert.Contains(DateTime.Now.Year.ToString(), i.SubItems[3].Text));
                 // What Import does once the network is there (its catch would show a message box).
                 Call(screen, "ImportFiles");
             }

@@ -2,9 +2,9 @@
 """Stand-in for the recorder's FTP server (the recorder is a device, not part of this suite).
 
 Serves ROOT read-only on 127.0.0.1:PORT to one user, and answers LIST in the MS-DOS (IIS) style
-the recorder uses and FtpClientUsingWebRequest parses:
-    MM-dd-yy  hh:mmtt       <DIR>          name
-    MM-dd-yy  hh:mmtt                 size name
+the recorder uses (four-digit years) and FtpClientUsingWebRequest and FileImportEx parse:
+    MM-dd-yyyy  hh:mmtt       <DIR>          name
+    MM-dd-yyyy  hh:mmtt                 size name
 Active (PORT) and passive transfers both work. PORT 0 picks a free port. Once listening it prints
 "port N" on stdout. Usage: recorder_ftp.py ROOT PORT USER PASSWORD
 """
@@ -27,7 +27,7 @@ class DosListingFS(AbstractedFS):
                 if ignore_err:
                     continue
                 raise
-            stamp = time.strftime("%m-%d-%y  %I:%M%p", time.localtime(st.st_mtime))
+            stamp = time.strftime("%m-%d-%Y  %I:%M%p", time.localtime(st.st_mtime))
             if os.path.isdir(os.path.join(basedir, name)):
                 line = "%s       <DIR>          %s\r\n" % (stamp, name)
             else:
