@@ -51,7 +51,6 @@ namespace DataManagerProfessional.UI
         private ToolStripMenuItem openPackageToolStripMenuItem;
         private ToolStripMenuItem quickViewToolStripMenuItem;
         private ToolStripMenuItem fileImportToolStripMenuItem;
-        private ToolStripMenuItem quickViewLogFilesToolStripMenuItem;
         private ToolStripMenuItem removeDataToolStripMenuItem;
         private ToolStripMenuItem batchLogToolStripMenuItem;
 
@@ -240,16 +239,6 @@ namespace DataManagerProfessional.UI
             new FileImportEx().ShowDialog(this);
         }
 
-        /// <summary>
-        /// The log files chosen here go to DragOperation as dropped files do.
-        /// </summary>
-        private void quickViewLogFilesToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            var openFileDialog = new OpenFileDialog { Multiselect = true };
-            if (openFileDialog.ShowDialog(this) == DialogResult.OK)
-                ShowDragOperation(openFileDialog.FileNames);
-        }
-
         private void removeDataToolStripMenuItem_Click(object sender, EventArgs e)
         {
             new RemoveData().ShowDialog(this);
@@ -298,7 +287,6 @@ namespace DataManagerProfessional.UI
             this.openPackageToolStripMenuItem = new ToolStripMenuItem();
             this.quickViewToolStripMenuItem = new ToolStripMenuItem();
             this.fileImportToolStripMenuItem = new ToolStripMenuItem();
-            this.quickViewLogFilesToolStripMenuItem = new ToolStripMenuItem();
             this.removeDataToolStripMenuItem = new ToolStripMenuItem();
             this.batchLogToolStripMenuItem = new ToolStripMenuItem();
             this.panel1.SuspendLayout();
@@ -310,7 +298,7 @@ namespace DataManagerProfessional.UI
             this.menuStrip1.Items.AddRange(new ToolStripItem[] {
                 this.showAllSchedulesToolStripMenuItem, this.addScheduleToolStripMenuItem, this.timeSynchronizationToolStripMenuItem,
                 this.applicationSettingsToolStripMenuItem, this.changeAdministratorToolStripMenuItem,
-                this.fileImportToolStripMenuItem, this.quickViewLogFilesToolStripMenuItem, this.removeDataToolStripMenuItem,
+                this.fileImportToolStripMenuItem, this.removeDataToolStripMenuItem,
                 this.batchLogToolStripMenuItem });
             this.menuStrip1.LayoutStyle = ToolStripLayoutStyle.Flow;
             this.menuStrip1.Name = "menuStrip1";
@@ -332,9 +320,6 @@ namespace DataManagerProfessional.UI
             this.fileImportToolStripMenuItem.Name = "fileImportToolStripMenuItem";
             this.fileImportToolStripMenuItem.Text = LanguageStringManager.GetNlsString("file_import");
             this.fileImportToolStripMenuItem.Click += new EventHandler(this.fileImportToolStripMenuItem_Click);
-            this.quickViewLogFilesToolStripMenuItem.Name = "quickViewLogFilesToolStripMenuItem";
-            this.quickViewLogFilesToolStripMenuItem.Text = LanguageStringManager.GetNlsString("quick_view_log_files");
-            this.quickViewLogFilesToolStripMenuItem.Click += new EventHandler(this.quickViewLogFilesToolStripMenuItem_Click);
             this.removeDataToolStripMenuItem.Name = "removeDataToolStripMenuItem";
             this.removeDataToolStripMenuItem.Text = LanguageStringManager.GetNlsString("remove_data");
             this.removeDataToolStripMenuItem.Click += new EventHandler(this.removeDataToolStripMenuItem_Click);
