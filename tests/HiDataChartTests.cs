@@ -185,6 +185,22 @@ public class HiDataChartTests
     }
 
     [Fact]
+    public void TheTimeAxisHasALabelAtEachMajorDivision()
+    {
+        HiDataChart chart = OpenChart(BothChannels);
+        try
+        {
+            Scale scale = chart.lightGraph1.MasterPane.PaneList[0].XAxis.Scale;
+            int labels = (int)typeof(Scale).GetMethod("CalcNumTics", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(scale, null);
+            Assert.Equal(chart.chartSettingsUIInfo.chartSettings.MajorDivision + 1, labels);
+        }
+        finally
+        {
+            chart?.MdiParent.Dispose();
+        }
+    }
+
+    [Fact]
     public void AChartWithoutTracesIsRefused()
     {
         string message = null;

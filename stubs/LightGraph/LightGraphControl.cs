@@ -68,12 +68,40 @@ namespace LightGraph
         }
 
         /// <summary>
+        /// Recalculates the axes, and a date X axis whose major step the code has set keeps the
+        /// unit the code set with it (ZedGraph's date scale picks a unit for the span and keeps
+        /// the step, which leaves a single division).
+        /// </summary>
+        public override void AxisChange()
+        {
+            var units = new List<KeyValuePair<Scale, DateUnit>>();
+            if (MasterPane != null)
+            {
+                foreach (GraphPane pane in MasterPane.PaneList)
+                {
+                    if (pane.XAxis.Scale.IsDate && !pane.XAxis.Scale.MajorStepAuto)
+                    {
+                        units.Add(new KeyValuePair<Scale, DateUnit>(pane.XAxis.Scale, pane.XAxis.Scale.MajorUnit));
+                    }
+                }
+            }
+            base.AxisChange();
+            foreach (var unit in units)
+            {
+                unit.Key.MajorUnit = unit.Value;
+            }
+        }
+
+        /// <summary>
         /// Draws the texts whose FontSpec.IsScaled is false at their own Size: for the paint, their
-        /// Size is divided by the pane's font scale factor.
+        /// Size is divided by the pane's font scale factor. The unscaled images clipped to the
+        /// chart are drawn last, inside the chart's rectangle (ZedGraph clips them to their own
+        /// rectangle only).
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
             var sizes = new List<KeyValuePair<FontSpec, float>>();
+            var images = new List<KeyValuePair<GraphPane, ImageObj>>();
             if (MasterPane != null)
             {
                 foreach (GraphPane pane in MasterPane.PaneList)
@@ -85,6 +113,11 @@ namespace LightGraph
                             sizes.Add(new KeyValuePair<FontSpec, float>(text.FontSpec, text.FontSpec.Size));
                             text.FontSpec.Size = text.FontSpec.Size / pane.CalcScaleFactor();
                         }
+                        else if (graphObj is ImageObj image && image.IsVisible && !image.IsScaled && image.IsClippedToChartRect)
+                        {
+                            images.Add(new KeyValuePair<GraphPane, ImageObj>(pane, image));
+                            image.IsVisible = false;
+                        }
                     }
                 }
             }
@@ -92,6 +125,16 @@ namespace LightGraph
             foreach (var size in sizes)
             {
                 size.Key.Size = size.Value;
+            }
+            foreach (var image in images)
+            {
+                image.Value.IsVisible = true;
+                Region clip = e.Graphics.Clip;
+                RectangleF rect = image.Value.Location.TransformRect(image.Key);
+                e.Graphics.SetClip(image.Key.Chart.Rect);
+                e.Graphics.IntersectClip(rect);
+                e.Graphics.DrawImageUnscaled(image.Value.Image, Rectangle.Round(rect));
+                e.Graphics.Clip = clip;
             }
         }
 

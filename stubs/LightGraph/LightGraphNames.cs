@@ -17,12 +17,6 @@ namespace LightGraph
 
     public static class LightGraphNames
     {
-        /// <summary>LightGraph's CoordType.XScaleYScale: X and Y on the axis scales.</summary>
-        extension(CoordType)
-        {
-            public static CoordType XScaleYScale => CoordType.AxisXYScale;
-        }
-
         /// <summary>
         /// LightGraph's PaneLayout.ExplicitRow (each pane a row of its own) and ForceTile (the
         /// panes tiled in a square).
