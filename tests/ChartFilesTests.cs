@@ -13,8 +13,8 @@ using Xunit;
 
 /// <summary>
 /// Charts from files: a saved chart opened as the main window opens it, and a chart of a channel
-/// file whose checksum is wrong. A timer runs each step on the dialog on top once it is ready and
-/// cancels any other dialog, so no test waits on a dialog.
+/// file whose checksum is wrong, which draws and is marked. A timer runs each step on the dialog
+/// on top once it is ready and cancels any other dialog, so no test waits on a dialog.
 /// </summary>
 public class ChartFilesTests
 {
@@ -35,7 +35,7 @@ public class ChartFilesTests
     }
 
     [Fact]
-    public void AFileWithAWrongChecksumIsListedWhenAChartLoadsIt()
+    public void AChartOfAFileWithAWrongChecksumDrawsAndIsMarked()
     {
         string folder = ParserTests.Setup();
         string source = Directory.CreateDirectory(Path.Combine(folder, "source")).FullName;
@@ -52,7 +52,6 @@ public class ChartFilesTests
         Assert.True(new FileImporter { SourceFile = file }.CopyFileToDestination(out string error, out bool valid), error);
         Assert.False(valid);
 
-        string[] listed = null;
         HiDataChart chart = HiDataChartTests.Show(new HiDataChart { IsCreateChart = true },
             (form => form is CreateChart, create => create.Controls.OfType<Button>().Single(b => b.Text == LanguageStringManager.GetNlsString("add")).PerformClick()),
             (form => form is SourceData, data =>
@@ -60,15 +59,16 @@ public class ChartFilesTests
                 data.Controls.Find("tvChannelTree", true).OfType<RadTreeView>().Single().Nodes[0].Checked = true;
                 data.AcceptButton.PerformClick();
             }),
-            (form => form is CreateChart create && create.DataTableTraceList.Rows.Count == 1, create => create.AcceptButton.PerformClick()),
-            (form => form is CheckSumValidation, list =>
-            {
-                listed = list.Controls.Find("dgviewChecksum", true).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
-                    .Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value is DateTime d ? d.ToString("s") : c.Value))).ToArray();
-                list.Close();
-            }));
-        chart?.MdiParent.Dispose();
-
-        Assert.Equal(new[] { folder + "\\TAG-1(SN123)\\PG1\\Input1\\" + name + "|DOOR|2021-03-25T10:00:00|2021-03-25T10:00:20" }, listed);
+            (form => form is CreateChart create && create.DataTableTraceList.Rows.Count == 1, create => create.AcceptButton.PerformClick()));
+        try
+        {
+            Assert.NotNull(chart);
+            Assert.NotEqual(0, chart.lightGraph1.MasterPane.PaneList[0].CurveList[0].Points.Count);
+            Assert.False(chart.hiDataChartFlags.isCheckSumValid);
+        }
+        finally
+        {
+            chart?.MdiParent.Dispose();
+        }
     }
 }

@@ -7,7 +7,6 @@ using System.Data;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using DataManagerPro.BusinessLogic.DTO;
 using DataManagerProfessional.Classes;
@@ -671,27 +670,6 @@ namespace DataManagerProfessional
             }
 
             serializableObject = chartPackage.serializableObjects;
-
-            // Channel files of the package missing here: open without daylight saving, or copy
-            // each file into place.
-            List<string> missingChannelFiles = serializableObject.dataTableTraceList.Rows.Cast<DataRow>()
-                .SelectMany(row => ((ArrayList)row[16]).Cast<string>()).Where(file => !File.Exists(file)).Distinct().ToList();
-            if (missingChannelFiles.Count > 0)
-            {
-                var openPackageWarningDialog = new OpenPackageWarningDialog(missingChannelFiles);
-                openPackageWarningDialog.ShowDialog(this);
-                if (openPackageWarningDialog.IsCancel)
-                {
-                    Cursor = Cursors.Default;
-                    BeginInvoke(new MethodInvoker(CloseForm));
-                    return;
-                }
-                if (openPackageWarningDialog.IsDisableDaylightSavings)
-                {
-                    serializableObject.DLSavingStartTimeArray.Clear();
-                    serializableObject.DLSavingEndTimeArray.Clear();
-                }
-            }
 
             chartDetailsInfo.slowestSampleRate = chartPackage.slowestSampleRate;
             this.GetSampleRateType(chartPackage.slowestSampleRate);

@@ -399,8 +399,6 @@ namespace DataManagerProfessional
                 srt.Start();
                 while (srt.ThreadState != System.Threading.ThreadState.Stopped)
                     Application.DoEvents();
-                if (checkSumValidationList.Count > 0)
-                    new UI.CheckSumValidation(ref checkSumValidationList).ShowDialog(this);
                 srt = new System.Threading.Thread(new System.Threading.ThreadStart(this.CalculateMinMaxDateForMaximumBlockRange));
                 srt.Start();
                 while (srt.ThreadState != System.Threading.ThreadState.Stopped)
@@ -632,14 +630,8 @@ namespace DataManagerProfessional
             }
             return fl;
         }
-        /// <summary>
-        /// The files that failed their integrity check in the last load, for CheckSumValidation.
-        /// </summary>
-        private System.Collections.Generic.List<CheckSumValidationDTO> checkSumValidationList = new System.Collections.Generic.List<CheckSumValidationDTO>();
-
         private void LoadDataInarChartList()
         {
-            checkSumValidationList.Clear();
             //Added to set the culture for the worked thread as the worker thread doesnt have the current culture info.
             //Otherwise we need to set the culture before showing the trigger dialog in any other thread.
             if (GlobalData.globalCultureInfo != null)
@@ -655,8 +647,9 @@ namespace DataManagerProfessional
                 //bug fix 4979-8914. Origin import with checksum false.
                 foreach (string filePathListItem in filePathList)
                 {
-                    // Every file is checked; each one that fails is listed, with its channel and dates.
-                    if (filePathList.Count > 0)
+                    // After the first file fails the check, isCheckSumValid stays false and the
+                    // remaining files are not opened.
+                    if (filePathList.Count > 0 && hiDataChartFlags.isCheckSumValid)
                     {
                         FileHeaderManager fileHeaderMgr = new FileHeaderManager(filePathListItem);
                         
@@ -665,11 +658,7 @@ namespace DataManagerProfessional
                         if (fheader.InstrumentFileSchema == DataManagerPro.BusinessLogic.ENUMS.FileSchema.PRIDERIX200LogFileSchema)
                         {
                             if (!fileHeaderMgr.IsValidHeader || !DataManagerPro.BusinessLogic.Classes.Utility.IsValidRecords(fileHeaderMgr.RecordCount,filePathListItem))
-                            {
                                 hiDataChartFlags.isCheckSumValid = false;
-                                checkSumValidationList.Add(new CheckSumValidationDTO { FileName = filePathListItem, ChannelTag = serializableObject.dataTableTraceList.Rows[traceCount][5].ToString(),
-                                    StartDate = new DateTime(fileHeaderMgr.RecordStartDate), EndDate = fileHeaderMgr.RecordEndDate });
-                            }
                         }
                     }
                 }
