@@ -185,14 +185,20 @@ public class HiDataChartTests
     }
 
     [Fact]
-    public void TheTimeAxisHasALabelAtEachMajorDivision()
+    public void TheTimeAxisHasALabelAtEachMajorDivisionAlsoAfterAZoom()
     {
         HiDataChart chart = OpenChart(BothChannels);
         try
         {
-            Scale scale = chart.lightGraph1.MasterPane.PaneList[0].XAxis.Scale;
-            int labels = (int)typeof(Scale).GetMethod("CalcNumTics", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(scale, null);
-            Assert.Equal(chart.chartSettingsUIInfo.chartSettings.MajorDivision + 1, labels);
+            Func<int> labels = () => (int)typeof(Scale).GetMethod("CalcNumTics", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(chart.lightGraph1.MasterPane.PaneList[0].XAxis.Scale, null);
+            Assert.Equal(chart.chartSettingsUIInfo.chartSettings.MajorDivision + 1, labels());
+
+            Click(chart, "toolStripButtonZoomX");
+            Mouse(chart, "Down", MouseButtons.Left, new XDate(T0.AddMinutes(5)), 50);
+            Mouse(chart, "Move", MouseButtons.Left, new XDate(T0.AddMinutes(10)), 50);
+            Mouse(chart, "Up", MouseButtons.Left, new XDate(T0.AddMinutes(10)), 50);
+            Assert.Equal(chart.chartSettingsUIInfo.chartSettings.MajorDivision + 1, labels());
         }
         finally
         {

@@ -74,6 +74,32 @@ namespace LightGraph
         /// </summary>
         public override void AxisChange()
         {
+            var units = CodeSetUnits();
+            base.AxisChange();
+            KeepUnits(units);
+        }
+
+        /// <summary>
+        /// A zoom dragged with the mouse ends with ZedGraph recalculating the pane's axes after the
+        /// ZoomEvent, where the code sets the divisions: the units set there are kept.
+        /// </summary>
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            List<KeyValuePair<Scale, DateUnit>> units = null;
+            ZoomEventHandler zoomed = (sender, oldState, newState) => units = CodeSetUnits();
+            ZoomEvent += zoomed;
+            base.OnMouseUp(e);
+            ZoomEvent -= zoomed;
+            if (units != null)
+            {
+                KeepUnits(units);
+                Invalidate();
+            }
+        }
+
+        /// <summary>The date X scales whose major step the code has set, with their major units.</summary>
+        private List<KeyValuePair<Scale, DateUnit>> CodeSetUnits()
+        {
             var units = new List<KeyValuePair<Scale, DateUnit>>();
             if (MasterPane != null)
             {
@@ -85,7 +111,11 @@ namespace LightGraph
                     }
                 }
             }
-            base.AxisChange();
+            return units;
+        }
+
+        private static void KeepUnits(List<KeyValuePair<Scale, DateUnit>> units)
+        {
             foreach (var unit in units)
             {
                 unit.Key.MajorUnit = unit.Value;
