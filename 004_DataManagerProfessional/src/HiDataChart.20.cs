@@ -390,6 +390,8 @@ namespace DataManagerProfessional
 
                     if (printDialog.ShowDialog() == DialogResult.OK)
                     {
+                        // Mono's print preview leaves its preview controller on the document it shows.
+                        doc.PrintController = new StandardPrintController();
                         doc.Print();
                     }
                 }
