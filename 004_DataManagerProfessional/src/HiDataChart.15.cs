@@ -653,6 +653,17 @@ namespace DataManagerProfessional
             }
 
             dataGrid1.TableStyles[0].PreferredRowHeight = 10;
+
+            // The rows selected in the channel data pane (matched by their time) are the grid's
+            // selected rows, which the print options can print alone.
+            foreach (DataGridViewRow selectedRow in dataGridViewChannelData.SelectedRows)
+            {
+                for (int row = 0; row < dataTable.DefaultView.Count; row++)
+                {
+                    if (Equals(dataTable.DefaultView[row][0], selectedRow.Cells[0].Value))
+                        dataGrid1.Select(row);
+                }
+            }
             string strdataintlabel = string.Empty;
             strdataintlabel = LanguageStringManager.GetNlsString(hiDataChartFlags.isFileIntegrityOK ? "data_integrity_valid" : "data_integrity_invalid");
 
