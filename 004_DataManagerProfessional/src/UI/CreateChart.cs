@@ -8,6 +8,7 @@ using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using DataManagerPro.BusinessLogic.DTO;
+using DataManagerPro.DataAccess.DTO;
 using DataManagerPro.DataAccess.Utility;
 using DataManagerProfessional.Classes;
 using ZedGraph;
@@ -79,6 +80,8 @@ namespace DataManagerProfessional.UI
             buttonEdit.Click += buttonEdit_Click;
             Button buttonRemove = new Button { Text = LanguageStringManager.GetNlsString("delete"), Location = new Point(212, 272), AutoSize = true };
             buttonRemove.Click += buttonRemove_Click;
+            Button buttonTemplate = new Button { Text = LanguageStringManager.GetNlsString("template"), Location = new Point(312, 272), AutoSize = true };
+            buttonTemplate.Click += buttonTemplate_Click;
             Button buttonOK = new Button { Text = LanguageStringManager.GetNlsString("ok"), Location = new Point(366, 408), Width = 80 };
             buttonOK.Click += buttonOK_Click;
             Button buttonCancel = new Button { Text = LanguageStringManager.GetNlsString("cancel"), Location = new Point(452, 408), Width = 80, DialogResult = DialogResult.Cancel };
@@ -88,7 +91,7 @@ namespace DataManagerProfessional.UI
 
             Controls.AddRange(new Control[] {
                 new Label { Text = LanguageStringManager.GetNlsString("chart_title"), Location = new Point(12, 14), Width = 95 }, textBoxTitle, buttonTitle,
-                dataGridViewTraces, buttonAdd, buttonEdit, buttonRemove,
+                dataGridViewTraces, buttonAdd, buttonEdit, buttonRemove, buttonTemplate,
                 new Label { Text = LanguageStringManager.GetNlsString("chart_type"), Location = new Point(12, 308), Width = 125 }, comboBoxChartType,
                 new Label { Text = LanguageStringManager.GetNlsString("start_date"), Location = new Point(12, 338), Width = 125 }, dateTimePickerStartDate,
                 labelMessage, buttonOK, buttonCancel });
@@ -191,6 +194,19 @@ namespace DataManagerProfessional.UI
                 DataTableTraceList.Rows[i]["TraceID"] = i + 1;
             _hiDataChartFlags.isTraceListChanged = true;
             ShowTraces(DateTime.MinValue);
+        }
+
+        /// <summary>
+        /// A saved chart (.pro) as the new chart's template: the chart loads it through the licence
+        /// check (InstantKeyDelegate, then DelegateFile), which shows its message when it refuses.
+        /// </summary>
+        private void buttonTemplate_Click(object sender, EventArgs e)
+        {
+            var openFileDialog = new OpenFileDialog { Filter = "Chart File (*.pro)|*.pro", InitialDirectory = Path.Combine(DatabaseParameters.databaseLocation, "SavedCharts") };
+            if (openFileDialog.ShowDialog(this) != DialogResult.OK)
+                return;
+            InstantKeyDelegate();
+            DelegateFile(openFileDialog.FileName);
         }
 
         /// <summary>
