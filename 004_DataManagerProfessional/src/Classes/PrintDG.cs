@@ -238,6 +238,8 @@ namespace DataManagerProfessional.Classes
 
                             return;
                         }
+                        // Mono's print preview leaves its preview controller on the document it shows.
+                        printDoc.PrintController = new StandardPrintController();
                         printDoc.Print();
                     }
                     else if (result == DialogResult.OK)
@@ -306,6 +308,8 @@ namespace DataManagerProfessional.Classes
                                 0)
                                 == DialogResult.Yes)
                             {
+                                // printDoc is static: an earlier preview left Mono's preview controller on it.
+                                printDoc.PrintController = new StandardPrintController();
                                 printDoc.Print();
                             }
                             else
