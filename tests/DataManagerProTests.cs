@@ -71,7 +71,7 @@ public class DataManagerProTests
             DatabaseManager.SaveDBLocation(folder, folder + "/backup", "operator", "", "", "");
             var probe = (MainWindowProbe)program.CreateInstanceAndUnwrap(typeof(MainWindowProbe).Assembly.FullName, typeof(MainWindowProbe).FullName);
 
-            // The read limits and the administrator as 004's app.config ships them.
+            // The read limits as the user settings' defaults, the administrator as 004's app.config ships it.
             Assert.Equal(new[] { "True", "True", "True", folder, folder + "/backup", "operator", "2", "24000", "100000", "admin", "True", "12", "Jan" },
                 probe.Open());
         }

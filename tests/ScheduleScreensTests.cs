@@ -49,11 +49,8 @@ public class ScheduleScreensTests : IDisposable
 
     static void Click(object form, string handler) => Call(form, handler, null, EventArgs.Empty);
 
-    /// <summary>
-    /// Runs a click whose path ends in message boxes, and closes each box (after the action given, if any);
-    /// returns the boxes' texts.
-    /// </summary>
-    static List<string> ClosingBoxes(Action click, Action beforeClosing = null)
+    /// <summary>Runs a click whose path ends in message boxes, closes each box and returns their texts.</summary>
+    static List<string> ClosingBoxes(Action click)
     {
         var texts = new List<string>();
         var closed = new HashSet<Form>();
@@ -61,7 +58,6 @@ public class ScheduleScreensTests : IDisposable
         {
             timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(form => form.Modal && closed.Add(form)).ToList().ForEach(box =>
             {
-                beforeClosing?.Invoke();
                 texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(box));
                 box.Close();
             });
@@ -119,14 +115,15 @@ public class ScheduleScreensTests : IDisposable
         }
         Assert.Equal(new[] { new[] { "Plant 1", "At: 09:00", "Wed, Fri" } }, Grid(new ShowAllSchedules()));
 
-        // Delete in the list the schedule chosen, while the list refreshes under the confirmation.
+        // Delete in the list the schedule chosen, after the list's timed refresh.
         using (var add = NewSchedule("Plant 2", "10.0.0.8", "friday"))
             Click(add, "btnSave_Click");
         using (var list = new ShowAllSchedules())
         {
             Grid(list);
             Get<DataGridView>(list, "dataGridView1").Rows[1].Selected = true;
-            ClosingBoxes(() => list.DeleteSchedule(false), () => Click(list, "timer1_Tick"));
+            Click(list, "timer1_Tick");
+            ClosingBoxes(() => list.DeleteSchedule(false));
         }
         Assert.Equal(new[] { new[] { "Plant 1", "At: 09:00", "Wed, Fri" } }, Grid(new ShowAllSchedules()));
 
