@@ -31,6 +31,7 @@ public class ChartOutputTests
         var boxes = new List<string>();
         var answered = new HashSet<Form>();
         int next = 0;
+        Form waiting = null;
         DateTime limit = DateTime.Now.AddMinutes(1);
         var timer = new Timer { Interval = 200 };
         timer.Tick += delegate
@@ -50,6 +51,11 @@ public class ChartOutputTests
             {
                 Action<Form> answer = answers[next++];
                 top.BeginInvoke((MethodInvoker)(() => answer(top)));
+            }
+            else if (waiting != top)
+            {
+                // A dialog that closes itself once its box is answered gets a tick to do so.
+                waiting = top;
             }
             else
             {
@@ -87,6 +93,35 @@ public class ChartOutputTests
             Assert.Equal(new[] { "Config changed|Range|OP2", "Login|User logged in|OP1" },
                 grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Skip(1).Take(3).Select(c => c.Value))));
             Assert.Equal(T0.AddMinutes(1), grid.Rows[0].Cells[0].Value);
+        }
+        finally
+        {
+            chart?.MdiParent.Dispose();
+        }
+    }
+
+    [Fact]
+    public void AChannelDataPrintMarksOnlyThePanesSelectedRows()
+    {
+        HiDataChart chart = HiDataChartTests.OpenChart(HiDataChartTests.BothChannels);
+        try
+        {
+            HiDataChartTests.Click(chart, "toolStripButtonChannelData");
+            var pane = HiDataChartTests.Field<DataGridView>(chart, "dataGridViewChannelData");
+            pane.ClearSelection();
+            pane.Rows[2].Selected = pane.Rows[5].Selected = true;
+            var printGrid = HiDataChartTests.Field<DataGrid>(chart, "dataGrid1");
+            var marked = new List<object>();
+            Answer(() => HiDataChartTests.Click(chart, "channelDataToolStripMenuItem1"),
+                range => range.Controls.Find("printButton", true).OfType<Button>().Single().PerformClick(),
+                options =>
+                {
+                    var rows = ((System.Data.DataTable)printGrid.DataSource).DefaultView;
+                    marked.AddRange(Enumerable.Range(0, rows.Count).Where(printGrid.IsSelected).Select(row => rows[row][0]));
+                    options.DialogResult = DialogResult.Cancel;
+                });
+            Assert.Equal(new[] { pane.Rows[2].Cells[0].Value, pane.Rows[5].Cells[0].Value }, marked);
+            Assert.DoesNotContain(Enumerable.Range(0, ((System.Data.DataTable)printGrid.DataSource).Rows.Count), printGrid.IsSelected);
         }
         finally
         {

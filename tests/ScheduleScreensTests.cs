@@ -244,16 +244,18 @@ public class ScheduleScreensTests : IDisposable
             }
         }
 
-        /// <summary>The batch padding and the schedule list prompt as the dialog shows them; then forgets the saved user settings.</summary>
-        public string[] ShownAndForgotten()
+        /// <summary>The batch padding and the schedule list prompt as the dialog shows them.</summary>
+        public string[] Shown()
         {
             using (var settings = new ApplicationSettings())
             {
                 Click(settings, "ApplicationSettings_Load");
-                DataManagerProfessional.Properties.Settings.Default.Reset();
                 return new[] { Get<NumericUpDown>(settings, "numericUpDownBatchPadding").Value.ToString(), Get<CheckBox>(settings, "checkBoxBeforeRunningSchedules").Checked.ToString() };
             }
         }
+
+        /// <summary>Forgets the saved user settings.</summary>
+        public void Forget() => DataManagerProfessional.Properties.Settings.Default.Reset();
     }
 
     [Fact]
@@ -274,17 +276,19 @@ public class ScheduleScreensTests : IDisposable
         var setup = new AppDomainSetup { ApplicationBase = tests, ConfigurationFile = Path.Combine(tests, "DataManagerPro.exe.config") };
         // The same name for both: Mono keeps the user settings by the domain's name.
         AppDomain program = AppDomain.CreateDomain("DataManagerPro", null, setup), next = AppDomain.CreateDomain("DataManagerPro", null, setup);
+        SettingsProbe Probe(AppDomain domain) => (SettingsProbe)domain.CreateInstanceAndUnwrap(typeof(SettingsProbe).Assembly.FullName, typeof(SettingsProbe).FullName);
         try
         {
             DatabaseManager.SaveDBLocation(first, first, "", "", "", "");
-            ((SettingsProbe)program.CreateInstanceAndUnwrap(typeof(SettingsProbe).Assembly.FullName, typeof(SettingsProbe).FullName)).SaveDatabaseLocation(second);
+            Probe(program).SaveDatabaseLocation(second);
             var mainWindow = (DataManagerProTests.MainWindowProbe)next.CreateInstanceAndUnwrap(typeof(DataManagerProTests.MainWindowProbe).Assembly.FullName, typeof(DataManagerProTests.MainWindowProbe).FullName);
             string[] opened = mainWindow.Open();
             Assert.Equal(new[] { second, "2400", "4800" }, new[] { opened[3], opened[7], opened[8] });
-            Assert.Equal(new[] { "20", "False" }, ((SettingsProbe)next.CreateInstanceAndUnwrap(typeof(SettingsProbe).Assembly.FullName, typeof(SettingsProbe).FullName)).ShownAndForgotten());
+            Assert.Equal(new[] { "20", "False" }, Probe(next).Shown());
         }
         finally
         {
+            Probe(next).Forget();
             AppDomain.Unload(program);
             AppDomain.Unload(next);
             foreach (string file in placed)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -655,14 +656,15 @@ namespace DataManagerProfessional
             dataGrid1.TableStyles[0].PreferredRowHeight = 10;
 
             // The rows selected in the channel data pane (matched by their time) are the grid's
-            // selected rows, which the print options can print alone.
+            // selected rows, which the print options can print alone. Every grid print shares
+            // this grid, so they are unselected once the print is done.
+            var selectedTimes = new HashSet<object>();
             foreach (DataGridViewRow selectedRow in dataGridViewChannelData.SelectedRows)
+                selectedTimes.Add(selectedRow.Cells[0].Value);
+            for (int row = 0; row < dataTable.DefaultView.Count; row++)
             {
-                for (int row = 0; row < dataTable.DefaultView.Count; row++)
-                {
-                    if (Equals(dataTable.DefaultView[row][0], selectedRow.Cells[0].Value))
-                        dataGrid1.Select(row);
-                }
+                if (selectedTimes.Contains(dataTable.DefaultView[row][0]))
+                    dataGrid1.Select(row);
             }
             string strdataintlabel = string.Empty;
             strdataintlabel = LanguageStringManager.GetNlsString(hiDataChartFlags.isFileIntegrityOK ? "data_integrity_valid" : "data_integrity_invalid");
@@ -671,6 +673,8 @@ namespace DataManagerProfessional
             toolStripStatusLabelStatusMessage.Text = string.Empty;
             toolStripProgressBar.Visible = false;
             PrintDG.Print_DataGrid(dataGrid1, channelHeaderCollection, strdataintlabel);
+            for (int row = 0; row < dataTable.DefaultView.Count; row++)
+                dataGrid1.UnSelect(row);
         }
 
         /// <summary>

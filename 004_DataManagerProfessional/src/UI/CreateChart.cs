@@ -34,6 +34,7 @@ namespace DataManagerProfessional.UI
         private readonly HiDataChartFlags _hiDataChartFlags;
         private readonly ChartSettingsUIInfo _chartSettingsUIInfo;
         private readonly ChartDetailsInfo _chartDetailsInfo;
+        private readonly ChartTraceInfo _chartTraceInfo;
         private DateTime _chartMin;
         private DateTime _chartMax;
 
@@ -70,6 +71,7 @@ namespace DataManagerProfessional.UI
             _hiDataChartFlags = hiDataChartFlags;
             _chartSettingsUIInfo = chartSettingsUIInfo;
             _chartDetailsInfo = chartDetailsInfo;
+            _chartTraceInfo = chartTraceInfo;
             backgroundWorker1.DoWork += backgroundWorker1_DoWork;
 
             Button buttonTitle = new Button { Text = "...", Location = new Point(446, 10), Width = 40 };
@@ -199,6 +201,7 @@ namespace DataManagerProfessional.UI
         /// <summary>
         /// A saved chart (.pro) as the new chart's template: the chart loads it through the licence
         /// check (InstantKeyDelegate, then DelegateFile), which shows its message when it refuses.
+        /// A loaded template's traces (the chart's duplicateDataTableTraceList) become the dialog's.
         /// </summary>
         private void buttonTemplate_Click(object sender, EventArgs e)
         {
@@ -206,7 +209,11 @@ namespace DataManagerProfessional.UI
             if (openFileDialog.ShowDialog(this) != DialogResult.OK)
                 return;
             InstantKeyDelegate();
-            DelegateFile(openFileDialog.FileName);
+            if (!DelegateFile(openFileDialog.FileName))
+                return;
+            DataTableTraceList = _chartTraceInfo.duplicateDataTableTraceList.Copy();
+            _hiDataChartFlags.isTraceListChanged = true;
+            ShowTraces(DateTime.MinValue);
         }
 
         /// <summary>

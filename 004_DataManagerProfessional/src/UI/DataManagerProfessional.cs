@@ -263,12 +263,7 @@ namespace DataManagerProfessional.UI
 
         private void DataManagerProfessional_DragDrop(object sender, DragEventArgs e)
         {
-            ShowDragOperation((string[])e.Data.GetData(DataFormats.FileDrop));
-        }
-
-        private void ShowDragOperation(string[] files)
-        {
-            new DragOperation { FileList = new List<string>(files) }.ShowDialog(this);
+            new DragOperation { FileList = new List<string>((string[])e.Data.GetData(DataFormats.FileDrop)) }.ShowDialog(this);
         }
 
         private void InitializeComponent()
