@@ -53,7 +53,7 @@ public class ChartFilesTests
         Assert.False(valid);
 
         HiDataChart chart = HiDataChartTests.Show(new HiDataChart { IsCreateChart = true },
-            (form => form is CreateChart, create => create.Controls.OfType<Button>().Single(b => b.Text == LanguageStringManager.GetNlsString("add")).PerformClick()),
+            (form => form is CreateChart, create => HiDataChartTests.Click(create, "add")),
             (form => form is SourceData, data =>
             {
                 data.Controls.Find("tvChannelTree", true).OfType<RadTreeView>().Single().Nodes[0].Checked = true;
