@@ -373,10 +373,9 @@ namespace ServiceController
                 {
                     case ServiceControllerStatus.Paused:
 
-                        // A new Icon is loaded from a relative path on every tick, so the .ico
-                        // files are resolved against the current working directory, not the
-                        // executable folder.
-                        MobNotifyIcon.Icon = new Icon("Paused.ico");
+                        // A new Icon is loaded on every tick from the executable folder, and the
+                        // previous one is disposed.
+                        SetIcon("Paused.ico");
                         // MenuItems indexes follow the order the items were added in the
                         // constructor: 0 Stop, 1 Pause, 2 Continue, 3 Start. Reordering the menu
                         // there means updating every index here.
@@ -388,7 +387,7 @@ namespace ServiceController
 
                     case ServiceControllerStatus.Running:
 
-                        MobNotifyIcon.Icon = new Icon("Running.ico");
+                        SetIcon("Running.ico");
                         MobNotifyIcon.ContextMenu.MenuItems[0].Enabled = true;
                         MobNotifyIcon.ContextMenu.MenuItems[1].Enabled = true;
                         MobNotifyIcon.ContextMenu.MenuItems[2].Enabled = false;
@@ -398,7 +397,7 @@ namespace ServiceController
 
                     case ServiceControllerStatus.Stopped:
 
-                        MobNotifyIcon.Icon = new Icon("Stopped.ico");
+                        SetIcon("Stopped.ico");
                         MobNotifyIcon.ContextMenu.MenuItems[0].Enabled = false;
                         MobNotifyIcon.ContextMenu.MenuItems[1].Enabled = false;
                         MobNotifyIcon.ContextMenu.MenuItems[2].Enabled = false;
@@ -412,7 +411,7 @@ namespace ServiceController
                     case ServiceControllerStatus.StartPending:
                     case ServiceControllerStatus.StopPending:
 
-                        MobNotifyIcon.Icon = new Icon("Paused.ico");
+                        SetIcon("Paused.ico");
                         MobNotifyIcon.ContextMenu.MenuItems[0].Enabled = false;
                         MobNotifyIcon.ContextMenu.MenuItems[1].Enabled = false;
                         MobNotifyIcon.ContextMenu.MenuItems[2].Enabled = false;
@@ -440,6 +439,16 @@ namespace ServiceController
 
             }
 
+        }
+
+        private static void SetIcon(string fileName)
+        {
+            Icon oldIcon = MobNotifyIcon.Icon;
+            MobNotifyIcon.Icon = new Icon(System.IO.Path.Combine(Application.StartupPath, fileName));
+            if (oldIcon != null)
+            {
+                oldIcon.Dispose();
+            }
         }
 
         #endregion
