@@ -117,11 +117,7 @@ public class ServiceToolsTests : IDisposable
         tray.GetMethod("CreateMenu", Private).Invoke(null, null);
         Func<string> poll = () =>
         {
-            // The icons are opened from the current folder, as when the tray is started in bin/.
-            string folder = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = Bin;
-            try { tray.GetMethod("GetServiceStatus", Private).Invoke(null, null); }
-            finally { Environment.CurrentDirectory = folder; }
+            tray.GetMethod("GetServiceStatus", Private).Invoke(null, null);
             Assert.NotNull(icon.Icon);
             return string.Join(" ", menu.MenuItems.Cast<MenuItem>().Take(4).Where(m => m.Enabled).Select(m => m.Text));
         };

@@ -68,6 +68,9 @@ namespace ServiceController
         private static WindowsServices.ServiceController mobServiceController;
 
         private static int processId;
+
+        // The folder of this program, where its icon files lie.
+        private static readonly string IconFolder = System.IO.Path.GetDirectoryName(typeof(modMain).Assembly.Location);
         #endregion
 
         #region Procedures And Functions
@@ -165,26 +168,26 @@ namespace ServiceController
                 // ServiceController caches Status between Refresh calls. The Status checks in the
                 // menu handlers read this cached value, so it can be up to one interval old.
                 mobServiceController.Refresh();
+                Icon previousIcon = mobNotifyIcon.Icon;
                 switch (mobServiceController.Status)
                 {
                     case ServiceControllerStatus.Paused:
-                        // Icon files are opened by relative name, so they are looked up in the
-                        // current working directory.
-                        mobNotifyIcon.Icon = new Icon("Paused.ico");
+                        // Icon files are opened from the executable folder.
+                        mobNotifyIcon.Icon = new Icon(System.IO.Path.Combine(IconFolder, "Paused.ico"));
                         mobContextMenu.MenuItems[0].Enabled = false;
                         mobContextMenu.MenuItems[1].Enabled = false;
                         mobContextMenu.MenuItems[2].Enabled = true;
                         mobContextMenu.MenuItems[3].Enabled = false;
                         break;
                     case ServiceControllerStatus.Running:
-                        mobNotifyIcon.Icon = new Icon("Running.ico");
+                        mobNotifyIcon.Icon = new Icon(System.IO.Path.Combine(IconFolder, "Running.ico"));
                         mobContextMenu.MenuItems[0].Enabled = true;
                         mobContextMenu.MenuItems[1].Enabled = true;
                         mobContextMenu.MenuItems[2].Enabled = false;
                         mobContextMenu.MenuItems[3].Enabled = false;
                         break;
                     case ServiceControllerStatus.Stopped:
-                        mobNotifyIcon.Icon = new Icon("Stopped.ico");
+                        mobNotifyIcon.Icon = new Icon(System.IO.Path.Combine(IconFolder, "Stopped.ico"));
                         mobContextMenu.MenuItems[0].Enabled = false;
                         mobContextMenu.MenuItems[1].Enabled = false;
                         mobContextMenu.MenuItems[2].Enabled = false;
@@ -196,12 +199,16 @@ namespace ServiceController
                     case ServiceControllerStatus.StopPending:
                     case ServiceControllerStatus.ContinuePending:
                     case ServiceControllerStatus.PausePending:
-                        mobNotifyIcon.Icon = new Icon("Paused.ico");
+                        mobNotifyIcon.Icon = new Icon(System.IO.Path.Combine(IconFolder, "Paused.ico"));
                         mobContextMenu.MenuItems[0].Enabled = false;
                         mobContextMenu.MenuItems[1].Enabled = false;
                         mobContextMenu.MenuItems[2].Enabled = false;
                         mobContextMenu.MenuItems[3].Enabled = false;
                         break;
+                }
+                if (previousIcon != null && !ReferenceEquals(previousIcon, mobNotifyIcon.Icon))
+                {
+                    previousIcon.Dispose();
                 }
 
                 //Disable Pause and Continue, if service does not support it.
@@ -228,11 +235,9 @@ namespace ServiceController
                     // mobServiceController.
                     Process processHandle = Process.Start(System.Windows.Forms.Application.StartupPath + "\\\\ServiceManagerEx.Exe", "stop");
                     processId = processHandle.Id;
-                    // The helper gets one second and is then killed. The sleep holds the menu's
-                    // thread for that second. If the helper has already exited, GetProcessById
-                    // throws, and the catch clears processId before rethrowing.
-                    Thread.Sleep(1000);
-                    KillProcess(processId);
+                    // The menu's thread waits until the helper has finished and exited.
+                    processHandle.WaitForExit();
+                    processId = 0;
                 }
             }
             catch (Exception ex)
@@ -281,12 +286,12 @@ namespace ServiceController
             {
                 if (mobServiceController.Status == ServiceControllerStatus.Stopped)
                 {
-                    // Start also goes through the helper, with the same one-second wait and kill
+                    // Start also goes through the helper, with the same wait for it to exit
                     // as StopService.
                     Process processHandle = Process.Start(System.Windows.Forms.Application.StartupPath + "\\\\ServiceManagerEx.Exe", "start");
                     processId = processHandle.Id;
-                    Thread.Sleep(1000);
-                    KillProcess(processId);
+                    processHandle.WaitForExit();
+                    processId = 0;
                 }
             }
             catch (Exception ex)
