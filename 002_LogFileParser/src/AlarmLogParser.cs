@@ -46,8 +46,9 @@ namespace LogFileParser
                         // The decoded copy reuses the source file name in the temp folder, so
                         // parsing two files with the same name overwrites the earlier copy.
                         var tempFileName = tempPath + "\\" + fileNameWithExt;
-                        // The return value is ignored; if decoding fails with an IOException,
-                        // whatever file already sits at the temp path is read instead.
+                        // The return value is ignored; any earlier copy at the temp path is removed
+                        // first, so a failed decode leaves no file to read.
+                        File.Delete(tempFileName);
                         Utility.DecryptFile(fileName, tempFileName);
                         var rawData = File.ReadAllLines(tempFileName, Encoding.Default);
                         datatable = ParseFileContent(rawData);

@@ -40,8 +40,10 @@ namespace LogFileParser
                         // The decoded copy goes to the temp folder under the source file name, so
                         // files with the same name overwrite each other's copy.
                         var tempFileName = tempPath + "\\" + fileNameWithExt;
+                        File.Delete(tempFileName);
                         Utility.DecryptFile(fileName, tempFileName);
                         var rawData = File.ReadAllLines(tempFileName, Encoding.Default);
+                        File.Delete(tempFileName);
                         datatable = ParseFileContent(rawData);
                         break;
                     case LogFileType.Unencrypted: // For DigiToneR

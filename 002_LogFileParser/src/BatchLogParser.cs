@@ -75,6 +75,7 @@ namespace LogFileParser
                         var tempPath = Path.GetTempPath();
                         var fileNameWithExt = Path.GetFileName(fileName);
                         var tempFileName = tempPath + "\\" + fileNameWithExt;
+                        File.Delete(tempFileName);
                         Utility.DecryptFile(fileName, tempFileName);
                         var logData = File.ReadAllLines(tempFileName, Encoding.Default);
                         datatable = ParseFileContent(logData);

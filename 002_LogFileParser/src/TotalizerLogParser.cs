@@ -62,6 +62,7 @@ namespace LogFileParser
                         string tempPath = Path.GetTempPath();
                         string fileNameWithExt = Path.GetFileName(fileName);
                         var tempFileName = tempPath + "\\" + fileNameWithExt;
+                        File.Delete(tempFileName);
                         Utility.DecryptFile(fileName, tempFileName);
                         var rawData = File.ReadAllLines(tempFileName, Encoding.Default);
                         datatable = ParseFileContent(rawData);

@@ -38,8 +38,9 @@ namespace DataManagerProfessional.Classes
                     string currentFileName = fileName.Substring(fileName.LastIndexOf("\\", StringComparison.Ordinal) + 1);
                     //Path for placing decrypted file
                     string path = tempFolderPath + "\\" + currentFileName;
-                    // The decrypted copy goes into the temp folder under the same file name, so an
-                    // earlier copy with that name there is overwritten.
+                    // The decrypted copy goes into the temp folder under the same file name; an
+                    // earlier copy with that name there is removed first.
+                    File.Delete(path);
                     Utility.DecryptFile(fileName, path);
                     //Read the decrypted file using ReadAllLines method
                     log = File.ReadAllLines(path, Encoding.Default);

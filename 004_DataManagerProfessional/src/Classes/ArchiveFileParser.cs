@@ -809,6 +809,7 @@ namespace DataManagerProfessional.Classes
                 }
                 string decryptedFile = directoryPath + "\\" + filePath;
 
+                File.Delete(decryptedFile);
                 Utility.DecryptFile(fileName, decryptedFile);
 
                 this.CsvChanneldataHeaderLines = File.ReadAllLines(decryptedFile, Encoding.Default);
@@ -837,6 +838,7 @@ namespace DataManagerProfessional.Classes
                 }
                 string decryptedFile = directoryPath1 + "\\" + filePath;
 
+                File.Delete(decryptedFile);
                 Utility.DecryptFile(fileName, decryptedFile);
 
                 this.CsvChanneldataHeaderLines = File.ReadAllLines(decryptedFile, Encoding.Default);
