@@ -20,7 +20,8 @@ public class LogManagerTests
         ApplicationLog.CloseLogFile();
         string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "DataManagerPro");
         string backup = Path.Combine(folder, "applogbackup.log");
-        File.Delete(backup);
+        // The backup of an earlier rollover gives way to the new one.
+        File.WriteAllText(backup, "an earlier backup");
         File.WriteAllText(ApplicationLog.LogFileName, new string('x', 2 * 1024 * 1024 + 1));
 
         ApplicationLog.Write("after rollover", true);

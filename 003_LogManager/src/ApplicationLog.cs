@@ -95,9 +95,9 @@ namespace LogManager
 
 		internal static string GetNlsString(string name)
 		{
-            // resourceManager has to be assigned before any error path runs, including the static
-            // constructor's message boxes; every title and message text comes from it.
-            return ApplicationLog.resourceManager.GetString(name);
+            // Every title and message text comes from resourceManager once it has been assigned;
+            // before that, including in the static constructor, the name itself is returned.
+            return ApplicationLog.resourceManager != null ? ApplicationLog.resourceManager.GetString(name) : name;
 		}
 
         private static void CreateBackupLogFile()
@@ -110,8 +110,8 @@ namespace LogManager
                     System.IO.Directory.CreateDirectory(LogFileFolder);
                 }
                 System.IO.FileInfo fileInfo = new FileInfo(logFileName);
-                // MoveTo throws when applogbackup.log already exists; that exception is ignored
-                // here.
+                // An existing applogbackup.log is replaced by the current log.
+                File.Delete(LogFileFolder + "\\applogbackup.log");
                 fileInfo.MoveTo(LogFileFolder + "\\applogbackup.log");
             }
             catch (IOException)
