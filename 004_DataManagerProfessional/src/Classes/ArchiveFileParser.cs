@@ -1220,7 +1220,7 @@ namespace DataManagerProfessional.Classes
             // Running. The CH2 to CH4 checks come later, so a match there overrides an earlier
             // one.
             string check = "CH1." + channelNo.ToString(CultureInfo.InvariantCulture) + ",CH1." + channelNo.ToString(CultureInfo.InvariantCulture);
-            int indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+            int indexOf = IndexOfChannel(channelNameLine, check);
             if (indexOf != -1)
             {
                 filterType = FilterType.Average;
@@ -1228,7 +1228,7 @@ namespace DataManagerProfessional.Classes
             else
             {
                 check = "CH1." + channelNo.ToString(CultureInfo.InvariantCulture);
-                indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+                indexOf = IndexOfChannel(channelNameLine, check);
                 if (indexOf != -1)
                 {
                     filterType = FilterType.Average;
@@ -1236,7 +1236,7 @@ namespace DataManagerProfessional.Classes
             }
 
             check = "CH2." + channelNo.ToString(CultureInfo.InvariantCulture) + ",CH2." + channelNo.ToString(CultureInfo.InvariantCulture);
-            indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+            indexOf = IndexOfChannel(channelNameLine, check);
             if (indexOf != -1)
             {
                 filterType = FilterType.Average;
@@ -1244,7 +1244,7 @@ namespace DataManagerProfessional.Classes
             else
             {
                 check = "CH2." + channelNo.ToString(CultureInfo.InvariantCulture);
-                indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+                indexOf = IndexOfChannel(channelNameLine, check);
                 if (indexOf != -1)
                 {
                     filterType = FilterType.Average;
@@ -1252,7 +1252,7 @@ namespace DataManagerProfessional.Classes
             }
 
             check = "CH3." + channelNo.ToString(CultureInfo.InvariantCulture) + ",CH3." + channelNo.ToString(CultureInfo.InvariantCulture);
-            indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+            indexOf = IndexOfChannel(channelNameLine, check);
             if (indexOf != -1)
             {
                 filterType = FilterType.Average;
@@ -1260,7 +1260,7 @@ namespace DataManagerProfessional.Classes
             else
             {
                 check = "CH3." + channelNo.ToString(CultureInfo.InvariantCulture);
-                indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+                indexOf = IndexOfChannel(channelNameLine, check);
                 if (indexOf != -1)
                 {
                     filterType = FilterType.Average;
@@ -1268,7 +1268,7 @@ namespace DataManagerProfessional.Classes
             }
 
             check = "CH4." + channelNo.ToString(CultureInfo.InvariantCulture) + ",CH4." + channelNo.ToString(CultureInfo.InvariantCulture);
-            indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+            indexOf = IndexOfChannel(channelNameLine, check);
             if (indexOf != -1)
             {
                 filterType = FilterType.Average;
@@ -1276,13 +1276,23 @@ namespace DataManagerProfessional.Classes
             else
             {
                 check = "CH4." + channelNo.ToString(CultureInfo.InvariantCulture);
-                indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+                indexOf = IndexOfChannel(channelNameLine, check);
                 if (indexOf != -1)
                 {
                     filterType = FilterType.Average;
                 }
             }
             return filterType;
+        }
+
+        private static int IndexOfChannel(string line, string check)
+        {
+            int index = line.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+            while (index != -1 && index + check.Length < line.Length && char.IsDigit(line[index + check.Length]))
+            {
+                index = line.IndexOf(check, index + 1, StringComparison.CurrentCultureIgnoreCase);
+            }
+            return index;
         }
 
         /// <summary>
