@@ -39,10 +39,16 @@ namespace DataManagerProfessional.Classes
                     string tempFileName =
                         fileName.Substring(fileName.LastIndexOf("\\", StringComparison.Ordinal) + 1);
                     string extractedFile = extactPath + "\\" + tempFileName;
-                    Utility.DecryptFile(fileName, extractedFile);
-                    // The decrypted copy stays in the temp folder after reading and is overwritten
-                    // by the next file with the same name.
-                    fileContent = File.ReadAllLines(extractedFile, Encoding.Default);
+                    try
+                    {
+                        Utility.DecryptFile(fileName, extractedFile);
+                        // The decrypted copy is removed from the temp folder once it has been read.
+                        fileContent = File.ReadAllLines(extractedFile, Encoding.Default);
+                    }
+                    finally
+                    {
+                        File.Delete(extractedFile);
+                    }
                     break;
 
                 case ArchivedFileTypes.CsvAuditLogFile:
