@@ -355,11 +355,11 @@ namespace DataManagerProfessional.Classes
                             {
                                 if (!isOpenPackage)
                                 {
-                                    // Here the hour is added to the running block time on every
-                                    // pair rather than once per block. With 3 pairs in a
-                                    // daylight-saving block, the third time is 3 hours plus 2
+                                    // Here the hour is added to the running block time once per
+                                    // block, on the first pair. With 3 pairs in a
+                                    // daylight-saving block, the third time is 1 hour plus 2
                                     // sample steps after the stored start.
-                                    if (isDaylightSaving)
+                                    if (isDaylightSaving && i == FirstDataOffset + (DataBlockSize * (currentBlock - 1)))
                                     {
                                         blockStartTime = blockStartTime.AddHours(1);
                                     }
@@ -544,7 +544,7 @@ namespace DataManagerProfessional.Classes
                                     break;
                                 }
                                 var xValue = (double)new XDate(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second, dt.Millisecond);
-                                var strChannelValue = FileSchema == 8 ? Convert.ToString(BitConverter.ToSingle(BinaryFileContent, dataOffset)) : Convert.ToString(BitConverter.ToInt16(BinaryFileContent, dataOffset));
+                                var strChannelValue = FileSchema == 8 ? Convert.ToString(BitConverter.ToSingle(BinaryFileContent, dataOffset)) : SampleSize == 4 ? Convert.ToString(BitConverter.ToInt32(BinaryFileContent, dataOffset)) : Convert.ToString(BitConverter.ToInt16(BinaryFileContent, dataOffset));
                                 double dValue;
                                 bool isValue = Double.TryParse(strChannelValue, out dValue);
                                 if (dValue == Double.PositiveInfinity || dValue == Double.NegativeInfinity || Double.IsNaN(dValue))
