@@ -274,10 +274,10 @@ namespace DataManagerProfessional.Classes
                                     }
                                     catch
                                     {
-                                        // When a sample's timestamp cannot be read, this continue
-                                        // jumps past the offset increment at the end of the loop.
-                                        // Every remaining iteration then re-reads the same bad
-                                        // offset and skips too, so the rest of the block is lost.
+                                        // When a sample's timestamp cannot be read, the offset is
+                                        // moved to the next sample before continuing, so only
+                                        // this sample is skipped.
+                                        sampleTimeStampOffset += CONSTANTS.Twelve;
                                         continue;
                                     }
 
@@ -496,6 +496,7 @@ namespace DataManagerProfessional.Classes
                                     }
                                     catch
                                     {
+                                        sampleTimeStampOffset += CONSTANTS.Twelve;
                                         continue;
                                     }
 
@@ -732,9 +733,10 @@ namespace DataManagerProfessional.Classes
                                 }
                                 catch
                                 {
-                                    // As in the table parse, the continue skips the offset
-                                    // increment, so one unreadable timestamp causes every later
-                                    // sample in the block to be skipped as well.
+                                    // As in the table parse, the offset is moved to the next
+                                    // sample before continuing, so only the unreadable sample
+                                    // is skipped.
+                                    sampleTimeStampOffset += CONSTANTS.Twelve;
                                     continue;
                                 }
                                 timeStamp = timeStamp.AddYears(CONSTANTS.SixteenHundred);
