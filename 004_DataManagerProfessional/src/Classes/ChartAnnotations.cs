@@ -295,11 +295,11 @@ namespace DataManagerProfessional.Classes
                         header.InstrumentTag != auditLogParser.fileHeader.InstrumentTag)
                         continue;
 
-                    // An empty parsed table returns at once and skips any remaining audit files in
-                    // the directory.
+                    // An empty parsed table ends the trace loop for this file and goes on to the
+                    // next audit file in the directory.
                     if (ds.Tables[0].Rows.Count == 0)
                     {
-                        return ds;
+                        break;
                     }
 
 
@@ -702,9 +702,13 @@ namespace DataManagerProfessional.Classes
             {
                 if (stream != null)
                 {
-                    // GDI+ may need the stream kept open for the bitmap's lifetime. The bitmap is
-                    // used after the stream is closed here.
-                    var dlImageObj = new Bitmap(stream);
+                    // GDI+ may need the stream kept open for the bitmap's lifetime, so a copy that
+                    // does not depend on the stream is used after the stream is closed here.
+                    Bitmap dlImageObj;
+                    using (var sourceBitmap = new Bitmap(stream))
+                    {
+                        dlImageObj = new Bitmap(sourceBitmap);
+                    }
 
                     try
                     {
@@ -810,6 +814,7 @@ namespace DataManagerProfessional.Classes
                 if (FileTypeChecker.CheckFileType(files[k].Name) != ArchivedFileTypes.UnknownArchiveFileType)
                 {
                     alarmLogParser.ReadFileHeader(fileName);
+                    isDaylightSaving = !alarmLogParser.fileHeader.IsPRIDERIXFile && Utility.IsDayLightSaving(fileName);
                     DataTable parsedTable = !alarmLogParser.fileHeader.IsPRIDERIXFile ? AlarmLogParser.ParseFile(fileName) : new PRIDERIXAlarmFileRecord(fileName).ParsePRIDERIXLogForAnnotaions();
 
                     ds.Tables.Clear();
@@ -1633,11 +1638,16 @@ namespace DataManagerProfessional.Classes
                         // Signatures outside the visible min to max range are skipped before any
                         // matching is done.
                         if (chartPointDt < XDate.XLDateToDateTime(min) || chartPointDt > XDate.XLDateToDateTime(max))
+                        {
+                            fileHeaderManagerDetails.CloseFiles();
                             continue;
+                        }
 
                         string channelTag = serializableObjects.dataTableTraceList.Rows[traceIndex][5].ToString();
 
-                        if (ValidateFileHeader(dtAppChartSignature.Rows[signatureIndex], fileHeaderManagerDetails, channelTag))
+                        bool isValidHeader = ValidateFileHeader(dtAppChartSignature.Rows[signatureIndex], fileHeaderManagerDetails, channelTag);
+                        fileHeaderManagerDetails.CloseFiles();
+                        if (isValidHeader)
                         {
                             var objHiDataChartHelper = new HiDataChartHelper();
                             int maxMinTraceCount = objHiDataChartHelper.GetMaxMinTraceCountBeforeTraceCount(traceIndex, serializableObjects.dataTableTraceList);
@@ -1706,6 +1716,7 @@ namespace DataManagerProfessional.Classes
                                         if (pane.CurveList[traceIndex + maxMinTraceCount].IsVisible)
                                         {
                                             AddChartSignature(dtAppChartSignature.Rows[signatureIndex], ref pane, traceIndex + 1, ref chartSettingsUiInfo, ref hiDataChartFlags, ref serializableObjects, ref chartDetailsInfo);
+                                            traceIndex = chartTraceInfo.arChartList.Count;
                                             break;
                                         }
                                     }
@@ -1995,11 +2006,11 @@ namespace DataManagerProfessional.Classes
                                 }
 
                             }
-                            // An empty table returns at once and skips the remaining totalizer
-                            // files.
+                            // An empty table ends the trace loop for this file and goes on to the
+                            // remaining totalizer files.
                             if (parsedTable.Rows.Count == 0)
                             {
-                                return ds;
+                                break;
                             }
                             for (int intDlCounter = 0; intDlCounter < ds.Tables[0].Rows.Count; intDlCounter++)
                             {
