@@ -74,6 +74,10 @@ public class ChartTests
             int x = (int)Math.Round(pane.GeneralTransform(cursors.Cursor1X, 0, CoordType.AxisXYScale).X);
             Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(x, (int)pane.Chart.Rect.Top + 2).ToArgb());
             Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(x, (int)pane.Chart.Rect.Bottom - 2).ToArgb());
+
+            // Dragged, as a single cursor: cursor 2 has no markers to hide.
+            cursors.MoveCursorToNewLocation(pane, "Cursor1", pane.CurveList[0].Points[10].X);
+            Assert.Equal(new XDate(Start.AddMinutes(10)), cursors.Cursor1X, 6);
         }
     }
 }

@@ -292,7 +292,7 @@ namespace DataManagerProfessional.Classes
         public void MoveCursorToNewLocation(GraphPane pane, string cursorName, double nearestPoint)
         {
             // The cursor name must be exactly "Cursor1" or "Cursor2". Any other name moves nothing
-            // but still hides all four indicators, which must already exist or a
+            // but still hides the indicators; cursor 1's must already exist or a
             // NullReferenceException is thrown.
             if (pane.GraphObjList.Count == 0)
             {
@@ -349,8 +349,10 @@ namespace DataManagerProfessional.Classes
             }
             // After every move the indicator images are hidden, even though they were just
             // repositioned.
-            _cursor2TopIndicator.IsVisible = false;
-            _cursor2BottomIndicator.IsVisible = false;
+            if (_cursor2TopIndicator != null)
+                _cursor2TopIndicator.IsVisible = false;
+            if (_cursor2BottomIndicator != null)
+                _cursor2BottomIndicator.IsVisible = false;
             _cursor1TopIndicator.IsVisible = false;
             _cursor1BottomIndicator.IsVisible = false;
         }
@@ -459,8 +461,10 @@ namespace DataManagerProfessional.Classes
                     }
                 
                 }
-                _cursor2TopIndicator.IsVisible = false;
-                _cursor2BottomIndicator.IsVisible = false;
+                if (_cursor2TopIndicator != null)
+                    _cursor2TopIndicator.IsVisible = false;
+                if (_cursor2BottomIndicator != null)
+                    _cursor2BottomIndicator.IsVisible = false;
                 _cursor1TopIndicator.IsVisible = false;
                 _cursor1BottomIndicator.IsVisible = false;
                 return res;
@@ -506,8 +510,10 @@ namespace DataManagerProfessional.Classes
                 }
                 res = 1;
 
-                _cursor2TopIndicator.IsVisible = false;
-                _cursor2BottomIndicator.IsVisible = false;
+                if (_cursor2TopIndicator != null)
+                    _cursor2TopIndicator.IsVisible = false;
+                if (_cursor2BottomIndicator != null)
+                    _cursor2BottomIndicator.IsVisible = false;
                 _cursor1TopIndicator.IsVisible = false;
                 _cursor1BottomIndicator.IsVisible = false;
                 return res;
@@ -571,8 +577,8 @@ namespace DataManagerProfessional.Classes
             _cursor1BottomIndicator.IsScaled = false;
             pane.GraphObjList.Add(_cursor1BottomIndicator);
 
-            // Cursor 2's markers are created only in dual mode. When they are not, the move and
-            // show methods that hide all four markers throw on the null references.
+            // Cursor 2's markers are created only in dual mode. When they are not, the move
+            // methods skip them, and the show method throws on the null references.
             if (isDual)
             {
                 point = new PointF(pane.GeneralTransform(cursor2X, dataMaxY, CoordType.AxisXYScale).X, pane.YAxisList[pane.YAxisList.Count - 1].Scale.Transform(dataMaxY));
@@ -719,8 +725,10 @@ namespace DataManagerProfessional.Classes
                 }
             }
 
-            _cursor2TopIndicator.IsVisible = false;
-            _cursor2BottomIndicator.IsVisible = false;
+            if (_cursor2TopIndicator != null)
+                _cursor2TopIndicator.IsVisible = false;
+            if (_cursor2BottomIndicator != null)
+                _cursor2BottomIndicator.IsVisible = false;
             _cursor1TopIndicator.IsVisible = false;
             _cursor1BottomIndicator.IsVisible = false;
         }
