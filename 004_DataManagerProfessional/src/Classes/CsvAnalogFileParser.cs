@@ -359,10 +359,9 @@ namespace DataManagerProfessional.Classes
                         var columnPos = CalculateColumnPos(ctag);
                         channelCount--;
                         pointPairList[index] = new PointPairList();
-                        // The filter is looked up by position among selected channels, which
-                        // matches the file's channel index only while no unselected channel comes
-                        // first.
-                        FilterType ft = GetFilterType(fileName, index);// Check whether there is any filter
+                        // The filter is looked up by the channel's position in the channel header.
+                        int headerIndex = CalculatePositionInChannelHeader(ctag);
+                        FilterType ft = GetFilterType(fileName, headerIndex);// Check whether there is any filter
                         if (ft == FilterType.MaxMin)   // If Min Max Filter is present for any of channel
                         {
                             int i = CalculateMaxMinChannelBeforeChannel(ctag);
@@ -373,7 +372,7 @@ namespace DataManagerProfessional.Classes
                             int i = CalculateMaxMinChannelBeforeChannel(ctag);
                             FillPointPairList(pointPairList[index], columnPos + i, csvAnalogFileHeader.IsDaylightSavingFile);
                         }
-                        csvAnalogFileHeader.ChannelHeaderData[index].ChannelFilterType = ft;
+                        csvAnalogFileHeader.ChannelHeaderData[headerIndex].ChannelFilterType = ft;
                         index++;
                     }
                 }
@@ -690,9 +689,9 @@ namespace DataManagerProfessional.Classes
                     if (headerCols.Length <= columnIndex + 1)
                     {
                         if (isOpenPackage)
-                            returnTableRow[1] = Double.MaxValue;
+                            returnTableRow[2] = Double.MaxValue;
                         else
-                            returnTableRow[1] = DBNull.Value;
+                            returnTableRow[2] = DBNull.Value;
                     }
                     else
                         returnTableRow[2] = headerCols[columnIndex + 1];
@@ -719,8 +718,7 @@ namespace DataManagerProfessional.Classes
         public void FillPointPairList(PointPairList pointPairList, int columnIndex, bool isDaylightSaving)
         {
             CultureInfo oldCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
-            // The thread culture is switched to en-GB for the loop and restored at the end, but
-            // values are parsed with the culture saved before the switch.
+            // The thread culture is switched to en-GB for the loop and restored at the end.
             System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
             string format = CsvFileContent[0].Split(',')[5];
             DateTimeFormatInfo dtFormat = Utility.GetDateFormatInfo(format);
@@ -751,7 +749,7 @@ namespace DataManagerProfessional.Classes
                                                     valOnlyDateTime.Minute, valOnlyDateTime.Second);
                     string yValue = columns.Length <= columnIndex ? "----" : columns[columnIndex];
                     double result;
-                    bool res = Double.TryParse(yValue, NumberStyles.Any, oldCulture, out result);                    
+                    bool res = Double.TryParse(yValue, NumberStyles.Any, _cultureInfo, out result);                    
                     pointPairList.Add(rectDate, res ? result : Double.MaxValue,isDaylightSaving);
                 }
                 catch (FormatException e)
