@@ -107,6 +107,14 @@ public class ParserTests
         Assert.Equal("DOOR", digital.dataFileHeader.ChannelHeaderData[0].Tag);
         AssertPoints(digital.pointPairList[0], (T0, 0, false), (T0.AddSeconds(9.9), 0, false), (T0.AddSeconds(10), 1, false),
             (T0.AddSeconds(19.9), 1, true), (T0.AddSeconds(20), 0, true));
+
+        // A batch from within the first to within the third of three files in a row holds the whole second file too.
+        string[] parts = Enumerable.Range(0, 3).Select(i => DigitalFile(Directory.CreateDirectory(Path.Combine(folder, "part" + i)).FullName,
+            (0xC0, new[] { (T0.AddSeconds(20 * i), (byte)0), (T0.AddSeconds(20 * i + 10), (byte)1) }))).ToArray();
+        GlobalData.batchDetail = new DataManagerPro.BusinessLogic.DTO.BatchDetail { startDate = T0.AddSeconds(5).ToString("s"), endDate = T0.AddSeconds(45).ToString("s") };
+        int loaded = 0;
+        var batch = new DataManager().GetData(new System.Collections.ArrayList(parts), ref loaded);
+        Assert.Contains(XDate.DateTimeToXLDate(T0.AddSeconds(30)), batch.pointPairList[0].Select(p => p.X));
     }
 
     /// <summary>Writes a CSV log, or its encrypted form: a 4-byte prefix, then each byte with its bits in reverse order.</summary>

@@ -117,8 +117,17 @@ namespace DataManagerProfessional.Classes
                                 // them, so the list stays in file order. For example, with 1500
                                 // blocks and a limit of 1000, the second part is blocks 1000 to
                                 // 1500.
-                                PointPairList list = binaryAnalogFileParser.ParseFileToPointPair(outputStructure.pointPairFileParser.MaximumBlocksRead,
-                                    binaryAnalogFileParser.BlockCount);
+                                PointPairList list;
+                                if (filterType == FilterType.MaxMin)
+                                {
+                                    list = binaryAnalogFileParser.ParseMaxMinData(outputStructure.pointPairFileParser.MaximumBlocksRead,
+                                        binaryAnalogFileParser.BlockCount);
+                                }
+                                else
+                                {
+                                    list = binaryAnalogFileParser.ParseFileToPointPair(outputStructure.pointPairFileParser.MaximumBlocksRead,
+                                        binaryAnalogFileParser.BlockCount);
+                                }
                                 ((PointPairList) outputStructure.pointPairList[0]).InsertRange(
                                     ((PointPairList)outputStructure.pointPairList[0]).Count, list);
                             }
@@ -214,10 +223,9 @@ namespace DataManagerProfessional.Classes
                                 // already a DateTime.
                                 fileCreationDate = new DateTime(fileManagerSart.RecordStartDate);
                                 var fileCreationEndDate = fileManagerSart.RecordEndDate;
-                                // A file is kept only when the batch start or the batch end falls
-                                // inside its recorded period, with both bounds inclusive.
-                                if (!((batchStartDate >= fileCreationDate && batchStartDate <= fileCreationEndDate) ||
-                                    (batchEndDate >= fileCreationDate && batchEndDate <= fileCreationEndDate)))
+                                // A file is kept only when the batch window overlaps its recorded
+                                // period, with both bounds inclusive.
+                                if (!(batchStartDate <= fileCreationEndDate && batchEndDate >= fileCreationDate))
                                 {
                                     fileManagerSart.CloseFiles();
                                     if (fileHeaderManagerNext != null)
@@ -297,8 +305,7 @@ namespace DataManagerProfessional.Classes
                                 var fileManager = new FileHeaderManager(fileName);
                                 fileCreationDate = new DateTime(fileManager.RecordStartDate);
                                 var fileCreationEnd = fileManager.RecordEndDate;
-                                if (!((batchStartDate >= fileCreationDate && batchStartDate <= fileCreationEnd) ||
-                                    (batchEndDate >= fileCreationDate && batchEndDate <= fileCreationEnd)))
+                                if (!(batchStartDate <= fileCreationEnd && batchEndDate >= fileCreationDate))
                                 {
                                     fileManager.CloseFiles();
                                     if (fileHeaderManagerNext != null)
