@@ -127,18 +127,19 @@ namespace DataManagerProfessional.Classes
 
                     j++;
 
-                    // The page is full at 65,000 rows. Breaking here leaves i on the row just
-                    // written, not one past it.
+                    // The page is full at 65,000 rows. i is stepped past the row just written
+                    // before breaking.
                     if (j >= 65000)
                     {
+                        i++;
                         break;
                     }
                 }
             }
 
             // Advances by the number of rows scanned, including skipped out-of-range rows.
-            // Example: rowCounter 0, page fills at i = 64,999 after a break, so the next call
-            // starts at row 64,999.
+            // Example: rowCounter 0, page fills at row 64,999, so i is 65,000 after the break and
+            // the next call starts at row 65,000.
             rowCounter = rowCounter + i;
             return arrayObject;
         }
@@ -168,8 +169,8 @@ namespace DataManagerProfessional.Classes
 
             int i;
             int j = 0;
-            // Because of the break below, after a full page i is one less than the rows written.
-            // The next call therefore starts on the last row of this page.
+            // After a full page, i is stepped past the last row written before the break.
+            // The next call therefore starts on the row after this page.
             for (i = 0; i < (rowCount - rowCounter); i++)
             {
                 Object val1 = dataTable.Rows[i + rowCounter][0];
@@ -201,6 +202,7 @@ namespace DataManagerProfessional.Classes
 
                 if (j >= 65000)
                 {
+                    i++;
                     break;
                 }
 
@@ -243,7 +245,7 @@ namespace DataManagerProfessional.Classes
 
             }
 
-            // Unlike the paged versions, i here equals the number of rows copied, because the loop
+            // Here i equals the number of rows copied, because the loop
             // ends by its condition rather than by a break.
             rowCounter = rowCounter + i;
             return arrayObject;
