@@ -148,10 +148,10 @@ namespace DataManagerProfessional.Classes
         /// <returns></returns>
         internal PointPair FindPointPairLessThanTotalizer(PointPairList pointPairList, double totalizerValue)
         {
-            // Returns the first point before the totalizer time, which is the earliest point, not
-            // the nearest earlier one.
+            // Returns the last point before the totalizer time. If the points are in time order,
+            // this is the nearest earlier sample.
             return
-                pointPairList.Find(
+                pointPairList.FindLast(
                     pointPair =>
                     {
                         return
@@ -221,9 +221,8 @@ namespace DataManagerProfessional.Classes
                     continue;
                 }
                 count++;
-                // temptm is declared outside the per-channel loops. When no earlier neighbour
-                // exists (index 0), a value from a previous channel or row feeds into
-                // FindCloserTimeSpan.
+                // temptm is declared outside the per-channel loops. It is reset before each
+                // channel's search, so when no earlier neighbour exists (index 0) it stays zero.
                 TimeSpan temptm = new TimeSpan();
                 string strSelectStmt;
                 // Collects every row sharing this row's TotalizerDateTime and Events. The group
@@ -250,7 +249,7 @@ namespace DataManagerProfessional.Classes
                 {
                     int totalTraceCount = 0;
 
-                    string batchStartTime = dr[1].ToString();
+                    string batchStartTime = dr[1].ToString().Trim();
                     string shortTag = dr[2].ToString();
                     // Walks every trace of every chart file. totalTraceCount restarts for each
                     // grouped row, so AssignChannelHeader sees the same order on every pass.
@@ -298,6 +297,7 @@ namespace DataManagerProfessional.Classes
                                     // Get the nearest value if there is no data at the same totalizer time and batch start time
 
                                     tms = new TimeSpan();
+                                    temptm = new TimeSpan();
                                     PointPair previouspntPair = null;
                                     if (pointPair == null)
                                     {
@@ -325,7 +325,7 @@ namespace DataManagerProfessional.Classes
                                         }
                                         else
                                         {
-                                            // With no later sample, the first point before the
+                                            // With no later sample, the last point before the
                                             // totalizer time is used.
                                             previouspntPair = FindPointPairLessThanTotalizer(pointPairList, totalizerDateTime);
                                             if (previouspntPair != null)
@@ -382,6 +382,7 @@ namespace DataManagerProfessional.Classes
 
                                     // Get the nearest value if there is no data at the same totalizer time
                                     tms = new TimeSpan();
+                                    temptm = new TimeSpan();
                                     PointPair pntPair = null;
                                     if (pointPair == null)
                                     {
@@ -433,6 +434,7 @@ namespace DataManagerProfessional.Classes
 
                                     // Get the nearest value if there is no data at the same batch time
                                     tms = new TimeSpan();
+                                    temptm = new TimeSpan();
                                     PointPair pntPair = null;
                                     if (pointPair == null)
                                     {
@@ -567,11 +569,10 @@ namespace DataManagerProfessional.Classes
             DataRow[] foundRows = dtTotalizerinfo.Select(strSelectStmt);
             foreach (DataRow dataRow in foundRows)
             {
-                // The duplicate check uses the trimmed value, but the untrimmed value is what gets
-                // stored.
+                // The duplicate check and the stored value both use the trimmed value.
                 if (!totalizerTags.Contains(dataRow.ItemArray[1].ToString().Trim()))
                 {
-                    totalizerTags.Add(dataRow.ItemArray[1].ToString());
+                    totalizerTags.Add(dataRow.ItemArray[1].ToString().Trim());
                 }
             }
             return totalizerTags;
