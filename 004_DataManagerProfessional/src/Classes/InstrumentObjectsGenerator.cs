@@ -190,6 +190,7 @@ namespace DataManagerProfessional.Classes
                         {
                             cNode = new RadTreeNode(cName);
                         }
+                        else continue;
                         cNode.Tag = cTag;
                         if (string.IsNullOrEmpty(cTag))
                         {
@@ -213,6 +214,7 @@ namespace DataManagerProfessional.Classes
                         {
                             cNode = new RadTreeNode(cName);
                         }
+                        else continue;
                         cNode.Tag = cTag;
                         if (string.IsNullOrEmpty(cTag))
                         {
