@@ -213,8 +213,8 @@ namespace DataManagerProfessional.Classes
             // Must run before the loop because the per-block offsets below come from the fields it
             // sets.
             ReadOffsetDetails(8, isDigital);
-            // In this method a block without the flag leaves isNewCycle unchanged, so flagged
-            // blocks are joined into the current span even when unflagged blocks lie between them.
+            // A block without the flag sets isNewCycle, so flagged blocks separated by unflagged
+            // blocks open separate spans.
             for (int blockNumber = 1; blockNumber <= noFullBlocks; blockNumber++)
             {
                 if (PRIDERIXBinaryFileContent[0] == 0)
@@ -277,6 +277,10 @@ namespace DataManagerProfessional.Classes
 
                         }
                     }
+                }
+                else
+                {
+                    isNewCycle = true;
                 }
                 #endregion
             }

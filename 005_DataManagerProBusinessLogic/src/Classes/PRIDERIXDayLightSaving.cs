@@ -279,6 +279,10 @@ namespace DataManagerPro.BusinessLogic.Classes
                         }
                     }
                 }
+                else
+                {
+                    isNewCycle = true;
+                }
             }
         }
 
