@@ -122,6 +122,22 @@ public class ChartOutputTests
                 });
             Assert.Equal(new[] { pane.Rows[2].Cells[0].Value, pane.Rows[5].Cells[0].Value }, marked);
             Assert.DoesNotContain(Enumerable.Range(0, ((System.Data.DataTable)printGrid.DataSource).Rows.Count), printGrid.IsSelected);
+
+            // Without the date and time column, the preview shows the channels' values.
+            var shown = new List<string>();
+            Assert.Empty(Answer(() => HiDataChartTests.Click(chart, "channelDataToolStripMenuItem1"),
+                range => range.Controls.Find("printButton", true).OfType<Button>().Single().PerformClick(),
+                options =>
+                {
+                    options.Controls.OfType<CheckedListBox>().Single().SetItemChecked(0, false);
+                    options.DialogResult = DialogResult.Yes;
+                },
+                preview =>
+                {
+                    shown.Add(preview.GetType().Name);
+                    preview.Close();
+                }));
+            Assert.Equal(new[] { "PrintPreviewDialog" }, shown);
         }
         finally
         {

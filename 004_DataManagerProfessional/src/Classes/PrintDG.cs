@@ -188,6 +188,8 @@ namespace DataManagerProfessional.Classes
                     // PreviewPrintController renders to memory, so this pass reaches no printer.
                     // It only walks the same page layout to count pages into _est_pageNo.
                     printDoc2.Print();
+                    printDoc2.BeginPrint -= EstimatedPagetobePrinted_BeginPrint;
+                    printDoc2.PrintPage -= EstimatePagesToBePrinted_PrintPage;
 
                     // Add printing events
                     _rowsPerPage = 0;
@@ -286,6 +288,8 @@ namespace DataManagerProfessional.Classes
                                 message = Utility.InsertVariableText(message, arguments);
                                 Utility.ErrorMessageBox(message);
 
+                                printDoc.BeginPrint -= printDoc_BeginPrint;
+                                printDoc.PrintPage -= printDoc_PrintPage;
                                 return;
                             }
 
@@ -314,6 +318,8 @@ namespace DataManagerProfessional.Classes
                             }
                             else
                             {
+                                printDoc.BeginPrint -= printDoc_BeginPrint;
+                                printDoc.PrintPage -= printDoc_PrintPage;
                                 return;
                             }
                         }
@@ -941,8 +947,8 @@ namespace DataManagerProfessional.Classes
                         _newPage = true;
                         _pageNo += 1;
                         // HasMorePages = true makes PrintDocument raise PrintPage again for the
-                        // next page.
-                        e.HasMorePages = true;
+                        // next page, as long as that page is within the requested range.
+                        e.HasMorePages = _pageNo <= _endPageNo;
 
                         // Stores number of rows for future use
                         GlobalData.rowsPerPage = _rowPos;
@@ -1046,11 +1052,11 @@ namespace DataManagerProfessional.Classes
                         {
                             string str = currentRow.Row[columnStyle.MappingName].ToString().Trim();
 
-                            // Format the date only in the first column.
-                            if (firstColumn)
+                            // Format the date only in the grid's first column, the date and time.
+                            if (firstColumn && _dataGrid.TableStyles[0].GridColumnStyles.IndexOf(columnStyle) == 0)
                             {
-                                // The first selected column must hold text that DateTime.Parse
-                                // accepts in the current culture.
+                                // That column must hold text that DateTime.Parse accepts in the
+                                // current culture.
                                 str = FormatDate(DateTime.Parse(str));
                                 firstColumn = false;
                             }
@@ -1059,7 +1065,7 @@ namespace DataManagerProfessional.Classes
                             if (ColumnTypes[j].ToString() == "System.Windows.Forms.DataGridTextBoxColumn")
                             {
                                 // Display the Left, Center and right alignments
-                                switch (_dataGrid.TableStyles[0].GridColumnStyles[j].Alignment)
+                                switch (columnStyle.Alignment)
                                 {
                                     case (HorizontalAlignment.Right):
                                         _strFormat.Alignment = StringAlignment.Far;
@@ -1073,9 +1079,10 @@ namespace DataManagerProfessional.Classes
                                 }
 
                                 // Align cell value for Channels.
-                                if (j > 0)
+                                int gridIndex = _dataGrid.TableStyles[0].GridColumnStyles.IndexOf(columnStyle);
+                                if (gridIndex > 0)
                                 {
-                                    str = GetStringFormat(j, str);
+                                    str = GetStringFormat(gridIndex, str);
                                 }
 
                                 var cellRectF = new RectangleF(
