@@ -128,6 +128,7 @@ namespace DataManagerProfessional.Classes
             try
             {
                 _printDocument.PrintPage += printDocument_PrintPage;
+                _printDocument.BeginPrint += printDocument_BeginPrint;
                 _leftMargin = _printDocument.DefaultPageSettings.Margins.Left;
                 _rightMargin = _printDocument.DefaultPageSettings.Margins.Right;
                 _topMargin = _printDocument.DefaultPageSettings.Margins.Top;
@@ -187,6 +188,7 @@ namespace DataManagerProfessional.Classes
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1817:DoNotCallPropertiesThatCloneValuesInLoops")]
         private bool PrintAuditLog(Graphics g)
         {
+            _rowCount = _dataGridViewControl.Rows.Count;
             var leftMargin = _leftMargin;
             int topMargin;
 
@@ -201,9 +203,9 @@ namespace DataManagerProfessional.Classes
                 _rowsPerPage = 35;
             }
 
-            var startRow = _pageNumber * _rowsPerPage;
+            var startRow = _pageNumber == 0 ? 0 : 30 + (_pageNumber - 1) * _rowsPerPage;
             var rowCounter = 1;
-            while (startRow < _pageNumber * _rowsPerPage + _rowsPerPage)
+            while (rowCounter <= _rowsPerPage)
             {
                 if (startRow == _rowCount)
                 {
@@ -273,6 +275,7 @@ namespace DataManagerProfessional.Classes
             if (_pageNumber == 0)
             {
                 topMargin = _topMargin;                
+                _rowsPerPage = 40;
             }
             else
             {
@@ -280,9 +283,9 @@ namespace DataManagerProfessional.Classes
                 _rowsPerPage = 35;
             }
 
-            var startRow = _pageNumber * _rowsPerPage;
+            var startRow = _pageNumber == 0 ? 0 : 40 + (_pageNumber - 1) * _rowsPerPage;
             var rowCounter = 1;
-            while (startRow < _pageNumber * _rowsPerPage + _rowsPerPage)
+            while (rowCounter <= _rowsPerPage)
             {
                 if (startRow == _rowCount)
                 {
@@ -415,6 +418,7 @@ namespace DataManagerProfessional.Classes
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1817:DoNotCallPropertiesThatCloneValuesInLoops")]
         private bool PrintRows(Graphics g, DataGridViewRowCollection dataGridViewRowCollection)
         {
+            _rowCount = dataGridViewRowCollection.Count;
             var leftMargin = _leftMargin;
             int topMargin;
 
@@ -429,9 +433,9 @@ namespace DataManagerProfessional.Classes
                 _rowsPerPage = 35;
             }
 
-            var startRow = _pageNumber * _rowsPerPage;
+            var startRow = _pageNumber == 0 ? 0 : 30 + (_pageNumber - 1) * _rowsPerPage;
             var rowCounter = 1;
-            while (startRow < _pageNumber * _rowsPerPage + _rowsPerPage)
+            while (rowCounter <= _rowsPerPage)
             {
                 if (startRow == _rowCount)
                 {
@@ -486,6 +490,14 @@ namespace DataManagerProfessional.Classes
         }
 
         #endregion
+
+        // Every print, also the one a print preview starts, begins at the first row and page.
+        private void printDocument_BeginPrint(object sender, PrintEventArgs e)
+        {
+            _pageNumber = 0;
+            _isHeaderPrinted = false;
+            _isTopLineDrawn = false;
+        }
 
         #region DoPrintPreview
 
