@@ -72,10 +72,12 @@ namespace DataManagerProfessional.Classes
 			switch (FileTypeChecker.CheckFileType(fileName))
             {
 				case ArchivedFileTypes.EncryptedTotalizerLogFile:
-                    dataSet = ParseEncryptedFile(fileName, out dataFileHeader);
+                    dataSet = ParseEncryptedFile(fileName, out this.fileHeader);
+                    dataFileHeader = this.fileHeader;
 					break;
 				case ArchivedFileTypes.CsvTotalizerLogFile:
-                    dataSet = ParseCSVFile(fileName, out dataFileHeader);
+                    dataSet = ParseCSVFile(fileName, out this.fileHeader);
+                    dataFileHeader = this.fileHeader;
 					break;
 				default:
                     dataSet = null;
@@ -149,7 +151,12 @@ namespace DataManagerProfessional.Classes
                 DataTable dataTable = new DataTable();
                 string columnLine = GetColumnHeaderLine(_lines);
                 AddColumns(ref dataTable, columnLine);
-                dataSet.Tables.Add(CreateDataTable(_lines, ref dataTable));
+                DataTable parsedTable = CreateDataTable(_lines, ref dataTable);
+                if (parsedTable == null)
+                {
+                    return null;
+                }
+                dataSet.Tables.Add(parsedTable);
                 
             }
             catch (IOException)
@@ -181,12 +188,17 @@ namespace DataManagerProfessional.Classes
             DataTable dataTable = new DataTable();
             string columnLine = GetColumnHeaderLine(fileHeaderMngr.csvChanneldataHeaderLines);
             AddColumns(ref dataTable, columnLine);
+            DataTable parsedTable = CreateDataTable(fileHeaderMngr.csvChanneldataHeaderLines,
+                                                  ref dataTable);
+            if (parsedTable == null)
+            {
+                return null;
+            }
             return new DataSet
                        {
                            Tables =
                                {
-                                   CreateDataTable(fileHeaderMngr.csvChanneldataHeaderLines,
-                                                  ref dataTable)
+                                   parsedTable
                                }
                        };
         }
@@ -236,6 +248,10 @@ namespace DataManagerProfessional.Classes
                             singleLine = singleLine.Substring(0, nullCharacterIndex);
                         }
 
+                        if (singleLine.Length == 0)
+                        {
+                            continue;
+                        }
                         // Appending a missing trailing comma makes the split end with one empty
                         // element, which matches the header field that AddColumns leaves out.
                         if (singleLine.Substring(singleLine.Length - 1, 1) != ",")
@@ -338,6 +354,10 @@ namespace DataManagerProfessional.Classes
                             singleLine = singleLine.Substring(0, nullCharacterIndex);
                         }
 
+                        if (singleLine.Length == 0)
+                        {
+                            continue;
+                        }
                         if (singleLine.Substring(singleLine.Length - 1, 1) != ",")
                         {
                             singleLine += ",";
@@ -452,7 +472,12 @@ namespace DataManagerProfessional.Classes
                 DataTable dataTable = new DataTable();
                 string columnLine = GetColumnHeaderLine(_lines);
                 AddF0TotalizerColumns(ref dataTable, columnLine);
-                dataSet.Tables.Add(CreateF0TotalizerDataTable(_lines, ref dataTable));
+                DataTable totalizerTable = CreateF0TotalizerDataTable(_lines, ref dataTable);
+                if (totalizerTable == null)
+                {
+                    return null;
+                }
+                dataSet.Tables.Add(totalizerTable);
 
             }
             catch (IOException)
@@ -479,12 +504,17 @@ namespace DataManagerProfessional.Classes
             DataTable dataTable = new DataTable();
             string columnLine = GetColumnHeaderLine(fileHeaderMngr.csvChanneldataHeaderLines);
             AddF0TotalizerColumns(ref dataTable, columnLine);
+            DataTable totalizerTable = CreateF0TotalizerDataTable(fileHeaderMngr.csvChanneldataHeaderLines,
+                                        ref dataTable);
+            if (totalizerTable == null)
+            {
+                return null;
+            }
             return new DataSet
             {
                 Tables =
                     {
-                        CreateF0TotalizerDataTable(fileHeaderMngr.csvChanneldataHeaderLines,
-                                        ref dataTable)
+                        totalizerTable
                     }
             };
         }
