@@ -61,8 +61,9 @@ namespace DataManagerProfessional.Classes
         public static int GetIcon(string fileName, ImageList imageList)
         {
             SHFILEINFO info = new SHFILEINFO();
-            // Each doubled backslash is collapsed into one before the path reaches the shell.
-            fileName = fileName.Replace("\\\\", "\\");
+            // Each doubled backslash after a leading network-share prefix is collapsed into one
+            // before the path reaches the shell.
+            fileName = fileName.StartsWith("\\\\") ? "\\" + fileName.Substring(1).Replace("\\\\", "\\") : fileName.Replace("\\\\", "\\");
 
             Icon ico = null;
             Win32.SHGetFileInfo(fileName,
@@ -111,7 +112,7 @@ namespace DataManagerProfessional.Classes
         public static string GetFileType(string fileName)
         {
             SHFILEINFO info = new SHFILEINFO();
-            fileName = fileName.Replace("\\\\", "\\");
+            fileName = fileName.StartsWith("\\\\") ? "\\" + fileName.Substring(1).Replace("\\\\", "\\") : fileName.Replace("\\\\", "\\");
 
             // SHGFI_TYPENAME fills szTypeName with the shell's type description. The call's return
             // value is not checked.
