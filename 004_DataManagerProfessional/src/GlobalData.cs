@@ -85,7 +85,7 @@ namespace DataManagerProfessional
         /// </summary>
         public static void SaveAppSettings()
         {
-            xmlAppSetting.Save("applicationconfiguration.xml");
+            xmlAppSetting.Save(Application.StartupPath + "\\applicationconfiguration.xml");
         }
     }
 }
