@@ -945,7 +945,17 @@ namespace DataManagerProfessional
 
                 if (alarmEventDataToolStripMenuItem.Checked || toolStripButtonShowAlarmLog.Checked)
                 {
-                    AlarmLogAnnotation();
+                    if (hiDataChartFlags.isOpenPackage)
+                    {
+                        AddAlarmLogAnnotation(alarmLogTable, false);
+                        isAlarmLogAdded = true;
+                        ShowAlarmLog(true);
+                        IsAlarmLog = true;
+                    }
+                    else
+                    {
+                        AlarmLogAnnotation();
+                    }
                 }
             }
 
@@ -964,7 +974,17 @@ namespace DataManagerProfessional
 
                 if (auditLogDataToolStripMenuItem.Checked || tsbAuditLog.Checked)
                 {
-                    AuditLogAnnotation();
+                    if (hiDataChartFlags.isOpenPackage)
+                    {
+                        AddAuditLogAnnotation(auditLogTable);
+                        isAuditLogAdded = true;
+                        ShowAuditLogAnnotation(true);
+                        isAuditLog = true;
+                    }
+                    else
+                    {
+                        AuditLogAnnotation();
+                    }
                 }
             }
 
