@@ -502,9 +502,9 @@ namespace DataManagerProfessional
                 thread = new Thread(new ThreadStart(GetChannelData));
                 thread.Start();
                 // The worker thread is polled while DoEvents pumps messages so the form keeps
-                // repainting. The grid is filled only after the thread leaves the Running state,
+                // repainting. The grid is filled only after the thread is no longer alive,
                 // so GetChannelData has to finish writing tabularChannelDataTable before then.
-                while (thread.ThreadState == System.Threading.ThreadState.Running)
+                while (thread.IsAlive)
                 {
                     Application.DoEvents();
                 }

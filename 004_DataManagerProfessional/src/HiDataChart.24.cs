@@ -221,7 +221,7 @@ namespace DataManagerProfessional
         {
             // Abort is attempted only on a running thread. The cancel flag is set in every case,
             // so other code can stop loading even when no thread is active.
-            if (this.thread != null && this.thread.ThreadState == ThreadState.Running)
+            if (this.thread != null && this.thread.IsAlive)
             {
                 this.MaximumPointsCross = false;
                 thread.Abort();

@@ -356,10 +356,9 @@ namespace DataManagerProfessional
                         thread = new Thread(GetSelectedRangeChannelData);
                         thread.Start(rangeSelect);
 
-                        // Keeps the UI message loop running until the worker thread leaves the
-                        // Running state. Only after that is tabularChannelDataSelectedRange read
-                        // and printed.
-                        while (thread.ThreadState == System.Threading.ThreadState.Running)
+                        // Keeps the UI message loop running until the worker thread has finished.
+                        // Only after that is tabularChannelDataSelectedRange read and printed.
+                        while (thread.IsAlive)
                         {
                             Application.DoEvents();
                         }

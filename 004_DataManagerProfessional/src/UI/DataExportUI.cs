@@ -1360,7 +1360,7 @@ namespace DataManagerProfessional.UI
         {
             // The confirmation is asked only while the worker is running. Yes aborts the worker
             // and suppresses the result message.
-            if (_exportThread != null && _exportThread.ThreadState == ThreadState.Running)
+            if (_exportThread != null && _exportThread.IsAlive)
             {
                 string message = LanguageStringManager.GetNlsString("are_you_sure_to_cancel_the_export");
                 string caption = LanguageStringManager.GetNlsString("export_cancel");

@@ -2349,7 +2349,7 @@ namespace DataManagerProfessional.UI
                     _isImportThreadAborted = true;
                 }
             }
-            else if (_importThread != null && (_importThread.ThreadState == ThreadState.Running))
+            else if (_importThread != null && _importThread.IsAlive)
             {
                 _importThread.Abort();
                 _isImportThreadAborted = true;

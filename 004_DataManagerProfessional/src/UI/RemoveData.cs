@@ -119,11 +119,10 @@ namespace DataManagerProfessional.UI
             DataManagerProDatabase.DeleteOlderThanSelectedTime(dateTime);
             BatchData.DeleteOlderThanForBatch(dateTime);            
             // The files are deleted on a worker thread while this loop pumps UI messages, so the
-            // window keeps repainting. The loop exits as soon as the thread leaves the Running
-            // state, not only when it has finished.
+            // window keeps repainting. The loop exits once the thread has finished.
             Thread t = new Thread(DeleteFiles);
             t.Start(dataTable);
-            while (t.ThreadState.Equals(System.Threading.ThreadState.Running))
+            while (t.IsAlive)
             {
                 Application.DoEvents();
             }
@@ -286,7 +285,7 @@ namespace DataManagerProfessional.UI
             //Cleaning directories by removing folders and everything inside them
             Thread t = new Thread(DeleteDirectory);
             t.Start(DatabaseParameters.databaseLocation);
-            while (t.ThreadState.Equals(ThreadState.Running))
+            while (t.IsAlive)
             {
                 Application.DoEvents();
             }
@@ -332,7 +331,7 @@ namespace DataManagerProfessional.UI
                     string fileName = destinationDirectoryName + @"\" + instTag + "(" + instrumentSerialNumber.Replace(@"/", @"_") + ")";
                     Thread t = new Thread(DeleteDirectory);
                     t.Start(fileName);
-                    while (t.ThreadState.Equals(ThreadState.Running))
+                    while (t.IsAlive)
                     {
                         Application.DoEvents();
                     }
@@ -342,7 +341,7 @@ namespace DataManagerProfessional.UI
                     {
                         t = new Thread(DeleteDirectoryFTPDownload);
                         t.Start(fileName);
-                        while (t.ThreadState.Equals(ThreadState.Running))
+                        while (t.IsAlive)
                         {
                             Application.DoEvents();
                         }
@@ -507,7 +506,7 @@ namespace DataManagerProfessional.UI
                                         {
                                             Thread t = new Thread(DeleteDirectory);
                                             t.Start(secondFilename);
-                                            while (t.ThreadState.Equals(ThreadState.Running))
+                                            while (t.IsAlive)
                                             {
                                                 Application.DoEvents();
                                             }
@@ -519,7 +518,7 @@ namespace DataManagerProfessional.UI
                                         {
                                             Thread t = new Thread(DeleteDirectory);
                                             t.Start(fileName);
-                                            while (t.ThreadState.Equals(ThreadState.Running))
+                                            while (t.IsAlive)
                                             {
                                                 Application.DoEvents();
                                             }

@@ -938,7 +938,7 @@ namespace DataManagerProfessional.UI
         {
             if (_thread != null)
             {
-                if (_thread.ThreadState == ThreadState.Running)
+                if (_thread.IsAlive)
                 {
                     _thread.Abort();
                 }
