@@ -539,11 +539,11 @@ namespace DataManagerProfessional
                 if (hiDataChartFlags.isFromBatch)
                 {
                     // The data is gathered on a worker thread while DoEvents keeps the form
-                    // responsive. The loop exits once the thread leaves the Running state, and
+                    // responsive. The loop exits once the thread has finished, and
                     // then the table filled by the thread is printed.
                     thread = new Thread(GetSelectedRangeChannelData);
                     thread.Start(rangeSelecterForm);
-                    while (thread.ThreadState == System.Threading.ThreadState.Running)
+                    while (thread.IsAlive)
                     {
                         Application.DoEvents();
                     }
@@ -558,7 +558,7 @@ namespace DataManagerProfessional
                         case 0:
                             thread = new Thread(GetChannelData);
                             thread.Start();
-                            while (thread.ThreadState == System.Threading.ThreadState.Running)
+                            while (thread.IsAlive)
                             {
                                 Application.DoEvents();
                             }
@@ -568,7 +568,7 @@ namespace DataManagerProfessional
                         case 1:
                             thread = new Thread(GetSelectedRangeChannelData);
                             thread.Start(rangeSelecterForm);
-                            while (thread.ThreadState == System.Threading.ThreadState.Running)
+                            while (thread.IsAlive)
                             {
                                 Application.DoEvents();
                             }
@@ -684,6 +684,9 @@ namespace DataManagerProfessional
         /// <param name="e">event args</param>
         private void cmbInstrument_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (cmbInstrument.SelectedIndex == -1)
+                return;
+
             // Apostrophes are doubled so the name can sit inside a single-quoted filter
             // expression. For example, Tank's becomes Tank''s.
             if (cmbInstrument.Items[cmbInstrument.SelectedIndex].ToString().Contains("\'") && cmbInstrument.SelectedIndex != -1)
@@ -719,6 +722,9 @@ namespace DataManagerProfessional
         /// <param name="e">event args</param>
         private void cmbInstrumentAlarmLog_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (cmbInstrumentAlarmLog.SelectedIndex == -1)
+                return;
+
             // Same apostrophe doubling as for the audit log instrument.
             if (cmbInstrumentAlarmLog.Items[cmbInstrumentAlarmLog.SelectedIndex].ToString().Contains("\'")
                 && cmbInstrumentAlarmLog.SelectedIndex != -1)
@@ -755,6 +761,9 @@ namespace DataManagerProfessional
         /// <param name="e">event args</param>
         private void cmbProcessGroup_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (cmbProcessGroup.SelectedIndex == -1)
+                return;
+
             // Apostrophes are doubled for the same quoted-filter use.
             if (cmbProcessGroup.Items[cmbProcessGroup.SelectedIndex].ToString().Contains("\'") && cmbProcessGroup.SelectedIndex != -1)
             {

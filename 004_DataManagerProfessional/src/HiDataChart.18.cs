@@ -154,11 +154,12 @@ namespace DataManagerProfessional
         /// -----------------------------------------------------------------------------
         private void comboBoxInstrumentTotalizer_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (comboBoxInstrumentTotalizer.SelectedIndex == -1)
+                return;
+
             if (comboBoxInstrumentTotalizer.Items.Count > 0)
             {
                 // A single quote is doubled so the name can sit inside a quoted string literal.
-                // SelectedIndex is used as an index before it is tested for -1, so a cleared
-                // selection throws here.
                 if (comboBoxInstrumentTotalizer.Items[comboBoxInstrumentTotalizer.SelectedIndex].ToString().Contains("'") && comboBoxInstrumentTotalizer.SelectedIndex != -1)
                 {
                     strInstrumentTotalizer = comboBoxInstrumentTotalizer.Items[comboBoxInstrumentTotalizer.SelectedIndex].ToString();

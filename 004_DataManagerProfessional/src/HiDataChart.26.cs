@@ -764,6 +764,8 @@ namespace DataManagerProfessional
 
         private void comboBoxF0InstrumentTotalizer_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (comboBoxF0InstrumentTotalizer.SelectedIndex == -1)
+                return;
 
             // Single quotes are doubled so the value can sit inside a quoted filter literal.
             if (comboBoxF0InstrumentTotalizer.Items[comboBoxF0InstrumentTotalizer.SelectedIndex].ToString().Contains("'") && comboBoxF0InstrumentTotalizer.SelectedIndex != -1)
