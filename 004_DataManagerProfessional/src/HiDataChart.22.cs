@@ -397,6 +397,12 @@ namespace DataManagerProfessional
                             break;
                         }
                     }
+                    // The window is saved for BackToOriginalChart only on the first go-to.
+                    if (!isGotoRange)
+                    {
+                        chartPackageStartGoToRange = chartPackageStart;
+                        chartPackageEndGoToRange = chartPackageEnd;
+                    }
                     isGotoRange = true;
                     ModifyDataForSelectedDateRange(startDate, EndDate);
                     isGotoRange = false;
@@ -453,8 +459,8 @@ namespace DataManagerProfessional
                 thread.Start(parameterArray);
                 // The loop waits while the worker runs, calling DoEvents so the UI and its cancel
                 // button stay responsive. If the form starts closing, the worker is aborted. The
-                // wait stops as soon as the thread state is anything other than Running.
-                while (thread.ThreadState == ThreadState.Running)
+                // wait stops only once the worker thread has finished.
+                while (thread.IsAlive)
                 {
                     if (isClosing)
                     {
@@ -476,18 +482,17 @@ namespace DataManagerProfessional
             }
             else
             {
-                // The current window is stored so it can be restored if a date is not found, and
-                // later by BackToOriginalChart.
-                chartPackageStartGoToRange = chartPackageStart;
-                chartPackageEndGoToRange = chartPackageEnd;
+                // The current window is kept so it can be restored if a date is not found.
+                var previousPackageStart = chartPackageStart;
+                var previousPackageEnd = chartPackageEnd;
                 chartPackageStart = FindDateInChartPackage(selectedStartDate);
                 chartPackageEnd = FindDateInChartPackage(selectedEndDate);
                 // A negative index means a date was not found in the package, so the previous
                 // window is kept unchanged.
                 if (chartPackageStart < 0 || chartPackageEnd < 0)
                 {
-                    chartPackageStart = chartPackageStartGoToRange;
-                    chartPackageEnd = chartPackageEndGoToRange;
+                    chartPackageStart = previousPackageStart;
+                    chartPackageEnd = previousPackageEnd;
                     return;
                 }
                 if (chartPackageEnd > serializableObject.dataTable.Rows.Count - 1)
