@@ -220,7 +220,7 @@ namespace DataManagerProfessional
         {
             int index = pointpairwithHeader.pointPairList[0].Count - 1;
             int index2 = pointpairwithHeader.pointPairList[0].Count - 2;
-            if (filterType == FilterType.MaxMin)
+            if (filterType == FilterType.MaxMin && pointpairwithHeader.pointPairList[0].Count > 2)
             {
                 index2 = pointpairwithHeader.pointPairList[0].Count - 3;
             }
