@@ -548,7 +548,10 @@ namespace DataManagerProfessional
                             FileHeaderManager fileHeaderManagerNextFile = null;
                             // Files that end before the zoom-in time add no forward points.
                             if (dateTimeForZoomIn > fhdTrace.RecordEndDate)
+                            {
+                                fhdTrace.CloseFiles();
                                 continue;
+                            }
                             // A next-file limit is set only for a file that has both a predecessor
                             // and a successor. The first file never gets one.
                             if ((fileCount > 0) && (fileCount + 1 < arrFileName.Count))
@@ -972,7 +975,10 @@ namespace DataManagerProfessional
                             FileHeaderManager fileHeaderManagerNextFile = null;
                             // Files that start after the zoom-in time add no reverse points.
                             if (dateTimeForZoomIn < new DateTime(fhdTrace.RecordStartDate))
+                            {
+                                fhdTrace.CloseFiles();
                                 continue;
+                            }
                             // Every file except the last one has a next file limiting its range.
                             if (fileCount < (arrFileName.Count - 1))
                             {
