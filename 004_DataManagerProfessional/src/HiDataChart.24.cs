@@ -273,12 +273,18 @@ namespace DataManagerProfessional
 
         void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            // isThreadFinished is false for the whole pass. It is set back to true only when the
-            // calculation returns normally.
+            // isThreadFinished is false for the whole pass. It is set back to true when the
+            // calculation ends, also when it throws.
             isThreadFinished = false;
             BackgroundWorker bgWorker = sender as BackgroundWorker;
-            this.CalculateScrollbarMinMax(bgWorker, e);
-            isThreadFinished = true;
+            try
+            {
+                this.CalculateScrollbarMinMax(bgWorker, e);
+            }
+            finally
+            {
+                isThreadFinished = true;
+            }
         }
 
 

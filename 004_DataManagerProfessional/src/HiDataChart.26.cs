@@ -277,32 +277,42 @@ namespace DataManagerProfessional
         {
             isThreadFinishedReverse = false;
             System.ComponentModel.BackgroundWorker worker = sender as System.ComponentModel.BackgroundWorker;
-            if (timerForFiveSecReverseFlag==true)
+            try
             {
-                CalculateScrollbarMinMaxReverseLimitedScrollPoints(worker, e);
+                if (timerForFiveSecReverseFlag==true)
+                {
+                    CalculateScrollbarMinMaxReverseLimitedScrollPoints(worker, e);
+                }
+                else
+                {
+                    e.Cancel = true;
+                }
             }
-            else
+            finally
             {
-                e.Cancel = true;
+                isThreadFinishedReverse = true;
             }
-
-            isThreadFinishedReverse = true;
         }
 
         private void backgroundWorker3_DoWork(object sender, DoWorkEventArgs e)
         {
             isThreadFinishedForward = false;
             System.ComponentModel.BackgroundWorker worker = sender as System.ComponentModel.BackgroundWorker;
-            if (timerForFiveSecForwardFlag == true)
+            try
             {
-                CalculateScrollbarMinMaxForwardLimitedScrollPoints(worker, e);
+                if (timerForFiveSecForwardFlag == true)
+                {
+                    CalculateScrollbarMinMaxForwardLimitedScrollPoints(worker, e);
+                }
+                else
+                {
+                    e.Cancel = true;
+                }
             }
-            else
+            finally
             {
-                e.Cancel = true;
+                isThreadFinishedForward = true;
             }
-
-            isThreadFinishedForward = true;
         }
 
         /// <summary>
@@ -804,6 +814,10 @@ namespace DataManagerProfessional
 
         private void cmbF0TotalizerProcessGroup_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (cmbF0TotalizerProcessGroup.SelectedIndex == -1)
+            {
+                return;
+            }
             if (cmbF0TotalizerProcessGroup.Items[cmbF0TotalizerProcessGroup.SelectedIndex].ToString().Contains("'") && cmbF0TotalizerProcessGroup.SelectedIndex != -1)
             {
                 strF0TotalizerProcessGroup = cmbF0TotalizerProcessGroup.Items[cmbF0TotalizerProcessGroup.SelectedIndex].ToString();
@@ -975,10 +989,10 @@ namespace DataManagerProfessional
             {
                 {
                     // RunF0Totalizer replaces dtF0TotalizerLogData on another thread. This loop
-                    // keeps the UI pumping messages while that thread is in the Running state.
+                    // keeps the UI pumping messages while that thread is alive.
                     thread = new Thread(new ParameterizedThreadStart(RunF0Totalizer));
                     thread.Start(dtF0TotalizerLogData);
-                    while (thread.ThreadState == System.Threading.ThreadState.Running)
+                    while (thread.IsAlive)
                     {
                         Application.DoEvents();
                     }
