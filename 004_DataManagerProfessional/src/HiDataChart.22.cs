@@ -708,6 +708,7 @@ namespace DataManagerProfessional
                 else
                 {
                     isContinue = true;
+                    fHeaderManager.CloseFiles();
                     return pointPairList;
                 }
             }

@@ -40,6 +40,10 @@ namespace DataManagerProfessional
                     {
                         continue;
                     }
+                    finally
+                    {
+                        headerManager.CloseFiles();
+                    }
                 }
             }
 
@@ -273,6 +277,7 @@ namespace DataManagerProfessional
                 else
                 {
                     isContinue = true;
+                    fHeader.CloseFiles();
                     return pointPairList;
                 }
             }
@@ -315,6 +320,7 @@ namespace DataManagerProfessional
                 else
                 {
                     isContinue = true;
+                    fHeader.CloseFiles();
                     return pointPairList;
                 }
             }
@@ -367,6 +373,7 @@ namespace DataManagerProfessional
                 else
                 {
                     isContinue = true;
+                    fHeader.CloseFiles();
                     return pointPairList;
                 }
             }
@@ -439,6 +446,7 @@ namespace DataManagerProfessional
                 else
                 {
                     isContinue = true;
+                    fHeader.CloseFiles();
                     return pointPairList;
                 }
             }

@@ -428,6 +428,7 @@ namespace DataManagerProfessional
                 while (createChart.backgroundWorker1.IsBusy)
                 {
                     System.Threading.Thread.Sleep(250);
+                    Application.DoEvents();
                     if (scrollInfo.Contains(val))
                         break;
                     scrollInfo = createChart.ScrollInfo;
@@ -660,6 +661,7 @@ namespace DataManagerProfessional
                             if (!fileHeaderMgr.IsValidHeader || !DataManagerPro.BusinessLogic.Classes.Utility.IsValidRecords(fileHeaderMgr.RecordCount,filePathListItem))
                                 hiDataChartFlags.isCheckSumValid = false;
                         }
+                        fileHeaderMgr.CloseFiles();
                     }
                 }
 
