@@ -124,7 +124,7 @@ namespace DataManagerProfessional.UI
             {
                 // A typed dot is not inserted. Instead the caret jumps to just after the next dot
                 // at or after the tracked position, or to the start when none follows.
-                int num = mtxtIPAddress.Text.IndexOf('.', _cursorPosition) + 1;
+                int num = mtxtIPAddress.Text.IndexOf('.', Math.Min(Math.Max(_cursorPosition, 0), mtxtIPAddress.Text.Length)) + 1;
                 mtxtIPAddress.Select(num, 0);
                 _cursorPosition = num;
                 e.Handled = true;
@@ -147,14 +147,15 @@ namespace DataManagerProfessional.UI
                 // Backspace is replaced: one, two or three spaces are sent depending on how many
                 // blank positions follow the new tracked position, and the original key is
                 // suppressed.
-                _cursorPosition--;
-                if (mtxtIPAddress.Text.ToCharArray()[_cursorPosition + 1] == ' ' &&
-                    mtxtIPAddress.Text.ToCharArray()[_cursorPosition + 2] == ' ')
+                _cursorPosition = Math.Max(0, _cursorPosition - 1);
+                string text = mtxtIPAddress.Text.PadRight(_cursorPosition + 3);
+                if (text[_cursorPosition + 1] == ' ' &&
+                    text[_cursorPosition + 2] == ' ')
                 {
                     _keyboard.SendKeys("   ");
                 }
-                else if (mtxtIPAddress.Text.ToCharArray()[_cursorPosition + 1] == ' ' &&
-                         mtxtIPAddress.Text.ToCharArray()[_cursorPosition + 2] != ' ')
+                else if (text[_cursorPosition + 1] == ' ' &&
+                         text[_cursorPosition + 2] != ' ')
                 {
                     _keyboard.SendKeys("  ");
                 }
