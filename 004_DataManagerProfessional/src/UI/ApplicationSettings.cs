@@ -278,13 +278,13 @@ namespace DataManagerProfessional.UI
                     rtn = NetworkAccess.NetAccess.LogonUser(strDomain, strUserName, textBoxPasswordDatabaseLocation.Text, ref token);
                 }
 
-                // A failed network logon returns before the startup flags are assigned, before
-                // Settings.Save runs and before any database files are copied. The location has
+                // A failed network logon throws an IOException before the startup flags are assigned,
+                // before Settings.Save runs and before any database files are copied. The location has
                 // already been passed to SaveDBLocation by then. The settings assigned above are
                 // changed in memory only.
                 if (rtn == false)
                 {
-                    return;
+                    throw new IOException(LanguageStringManager.GetNlsString("login_failed_dot_please_check_your_username_or_password"));
                 }
             }
 
@@ -321,8 +321,8 @@ namespace DataManagerProfessional.UI
 
         /// <summary>
         /// Creates the database folder if needed and copies each of the five database files into it
-        /// when that file is not already there. IOException is reported in a dialog, and
-        /// UnauthorizedAccessException is caught here without a message.
+        /// when that file is not already there. IOException and UnauthorizedAccessException are
+        /// reported in a dialog.
         /// </summary>
         private void ChangeDataBaseLocation()
         {
@@ -382,9 +382,10 @@ namespace DataManagerProfessional.UI
                 MessageBoxDialog messageBoxForm = new MessageBoxDialog { Message = ex.Message, DetailedMessage = ex.StackTrace, Text = LanguageStringManager.GetNlsString("error") };
                 messageBoxForm.ShowDialog();
             }
-            catch (UnauthorizedAccessException)
+            catch (UnauthorizedAccessException ex)
             {
-
+                MessageBoxDialog messageBoxForm = new MessageBoxDialog { Message = ex.Message, DetailedMessage = ex.StackTrace, Text = LanguageStringManager.GetNlsString("error") };
+                messageBoxForm.ShowDialog();
             }
         }
 
