@@ -448,7 +448,7 @@ namespace DataManagerProfessional
                 if (print == 1)
                 {
                     string imagePath = Properties.Settings.Default.ChartLogoPath;
-                    if (!string.IsNullOrEmpty(imagePath))
+                    if (!string.IsNullOrEmpty(imagePath) && System.IO.File.Exists(imagePath))
                     {
                         Image image = Image.FromFile(imagePath);
 
@@ -588,7 +588,7 @@ namespace DataManagerProfessional
                         if (print == 1)
                         {
                             string imagePath = Properties.Settings.Default.ChartLogoPath;
-                            if (!string.IsNullOrEmpty(imagePath))
+                            if (!string.IsNullOrEmpty(imagePath) && System.IO.File.Exists(imagePath))
                             {
                                 Image image = Image.FromFile(imagePath);
 
@@ -665,7 +665,7 @@ namespace DataManagerProfessional
                         if (print == 1)
                         {
                             string imagePath = Properties.Settings.Default.ChartLogoPath;
-                            if (!string.IsNullOrEmpty(imagePath))
+                            if (!string.IsNullOrEmpty(imagePath) && System.IO.File.Exists(imagePath))
                             {
                                 Image image = Image.FromFile(imagePath);
 

@@ -109,7 +109,12 @@ namespace DataManagerProfessional.UI
             // image option other than none is selected.
             if (!string.IsNullOrEmpty(_logoPath) && comboBoxImage.SelectedIndex != 0)
             {
-                pictureBoxLogo.Image = Image.FromFile(_logoPath);
+                try
+                {
+                    pictureBoxLogo.Image = Image.FromFile(_logoPath);
+                }
+                catch
+                { }
             }
 
             checkBoxPrintHeaderFooter.Checked = global::DataManagerProfessional.Properties.Settings.Default.IsPrintChartHeaderFooter;          
