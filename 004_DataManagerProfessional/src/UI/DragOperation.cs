@@ -44,6 +44,8 @@ namespace DataManagerProfessional.UI
             // The bar uses marquee style, so it only shows activity and gives no percentage;
             // ProgressChanged is never raised with any value.
             progressBar1.Visible = true;
+            buttonImportFiles.Enabled = false;
+            buttonQuickViewFiles.Enabled = false;
             backgroundWorker1.RunWorkerAsync();
         }
 
