@@ -132,8 +132,10 @@ public class ImportScreensTests
                     Field<ListView>(screen, "listViewFileList").Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(n => n));
                 // Their dates, of files written just now, have this year.
                 Assert.All(Field<ListView>(screen, "listViewFileList").Items.Cast<ListViewItem>(), i => Assert.Contains(DateTime.Now.Year.ToString(), i.SubItems[3].Text));
-                // What Import does once the network is there (its catch would show a message box).
-                Call(screen, "ImportFiles");
+                // What Import does once the network is there (its catch would show a message box); it ends in the import summary.
+                string summary = null;
+                ChartOutputTests.Answer(() => Call(screen, "ImportFiles"), box => { summary = ((MessageBoxDialog)box).Message; box.Close(); });
+                Assert.Equal("File import completed. Valid files: 2, invalid files: 0.", summary);
             }
             finally
             {
@@ -153,7 +155,7 @@ public class ImportScreensTests
         {
             server.Kill();
             server.WaitForExit();
-            Call(screen, "ImportFiles");
+            ChartOutputTests.Answer(() => Call(screen, "ImportFiles"), summary => summary.Close());
 
             Assert.Equal(new[] { "/Flash_Disk//TAG-3.D01", "/Flash_Disk//TAG-4.D01" }, Field<ArrayList>(screen, "_failedDownloadList").Cast<string>().OrderBy(f => f));
         }

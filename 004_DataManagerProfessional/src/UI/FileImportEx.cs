@@ -1244,7 +1244,13 @@ namespace DataManagerProfessional.UI
 
             if (_isFtpFileSystem)
             {
+                _isImportThreadAborted = false;
                 ImportFromFtpServer(ref fileList, ref successCount, ref failedCount);
+                if (_isImportThreadAborted)
+                    return;
+                if (fileList.Count != 0)
+                    ShowImportSummaryDialog();
+                DatabaseManager.CloseDatabaseConnection(GlobalData.mainDbConnection);
                 return;
             }
 
@@ -2162,9 +2168,8 @@ namespace DataManagerProfessional.UI
                             }
                         }
 
-                        // This FTP branch runs once for each unexpanded child, and every pass
-                        // lists the same parent folder. strFolderName is never reset between
-                        // children, so the path keeps growing.
+                        // This FTP branch lists the parent folder once, on the first unexpanded
+                        // child, and then leaves the loop.
                         if (node.Level >= 2)
                         {
                             TreeNode parent = node;
@@ -2192,6 +2197,7 @@ namespace DataManagerProfessional.UI
                             listViewFileList.Items.Clear();
                             PopulateDirectories(_dtFolderContent);
                             Cursor = Cursors.Default;
+                            break;
                         }
                     }
                     catch (IOException)
@@ -2312,8 +2318,10 @@ namespace DataManagerProfessional.UI
             foreach (ListViewItem ltem in ftpListview)
             {
                 var names = ltem.SubItems[0].Text.Split(".".ToCharArray());
-                // Matches on the part after the first '.'. A name with no dot throws
-                // IndexOutOfRangeException here.
+                if (names.Length < 2)
+                    names = new[] { names[0], string.Empty };
+                // Matches on the part after the first '.'. A name with no dot is matched
+                // against an empty extension.
                 if ((!_isBinaryChannelData || Regex.IsMatch(names[1], @"(([B][0-9][0-9])|([D][X][0])|([d][x][0]))"))
                     && (!_isCSVChannelData || Regex.IsMatch(names[1], @"[D][0-9][0-9]"))
                     && (!_isBatchData || Regex.IsMatch(names[1], @"(([V][0-9][0-9])|([D][X][0])|([d][x][0]))"))
