@@ -118,11 +118,11 @@ namespace DataManagerProfessional.UI
                 }
 
                 // The save runs on a worker thread. This loop keeps pumping window messages until
-                // the thread leaves the Running state, so the marquee bar animates and Cancel can
+                // the thread has finished, so the marquee bar animates and Cancel can
                 // still be clicked.
                 _thread = new Thread(SavePackage);
                 _thread.Start(path);                
-                while (_thread.ThreadState == ThreadState.Running)
+                while (_thread.IsAlive)
                 {
                     Application.DoEvents();
                 }
@@ -646,9 +646,8 @@ namespace DataManagerProfessional.UI
                             dataFileHeader.InstrumentTag == alarmLogParser.fileHeader.InstrumentTag))
                     {
                         // A process group is filled only while it is not yet in
-                        // addedProcessGroupNumber. Because every trace's group is added after the
-                        // first file whether or not it matched, later files add no rows for groups
-                        // already seen.
+                        // addedProcessGroupNumber. A trace's group is added once it has matched a
+                        // file, so later files add no rows for groups already filled.
                         if (!addedProcessGroupNumber.Contains(dataFileHeader.ProcessGroupNumber))
                         {
                             for (int j = 0; j < inputAlarmLogData.Rows.Count; j++)
@@ -698,11 +697,11 @@ namespace DataManagerProfessional.UI
                                 alarmLog.Rows.Add(row);
                             }
                         }
-                    }
 
-                    if (!addedProcessGroupNumber.Contains(dataFileHeader.ProcessGroupNumber))
-                    {
-                        addedProcessGroupNumber.Add(dataFileHeader.ProcessGroupNumber);
+                        if (!addedProcessGroupNumber.Contains(dataFileHeader.ProcessGroupNumber))
+                        {
+                            addedProcessGroupNumber.Add(dataFileHeader.ProcessGroupNumber);
+                        }
                     }
                 }
             }
