@@ -961,6 +961,7 @@ namespace DataManagerProfessional.UI
 				string message = LanguageStringManager.GetNlsString("device_disconnected_question");
 				string messageHeader = LanguageStringManager.GetNlsString("connection_broken");
 				MessageBox.Show(message, messageHeader, MessageBoxButtons.YesNo, MessageBoxIcon.Information);
+				CommonDatabase.SetDownloadStatus(properties.FTPServer, properties.Port, 0);
 				return;
 			}
 			try
@@ -972,21 +973,24 @@ namespace DataManagerProfessional.UI
 					Thread.Sleep(3000);
 					downloadedFiles = DownloadFilesClient(properties, ref ftpClient, folderContentDataTable, folder, isPRIDERIXSchedule);
 				}
-				GlobalData.mainDbConnection = DatabaseManager.OpenDatabaseConnection();
-				ImportFiletoDB(downloadedFiles);
-
-				CommonDatabase.SetDownloadStatus(properties.FTPServer, properties.Port, 0);
-				if (downloadedFiles != null && downloadedFiles.Count > 0)
+				lock (DbConnectionLocker)
 				{
-					WriteToGarreriaProLog(LanguageStringManager.GetNlsString("garreria_download_successful_for") + " " + properties.FTPServer);
+					GlobalData.mainDbConnection = DatabaseManager.OpenDatabaseConnection();
+					ImportFiletoDB(downloadedFiles);
 
-					WriteToGarreriaProLog(LanguageStringManager.GetNlsString("file_import_completed_for") + " " + properties.FTPServer);
+					CommonDatabase.SetDownloadStatus(properties.FTPServer, properties.Port, 0);
+					if (downloadedFiles != null && downloadedFiles.Count > 0)
+					{
+						WriteToGarreriaProLog(LanguageStringManager.GetNlsString("garreria_download_successful_for") + " " + properties.FTPServer);
+
+						WriteToGarreriaProLog(LanguageStringManager.GetNlsString("file_import_completed_for") + " " + properties.FTPServer);
+					}
+					else
+					{
+						WriteToGarreriaProLog(LanguageStringManager.GetNlsString("file_download_unsuccessful_for_the_device") + " " + properties.FTPServer);
+					}
+					DatabaseManager.CloseDatabaseConnection(GlobalData.mainDbConnection);
 				}
-				else
-				{
-					WriteToGarreriaProLog(LanguageStringManager.GetNlsString("file_download_unsuccessful_for_the_device") + " " + properties.FTPServer);
-				}
-				DatabaseManager.CloseDatabaseConnection(GlobalData.mainDbConnection);
 			}
 			catch (Exception ex)
 			{
@@ -1556,6 +1560,7 @@ namespace DataManagerProfessional.UI
 			}
 		}
 		private static readonly object Locker = new object();
+		private static readonly object DbConnectionLocker = new object();
 		private static void WriteToGarreriaProLog(string message)
 		{
 			bool lockTaken = false;
