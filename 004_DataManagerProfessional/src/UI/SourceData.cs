@@ -279,8 +279,11 @@ namespace DataManagerProfessional.UI
             double rangeLow, rangeHigh;
             GetRange(fileHeader, fileNamesList, channelNo, out rangeLow, out rangeHigh);
 
-            if (fileHeader.ChannelHeaderData[0].IsLogScale)
+            if (fileHeader.ChannelHeaderData[chHeaderPos].IsLogScale)
             {
+                // A log-scale channel's range is 1E-9 .. 1E9, whatever the files hold.
+                rangeLow = System.Math.Pow(10, -9);
+                rangeHigh = System.Math.Pow(10, 9);
                 // Log-scale ranges are kept in exponent form. For example, 1E-9 is written
                 // "1.00E-09".
                 row["RangeLow"] = rangeLow.ToString("0.00E+00");
@@ -352,15 +355,6 @@ namespace DataManagerProfessional.UI
                     rangeHigh = System.Convert.ToDouble(Convert.ToString(highValue));
                 }
 
-                //set the value for the log scale
-                if (fileHeader.ChannelHeaderData[0].IsLogScale)
-                {
-                    // For log scale the range is forced to 1E-9 .. 1E9 on every file, overriding
-                    // the values found.
-                    rangeLow = System.Math.Pow(10, -9);
-                    rangeHigh = System.Math.Pow(10, 9);
-                }
-
                 fileManagerInstance.CloseFiles();
             }
         }
@@ -420,7 +414,7 @@ namespace DataManagerProfessional.UI
                             System.Collections.ArrayList fileNamesList = GetFilesForChannel(instrumentTag, serialNo, pgNode.Text, channelName, chNode.Text.Split(':')[0]);
                             // A channel with any missing file is skipped with an error. One
                             // message appears for each such channel.
-                            if (!ValidateFileExistInDataBase(fileNamesList))
+                            if (fileNamesList.Count == 0 || !ValidateFileExistInDataBase(fileNamesList))
                             {
                                 string captionMessage = DataManagerPro.DataAccess.Utility.LanguageStringManager.GetNlsString("Files_related_to_Chart_are_missing");
                                 Utility.ErrorMessageBox(captionMessage);
