@@ -160,13 +160,17 @@ public class ScheduleScreensTests : IDisposable
         using (var timeSync = new TimeSynchronization())
         {
             Click(timeSync, "TimeSynchronization_Load");
-            Get<TextBox>(timeSync, "unitIPTextBox").Text = "10.0.0.9";
-            Get<TextBox>(timeSync, "ftpUserNameTextBox").Text = "admin";
-            Get<TextBox>(timeSync, "passwordTextBox").Text = "secret";
-            Get<TextBox>(timeSync, "portTextBox").Text = "8080";
-            Get<CheckBox>(timeSync, "tuesdayCheckBox").Checked = true;
-            Get<ComboBox>(timeSync, "hourComboBox").SelectedIndex = 6;
-            Click(timeSync, "Addbutton_Click");
+            void Add(string ip)
+            {
+                Get<TextBox>(timeSync, "unitIPTextBox").Text = ip;
+                Get<TextBox>(timeSync, "ftpUserNameTextBox").Text = "admin";
+                Get<TextBox>(timeSync, "passwordTextBox").Text = "secret";
+                Get<TextBox>(timeSync, "portTextBox").Text = "8080";
+                Get<CheckBox>(timeSync, "tuesdayCheckBox").Checked = true;
+                Get<ComboBox>(timeSync, "hourComboBox").SelectedIndex = 6;
+                Click(timeSync, "Addbutton_Click");
+            }
+            Add("10.0.0.9");
             var grid = Get<DataGridView>(timeSync, "dataGridView1");
             Assert.Equal(new object[] { "10.0.0.9", 8080, "Weekly", "Tue", "06:00" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Take(5).Select(c => c.Value));
 
@@ -179,6 +183,13 @@ public class ScheduleScreensTests : IDisposable
             };
             Call(timeSync, "DoTimeSync", details);
             Assert.Equal("DoSync 10.0.0.9 8080 admin secret", File.ReadAllText(calls).Trim());
+
+            // A second entry, the list sorted by address so that it comes first: Delete removes the entry shown first.
+            Add("10.0.0.8");
+            grid.Sort(grid.Columns[0], System.ComponentModel.ListSortDirection.Ascending);
+            Assert.Equal("10.0.0.8", grid.Rows[0].Cells[0].Value);
+            Click(timeSync, "deleteButton_Click");
+            Assert.Equal("10.0.0.9", Assert.Single(CommonDatabase.GetTimeSyncDetails().Rows.Cast<DataRow>())[0]);
 
             Click(timeSync, "deleteButton_Click");
             Assert.Equal(0, grid.Rows.Count);

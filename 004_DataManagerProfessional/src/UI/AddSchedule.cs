@@ -183,10 +183,10 @@ namespace DataManagerProfessional.UI
             // Make sure actual Save occurs first.
             if (!_isSaving)
             {
-                scheduleNameTextBox.Text = _garreriaDatatable.Rows[_cm.Position]["ScheduleName"].ToString();
-                ipAddressTextBox.Text = _garreriaDatatable.Rows[_cm.Position]["UnitIPAddress"].ToString();
-                var encryptedUsername = _garreriaDatatable.Rows[_cm.Position]["UserName"].ToString();
-                var encryptedPassword = _garreriaDatatable.Rows[_cm.Position]["InstrumentPassword"].ToString();
+                scheduleNameTextBox.Text = ((DataRowView)_cm.Current).Row["ScheduleName"].ToString();
+                ipAddressTextBox.Text = ((DataRowView)_cm.Current).Row["UnitIPAddress"].ToString();
+                var encryptedUsername = ((DataRowView)_cm.Current).Row["UserName"].ToString();
+                var encryptedPassword = ((DataRowView)_cm.Current).Row["InstrumentPassword"].ToString();
                 userNameTextBox.Text = string.IsNullOrEmpty(encryptedUsername)
                     ? string.Empty
                     : DecryptEncryptManager.Decrypt(encryptedUsername);
@@ -194,7 +194,7 @@ namespace DataManagerProfessional.UI
                     ? string.Empty
                     : DecryptEncryptManager.Decrypt(encryptedPassword);
 
-                if ((bool) _garreriaDatatable.Rows[_cm.Position]["Hourly"])
+                if ((bool) ((DataRowView)_cm.Current).Row["Hourly"])
                 {
                     // Reset controls to default values
 
@@ -1989,10 +1989,9 @@ namespace DataManagerProfessional.UI
                     _mode = Mode.View;
                     _dtGarreria.Clear();
                     _scheduleTimeandDaysDataTable.Clear();
-                    var position = _cm.Position;
                     // View reads the id of the grid row at _cm.Position. _cm is set only by a
                     // mouse event on the grid, so it is null until the grid has been clicked.
-                    ScheduleId = int.Parse(_garreriaDatatable.Rows[position]["ScheduleID"].ToString(), CultureInfo.InvariantCulture);
+                    ScheduleId = int.Parse(((DataRowView)_cm.Current).Row["ScheduleID"].ToString(), CultureInfo.InvariantCulture);
 
                     InitializeDataTable();
                     cm_PositionChanged();
@@ -2022,7 +2021,7 @@ namespace DataManagerProfessional.UI
                 _scheduleTimeandDaysDataTable.Rows.Clear();
                 // The schedule id is taken from the selected grid row. The maximum day-time id is
                 // then read again, so ids for the new day rows start after the stored ones.
-                ScheduleId = int.Parse(_garreriaDatatable.Rows[_cm.Position]["ScheduleID"].ToString(), CultureInfo.InvariantCulture);
+                ScheduleId = int.Parse(((DataRowView)_cm.Current).Row["ScheduleID"].ToString(), CultureInfo.InvariantCulture);
 
                 _scheduleDayTimeId = CommonDatabase.FindMaxID("ScheduleTimeandDays", "ScheduleDayTimeID");
 
@@ -2205,11 +2204,11 @@ namespace DataManagerProfessional.UI
 
             if (_garreriaDatatable.Rows.Count > 0)
             {
-                var strScheduleId = _garreriaDatatable.Rows[_cm.Position][0].ToString();
+                var strScheduleId = ((DataRowView)_cm.Current).Row[0].ToString();
                 scheduleID = int.Parse(strScheduleId, CultureInfo.InvariantCulture);
                 // The row is marked deleted locally before the database delete. The schedule id is
                 // read first, because a deleted row's values can no longer be read directly.
-                _garreriaDatatable.Rows[_cm.Position].Delete();
+                ((DataRowView)_cm.Current).Row.Delete();
                 dataGridView1.Refresh();
                 if (_garreriaDatatable.Rows.Count == 0)
                 {

@@ -362,6 +362,7 @@ namespace DataManagerProfessional.UI
             int count = 0;
             // There is one result slot per grid row, filled in row order by the loop below.
             _iAsyncResult = new IAsyncResult[dataGridView1.Rows.Count];
+            _timeSyncSuccess = 0;
             foreach (DataGridViewRow row in dataGridView1.Rows)
             {
                 string ip = row.Cells[0].Value.ToString();
@@ -419,7 +420,7 @@ namespace DataManagerProfessional.UI
                 }
             }
             statusStrip1.Visible = false;
-            string message = LanguageStringManager.GetNlsString(_timeSyncSuccess>0?"time_sync_completed_successfully":"time_sync_failed");
+            string message = LanguageStringManager.GetNlsString(_timeSyncSuccess == _iAsyncResult.Length ? "time_sync_completed_successfully" : "time_sync_failed");
             MessageBox.Show(message);
         }
 
@@ -434,7 +435,6 @@ namespace DataManagerProfessional.UI
             var userName = connectDetails.userName;
             var password = connectDetails.password;
             var timesync = new PCTime.TimeSynchronizationClass();
-            _timeSyncSuccess = 0;
             int syncStatus;
             try
             {
@@ -442,7 +442,7 @@ namespace DataManagerProfessional.UI
                 // logged as a failure for this device, together with its address and port.
                 timesync.DoSync(ipAddress, port, userName, password,out syncStatus);
                 //syncStatus==1 for success and 0 for failure.
-                _timeSyncSuccess = syncStatus;
+                Interlocked.Add(ref _timeSyncSuccess, syncStatus);
             }
             catch (Exception)
             {
@@ -450,7 +450,6 @@ namespace DataManagerProfessional.UI
                 string initiatedString = LanguageStringManager.GetNlsString("initiated_by_user");
                 ApplicationLog.Write(logMessage + ": " + ipAddress + ":" + port + " " + initiatedString + " : " + userName, true);
                 ApplicationLog.CloseLogFile();
-                _timeSyncSuccess = 0;
                 return;
             }
            
@@ -670,15 +669,22 @@ namespace DataManagerProfessional.UI
             int result = 0;
             try
             {
-                // A new client is built only when there isn't one yet or the address has changed.
-                // With the same address, the client keeps the user name, password and port
-                // captured the first time.
-                if ((_ftpProperties == null) || _ftpProperties.FTPServer != unitIPTextBox.Text.Trim())
+                // A new client is built only when there isn't one yet or the address, user name,
+                // password or port has changed.
+                string server = null, userId = null, password = null;
+                Invoke((MethodInvoker)(() =>
+                {
+                    server = unitIPTextBox.Text.Trim();
+                    userId = ftpUserNameTextBox.Text.Trim();
+                    password = passwordTextBox.Text.Trim();
+                }));
+                if ((_ftpProperties == null) || _ftpProperties.FTPServer != server || _ftpProperties.UserID != userId
+                    || _ftpProperties.Password != password || _ftpProperties.Port != _port)
                 {
                     _ftpProperties = new FTPProperties();
-                    _ftpProperties.FTPServer = unitIPTextBox.Text.Trim();
-                    _ftpProperties.UserID = ftpUserNameTextBox.Text.Trim();
-                    _ftpProperties.Password = passwordTextBox.Text.Trim();
+                    _ftpProperties.FTPServer = server;
+                    _ftpProperties.UserID = userId;
+                    _ftpProperties.Password = password;
                     _ftpProperties.Port = _port;
                     _ftpClient = new FtpClient(_ftpProperties);
                 }
@@ -686,7 +692,7 @@ namespace DataManagerProfessional.UI
             }
             catch (IOException ioException)
             {
-                Utility.ErrorMessageBox(ioException.Message);
+                Invoke((MethodInvoker)(() => Utility.ErrorMessageBox(ioException.Message)));
             }
             finally
             {
@@ -707,7 +713,7 @@ namespace DataManagerProfessional.UI
             else
             {
                 var caption = LanguageStringManager.GetNlsString("connection_failed");
-                Utility.InformationMessageBox(message, caption);
+                Invoke((MethodInvoker)(() => Utility.InformationMessageBox(message, caption)));
             }
             return connectResult;
         }
@@ -732,9 +738,9 @@ namespace DataManagerProfessional.UI
         {
             var currencyManager =
             (CurrencyManager)BindingContext[dataGridView1.DataSource, dataGridView1.DataMember];
-            // The binding's current position is used as an index straight into _dataTable. The
+            // The binding's current item gives the selected row in view order. The
             // schedule is then deleted by its port and IP pair.
-            DataRow dataRow = _dataTable.Rows[currencyManager.Position];
+            DataRow dataRow = ((DataRowView)currencyManager.Current).Row;
             string ip = dataRow[0].ToString();
             var port = int.Parse(dataRow[1].ToString());
             CommonDatabase.DeleteTimeSyncDetails(port, ip);
