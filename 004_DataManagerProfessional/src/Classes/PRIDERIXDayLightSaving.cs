@@ -235,7 +235,7 @@ namespace DataManagerProfessional.Classes
                 {
                     // The stored tick count is shifted forward 1600 years to give the calendar
                     // date.
-                    DateTime startDate = new DateTime(BitConverter.ToInt64(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + ((blockNumber - 1) * 512))).AddYears(1600);
+                    DateTime startDate = BlockTime(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + ((blockNumber - 1) * 512));
 
                     // Analog end time is start plus samples times rate in milliseconds. For
                     // example, 60 samples at 1000 gives start plus 60 s.
@@ -247,8 +247,8 @@ namespace DataManagerProfessional.Classes
                         // sample index no_samples. For example, a count of 10 reads at
                         // OffsetFirstBlockStartTime + block base + SampleSize * 10.
                         no_samples += 1;
-                        date = new DateTime(BitConverter.ToInt64(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + 512 * (blockNumber - 1) + SampleSize *
-                                   (no_samples - 1))).AddYears(1600);
+                        date = BlockTime(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + 512 * (blockNumber - 1) + SampleSize *
+                                   (no_samples - 1));
                     }
 
                     // Blocks whose start or end year falls outside 1980 to 2100 are skipped, so
@@ -382,15 +382,15 @@ namespace DataManagerProfessional.Classes
                     DateTime date;
                     if (PRIDERIXDayLightSaving.IsDaylightSavingFilePRIDERIX(PRIDERIXBinaryFileContent, 512 + ((blockNumber - 1) * 512)))
                     {
-                        DateTime startDate = new DateTime(BitConverter.ToInt64(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + ((blockNumber - 1) * 512))).AddYears(1600);
+                        DateTime startDate = BlockTime(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + ((blockNumber - 1) * 512));
 
                         if (!isDigital)
                             date = startDate.AddMilliseconds(no_samples * sampleRate);
                         else
                         {
                             no_samples += 1;
-                            date = new DateTime(BitConverter.ToInt64(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + 512 * (blockNumber - 1) + SampleSize *
-                                       (no_samples - 1))).AddYears(1600);
+                            date = BlockTime(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + 512 * (blockNumber - 1) + SampleSize *
+                                       (no_samples - 1));
                         }
 
                         if (startDate.Year >= 1980 && startDate.Year <= 2100 && date.Year >= 1980 && date.Year <= 2100)
@@ -490,15 +490,15 @@ namespace DataManagerProfessional.Classes
                         DateTime date;
                         if (PRIDERIXDayLightSaving.IsDaylightSavingFilePRIDERIX(PRIDERIXBinaryFileContent, 512 + ((blockNumber - 1) * 512)))
                         {
-                            DateTime startDate = new DateTime(BitConverter.ToInt64(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + ((blockNumber - 1) * 512))).AddYears(1600);
+                            DateTime startDate = BlockTime(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + ((blockNumber - 1) * 512));
 
                             if (!isDigital)
                                 date = startDate.AddMilliseconds(no_samples * sampleRate);
                             else
                             {
                                 no_samples += 1;
-                                date = new DateTime(BitConverter.ToInt64(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + 512 * (blockNumber - 1) + SampleSize *
-                                           (no_samples - 1))).AddYears(1600);
+                                date = BlockTime(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + 512 * (blockNumber - 1) + SampleSize *
+                                           (no_samples - 1));
                             }
 
                             if (startDate.Year >= 1980 && startDate.Year <= 2100 && date.Year >= 1980 && date.Year <= 2100)
@@ -531,6 +531,16 @@ namespace DataManagerProfessional.Classes
                         #endregion
                     }
                 }
+        }
+
+        /// <summary>
+        /// The time stored at the offset, shifted forward 1600 years to the calendar date, or
+        /// DateTime.MinValue where the ticks form no date, so that the block counts as bad data.
+        /// </summary>
+        private static DateTime BlockTime(byte[] binaryFileContent, int offset)
+        {
+            long ticks = BitConverter.ToInt64(binaryFileContent, offset);
+            return ticks < 0 || ticks > DateTime.MaxValue.AddYears(-1600).Ticks ? DateTime.MinValue : new DateTime(ticks).AddYears(1600);
         }
 
         /// <summary>
@@ -616,7 +626,7 @@ namespace DataManagerProfessional.Classes
                 {
                     no_samples = BinaryAnalogFileResolver.GetBlockDatapointsCount(blockNumber, PRIDERIXBinaryFileContent);
                 }
-                DateTime startdatetime = new DateTime(BitConverter.ToInt64(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + ((blockNumber - 1) * 512))).AddYears(1600);
+                DateTime startdatetime = BlockTime(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + ((blockNumber - 1) * 512));
 
                 DateTime enddatetime;
                 if (!isDigital)
@@ -624,8 +634,8 @@ namespace DataManagerProfessional.Classes
                 else
                 {
                     no_samples += 1;
-                    enddatetime = new DateTime(BitConverter.ToInt64(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + 512 * (blockNumber - 1) + SampleSize *
-                               (no_samples - 1))).AddYears(1600);
+                    enddatetime = BlockTime(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + 512 * (blockNumber - 1) + SampleSize *
+                               (no_samples - 1));
                 }
 
                 // Blocks are scanned in order, so where spans overlap the earlier block's flag

@@ -224,9 +224,18 @@ namespace DataManagerPro.BusinessLogic.Classes
                         break;
                     }
 
+                    var startTicks =
+                        BitConverter.ToInt64(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + ((fileindex - 1) * 512));
+
+                    // A timestamp that cannot form a date is bad data, so the block is dropped
+                    if (startTicks < 0 || startTicks > DateTime.MaxValue.Ticks ||
+                        new DateTime(startTicks).Year > DateTime.MaxValue.Year - 1600)
+                    {
+                        continue;
+                    }
+
                     var sampleStartTime =
-                        new DateTime(
-                            BitConverter.ToInt64(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + ((fileindex - 1) * 512))).AddYears(1600);
+                        new DateTime(startTicks).AddYears(1600);
 
                     DateTime sampleEndTime;
 
@@ -253,11 +262,15 @@ namespace DataManagerPro.BusinessLogic.Classes
                         }
 
                          //Retrieving the time of the last appended sample
-                        sampleEndTime =
-                        new DateTime(
+                        var endTicks =
                             BitConverter.ToInt64(PRIDERIXBinaryFileContent,
                                 OffsetFirstBlockStartTime + (512*(fileindex - 1)) +
-                                (SampleSize*(numberofsamples - 1)))).AddYears(1600);
+                                (SampleSize*(numberofsamples - 1)));
+                        if (endTicks < 0 || endTicks > DateTime.MaxValue.AddYears(-1600).Ticks)
+                        {
+                            continue;
+                        }
+                        sampleEndTime = new DateTime(endTicks).AddYears(1600);
                     }
 
                     // Times outside the years 1980 to 2100 are treated as bad data and dropped.
