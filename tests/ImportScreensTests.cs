@@ -147,6 +147,24 @@ public class ImportScreensTests
     }
 
     [Fact]
+    public void DeleteInstrumentRemovesOnlyTheChosenRecorderOfItsAddress()
+    {
+        Setup();
+        CommonDatabase.SaveInstruments("127.0.0.1");
+        CommonDatabase.SaveInstruments("127.0.0.1:2121");
+        using (var screen = new FileImportEx())
+        {
+            screen.Show();
+            Click(screen, "toolStripButton2_Click");
+            var tree = Field<TreeView>(screen, "tvFolders");
+            // The recorder on the default port, chosen as its context menu does.
+            tree.SelectedNode = screen.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "127.0.0.1");
+            ChartOutputTests.Answer(() => Click(screen, "deleteInstrumentToolStripMenuItem_Click"));
+        }
+        Assert.Equal("127.0.0.1 2121", string.Join(" ", Assert.Single(CommonDatabase.PopulateInstruments().Rows.Cast<DataRow>()).ItemArray.Take(2)));
+    }
+
+    [Fact]
     public void ARecorderThatNoLongerAnswersIsReportedAsFailedDownloadsNotThrown()
     {
         string folder = Setup();

@@ -807,12 +807,14 @@ namespace DataManagerPro.DataAccess
         {
             bool isInstrumentDeleted = false;
             string deleteinstrument = string.Empty;
-            // Only the IP at index 0 is used, so every row with that IP is deleted whatever its
-            // port.
-            deleteinstrument = "Delete from InstrumentAddress where IPAddress=?";
+            // The IP is at index 0 and the port, when it isn't the default 21, at index 1; only
+            // the row with that IP and port is deleted.
+            deleteinstrument = "Delete from InstrumentAddress where IPAddress=? and port=?";
             OleDbConnection commonConnection = DatabaseManager.OpenDatabaseConnection("Common.mdb", true);
             OleDbCommand commonCommand = new OleDbCommand(deleteinstrument, commonConnection);
             commonCommand.Parameters.AddWithValue("IPAddress", ipPorts[0]);
+            commonCommand.Parameters.AddWithValue("Port", ipPorts.Length > 1 ? ipPorts[1] : "21");
+
             int rowsaffected = commonCommand.ExecuteNonQuery();
             // More than one deleted row is reported as an error too, even though the rows are
             // already gone.
@@ -873,10 +875,10 @@ namespace DataManagerPro.DataAccess
             // condition, so "Hourly = False" applies only to the FourthTransfer test, not to the
             // first three.
             string query = "Select ScheduleName, UnitIPAddress,InstrumentPassword,PortNumber, UserName,InstrumentType, Hourly, HourlyStart, HourlyEnd from GARRERIA,ScheduleTimeandDays where " +
-                           " GARRERIA.ScheduleID=ScheduleTimeandDays.ScheduleID and ((FirstTransfer = #" + dtNow.ToString("01/01/2000 HH:mm") + "# or SecondTransfer = #" +
-                            dtNow.ToString("01/01/2000 HH:mm") + "#  or ThirdTransfer = #" + dtNow.ToString("01/01/2000 HH:mm") + "# or FourthTransfer = #" +
-                           dtNow.ToString("01/01/2000 HH:mm") + "# and Hourly = False) or (Hourly = True and HourlyStart <=#" + dtNow.ToString("01/01/2000 HH:mm") + "# and HourlyEnd >=#" +
-                           dtNow.ToString("01/01/2000 HH:mm") + "#)) and (GARRERIA.Status<1 or GARRERIA.Status is NULL) and DayofWeek='" + dayOfWeek + "'";
+                           " GARRERIA.ScheduleID=ScheduleTimeandDays.ScheduleID and ((FirstTransfer = #" + dtNow.ToString("01/01/2000 HH:mm", CultureInfo.InvariantCulture) + "# or SecondTransfer = #" +
+                            dtNow.ToString("01/01/2000 HH:mm", CultureInfo.InvariantCulture) + "#  or ThirdTransfer = #" + dtNow.ToString("01/01/2000 HH:mm", CultureInfo.InvariantCulture) + "# or FourthTransfer = #" +
+                           dtNow.ToString("01/01/2000 HH:mm", CultureInfo.InvariantCulture) + "# and Hourly = False) or (Hourly = True and HourlyStart <=#" + dtNow.ToString("01/01/2000 HH:mm", CultureInfo.InvariantCulture) + "# and HourlyEnd >=#" +
+                           dtNow.ToString("01/01/2000 HH:mm", CultureInfo.InvariantCulture) + "#)) and (GARRERIA.Status<1 or GARRERIA.Status is NULL) and DayofWeek='" + dayOfWeek + "'";
 
 
 
