@@ -211,10 +211,20 @@ namespace DataManagerPro.DataAccess
 				//Replace the Original Database with compacted Database
 				if(File.Exists(tempDatabaseFile))
 				{
-					// File.Move fails when the target exists, so the original has to be deleted
-					// before the move.
-					File.Delete(databaseFile);
-					File.Move(tempDatabaseFile, databaseFile);
+					// File.Move fails when the target exists, so the original is set aside first
+					// and put back if the compacted copy cannot be moved in.
+					string backupDatabaseFile = databaseFile + ".bak";
+					File.Move(databaseFile, backupDatabaseFile);
+					try
+					{
+						File.Move(tempDatabaseFile, databaseFile);
+					}
+					catch
+					{
+						File.Move(backupDatabaseFile, databaseFile);
+						throw;
+					}
+					File.Delete(backupDatabaseFile);
 				}
 			}
 			catch (ArgumentException argEx)
