@@ -293,12 +293,15 @@ namespace FileTransferProtocol
                     case 3:
                         try
                         {
-                            // Only FormatException is caught. A size too large for Int32 throws
-                            // OverflowException, which reaches the catch in GetFileList, and the
-                            // whole listing returns null.
+                            // A size that is not a number, or is too large for Int32, is stored
+                            // as 0 so the rest of the listing is still returned.
                             intFileSize = int.Parse(strValueBetweenDelimiters);
                         }
                         catch (FormatException)
+                        {
+                            intFileSize = 0;
+                        }
+                        catch (OverflowException)
                         {
                             intFileSize = 0;
                         }
