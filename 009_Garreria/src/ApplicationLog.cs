@@ -96,14 +96,17 @@ namespace Garreria
             }
         }
         /// <summary>
-        /// Not under Locker, so closing can race with a Write running on another thread.
+        /// Runs under Locker, so closing waits for a Write running on another thread.
         /// </summary>
         public static void CloseLogFile()
         {
-            if (_fileStream != null)
+            lock (Locker)
             {
-                _fileStream.Close();
-                _fileStream = null;
+                if (_fileStream != null)
+                {
+                    _fileStream.Close();
+                    _fileStream = null;
+                }
             }
         }
     }
