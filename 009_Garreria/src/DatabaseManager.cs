@@ -105,6 +105,7 @@ namespace Garreria
             catch (Exception ex)
             {
                 WriteToLog("ERR-172422: " + ex.Message + " Unable to open " + dbLocation + "\\" + dbName + " Database");
+                connection = null;
             }
             return connection;
         }
