@@ -16,6 +16,7 @@ namespace Garreria
     class FileDownloadManager
     {
         private static readonly object Locker = new Object();
+        private static readonly object ImportLocker = new Object();
         public static string ScheduleStatus = "4";
 
         private const int StatusIdle = 0;
@@ -900,22 +901,47 @@ namespace Garreria
 
         private static void ImportFileToDb(ArrayList downloadFiles)
         {
-            // These fields are static and shared by every schedule thread.
-            _failedImportList = new ArrayList();
-            _isRetryImport = false;
-            DatabaseManager.DbLocation = _dbLocation;
-            FileImporter finalFileImporter = new FileImporter();
-            finalFileImporter.Connection = DatabaseManager.OpenDatabaseConnection("DataManagerPro.mdb");
-            try
+            lock (ImportLocker)
             {
-                foreach (object item in downloadFiles)
+                // These fields are static and shared by every schedule thread.
+                _failedImportList = new ArrayList();
+                _isRetryImport = false;
+                DatabaseManager.DbLocation = _dbLocation;
+                FileImporter finalFileImporter = new FileImporter();
+                finalFileImporter.Connection = DatabaseManager.OpenDatabaseConnection("DataManagerPro.mdb");
+                try
                 {
-                    string file = item.ToString();
-                    if (IsValidInstrumentFile(file))
+                    foreach (object item in downloadFiles)
                     {
-                        // A file whose extension starts with S is treated as already imported or
-                        // faulty and skipped. With no dot in the path, the first character of the
-                        // path is tested instead.
+                        string file = item.ToString();
+                        if (IsValidInstrumentFile(file))
+                        {
+                            // A file whose extension starts with S is treated as already imported or
+                            // faulty and skipped. With no dot in the path, the first character of the
+                            // path is tested instead.
+                            string ext = file.Substring(file.LastIndexOf('.') + 1, 1);
+                            bool isImportedOrFaultyFile = string.Compare(ext, "S", StringComparison.OrdinalIgnoreCase) == 0;
+                            if ((!string.IsNullOrEmpty(file)) && (!isImportedOrFaultyFile))
+                            {
+                                ImportFiletoDB(file);
+                            }
+                        }
+                    }
+
+                    // From here on, ImportFiletoDB logs a failure instead of queuing it, so each file
+                    // gets at most two attempts.
+                    _isRetryImport = true;
+
+                    if (_failedImportList.Count > 0)
+                    {
+                        // A one second pause separates the first pass from the second attempt at
+                        // failed files.
+                        Thread.Sleep(1000);
+                    }
+                    foreach (object item in _failedImportList)
+                    {
+                        string file = item.ToString();
+
                         string ext = file.Substring(file.LastIndexOf('.') + 1, 1);
                         bool isImportedOrFaultyFile = string.Compare(ext, "S", StringComparison.OrdinalIgnoreCase) == 0;
                         if ((!string.IsNullOrEmpty(file)) && (!isImportedOrFaultyFile))
@@ -924,36 +950,14 @@ namespace Garreria
                         }
                     }
                 }
-
-                // From here on, ImportFiletoDB logs a failure instead of queuing it, so each file
-                // gets at most two attempts.
-                _isRetryImport = true;
-
-                if (_failedImportList.Count > 0)
+                catch (Exception ex)
                 {
-                    // A one second pause separates the first pass from the second attempt at
-                    // failed files.
-                    Thread.Sleep(1000);
+                    WriteToLog("Err-Import: " + ex.Message);
                 }
-                foreach (object item in _failedImportList)
+                finally
                 {
-                    string file = item.ToString();
-
-                    string ext = file.Substring(file.LastIndexOf('.') + 1, 1);
-                    bool isImportedOrFaultyFile = string.Compare(ext, "S", StringComparison.OrdinalIgnoreCase) == 0;
-                    if ((!string.IsNullOrEmpty(file)) && (!isImportedOrFaultyFile))
-                    {
-                        ImportFiletoDB(file);
-                    }
+                    DatabaseManager.CloseDatabaseConnection(finalFileImporter.Connection);
                 }
-            }
-            catch (Exception ex)
-            {
-                WriteToLog("Err-Import: " + ex.Message);
-            }
-            finally
-            {
-                DatabaseManager.CloseDatabaseConnection(finalFileImporter.Connection);
             }
         }
 
@@ -970,46 +974,53 @@ namespace Garreria
                 FileImporter finalFileImporter = new FileImporter();
                 DatabaseManager.DbLocation = _dbLocation;
                 finalFileImporter.Connection = DatabaseManager.OpenDatabaseConnection("DataManagerPro.mdb");
-                finalFileImporter.SourceFile = file;
-
-                FileInfo fi = new FileInfo(file);
-                finalFileImporter.FileSize = fi.Length;
-                finalFileImporter.DbLocation = _dbLocation;
-
-                bool isSuccess;
-                // Tour and dose totalizers use the alarm-totalizer import, old-tour and warning
-                // totalizers the audit-batch import, and all other types the general import.
-                switch (DataManagerPro.BusinessLogic.Classes.Utility.CheckFileType(finalFileImporter.SourceFile))
+                try
                 {
-                    case ArchivedFileTypes.EncryptedPRIDERIXAlarmLogFile:
-                    case ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile:
+                    finalFileImporter.SourceFile = file;
+
+                    FileInfo fi = new FileInfo(file);
+                    finalFileImporter.FileSize = fi.Length;
+                    finalFileImporter.DbLocation = _dbLocation;
+
+                    bool isSuccess;
+                    // Tour and dose totalizers use the alarm-totalizer import, old-tour and warning
+                    // totalizers the audit-batch import, and all other types the general import.
+                    switch (DataManagerPro.BusinessLogic.Classes.Utility.CheckFileType(finalFileImporter.SourceFile))
+                    {
+                        case ArchivedFileTypes.EncryptedPRIDERIXAlarmLogFile:
+                        case ArchivedFileTypes.EncryptedPRIDERIXTotalizerLogFile:
+                            {
+                                isSuccess = finalFileImporter.CopyPRIDERIXAlarmTotalizerFileToDestination(_isRetryImport, out message, out extraStatus);
+                                break;
+                            }
+                        case ArchivedFileTypes.EncryptedPRIDERIXAuditLogFile:
+                        case ArchivedFileTypes.EncryptedPRIDERIXBatchLogFile:
+                            {
+                                isSuccess = finalFileImporter.CopyPRIDERIXAuditBatchFileToDestination(_isRetryImport, out message, out extraStatus);
+                                break;
+                            }
+                        default:
+                            {
+                                isSuccess = finalFileImporter.CopyFileToDestination(_isRetryImport, out message);
+                                break;
+                            }
+                    }
+
+                    if (!isSuccess)
+                    {
+                        if (_isRetryImport)
                         {
-                            isSuccess = finalFileImporter.CopyPRIDERIXAlarmTotalizerFileToDestination(_isRetryImport, out message, out extraStatus);
-                            break;
+                            WriteToLog(Utility.GetNlsString("file_import_failed") + ": " + file + "-" + message);
                         }
-                    case ArchivedFileTypes.EncryptedPRIDERIXAuditLogFile:
-                    case ArchivedFileTypes.EncryptedPRIDERIXBatchLogFile:
+                        else
                         {
-                            isSuccess = finalFileImporter.CopyPRIDERIXAuditBatchFileToDestination(_isRetryImport, out message, out extraStatus);
-                            break;
+                            _failedImportList.Add(file);
                         }
-                    default:
-                        {
-                            isSuccess = finalFileImporter.CopyFileToDestination(_isRetryImport, out message);
-                            break;
-                        }
+                    }
                 }
-
-                if (!isSuccess)
+                finally
                 {
-                    if (_isRetryImport)
-                    {
-                        WriteToLog(Utility.GetNlsString("file_import_failed") + ": " + file + "-" + message);
-                    }
-                    else
-                    {
-                        _failedImportList.Add(file);
-                    }
+                    DatabaseManager.CloseDatabaseConnection(finalFileImporter.Connection);
                 }
             }
         }
@@ -1054,6 +1065,8 @@ namespace Garreria
                     // The folder and the entry path are joined without a separator, so folder must
                     // end with one or filePath must begin with one.
                     DataTable tempDataTable = ftpClient.GetList(folder + filePath);
+                    if (tempDataTable == null)
+                        continue;
 
                     foreach (DataRow subRow in tempDataTable.Rows)
                     {

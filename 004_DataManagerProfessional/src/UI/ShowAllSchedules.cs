@@ -863,6 +863,8 @@ namespace DataManagerProfessional.UI
 				{
 					//Process subdirectory
 					var subDirectoryFiles = ftpClient.GetList(folder + firstFilePath);
+					if (subDirectoryFiles == null)
+						continue;
 					foreach (DataRow dr in subDirectoryFiles.Rows)
 					{
 						var subFileName = dr[1].ToString();
