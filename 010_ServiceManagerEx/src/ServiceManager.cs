@@ -132,6 +132,10 @@ namespace ServiceManagerEx
 			{
 				MessageBox.Show(filenotfound.Message);
 			}
+			catch (InvalidOperationException invalidoperational)
+			{
+				MessageBox.Show(invalidoperational.Message);
+			}
 			// Application.Exit does not end the process at once, so control returns to the
 			// constructor and later steps still run.
 			Application.Exit();
