@@ -132,8 +132,10 @@ public class ImportScreensTests
                     Field<ListView>(screen, "listViewFileList").Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(n => n));
                 // Their dates, of files written just now, have this year.
                 Assert.All(Field<ListView>(screen, "listViewFileList").Items.Cast<ListViewItem>(), i => Assert.Contains(DateTime.Now.Year.ToString(), i.SubItems[3].Text));
-                // What Import does once the network is there (its catch would show a message box).
-                Call(screen, "ImportFiles");
+                // What Import does once the network is there (its catch would show a message box); it ends in the import summary.
+                string summary = null;
+                ChartOutputTests.Answer(() => Call(screen, "ImportFiles"), box => { summary = ((MessageBoxDialog)box).Message; box.Close(); });
+                Assert.Equal("File import completed. Valid files: 2, invalid files: 0.", summary);
             }
             finally
             {
@@ -145,6 +147,24 @@ public class ImportScreensTests
     }
 
     [Fact]
+    public void DeleteInstrumentRemovesOnlyTheChosenRecorderOfItsAddress()
+    {
+        Setup();
+        CommonDatabase.SaveInstruments("127.0.0.1");
+        CommonDatabase.SaveInstruments("127.0.0.1:2121");
+        using (var screen = new FileImportEx())
+        {
+            screen.Show();
+            Click(screen, "toolStripButton2_Click");
+            var tree = Field<TreeView>(screen, "tvFolders");
+            // The recorder on the default port, chosen as its context menu does.
+            tree.SelectedNode = screen.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "127.0.0.1");
+            ChartOutputTests.Answer(() => Click(screen, "deleteInstrumentToolStripMenuItem_Click"));
+        }
+        Assert.Equal("127.0.0.1 2121", string.Join(" ", Assert.Single(CommonDatabase.PopulateInstruments().Rows.Cast<DataRow>()).ItemArray.Take(2)));
+    }
+
+    [Fact]
     public void ARecorderThatNoLongerAnswersIsReportedAsFailedDownloadsNotThrown()
     {
         string folder = Setup();
@@ -153,7 +173,7 @@ public class ImportScreensTests
         {
             server.Kill();
             server.WaitForExit();
-            Call(screen, "ImportFiles");
+            ChartOutputTests.Answer(() => Call(screen, "ImportFiles"), summary => summary.Close());
 
             Assert.Equal(new[] { "/Flash_Disk//TAG-3.D01", "/Flash_Disk//TAG-4.D01" }, Field<ArrayList>(screen, "_failedDownloadList").Cast<string>().OrderBy(f => f));
         }

@@ -40,6 +40,10 @@ namespace DataManagerProfessional
                     {
                         continue;
                     }
+                    finally
+                    {
+                        headerManager.CloseFiles();
+                    }
                 }
             }
 
@@ -220,7 +224,7 @@ namespace DataManagerProfessional
         {
             int index = pointpairwithHeader.pointPairList[0].Count - 1;
             int index2 = pointpairwithHeader.pointPairList[0].Count - 2;
-            if (filterType == FilterType.MaxMin)
+            if (filterType == FilterType.MaxMin && pointpairwithHeader.pointPairList[0].Count > 2)
             {
                 index2 = pointpairwithHeader.pointPairList[0].Count - 3;
             }
@@ -273,6 +277,7 @@ namespace DataManagerProfessional
                 else
                 {
                     isContinue = true;
+                    fHeader.CloseFiles();
                     return pointPairList;
                 }
             }
@@ -315,6 +320,7 @@ namespace DataManagerProfessional
                 else
                 {
                     isContinue = true;
+                    fHeader.CloseFiles();
                     return pointPairList;
                 }
             }
@@ -367,6 +373,7 @@ namespace DataManagerProfessional
                 else
                 {
                     isContinue = true;
+                    fHeader.CloseFiles();
                     return pointPairList;
                 }
             }
@@ -439,6 +446,7 @@ namespace DataManagerProfessional
                 else
                 {
                     isContinue = true;
+                    fHeader.CloseFiles();
                     return pointPairList;
                 }
             }

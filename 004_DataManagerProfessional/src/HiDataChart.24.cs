@@ -221,7 +221,7 @@ namespace DataManagerProfessional
         {
             // Abort is attempted only on a running thread. The cancel flag is set in every case,
             // so other code can stop loading even when no thread is active.
-            if (this.thread != null && this.thread.ThreadState == ThreadState.Running)
+            if (this.thread != null && this.thread.IsAlive)
             {
                 this.MaximumPointsCross = false;
                 thread.Abort();
@@ -273,12 +273,18 @@ namespace DataManagerProfessional
 
         void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            // isThreadFinished is false for the whole pass. It is set back to true only when the
-            // calculation returns normally.
+            // isThreadFinished is false for the whole pass. It is set back to true when the
+            // calculation ends, also when it throws.
             isThreadFinished = false;
             BackgroundWorker bgWorker = sender as BackgroundWorker;
-            this.CalculateScrollbarMinMax(bgWorker, e);
-            isThreadFinished = true;
+            try
+            {
+                this.CalculateScrollbarMinMax(bgWorker, e);
+            }
+            finally
+            {
+                isThreadFinished = true;
+            }
         }
 
 

@@ -809,6 +809,7 @@ namespace DataManagerProfessional.Classes
                 }
                 string decryptedFile = directoryPath + "\\" + filePath;
 
+                File.Delete(decryptedFile);
                 Utility.DecryptFile(fileName, decryptedFile);
 
                 this.CsvChanneldataHeaderLines = File.ReadAllLines(decryptedFile, Encoding.Default);
@@ -837,6 +838,7 @@ namespace DataManagerProfessional.Classes
                 }
                 string decryptedFile = directoryPath1 + "\\" + filePath;
 
+                File.Delete(decryptedFile);
                 Utility.DecryptFile(fileName, decryptedFile);
 
                 this.CsvChanneldataHeaderLines = File.ReadAllLines(decryptedFile, Encoding.Default);
@@ -1218,7 +1220,7 @@ namespace DataManagerProfessional.Classes
             // Running. The CH2 to CH4 checks come later, so a match there overrides an earlier
             // one.
             string check = "CH1." + channelNo.ToString(CultureInfo.InvariantCulture) + ",CH1." + channelNo.ToString(CultureInfo.InvariantCulture);
-            int indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+            int indexOf = IndexOfChannel(channelNameLine, check);
             if (indexOf != -1)
             {
                 filterType = FilterType.Average;
@@ -1226,7 +1228,7 @@ namespace DataManagerProfessional.Classes
             else
             {
                 check = "CH1." + channelNo.ToString(CultureInfo.InvariantCulture);
-                indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+                indexOf = IndexOfChannel(channelNameLine, check);
                 if (indexOf != -1)
                 {
                     filterType = FilterType.Average;
@@ -1234,7 +1236,7 @@ namespace DataManagerProfessional.Classes
             }
 
             check = "CH2." + channelNo.ToString(CultureInfo.InvariantCulture) + ",CH2." + channelNo.ToString(CultureInfo.InvariantCulture);
-            indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+            indexOf = IndexOfChannel(channelNameLine, check);
             if (indexOf != -1)
             {
                 filterType = FilterType.Average;
@@ -1242,7 +1244,7 @@ namespace DataManagerProfessional.Classes
             else
             {
                 check = "CH2." + channelNo.ToString(CultureInfo.InvariantCulture);
-                indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+                indexOf = IndexOfChannel(channelNameLine, check);
                 if (indexOf != -1)
                 {
                     filterType = FilterType.Average;
@@ -1250,7 +1252,7 @@ namespace DataManagerProfessional.Classes
             }
 
             check = "CH3." + channelNo.ToString(CultureInfo.InvariantCulture) + ",CH3." + channelNo.ToString(CultureInfo.InvariantCulture);
-            indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+            indexOf = IndexOfChannel(channelNameLine, check);
             if (indexOf != -1)
             {
                 filterType = FilterType.Average;
@@ -1258,7 +1260,7 @@ namespace DataManagerProfessional.Classes
             else
             {
                 check = "CH3." + channelNo.ToString(CultureInfo.InvariantCulture);
-                indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+                indexOf = IndexOfChannel(channelNameLine, check);
                 if (indexOf != -1)
                 {
                     filterType = FilterType.Average;
@@ -1266,7 +1268,7 @@ namespace DataManagerProfessional.Classes
             }
 
             check = "CH4." + channelNo.ToString(CultureInfo.InvariantCulture) + ",CH4." + channelNo.ToString(CultureInfo.InvariantCulture);
-            indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+            indexOf = IndexOfChannel(channelNameLine, check);
             if (indexOf != -1)
             {
                 filterType = FilterType.Average;
@@ -1274,13 +1276,23 @@ namespace DataManagerProfessional.Classes
             else
             {
                 check = "CH4." + channelNo.ToString(CultureInfo.InvariantCulture);
-                indexOf = channelNameLine.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+                indexOf = IndexOfChannel(channelNameLine, check);
                 if (indexOf != -1)
                 {
                     filterType = FilterType.Average;
                 }
             }
             return filterType;
+        }
+
+        private static int IndexOfChannel(string line, string check)
+        {
+            int index = line.IndexOf(check, 0, StringComparison.CurrentCultureIgnoreCase);
+            while (index != -1 && index + check.Length < line.Length && char.IsDigit(line[index + check.Length]))
+            {
+                index = line.IndexOf(check, index + 1, StringComparison.CurrentCultureIgnoreCase);
+            }
+            return index;
         }
 
         /// <summary>
