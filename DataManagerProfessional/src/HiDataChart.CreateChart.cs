@@ -286,7 +286,7 @@ namespace DataManagerProfessional
             serializableObject.dataTableTraceList.Columns.Add("StartDate", typeof(System.DateTime));
             serializableObject.dataTableTraceList.Columns.Add("EndDate", typeof(System.DateTime));
 
-            //Bug #5138: dealing with the acutal original rangelow and rangehigh 
+            //Dealing with the actual original rangelow and rangehigh
             //. base range was being expanded in some cases and leading to 2-9 issue. Hence we need to save and keep it consistent.
             serializableObject.dataTableTraceList.Columns.Add("OriginalRangeLow");
             serializableObject.dataTableTraceList.Columns.Add("OriginalRangeHigh");
@@ -568,7 +568,7 @@ namespace DataManagerProfessional
                 if (isCreateChartOK == false)
                     radHorizScrollBar.Enabled = false;
 
-            //Bug 5230 and 5278 ccr2.173: Letter L disabled in scroll bar
+            //Letter L disabled in scroll bar
             DateTime p0 = scrollInfo[0];
             p0 = p0.AddMilliseconds(-p0.Millisecond);
             DateTime scrollBar = XDate.XLDateToDateTime(chartDetailsInfo.chartStartDate);
@@ -593,14 +593,14 @@ namespace DataManagerProfessional
             bool fl = false;
             DateTime chartStartTime = createChart.SelectedChartStartDate;
             DateTime startTime = scrollInfo[scrollInfoStartIndex];
-            //Bug #7263 - fixed time from CDR for charts with DL Saving....
+            //Fixed time from CDR for charts with DL Saving....
             Utility.CalculateDayLightSavingRegions(ref serializableObject);
 
             // One hour is taken off first; if the shifted time does not fall in any
             // daylight-saving range, the hour is added back on line 511, so only times inside a
             // range stay moved back.
             chartStartTime = chartStartTime.AddHours(-1);
-            //Bug #8043. Fix to handle the clock fallback time issue. 
+            //Handles the clock fallback time.
             double millisec = Convert.ToDouble(chartStartTime.Millisecond);
             chartStartTime = chartStartTime.AddMilliseconds(-chartStartTime.Millisecond);
             bool isSameHour = false;
@@ -763,8 +763,7 @@ namespace DataManagerProfessional
             pointPairListWithHeader.RecordCounts = csvAnlgParser.RecordCounts;
             pointPairListWithHeader.ReadRecordsStart = csvAnlgParser.ReadRecords;
             pointPairListWithHeader.IsRecordStartFromSameFile = true;
-            // Bug #5048 - Intensive 1 Second - Max 22 Minutes (Part 2)
-            // This should only contain the blocks read forom the parser. Not the actual records.
+                        // This should only contain the blocks read forom the parser. Not the actual records.
             // This will be used for following the blocks width concept...
             actualBlocksRead = pointPairListWithHeader.ReadRecords;
 

@@ -1674,7 +1674,6 @@ namespace DataManagerProfessional.Classes
                 }
             }
 
-            //Fixed Issue :-
             //Congif reated for channel 1 ... 8 (11 other channel configured from another common software - which is used by others also)
             //Render Chart with channel 1..8
             //Application Chart signature : Channel 9,0 and 11 from signature table is displaying on chart
