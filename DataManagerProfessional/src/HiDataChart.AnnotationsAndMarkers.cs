@@ -395,7 +395,7 @@ namespace DataManagerProfessional
 			// panes are tiled and the axes recalculated.
 			using(Graphics g = this.CreateGraphics())
 			{
-				lightGraph1.MasterPane.SetLayout( g, PaneLayout.ForceTile );
+				lightGraph1.MasterPane.SetLayout( g, PaneLayout.ForceSquare );
 				lightGraph1.AxisChange();
 			}
 

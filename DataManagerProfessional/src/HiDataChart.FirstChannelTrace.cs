@@ -212,7 +212,7 @@ namespace DataManagerProfessional
                         }
                     }
                     //add curve to the respective Y-Axes.
-                    trace = pane.AddCurve(yAxisTitle, pointPairList, traceColor, SymbolFigure.Star);
+                    trace = pane.AddCurve(yAxisTitle, pointPairList, traceColor, SymbolType.Star);
                     // Tag holds five comma-joined fields ending in the daylight-saving flag; a
                     // comma inside any header field would shift the fields after it.
                     trace.Tag = dataHeader.InstrumentSerialNumber + "," + dataHeader.InstrumentTag + "," + dataHeader.ProcessGroupName + "," + dataHeader.ChannelHeaderData[pointpaircount].Tag + "," + isDayLightSaving;
@@ -225,7 +225,7 @@ namespace DataManagerProfessional
                     break;
                 case ChannelType.Analog:
                     //add curve to the respective Y-Axes.
-                    trace = pane.AddCurve(yAxisTitle, pointPairList, traceColor, SymbolFigure.Star);
+                    trace = pane.AddCurve(yAxisTitle, pointPairList, traceColor, SymbolType.Star);
                     trace.Line.Width = Convert.ToSingle(dt.Rows[totalTraceCount][10]);
                     ((CurveItem)trace).YAxisIndex = totalTraceCount + 1;
                     trace.Tag = dataHeader.InstrumentSerialNumber + "," + dataHeader.InstrumentTag + "," + dataHeader.ProcessGroupName + "," + dataHeader.ChannelHeaderData[pointpaircount].Tag + "," + isDayLightSaving;

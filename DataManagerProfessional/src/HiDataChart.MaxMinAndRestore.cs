@@ -163,7 +163,7 @@ namespace DataManagerProfessional
                     ((Axis)tempPane.YAxisList[yAxisIndex]).Scale.Max = ymax - (digChannelAdded * 2);
                 }
 
-                trace = tempPane.AddCurve(title, list, gallow, SymbolFigure.Circle);
+                trace = tempPane.AddCurve(title, list, gallow, SymbolType.Circle);
 
                 trace.Tag = string.Format("{0},{1},{2},{3},{4}", dfh.InstrumentSerialNumber,
                     dfh.InstrumentTag, dfh.ProcessGroupName,
@@ -287,7 +287,7 @@ namespace DataManagerProfessional
 
                 // The max curve is hidden and carries a "Min," tag prefix, unlike the visible
                 // range trace's tag format.
-                LineItem mylinem = tempPane.AddCurve("", listMax, gallow, SymbolFigure.Circle);
+                LineItem mylinem = tempPane.AddCurve("", listMax, gallow, SymbolType.Circle);
                 mylinem.Line.Width = Convert.ToSingle(dt.Rows[totalTraceCount][10]);
                 mylinem.YAxisIndex = totalTraceCount + 1;
 
@@ -295,7 +295,7 @@ namespace DataManagerProfessional
                     dfh.InstrumentTag, dfh.ProcessGroupName,
                     dfh.ChannelHeaderData[pointpaircount].Tag, isDaylightSaving);
                 mylinem.IsVisible = false;
-                trace = tempPane.AddCurve(title, listMin, gallow, SymbolFigure.Circle);
+                trace = tempPane.AddCurve(title, listMin, gallow, SymbolType.Circle);
                 trace.Line.Width = Convert.ToSingle(dt.Rows[totalTraceCount][10]);
                 trace.YAxisIndex = totalTraceCount + 1;
 

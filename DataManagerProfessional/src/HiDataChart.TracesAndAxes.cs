@@ -247,7 +247,7 @@ namespace DataManagerProfessional
                 // layout releases the device context.
                 using (Graphics graphicsControl = this.CreateGraphics())
                 {
-                    this.lightGraph1.MasterPane.SetLayout(graphicsControl, PaneLayout.ExplicitRow);
+                    this.lightGraph1.MasterPane.SetLayout(graphicsControl, PaneLayout.SingleColumn);
                     this.lightGraph1.AxisChange();
                 }
                 this.AddTrace(chartList);
@@ -280,7 +280,7 @@ namespace DataManagerProfessional
             // The row layout is recalculated so the added pane takes its share of the control.
             using (Graphics graphicsControl = this.CreateGraphics())
             {
-                this.lightGraph1.MasterPane.SetLayout(graphicsControl, PaneLayout.ExplicitRow);
+                this.lightGraph1.MasterPane.SetLayout(graphicsControl, PaneLayout.SingleColumn);
                 this.lightGraph1.AxisChange();
             }
         }

@@ -1,32 +1,12 @@
-// Stand-in for the LightGraph charting library, a renamed fork of ZedGraph: the LightGraph names
-// of ZedGraph's symbols, coordinate frames and pane layouts, and the curve and font flags
-// ZedGraph lacks.
+// Stand-in for the LightGraph charting library, a renamed fork of ZedGraph: the curve and font
+// flags ZedGraph lacks.
 using System.Runtime.CompilerServices;
 using ZedGraph;
 
 namespace LightGraph
 {
-    /// <summary>
-    /// LightGraph's symbol names, where ZedGraph has SymbolType.
-    /// </summary>
-    public static class SymbolFigure
-    {
-        public const SymbolType Circle = SymbolType.Circle;
-        public const SymbolType Star = SymbolType.Star;
-    }
-
     public static class LightGraphNames
     {
-        /// <summary>
-        /// LightGraph's PaneLayout.ExplicitRow (each pane a row of its own) and ForceTile (the
-        /// panes tiled in a square).
-        /// </summary>
-        extension(PaneLayout)
-        {
-            public static PaneLayout ExplicitRow => PaneLayout.SingleColumn;
-            public static PaneLayout ForceTile => PaneLayout.ForceSquare;
-        }
-
         /// <summary>
         /// LightGraph's CurveItem.IsDigital (a digital channel's step trace). The curve's Tag holds
         /// the trace's key, so the flag is kept in the Tag of the curve's Link, which the code
