@@ -66,9 +66,9 @@ namespace DataManagerPro.BusinessLogic.Classes
             {
                 // Each text field from here is 42 bytes, which is 21 UTF-16 characters, and they
                 // lie back to back: 98, 140, 182 and so on up to 434.
-                string eventtag = Encoding.Unicode.GetString(_byteArray, RecordOffset + 98, 42);
-                eventtag = UtilityMethods.RemoveNullCharacters(eventtag);
-                return eventtag;
+                string groupTag = Encoding.Unicode.GetString(_byteArray, RecordOffset + 98, 42);
+                groupTag = UtilityMethods.RemoveNullCharacters(groupTag);
+                return groupTag;
             }
         }
 
