@@ -1187,6 +1187,10 @@ namespace DataManagerProfessional
                 {
                     MessageBox.Show("" + ex.Message);
                 }
+                finally
+                {
+                    headerManager.CloseFiles();
+                }
 
             }
             if (sortedDictionary.Count > 0)
