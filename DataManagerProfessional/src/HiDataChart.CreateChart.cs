@@ -763,7 +763,7 @@ namespace DataManagerProfessional
             pointPairListWithHeader.RecordCounts = csvAnlgParser.RecordCounts;
             pointPairListWithHeader.ReadRecordsStart = csvAnlgParser.ReadRecords;
             pointPairListWithHeader.IsRecordStartFromSameFile = true;
-                        // This should only contain the blocks read forom the parser. Not the actual records.
+            // This should only contain the blocks read forom the parser. Not the actual records.
             // This will be used for following the blocks width concept...
             actualBlocksRead = pointPairListWithHeader.ReadRecords;
 

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.ServiceProcess;
 using System.Text;
-using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
@@ -67,7 +66,6 @@ namespace ServiceController
 
         private static WindowsServices.ServiceController mobServiceController;
 
-        private static int processId;
 
         // The folder of this program, where its icon files lie.
         private static readonly string IconFolder = System.IO.Path.GetDirectoryName(typeof(modMain).Assembly.Location);
@@ -111,9 +109,6 @@ namespace ServiceController
 
                 //Start in task tray
                 System.Windows.Forms.Application.Run();
-                // This line is reached only after Application.Exit ends the form-less message
-                // loop, as ExitController does.
-                processId = 0;
             }
             catch (Exception ex)
             {
@@ -234,16 +229,13 @@ namespace ServiceController
                     // Stop goes through the helper program next to the executable, not through
                     // mobServiceController.
                     Process processHandle = Process.Start(System.Windows.Forms.Application.StartupPath + "\\\\ServiceManagerEx.Exe", "stop");
-                    processId = processHandle.Id;
                     // The menu's thread waits until the helper has finished and exited.
                     processHandle.WaitForExit();
-                    processId = 0;
                 }
             }
             catch (Exception ex)
             {
                 Exception exception = ex;
-                processId = 0;
                 throw exception;
             }
         }
@@ -289,15 +281,12 @@ namespace ServiceController
                     // Start also goes through the helper, with the same wait for it to exit
                     // as StopService.
                     Process processHandle = Process.Start(System.Windows.Forms.Application.StartupPath + "\\\\ServiceManagerEx.Exe", "start");
-                    processId = processHandle.Id;
                     processHandle.WaitForExit();
-                    processId = 0;
                 }
             }
             catch (Exception ex)
             {
                 Exception exception = ex;
-                processId = 0;
                 throw exception;
             }
         }
@@ -367,12 +356,6 @@ namespace ServiceController
             {
                 return false;
             }
-        }
-
-        private static void KillProcess(int processId)
-        {
-            Process process = Process.GetProcessById(processId);
-            process.Kill();
         }
         #endregion
     }

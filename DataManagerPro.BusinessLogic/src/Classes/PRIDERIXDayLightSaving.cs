@@ -228,8 +228,7 @@ namespace DataManagerPro.BusinessLogic.Classes
                         BitConverter.ToInt64(PRIDERIXBinaryFileContent, OffsetFirstBlockStartTime + ((fileindex - 1) * 512));
 
                     // A timestamp that cannot form a date is bad data, so the block is dropped
-                    if (startTicks < 0 || startTicks > DateTime.MaxValue.Ticks ||
-                        new DateTime(startTicks).Year > DateTime.MaxValue.Year - 1600)
+                    if (startTicks < 0 || startTicks > DateTime.MaxValue.AddYears(-1600).Ticks)
                     {
                         continue;
                     }

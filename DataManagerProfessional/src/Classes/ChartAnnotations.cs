@@ -803,18 +803,11 @@ namespace DataManagerProfessional.Classes
                 // The directory and file name are joined with no separator, so directoryName must
                 // end in one.
                 string fileName = directoryName + files[k].Name;
-                bool isDaylightSaving = false;
-                // This reads the header of the previous file, or the default header on the first
-                // pass, because ReadFileHeader for this file is only called below.
-                if (!alarmLogParser.fileHeader.IsPRIDERIXFile)
-                {
-                    isDaylightSaving = Utility.IsDayLightSaving(fileName);
-                }
                 // Files classed as _LOG are skipped even though they match the pattern.
                 if (FileTypeChecker.CheckFileType(files[k].Name) != ArchivedFileTypes.UnknownArchiveFileType)
                 {
                     alarmLogParser.ReadFileHeader(fileName);
-                    isDaylightSaving = !alarmLogParser.fileHeader.IsPRIDERIXFile && Utility.IsDayLightSaving(fileName);
+                    bool isDaylightSaving = !alarmLogParser.fileHeader.IsPRIDERIXFile && Utility.IsDayLightSaving(fileName);
                     DataTable parsedTable = !alarmLogParser.fileHeader.IsPRIDERIXFile ? AlarmLogParser.ParseFile(fileName) : new PRIDERIXAlarmFileRecord(fileName).ParsePRIDERIXLogForAnnotaions();
 
                     ds.Tables.Clear();

@@ -377,12 +377,7 @@ namespace DataManagerProfessional.UI
                     File.Copy(strSourceLocation, strDestinationLocation, true);
                 }
             }
-            catch (IOException ex)
-            {
-                MessageBoxDialog messageBoxForm = new MessageBoxDialog { Message = ex.Message, DetailedMessage = ex.StackTrace, Text = LanguageStringManager.GetNlsString("error") };
-                messageBoxForm.ShowDialog();
-            }
-            catch (UnauthorizedAccessException ex)
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {
                 MessageBoxDialog messageBoxForm = new MessageBoxDialog { Message = ex.Message, DetailedMessage = ex.StackTrace, Text = LanguageStringManager.GetNlsString("error") };
                 messageBoxForm.ShowDialog();
