@@ -635,7 +635,7 @@ namespace DataManagerProfessional
                 {
                     fileStream = new FileStream(fileName, FileMode.Open);
                     System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf =
-                        new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                        new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new Utility.ChartFileBinder() };
                     var obj = bf.Deserialize(fileStream);
                     try
                     {

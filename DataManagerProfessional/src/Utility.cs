@@ -492,7 +492,7 @@ namespace DataManagerProfessional
             try
             {
                 serializationStream = new FileStream(fileName, FileMode.Open);
-                BinaryFormatter deserializer = new BinaryFormatter();
+                BinaryFormatter deserializer = new BinaryFormatter { Binder = new ChartFileBinder() };
                 package = deserializer.Deserialize(serializationStream);
             }
             catch (ArgumentException)
@@ -533,6 +533,39 @@ namespace DataManagerProfessional
                 }
             }
             return package;
+        }
+
+        /// <summary>
+        /// Lets a saved chart or chart package name only the program's and the charting library's
+        /// types and the plain types that they hold; any other type stops the read.
+        /// </summary>
+        internal sealed class ChartFileBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            private static readonly Type[] PlainTypes = { typeof(string), typeof(decimal), typeof(DateTime), typeof(TimeSpan), typeof(DBNull), typeof(Version), typeof(ArrayList), typeof(DataTable), typeof(System.Drawing.Color) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsAllowed(type))
+                {
+                    throw new System.Runtime.Serialization.SerializationException(typeName);
+                }
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.HasElementType)
+                {
+                    return IsAllowed(type.GetElementType());
+                }
+                if (type.IsGenericType && !type.IsGenericTypeDefinition)
+                {
+                    return IsAllowed(type.GetGenericTypeDefinition()) && Array.TrueForAll(type.GetGenericArguments(), IsAllowed);
+                }
+                return type.IsPrimitive || type.IsEnum || Array.IndexOf(PlainTypes, type) >= 0 || type.Assembly == typeof(Utility).Assembly
+                    || type.Assembly == typeof(SerializableObjects).Assembly || type.Assembly == typeof(LineObj).Assembly;
+            }
         }
 
         /// <summary>
