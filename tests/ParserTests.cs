@@ -117,6 +117,26 @@ public class ParserTests
         Assert.Contains(XDate.DateTimeToXLDate(T0.AddSeconds(30)), batch.pointPairList[0].Select(p => p.X));
     }
 
+    [Fact]
+    public void AFileHeaderGivesTagsUnitAndDaylightSavingAndLeavesTheFileFree()
+    {
+        string folder = Setup();
+
+        // A digital file: its long tag read after its tag, and its daylight-saving mark read without holding the file.
+        string file = DigitalFile(folder);
+        var header = new FileHeaderManager(file);
+        Assert.Equal("DOOR", header.ChannelTag);
+        Assert.Equal("DOOR-1", header.LongChannelTag);
+        Assert.False(header.IsDaylightSavingFile);
+        header.CloseFiles();
+        File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+
+        // A CSV channel file's header has no single unit.
+        var csv = new FileHeaderManager(CsvChannelFile(folder, "TAG-1.D01"));
+        Assert.True(string.IsNullOrEmpty(csv.Unit));
+        csv.CloseFiles();
+    }
+
     /// <summary>Writes a CSV log, or its encrypted form: a 4-byte prefix, then each byte with its bits in reverse order.</summary>
     static string LogFile(string folder, string name, bool encrypted, params string[] lines)
     {

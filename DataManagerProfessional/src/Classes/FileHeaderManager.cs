@@ -273,9 +273,9 @@ namespace DataManagerProfessional.Classes
             {
                     //this function specifies whether the given file is a daylightsaving file or not
                   _byteArrayDaylightSav = new byte[8];
-                  // This stream, and the second one opened for schema 8, are never closed here.
                   FileStream fileStreamDaylightSaving = new FileStream(_fileName, FileMode.Open, FileAccess.Read, FileShare.Read);                
                     fileStreamDaylightSaving.Read(_byteArrayDaylightSav, 0, 2);
+                    fileStreamDaylightSaving.Close();
                     _InstrumentFileSchema = Convert.ToInt32(_byteArrayDaylightSav[1]);
 					const int numberOfBytesToBeRedFirstTime = 512; //fileheader size
 
@@ -286,6 +286,7 @@ namespace DataManagerProfessional.Classes
                         // Reads the 512-byte header plus the first 4 bytes of the first record.
                         // Their hex form is checked for a leading C or D.
                         fileStreamDaylightSaving.Read(_byteArrayDaylightSav, 0, numberOfBytesToBeRedFirstTime + 4);
+                        fileStreamDaylightSaving.Close();
 
                         var schemaRevisionVal = BitConverter.ToString(_byteArrayDaylightSav, numberOfBytesToBeRedFirstTime, 4);
                         schemaRevisionVal = schemaRevisionVal.Replace("-", "");
@@ -1137,14 +1138,12 @@ namespace DataManagerProfessional.Classes
         {
             get
             {
-                // Reads _byteArray before checking the type, so this throws for CSV files, where
-                // the array is never filled.
-                int schemaVersion = Convert.ToInt32(_byteArray[1]);
-
                 if (String.IsNullOrEmpty(_unit))
                 {
                     if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
                     {
+                        int schemaVersion = Convert.ToInt32(_byteArray[1]);
+
                         if (_isDigital)
                         {
                             string queryString = "SchemaValue=" + schemaVersion.ToString(CultureInfo.InvariantCulture) + " and DataType = 1";
@@ -1436,9 +1435,7 @@ namespace DataManagerProfessional.Classes
         {
             get
             {
-                // Checks _channelTag rather than _longChannelTag, so the long tag is rebuilt on
-                // each call and returns null once ChannelTag has been read.
-                if (String.IsNullOrEmpty(_channelTag))
+                if (String.IsNullOrEmpty(_longChannelTag))
                 {
 
                     if (FileType == ArchivedFileTypes.BinaryChannelDataFile || FileType == ArchivedFileTypes.BinaryBatchDataFile)
@@ -1657,6 +1654,7 @@ namespace DataManagerProfessional.Classes
                     // marks that record, and the offset advances by one record size per step.
                     int recordCount = (byteArr.Length - fhFileSize) / recordSize;
 
+                    _corruptedBlocks.Clear();
                     for (int i = 1; i <= recordCount; i++)
                     {
                         int corruptedByte = Convert.ToInt32(byteArr[corruptionOffset]);
@@ -1667,8 +1665,6 @@ namespace DataManagerProfessional.Classes
                     }
                 }
 
-                // _corruptedBlocks is never cleared, so each call adds again and later results can
-                // only grow worse.
                 if (_corruptedBlocks.Count == 0)
                     return FileStatusCode.FileOK; //Normal
                 if (_corruptedBlocks.Count < 10)
