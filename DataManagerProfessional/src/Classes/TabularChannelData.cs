@@ -223,7 +223,7 @@ namespace DataManagerProfessional.Classes
                         // The first trace of the first file, or any trace while the table still
                         // has no columns, becomes the base table. Every later trace is merged into
                         // it as new columns.
-                        if (filecount == 0 || mergeTable.Columns.Count == 0)
+                        if (count == 0 || mergeTable.Columns.Count == 0)
                         {
                             mergeTable = CopyFirstTable(tableInfo);
                         }
@@ -1552,7 +1552,7 @@ namespace DataManagerProfessional.Classes
                     var tableInfo = new TableInfo();
                     tableInfo.Datatable = PointPairListToDataTable(list, filterType, ref hiDataChartFlags, ref serializableObjects);
                     tableInfo.Channelheader = channelHeader;
-                    if (filecount == 0 || mergeTable.Columns.Count == 0)
+                    if (count == 0 || mergeTable.Columns.Count == 0)
                     {
                         mergeTable = CopyFirstTable(tableInfo);
                     }
