@@ -74,7 +74,11 @@ namespace DataManagerProfessional
                 }
             }
             // The loading loop may swap in a new header and parser when it crosses into other
-            // files. These lines restore the ones from this file and reapply its channel settings.
+            // files, or load an older file's content into this parser. These lines restore the
+            // ones from this file and reapply its channel settings.
+            pointPairFileParser.BinaryFileContent = binaryFileContent;
+            pointPairFileParser.FileSchema = Convert.ToInt32(binaryFileContent[1]);
+            pointPairFileParser.ReadOffsetDetails(pointPairFileParser.FileSchema);
             pointPairListWithHeader.pointPairFileParser = pointPairFileParser;
             pointPairListWithHeader.dataFileHeader = dataFileHeader;
             pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelSelected = true;
@@ -197,9 +201,12 @@ namespace DataManagerProfessional
                         break;
                 }
             }
-            // The list is sorted after prepending. The header and parser from this file are then
-            // restored, because the loop may have replaced them.
+            // The list is sorted after prepending. The header and parser from this file, and this
+            // file's content in the parser, are then restored, because the loop may have replaced them.
             pointPairListWithHeader.pointPairList[0].Sort();
+            pointPairFileParser.BinaryFileContent = binaryFileContent;
+            pointPairFileParser.FileSchema = Convert.ToInt32(binaryFileContent[1]);
+            pointPairFileParser.ReadOffsetDetails(pointPairFileParser.FileSchema);
             pointPairListWithHeader.pointPairFileParser = pointPairFileParser;
             pointPairListWithHeader.dataFileHeader = dataFileHeader;
             pointPairListWithHeader.dataFileHeader.ChannelHeaderData[0].ChannelSelected = true;
@@ -273,7 +280,7 @@ namespace DataManagerProfessional
                     ArchiveFileParser archive_file_parser_obj = new ArchiveFileParser();
                     selectedFilterType = archive_file_parser_obj.GetFilterType(fileName, 0);
                     actualBlocksRead = GetBlocks(pointpairwithHeader.ReadRecordsStart, pointpairwithHeader.pointPairFileParser.MaxSamples);
-                    pointPairCount = System.Convert.ToInt32(pointpairwithHeader.pointPairList[0].Count / pointpairwithHeader.pointPairFileParser.MaxSamples);
+                    pointPairCount = GetBlocks(pointpairwithHeader.pointPairList[0].Count, pointpairwithHeader.pointPairFileParser.MaxSamples);
                     if (selectedFilterType == FilterType.MaxMin)
                         pointPairCount /= 2;
                     readBlock = GetBlocks(pointpairwithHeader.ReadRecordsStart, pointpairwithHeader.pointPairFileParser.MaxSamples);
