@@ -80,6 +80,15 @@ public class ChartToolsTests
             Assert.True(flow.Length > 1, from + " " + to);
             DataGridViewRow row = HiDataChartTests.Field<DataGridView>(chart, "dataGridViewDualCursorStatistics").Rows[0];
             Assert.Equal(new[] { flow.Max(), flow.Min(), flow.Average() }.Select(v => v.ToString("N2")), row.Cells.Cast<DataGridViewCell>().Take(3).Select(c => c.Value));
+
+            // Cursor 1 sent by its Go to past cursor 2 (at 10 minutes): the samples between them.
+            var picker2 = HiDataChartTests.Field<DateTimePicker>(chart, "dateTimePicker2");
+            picker2.Value = T0.AddMinutes(10);
+            HiDataChartTests.Field<Button>(chart, "buttonCursor2Goto").PerformClick();
+            HiDataChartTests.Field<DateTimePicker>(chart, "dateTimePicker1").Value = T0.AddMinutes(12);
+            picker2.Value = T0.AddMinutes(13);
+            HiDataChartTests.Field<Button>(chart, "buttonCursor1Goto").PerformClick();
+            Assert.Equal(new[] { "12.00", "10.00", "11.00" }, row.Cells.Cast<DataGridViewCell>().Take(3).Select(c => c.Value));
         }
         finally
         {

@@ -341,6 +341,13 @@ namespace DataManagerProfessional
                                 continue;
                             }
                         }
+                        // Cursor 2 may stand left of cursor 1: the statistics take the points between them.
+                        if (index2 >= 0 && index2 < index1)
+                        {
+                            int cursor1Index = index1;
+                            index1 = index2;
+                            index2 = cursor1Index;
+                        }
                         double avgY = 0.0;
                         double minY = ppl[index1].Y;
 
@@ -442,6 +449,8 @@ namespace DataManagerProfessional
                 indexExact = -1;
             else
             {
+                // At the last point itself, no later point is found and the last point is nearest.
+                indexExact = pointPairList.Count - 1;
                 for (int i = 0; i < pointPairList.Count; i++)
                 {
                     if (pointPairList[i].X > xValue)
