@@ -72,6 +72,12 @@ public class ScheduleScreensTests : IDisposable
     {
         var add = new AddSchedule();
         Click(add, "AddSchedule_Load");
+        return Fill(add, name, ip, days);
+    }
+
+    /// <summary>The schedule dialog filled in for a schedule from the recorder at the address, on the days, at 08:00.</summary>
+    static AddSchedule Fill(AddSchedule add, string name, string ip, params string[] days)
+    {
         Get<TextBox>(add, "scheduleNameTextBox").Text = name;
         Get<TextBox>(add, "ipAddressTextBox").Text = ip;
         Get<TextBox>(add, "userNameTextBox").Text = "admin";
@@ -101,8 +107,16 @@ public class ScheduleScreensTests : IDisposable
             ClosingBoxes(() => Click(again, "btnSave_Click"));
         Assert.Single(Grid(new ShowAllSchedules()));
 
-        // Modify, as ShowAllSchedules opens it for the selected schedule.
+        // Modify, as ShowAllSchedules opens it for the selected schedule; one refused for its address, then
+        // closed, leaves the schedule's days.
         int id = Convert.ToInt32(CommonDatabase.GetGarreriaSchedules().Rows[0]["ScheduleID"]);
+        using (var refused = new AddSchedule { Mode = Mode.Edit, ScheduleId = id })
+        {
+            Click(refused, "AddSchedule_Load");
+            Get<TextBox>(refused, "ipAddressTextBox").Text = "10.0.0";
+            Assert.Single(ClosingBoxes(() => Click(refused, "btnSave_Click")));
+        }
+        Assert.Equal(new[] { new[] { "Plant 1", "At: 08:00", "Mon, Wed" } }, Grid(new ShowAllSchedules()));
         using (var modify = new AddSchedule { Mode = Mode.Edit, ScheduleId = id })
         {
             Click(modify, "AddSchedule_Load");
@@ -112,12 +126,14 @@ public class ScheduleScreensTests : IDisposable
             Get<CheckBox>(modify, "fridayCheckBox").Checked = true;
             Get<ComboBox>(modify, "firstTransferHrsComboBox").SelectedIndex = 9;
             Click(modify, "btnSave_Click");
+            Assert.Equal(new[] { new[] { "Plant 1", "At: 09:00", "Wed, Fri" } }, Grid(new ShowAllSchedules()));
+
+            // The dialog, cleared by the save, adds the next schedule.
+            Click(Fill(modify, "Plant 2", "10.0.0.8", "friday"), "btnSave_Click");
         }
-        Assert.Equal(new[] { new[] { "Plant 1", "At: 09:00", "Wed, Fri" } }, Grid(new ShowAllSchedules()));
+        Assert.Equal(new[] { new[] { "Plant 1", "At: 09:00", "Wed, Fri" }, new[] { "Plant 2", "At: 08:00", "Fri" } }, Grid(new ShowAllSchedules()));
 
         // Delete in the list the schedule chosen, after the list's timed refresh.
-        using (var add = NewSchedule("Plant 2", "10.0.0.8", "friday"))
-            Click(add, "btnSave_Click");
         using (var list = new ShowAllSchedules())
         {
             Grid(list);

@@ -953,6 +953,9 @@ namespace DataManagerProfessional.UI
 
             try
             {
+                // An edit's stored day rows are replaced by the rows built from the checkboxes.
+                if (_mode == Mode.Edit)
+                    CommonDatabase.DeleteDaysDetails(_scheduleId);
                 CommonDatabase.UpdateGarreriaDetails(_mode, _scheduleId, out _isSaving, _dtGarreria);
                 CommonDatabase.UpdateScheduleTimeandDaysDetails(_mode, _scheduleId, out _isSaving,
                     _scheduleTimeandDaysDataTable);
@@ -962,6 +965,12 @@ namespace DataManagerProfessional.UI
                 // SetIds must run before the day table is cleared, because it reads the id from
                 // the last row. An empty table would throw here.
                 SetIds();
+                // The cleared form is ready for another add, after an edit too.
+                if (_mode == Mode.Edit)
+                {
+                    _mode = Mode.Add;
+                    ScheduleId = CommonDatabase.FindMaxID("GARRERIA", "ScheduleID");
+                }
 
                 //clear the data tables
                 _scheduleTimeandDaysDataTable.Rows.Clear();
@@ -1401,10 +1410,6 @@ namespace DataManagerProfessional.UI
             }
             else if (_mode == Mode.Edit)
             {
-                // Edit mode deletes the stored day rows right away, before Save has run. The rows
-                // built below replace them when Save writes the table.
-                CommonDatabase.DeleteDaysDetails(_scheduleId);
-
                 foreach (var groupBoxScheduleDayControl in groupBoxScheduleOn.Controls)
                 {
                     // Every control in groupBoxScheduleOn must be a CheckBox, or the Checked
