@@ -51,6 +51,12 @@ public class BatchLogTests
             batchLog.Show();
             Assert.Equal(4, Shown(batchLog).Length);
 
+            // Contains, in the column listed first (start time) as the window opens: the 13th.
+            Field<TextBox>(batchLog, "textBoxSearchText").Text = "13/";
+            Assert.Empty(ChartOutputTests.Answer(() => Field<Button>(batchLog, "buttonSearch").PerformClick()));
+            Assert.Equal(new[] { "REC(S1) B4" }, Shown(batchLog));
+            Field<Button>(batchLog, "buttonClearFilter").PerformClick();
+
             // From - To: start time after the 4th, end time before the 6th.
             Field<ComboBox>(batchLog, "comboBoxSearchBy").SelectedIndex = 3;
             Field<DateTimePicker>(batchLog, "dateTimePicker1").Value = Day.Date;

@@ -79,8 +79,8 @@ namespace DataManagerProfessional.UI
             dataGridView1.Refresh();
 
             comboBoxSearchBy.SelectedIndex = 0;
-            comboBoxColumn.SelectedIndex = 0;
             PopulateColumnCombo();
+            comboBoxColumn.SelectedIndex = 0;
             AcceptButton = buttonSearch;
             SetLabels();
 
