@@ -536,8 +536,15 @@ namespace DataManagerProfessional
                     toolStripButtonZoomXY.Checked = false;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                // The controls turned off for the zoom are given back, as at the end of a zoom.
+                Utility.ErrorMessageBox(ex.Message);
+                EnableChartOperationButtons(true);
+                toolStripProgressBar.Visible = false;
+                radHorizScrollBar.Enabled = true;
+                toolStripButtonAddTrace.Enabled = !hiDataChartFlags.isOpenPackage && !hiDataChartFlags.isFromBatch && !isQuickView;
+                editChartToolStripMenuItem1.Enabled = !hiDataChartFlags.isFromBatch && !isQuickView;
             }
         }
         #endregion
