@@ -749,11 +749,12 @@ namespace DataManagerProfessional.UI
             string tempLocation = comboBoxLocation.Text.Trim();
             try
             {
-                // Every doubled backslash is collapsed, and a trailing one is removed, so the "\\"
-                // added before the file name gives a single separator.
+                // Every doubled backslash is collapsed, except the one that starts a network path,
+                // and a trailing one is removed, so the "\\" added before the file name gives a
+                // single separator.
                 if (tempLocation.Contains(@"\\"))
                 {
-                    tempLocation = tempLocation.Replace(@"\\", @"\");
+                    tempLocation = (tempLocation.StartsWith(@"\\") ? @"\" : "") + tempLocation.Replace(@"\\", @"\");
                 }
 
                 if (tempLocation.EndsWith(@"\"))
@@ -888,9 +889,12 @@ namespace DataManagerProfessional.UI
                             _endDate = DateTime.Parse(PrintDG.FormatDate(dateTimePicker2.Value));
 
                         }
-                        else if (MessageBox.Show(errormessage, LanguageStringManager.GetNlsString("data_export"), MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK)
+                        else
                         {
-                            dateTimePicker2.Value = DateTime.Parse(PrintDG.FormatDate(ZedGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartEndDate)));
+                            if (MessageBox.Show(errormessage, LanguageStringManager.GetNlsString("data_export"), MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK)
+                            {
+                                dateTimePicker2.Value = DateTime.Parse(PrintDG.FormatDate(ZedGraph.XDate.XLDateToDateTime(_chartDetailsInfo.chartEndDate)));
+                            }
                             return;
                         }
                     }
