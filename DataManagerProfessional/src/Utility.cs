@@ -1045,14 +1045,14 @@ namespace DataManagerProfessional
                 {
                     fullPath = path.Replace(myComputerInEnglish, String.Empty);
                 }
-                else if (path.Substring(0, 8) == "Desktop\\")
+                else if (path.StartsWith("Desktop\\", StringComparison.Ordinal))
                 {
                     string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
                     fullPath = path.Replace("Desktop\\", desktop + "\\");
                 }
 
             }
-            else if (path.Substring(0, 8) == "Desktop\\")
+            else if (path.StartsWith("Desktop\\", StringComparison.Ordinal))
             {
                 string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
                 fullPath = path.Replace("Desktop\\", desktop + "\\");
