@@ -143,6 +143,7 @@ namespace Garreria
             catch (Exception ex)
             {
                 WriteToLog("ERR-172424: " + ex.Message);
+                structureDatabaseConnection = null;
             }
             return structureDatabaseConnection;
         }
