@@ -965,12 +965,6 @@ namespace DataManagerProfessional.UI
                 // SetIds must run before the day table is cleared, because it reads the id from
                 // the last row. An empty table would throw here.
                 SetIds();
-                // The cleared form is ready for another add, after an edit too.
-                if (_mode == Mode.Edit)
-                {
-                    _mode = Mode.Add;
-                    ScheduleId = CommonDatabase.FindMaxID("GARRERIA", "ScheduleID");
-                }
 
                 //clear the data tables
                 _scheduleTimeandDaysDataTable.Rows.Clear();
@@ -1024,8 +1018,10 @@ namespace DataManagerProfessional.UI
         private void SetIds()
         {
             // This moves to the next schedule id and to one past the last day-time id written,
-            // ready for another add.
-            ScheduleId = _scheduleId + 1;
+            // ready for another add, after an edit too: an edited schedule's id + 1 may be taken, so
+            // the next id then comes from the table, as Add gets it.
+            ScheduleId = _mode == Mode.Edit ? CommonDatabase.FindMaxID("GARRERIA", "ScheduleID") : _scheduleId + 1;
+            _mode = Mode.Add;
             _scheduleDayTimeId = int.Parse(_scheduleTimeandDaysDataTable.Rows[_scheduleTimeandDaysDataTable.Rows.Count - 1][0].ToString(), CultureInfo.InvariantCulture) + 1;
         }
 
