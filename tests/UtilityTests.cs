@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -33,37 +34,34 @@ public class UtilityTests
         Assert.Equal("ABC", UtilityMethods.RemoveNullCharacters("ABC"));
     }
 
-    /// <summary>Serves the recorder's status page on loopback with the given status and body.</summary>
-    static string ServeStatusPage(HttpStatusCode status, string body)
+    /// <summary>Serves the recorder's status page once on loopback with the given status line and body.</summary>
+    static string ServeStatusPage(string status, string body)
     {
-        var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        var listener = new HttpListener();
-        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        listener.Start();
+        var server = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+        server.Start();
         new Thread(() =>
         {
-            var context = listener.GetContext();
-            Assert.Equal("instrument_status", context.Request.QueryString["cmd"]);
-            context.Response.StatusCode = (int)status;
-            byte[] data = Encoding.UTF8.GetBytes(body);
-            context.Response.ContentLength64 = data.Length;
-            context.Response.OutputStream.Write(data, 0, data.Length);
-            context.Response.Close();
-            listener.Stop();
+            using (var client = server.AcceptTcpClient())
+            {
+                var stream = client.GetStream();
+                var reader = new StreamReader(stream, Encoding.ASCII);
+                Assert.StartsWith("GET /dravevio_isapi.dll?cmd=instrument_status ", reader.ReadLine());
+                while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body);
+                stream.Write(reply, 0, reply.Length);
+            }
+            server.Stop();
         }) { IsBackground = true }.Start();
-        return "127.0.0.1:" + port;
+        return "127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port;
     }
 
     [Fact]
     public void ReadsTheRecorderMinorVersionOrItsErrorStatus()
     {
-        string good = ServeStatusPage(HttpStatusCode.OK, "{\"softwareRevisionFull\":\"PRX/REC/2.3.7\"}");
+        string good = ServeStatusPage("200 OK", "{\"softwareRevisionFull\":\"PRX/REC/2.3.7\"}");
         Assert.Equal(3, FTPWebServer.CheckForPRIDERIXRecorderSoftWareVersion(good));
 
-        string missing = ServeStatusPage(HttpStatusCode.NotFound, "");
+        string missing = ServeStatusPage("404 Not Found", "");
         Assert.Equal(404, FTPWebServer.CheckForPRIDERIXRecorderSoftWareVersion(missing));
 
         var closed = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
