@@ -125,8 +125,10 @@ public class ScheduleScreensTests : IDisposable
             Get<CheckBox>(modify, "mondayCheckBox").Checked = false;
             Get<CheckBox>(modify, "fridayCheckBox").Checked = true;
             Get<ComboBox>(modify, "firstTransferHrsComboBox").SelectedIndex = 9;
+            Get<TextBox>(modify, "portTextBox").Text = "2121";
             Click(modify, "btnSave_Click");
             Assert.Equal(new[] { new[] { "Plant 1", "At: 09:00", "Wed, Fri" } }, Grid(new ShowAllSchedules()));
+            Assert.Equal(2121, Convert.ToInt32(CommonDatabase.GetGarreriaSchedules().Rows[0]["PortNumber"]));
 
             // The dialog, cleared by the save, adds the next schedule.
             Click(Fill(modify, "Plant 2", "10.0.0.8", "friday"), "btnSave_Click");

@@ -1584,7 +1584,7 @@ namespace DataManagerProfessional.UI
             }
             else if (_mode == Mode.Edit)
             {
-                // Edit mode changes row 0 in place and leaves PortNumber unchanged.
+                // Edit mode changes row 0 in place; the port falls back to 21 as in Add mode.
                 row = _dtGarreria.Rows[0];
 
                 row["ScheduleName"] = scheduleNameTextBox.Text.Trim();
@@ -1593,6 +1593,8 @@ namespace DataManagerProfessional.UI
                 row["UserName"] = Utility.Encrypt(userNameTextBox.Text);
                 row["InstrumentPassword"] = Utility.Encrypt(passwordTextBox.Text);
                 row["UnitIPAddress"] = ipAddressTextBox.Text.Trim();
+                int port;
+                row["PortNumber"] = int.TryParse(portTextBox.Text.Trim(), out port) ? port : 21;
 
                 if (atFixedTimeRadioButton.Checked)
                 {
