@@ -29,6 +29,7 @@ namespace DataManagerProfessional.UI
         private int _selectedIndex;
 
         private Thread _exportThread;
+        private SpreadSheetGenerator _exportSpreadsheet;
         private readonly Ekc.InstantKeyCheck _kc;
         #region Data Members
         ChartDetailsInfo _chartDetailsInfo;
@@ -327,6 +328,7 @@ namespace DataManagerProfessional.UI
 
 
             spreadSheetGenerator[arrayCount] = new SpreadSheetGenerator();
+            _exportSpreadsheet = spreadSheetGenerator[arrayCount];
             spreadSheetGenerator[arrayCount].OpenSpreadsheet(_exportLocation + "\\" + _exportFileName + ".xls");
             // Each sheet holds at most 65000 data rows, so the sheet count is rounded up. For
             // example, 130001 rows give 3 sheets and 65000 rows give 1. With zero rows the count
@@ -560,6 +562,7 @@ namespace DataManagerProfessional.UI
             spreadSheetGenerator[arrayCount].KillExcelProcess();
             spreadSheetGenerator[arrayCount].KillProcess("Excel");
             spreadSheetGenerator[arrayCount] = null;
+            _exportSpreadsheet = null;
             arrayCount = arrayCount + 1;
         }
 
@@ -920,9 +923,16 @@ namespace DataManagerProfessional.UI
 
                     // Pumps messages while waiting, so the marquee keeps moving and Cancel can
                     // still be clicked to abort the worker.
-                    while (_exportThread.ThreadState != ThreadState.Stopped)
+                    while (_exportThread.IsAlive)
                     {
                         Application.DoEvents();
+                    }
+                    // A cancel aborts the worker before its own cleanup, so its unsaved workbook's
+                    // Excel is released and ended here.
+                    if (_isExportCancelled && _exportSpreadsheet != null)
+                    {
+                        _exportSpreadsheet.KillExcelProcess();
+                        _exportSpreadsheet.KillProcess("Excel");
                     }
 
                     progressBar1.Visible = false;
